@@ -1,0 +1,36 @@
+using System.Security;
+using System.Runtime.InteropServices;
+using CallingConvention = System.Runtime.InteropServices.CallingConvention;
+using CharSet = System.Runtime.InteropServices.CharSet;
+using System.Runtime.CompilerServices;
+
+namespace std
+{
+    /// <summary>
+    /// Eight-byte opaque block handed to native exception-pointer routines; its contents are only
+    /// touched through them.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe struct exception_ptr
+    {
+        /// <summary>
+        /// Copies one exception pointer object into another.
+        /// </summary>
+        /// <param name="A_0">The target exception pointer</param>
+        /// <param name="A_1">The source exception pointer</param>
+        public static void Assign(exception_ptr* A_0, exception_ptr* A_1)
+        {
+            // Copies through the native routine instead of a plain struct copy, so the native side
+            // manages the held exception.
+            Module1.__ExceptionPtrCopy((void*)A_0, (void*)A_1);
+        }
+
+        /// <summary>
+        /// Default destructor for an exception pointer object
+        /// </summary>
+        public static void Destruct(exception_ptr* A_0)
+        {
+            Module1.__ExceptionPtrDestroy((void*)A_0);
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using AppService;
+using DeviceService;
+using PasswordAnalysis.Controls;
+using PasswordAnalysis.Managers;
+using PasswordAnalysis.Services;
+using TS.UI.Presentations;
+
+namespace PasswordAnalysis.ViewModels
+{
+    public class ImportViewModel : ViewModelBase
+    {
+        private DeviceManager _device;
+        public RelayCommand StartCommand
+        {
+            get
+            {
+                // No active device leads to the disconnected page, a locked device to the unlock
+                // page, otherwise source selection. _device is set in OnActive, so the page must
+                // be activated before this runs.
+                return new RelayCommand(p =>
+                {
+                    GAManager.GetInstance().SendGAReport(GACategory.Main, GAction.Password2Device, "");
+                    var dev = _device.GetActiveDevice();
+                    if (dev!=null)
+                    {
+                        if (dev.IsLocked)
+                        {
+                            Protocols.ChangeView(NavigationOperation.GoToPage, this, "DevNeedUnlockView.xaml");
+                        }
+                        else
+                        {
+                            Protocols.ChangeView(NavigationOperation.GoToPage, this, "ImportSourceView.xaml");
+                        }
+                    }
+                    else
+                    {
+                        Protocols.ChangeView(NavigationOperation.GoToPage, this, "DisconnectedView.xaml");
+                    }
+                }, null);
+            }
+        }
+        public override void OnActive()
+        {
+            _device = PasswordAnalysisFactory.AppService.GetDeviceManager();
+            base.OnActive();
+        }
+    }
+}
