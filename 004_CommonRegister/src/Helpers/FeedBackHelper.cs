@@ -6,7 +6,7 @@ using CommonRegister.Views;
 using System.Windows;
 using System.IO;
 using System.IO.Compression;
-using TSICSharpCode.SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using System.Globalization;
 
 namespace CommonRegister.Helpers
@@ -120,27 +120,24 @@ namespace CommonRegister.Helpers
             }
             if (string.IsNullOrEmpty(fileZipName))
             {
-                // The name is appended with a leading backslash, so targetPath must not end in a
-                // separator; for example "C:\logs" + "a.zip" gives "C:\logs\a.zip".
-                fileZipName = "\\fileZip.zip";
+                fileZipName = "fileZip.zip";
             }
-            else
-            {
-                fileZipName = "\\" + fileZipName;
-            }
-            string path = targetPath + fileZipName;
+            string path = Path.Combine(targetPath, fileZipName);
 
             if (File.Exists(path))
             {
                 File.Delete(path);
             }
             // Copying to the "logFile" subfolder keeps the new zip, which may sit in filesPath,
-            // out of the file list; the copy is deleted only on success.
+            // out of the file list; copies left by a failed run are removed first.
             if (copy)
             {
-                DirectoryInfo folder = new DirectoryInfo(filesPath);
-                folder.CreateSubdirectory("logFile");
                 string t = Path.Combine(filesPath, "logFile");
+                if (Directory.Exists(t))
+                {
+                    Directory.Delete(t, true);
+                }
+                Directory.CreateDirectory(t);
                 CopyFile(filesPath, t, fileType);
                 filesPath = t;
             }
@@ -221,7 +218,7 @@ namespace CommonRegister.Helpers
                 {
                     if (Path.GetExtension(file).ToLower().Contains(fileType.ToLower()))
                     {
-                        string finalDir = saveFilePath + @"\" + Path.GetFileName(file);
+                        string finalDir = Path.Combine(saveFilePath, Path.GetFileName(file));
                         // Files already present in the target are skipped, so the overwrite flag
                         // never takes effect.
                         if (!File.Exists(finalDir))
@@ -230,7 +227,7 @@ namespace CommonRegister.Helpers
                 }
                 else
                 {
-                    string finalDir = saveFilePath + @"\" + Path.GetFileName(file);
+                    string finalDir = Path.Combine(saveFilePath, Path.GetFileName(file));
                     if (!File.Exists(finalDir))
                         File.Copy(file, finalDir, true);
                 }
