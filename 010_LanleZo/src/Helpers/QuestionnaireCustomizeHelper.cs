@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using LanleZo.Helpers.Context;
 using System.Windows;
 using System.Windows.Media;
-using TSCommon;
 using LanleZo.Model;
 
 namespace LanleZo.Helpers
@@ -208,7 +207,7 @@ namespace LanleZo.Helpers
         /// <param name="brush"></param>
         internal static void SetNeverAskAgainFouscColor(Brush brush)
         {
-            QuestionnaireResourceHelper.ResetResource("key_NeverAskAgainFouscColor", brush);
+            QuestionnaireResourceHelper.ResetResource("LanleZo_NeverAskAgainFouscColor", brush);
         }
         /// <summary>
         /// 调整问卷调查窗口底部的第二个按钮颜色(聚焦)

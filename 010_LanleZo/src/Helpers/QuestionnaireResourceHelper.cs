@@ -13,6 +13,8 @@ using Newtonsoft.Json;
 using LanleZo.Model;
 using static System.Net.Mime.MediaTypeNames;
 using TSCommon;
+using CommonRegister.Helpers;
+using YamlDotNet.Serialization;
 
 namespace LanleZo.Helpers
 {
@@ -100,7 +102,7 @@ namespace LanleZo.Helpers
         /// <summary>
         /// 获取当前系统语言
         /// </summary>
-        public static CultureInfo CurrentCulture { get; private set; }
+        public static CultureInfo CurrentCulture { get; internal set; }
         /// <summary>
         /// 获取当前语言
         /// </summary>
@@ -206,10 +208,15 @@ namespace LanleZo.Helpers
                     System.Windows.Application.Current.Resources.MergedDictionaries.Remove(LanguageName);
                 }
                 ResourceDictionary resourceDictionary = new ResourceDictionary();
-                // There is no en fallback here. If no .xaml exists for the flag, setting Source
-                // throws, the error is only logged, and no language dictionary remains merged
-                // because the old one was already removed.
-                resourceDictionary.Source = new Uri("pack://application:,,,/LanleZo;component/Language/" + GetCurrentLangugeFlag() + ".xaml", UriKind.RelativeOrAbsolute);
+                // If no .xaml exists for the flag, English is used, as the XML loader does.
+                try
+                {
+                    resourceDictionary.Source = new Uri("pack://application:,,,/LanleZo;component/Language/" + GetCurrentLangugeFlag() + ".xaml", UriKind.RelativeOrAbsolute);
+                }
+                catch (IOException)
+                {
+                    resourceDictionary = new ResourceDictionary() { Source = new Uri("pack://application:,,,/LanleZo;component/Language/en.xaml", UriKind.RelativeOrAbsolute) };
+                }
                 System.Windows.Application.Current.Resources.MergedDictionaries.Add(resourceDictionary);
                 LanguageName = resourceDictionary;
             }
@@ -457,6 +464,10 @@ namespace LanleZo.Helpers
                     {
                         QuestionnaireCustomizeHelper.SetCloseFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.CloseFouscColor));
                     }
+                    if (!string.IsNullOrEmpty(file.NeverAskAgainFouscColor))
+                    {
+                        QuestionnaireCustomizeHelper.SetNeverAskAgainFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.NeverAskAgainFouscColor));
+                    }
                     if (!string.IsNullOrEmpty(file.RateNowFouscColor))
                     {
                         QuestionnaireCustomizeHelper.SetRateNowFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.RateNowFouscColor));
@@ -530,21 +541,28 @@ namespace LanleZo.Helpers
         /// <returns></returns>
         public static T ReadJson<T>(string jsonName)
         {
-            // The path is resolved against the application base directory, not the current
-            // directory. A missing file throws FileNotFoundException to the caller.
-            string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, jsonName);
-            string json = File.ReadAllText(filePath);
-            // 转换 json 的占位符插值
-            LogHelper.WriteLog("ReadJson Url：{0}", filePath);
-            // Every literal "{0}" is replaced before parsing. A null ProProductName removes the
-            // placeholder.
-            json = json.Replace("{0}", QuestionnaireCustomizeHelper.ProProductName);
-            // With NullValueHandling.Ignore, an explicit JSON null leaves the property's
-            // initializer value in place.
-            return JsonConvert.DeserializeObject<T>(json, new JsonSerializerSettings
+            return QuestionnaireBaseHelper.ReadJson<T>(jsonName, QuestionnaireCustomizeHelper.ProProductName);
+        }
+        /// <summary>
+        /// 读取问卷语言: the culture named by "Language" in Questionnaire.yaml in the base
+        /// directory; when the file gives none, the culture already in use.
+        /// </summary>
+        internal static CultureInfo QuestionnaireReadYaml()
+        {
+            try
             {
-                NullValueHandling = NullValueHandling.Ignore
-            });
+                string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Questionnaire.yaml");
+                var yaml = new DeserializerBuilder().Build().Deserialize<Dictionary<string, string>>(File.ReadAllText(filePath));
+                if (yaml != null && yaml.TryGetValue("Language", out string language) && !string.IsNullOrEmpty(language))
+                {
+                    return new CultureInfo(language);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteLog("QuestionnaireReadYaml exception:" + ex.Message);
+            }
+            return CurrentCulture ?? CultureInfo.CurrentUICulture;
         }
         /// <summary>
         /// 问卷调查需要返回的版本号

@@ -6,7 +6,6 @@ using LanleZo.GA;
 using LanleZo.Helpers;
 using LanleZo.Helpers.Context;
 using LanleZo.Model;
-using LanleZo.ViewModels.Customize;
 
 namespace LanleZo.ViewModels
 {
@@ -62,15 +61,14 @@ namespace LanleZo.ViewModels
 			{
 				return new RelayCommand<Window>((p) =>
 				{
-					// The event gets 500 ms on its own thread and is then aborted. The UI thread
-					// waits that long before the window closes.
+					// The event gets 500 ms on its own thread and is then left to finish. The UI
+					// thread waits that long before the window closes.
 					Thread t = new Thread(new ThreadStart(() =>
 					   {
 						   GAQuestionnaire.GAClickRetryClose(DialogType.ToString());
 					   }));
 					t.Start();
 					Thread.Sleep(500);
-					t.Abort();
 					p.Close();
 				});
 			}
@@ -118,7 +116,6 @@ namespace LanleZo.ViewModels
 							}));
 							t.Start();
 							Thread.Sleep(500);
-							t.Abort();
 							// The uninstall flow writes no config and shows the next dialog before
 							// closing this one. Other dialogs write DialogSubmitState first.
 							if (DialogType == DialogTypes.Uninstall)

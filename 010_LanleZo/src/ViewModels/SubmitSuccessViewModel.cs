@@ -3,7 +3,6 @@ using LanleZo.GA;
 using LanleZo.Helpers;
 using LanleZo.Helpers.Context;
 using LanleZo.Model;
-using LanleZo.ViewModels.Customize;
 
 namespace LanleZo.ViewModels
 {

@@ -1,4 +1,5 @@
 using System;
+using CommonRegister.Helpers;
 
 namespace LanleZo.Helpers.Context
 {
