@@ -41,9 +41,10 @@ namespace WindowsBootGenius.Dialogs
         public AboutDialog()
         {
             InitializeComponent();
-            DataContext = this;
             AboutWebUrl = CenterClient.Instance().GetHomeAddressForAboutShow();
             CopyrightNotice = LanguageHelper.GetString("text_about_us_copyright_cn");
+            // Set after the texts: the properties raise no change notification.
+            DataContext = this;
         }
 
         #endregion Constructor

@@ -121,7 +121,7 @@ namespace WindowsBootGenius.Manager
 
                 // Compares drive letters. VolumePathNames[0] "E:\" gives "E:", and rootDirectory
                 // "(E:)" gives "E:" through Substring(1, 2).
-                if (discRecorder.VolumePathNames[0].Substring(0, 2) == curDevice.rootDirectory.Substring(1, 2))
+                if (((string)discRecorder.VolumePathNames[0]).Substring(0, 2) == curDevice.rootDirectory.Substring(1, 2))
                 {
                     try
                     {
@@ -140,14 +140,14 @@ namespace WindowsBootGenius.Manager
                         int p2 = exc.ErrorCode;
                         int p1 = exc.HResult;
                         string p3 = string.Format("0x{0:X}", exc.HResult);
-                        return 0;
+                        return (int)BurnCDErrorCode.BURNCD_ERR_MEDIATYPE_UNKNOW;
                     }
                     catch (Exception exc)
                     {
                         logger.Error("Choose Exception: " + exc);
                         int p1 = exc.HResult;
                         string p2 = string.Format("0x{0:X}", exc.HResult);
-                        return 0;
+                        return (int)BurnCDErrorCode.BURNCD_ERR_MEDIATYPE_UNKNOW;
                     }
 
                     try

@@ -151,7 +151,7 @@ namespace WindowsBootGenius.Manager
                     strRecorderUniqueId = discMaster[iIndex];
                     IDiscRecorder2 discRecorder = new MsftDiscRecorder2Class();
                     discRecorder.InitializeDiscRecorder(strRecorderUniqueId);
-                    string[] strPath = discRecorder.VolumePathNames;
+                    string[] strPath = Array.ConvertAll(discRecorder.VolumePathNames, p => (string)p);
                     string str_vendor = discRecorder.VendorId;
                     string str_product = discRecorder.ProductId;
 

@@ -8,9 +8,9 @@ namespace WindowsBootGenius.Manager
     /// <summary>
     /// Routes the questionnaire library's ILog to log4net under this class's name.
     /// </summary>
-    public class QuestionnaireLog : ILog
+    public class QuestionnaireLog : CommonRegister.Helpers.ILog
     {
-        public static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+        public static readonly log4net.ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         public void WriteExceptionLog(string exceptionTitle, Exception ex)
         {
             log.Error(exceptionTitle, ex);

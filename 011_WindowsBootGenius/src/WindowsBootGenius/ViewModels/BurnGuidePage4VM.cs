@@ -5,7 +5,6 @@ using System.Windows;
 using TS.MvvmLight.Command;
 using TSCommon;
 using TS.MvvmLight.Messaging;
-using TSAgentSupportLib;
 using WindowsBootGeniusShared.Helper.GA;
 using WindowsBootGeniusShared.Helper;
 using WindowsBootGeniusShared.Models;

@@ -5,7 +5,6 @@ using DllWrapper.Weblog;
 using TS.MvvmLight.Command;
 using TS.MvvmLight.Messaging;
 using TSCommon;
-using TSAgentSupportLib;
 using WindowsBootGeniusShared.Models;
 using CommonRegister.ViewModels;
 

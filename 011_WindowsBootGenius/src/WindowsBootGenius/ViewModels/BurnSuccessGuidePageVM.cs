@@ -72,14 +72,14 @@ namespace WindowsBootGenius.ViewModels
                 ma.IsdisabledControl(false, 2);
             }
             Win32Helper.SetForegroundWindow(Process.GetCurrentProcess());
-            CommonVM.Instance.CurPageToRemember = PageToken.Page_RepairBurnMain;
+            CommonVM.Instance.CurPageToRemember = PageToken.RepairBurnMainPage;
             CommonVM.Instance.CurModule = FunctionModule.Module_Instruction;
             // The buy prompt appears only when the page was entered after a successful burn and
             // the user is not registered.
             if (EnterBurnSuccessFlag.BurnSuccess == BaseHelper.EnterBurnSuccess_Flag
    && WeblogMgr.Instance().IsRegsitered() == false)
             {
-                _log.Info("Open ShowLimit Start");
+                ld.Info("Open ShowLimit Start");
                 RegisterLimitTimingMgr.Instance.ShowLimit(PopupTimingFlag.Burnsucc, "Repair", GACategory.Burn, GAction._numDot_21BuyPop_up);
             }
         }

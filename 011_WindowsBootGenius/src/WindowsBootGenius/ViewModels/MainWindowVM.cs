@@ -21,12 +21,9 @@ using TSCommon;
 using WindowsBootGenius.Dialogs;
 using WindowsBootGenius.Helper;
 using WindowsBootGenius.Manager;
-using WindowsBootGeniusCLR;
 using WindowsBootGeniusShared.Helper;
 using WindowsBootGeniusShared.Helper.GA;
 using WindowsBootGeniusShared.Models;
-using WindowsBootGeniusShared.Services;
-using WindowsBootGeniusShared.ViewModels;
 using System.Windows.Shell;
 using DllWrapper.Weblog;
 using DllWrapper.Register;
@@ -39,11 +36,8 @@ using TS.Common.RenewBuy;
 using UpdateCom.Helpers;
 using CommonRegister.Helpers;
 using CommonRegister.ViewModels;
-using WindowsBootGeniusShared.Helper.Log;
 using File = System.IO.File;
 using WindowsBootGeniusShared;
-using WindowsBootGenius.Services;
-using WPFLocalizeExtension.Engine;
 using WindowsBootGenius.Downloader;
 using CommonRegister;
 using System.Windows.Controls.Primitives;
@@ -771,7 +765,7 @@ namespace WindowsBootGenius.ViewModels
             // If obj is not a Frame, Navigate.Frame stays null and the next Loaded event runs this
             // whole sequence again.
             Navigate.Frame = obj as Frame;
-            Navigate.NavigateTo(PageToken.Page_EnterAfterInitiated);
+            Navigate.NavigateTo(PageToken.RepairSelectPage);
 
             // Order matters. InitRegister attaches the CommonUrlAction handlers, including
             // OnRegisterStateChanged, before CheckRegisterCodeState runs the automatic
@@ -791,7 +785,7 @@ namespace WindowsBootGenius.ViewModels
         {
             _logger.Info("Try to exit app...");
 
-            if (Navigate.CurrentPageKey == PageToken.Page_RepairDownload)
+            if (Navigate.CurrentPageKey == PageToken.RepairDownloadPage)
             {
                 // Closing during a download goes ahead only when the second button ("close") is
                 // chosen. Any other result, including dismissing the message, cancels the close.
@@ -809,7 +803,7 @@ namespace WindowsBootGenius.ViewModels
             {
                 // Closing during a burn is always refused. The message has a single OK button, and
                 // the close is cancelled whatever is clicked.
-                if (Navigate.CurrentPageKey == PageToken.Page_RepairBurn)
+                if (Navigate.CurrentPageKey == PageToken.RepairBurnPage)
                 {
                     GA.SendGAReport(GACategory.Menu, GAction.Loader_CloseBurning, string.Empty);
 
@@ -886,7 +880,7 @@ namespace WindowsBootGenius.ViewModels
                 GA.SendGAReport(GACategory.Subview_MainPage, GAction.SMP_Instruction, "FromMenu");
                 BaseHelper.EnterBurnSuccess(EnterBurnSuccessFlag.Other);
 
-                this.Navigate.NavigateTo(PageToken.Page_Instruction);
+                this.Navigate.NavigateTo(PageToken.BurnSuccessGuidePage);
             }
         }
 
@@ -1121,9 +1115,10 @@ namespace WindowsBootGenius.ViewModels
         {
             _logger.Info("Register action: [RegisterStateChanged].");
             NLog.LogManager.GetCurrentClassLogger().Info(string.Format("RegisterResult:{0}", result));
-            IsUpdateToProVisiable = result == RegisterResult.Unregistered ? Visibility.Collapsed : Visibility.Visible;
-            Visibility RegisterVisibility = result == RegisterResult.Unregistered ? Visibility.Collapsed : Visibility.Visible;
-            Visibility AccountVisibility = result == RegisterResult.Unregistered ? Visibility.Visible : Visibility.Collapsed;
+            // As in CheckRegisterCodeState: registered shows the account entry and hides register and upgrade.
+            IsUpdateToProVisiable = result == RegisterResult.Unregistered ? Visibility.Visible : Visibility.Collapsed;
+            Visibility RegisterVisibility = result == RegisterResult.Unregistered ? Visibility.Visible : Visibility.Collapsed;
+            Visibility AccountVisibility = result == RegisterResult.Unregistered ? Visibility.Collapsed : Visibility.Visible;
             // Uses the static mainWindow set by the IsAdditionalLoadInitialization callback, not
             // Application.Current.MainWindow.
             DispatcherHelper.SyncRunOnUI(() =>
@@ -1140,42 +1135,11 @@ namespace WindowsBootGenius.ViewModels
             RenewBuy.Instance.Pid = TSCommon.UpdaterHelper.Instance().GetPID();
             RenewBuy.Instance.Email = DllWrapper.Weblog.WeblogHelper.Instance().GetRegEmail();
             _logger.Info($"RenewBuy Pid is {RenewBuy.Instance.Pid}, Email is {RenewBuy.Instance.Email}");
-            UninstallerHelper.UpdateUserRegistryStatus(result == RegisterResult.Unregistered ? 3 : 2, "");
+            UninstallerHelper.UpdateUserRegistryStatus(result == RegisterResult.Unregistered ? 2 : 3, "");
         }
 
 
         private static MainWindow mainWindow = null;
-
-        /// <summary>
-        /// 獲取語言標記
-        /// </summary>
-        /// <returns></returns>
-        private static string GetLangFlag()
-        {
-            // Languages missing from the table give an empty string. Ja maps to "jp" and Zh_TW to
-            // "tw", not to their culture codes. The table is rebuilt on every call.
-            LanguageType langType = LanguageHelper.Instance.CurrentType;
-            string lang = "";
-            Dictionary<LanguageType, string> langDict = new Dictionary<LanguageType, string>()
-        {
-            { LanguageType.En, "en"},
-            { LanguageType.Es, "es"},
-            { LanguageType.Fr, "fr"},
-            { LanguageType.Ja, "jp"},
-            { LanguageType.Zh_CN, "cn"},
-            { LanguageType.De, "de"},
-            { LanguageType.Pt_BR, "pt-br"},
-            { LanguageType.Ru, "ru"},
-            { LanguageType.Ar, "ar"},
-            { LanguageType.Zh_TW, "tw" }
-        };
-            if (langDict.ContainsKey(langType))
-            {
-                lang = langDict[langType];
-            }
-
-            return lang;
-        }
 
         public static void WindowMax()
         {

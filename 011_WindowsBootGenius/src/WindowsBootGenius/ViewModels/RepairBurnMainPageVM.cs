@@ -21,7 +21,6 @@ using WindowsBootGenius.Models;
 using WindowsBootGeniusShared.Helper;
 using WindowsBootGeniusShared.Helper.GA;
 using WindowsBootGeniusShared.Models;
-using WindowsBootGeniusShared.Utils.Helper;
 using LanguageHelper = WindowsBootGeniusShared.Helper.LanguageHelper;
 
 namespace WindowsBootGenius.ViewModels
@@ -188,7 +187,7 @@ namespace WindowsBootGenius.ViewModels
                 CommonVM.Instance.CurPageToRemember = Navigate.CurrentPageKey;
                 CommonVM.Instance.CurModule = FunctionModule.Module_Instruction;
                 BaseHelper.EnterBurnSuccess(EnterBurnSuccessFlag.Other);
-                Navigate.NavigateTo(PageToken.Instruction);
+                Navigate.NavigateTo(PageToken.BurnSuccessGuidePage);
             }
         }
 
@@ -300,7 +299,7 @@ namespace WindowsBootGenius.ViewModels
             // steps.
             if (SelectDevice == null)
             {
-                Navigate.NavigateTo(PageToken.DeviceDetect);
+                Navigate.NavigateTo(PageToken.RepairSolveProblemPage);
                 return;
             }
             // CurSelDevice keeps the device as it was when the button was clicked. The later
@@ -313,10 +312,11 @@ namespace WindowsBootGenius.ViewModels
             string disk_info = "";
             string format = "";
             // This sits outside the main try. DriveFormat throws for a drive that is not ready,
-            // such as an empty optical drive, so the report then carries "null" as the format.
+            // such as an empty optical drive, or one without a letter, so the report then carries
+            // "null" as the format. rootDirectory has the shape "(E:) ", so the letter is taken out.
             try
             {
-                DriveInfo diDest = new DriveInfo(selectDevice.rootDirectory);
+                DriveInfo diDest = new DriveInfo(selectDevice.rootDirectory.Substring(1, 2));
                 format = diDest.DriveFormat;
             }
             catch { format = "null"; }
@@ -439,6 +439,9 @@ namespace WindowsBootGenius.ViewModels
                 }
 
                 //check the drive which contained bootinformation maker module free space size 
+                // The work folder goes on the fixed drive with the most free space.
+                CommonVM.Instance.CurHardDiskLargestFreeSpace = DriveInfo.GetDrives().Where(d => d.DriveType == DriveType.Fixed && d.IsReady)
+                    .OrderByDescending(d => d.TotalFreeSpace).Select(d => d.Name).FirstOrDefault() ?? string.Empty;
                 var dirtempwork = Path.Combine(CommonVM.Instance.CurHardDiskLargestFreeSpace, "WBG_ISO_TSCN");
                 // Only the first character of the path is passed, as a drive letter. If
                 // CurHardDiskLargestFreeSpace is empty or has no letter, this throws, and the
@@ -457,7 +460,7 @@ namespace WindowsBootGenius.ViewModels
                     return;
                 }
 
-                Navigate.NavigateTo(PageToken.BurnStart);
+                Navigate.NavigateTo(PageToken.RepairDownloadPage);
             }
             catch (Exception ex)
             {
@@ -527,7 +530,7 @@ namespace WindowsBootGenius.ViewModels
             GA.SendGAReport(GACategory.Instruction, GAction.InstructionPopUpShow, "ViewTips");
             CommonVM.Instance.CurPageToRemember = Navigate.CurrentPageKey;
 
-            Navigate.NavigateTo(PageToken.DeviceProbSolv);
+            Navigate.NavigateTo(PageToken.RepairSolveProblemPage);
         }
 
         /// <summary>

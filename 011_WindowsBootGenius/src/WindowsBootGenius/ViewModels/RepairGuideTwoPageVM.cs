@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using TS.MvvmLight.Command;
 using TSCommon;
-using TSUI;
 using WindowsBootGenius;
 using WindowsBootGeniusShared.Helper;
 using WindowsBootGeniusShared.Helper.GA;

@@ -2,15 +2,10 @@ using System.Diagnostics;
 using System.Windows.Threading;
 using CommonRegister;
 using CommonRegister.Helpers;
-using AgentSupportCLR;
 using log4net;
-using RegisterAndLog.Json;
 using TS.MvvmLight.Command;
-using TSBurn;
 using TSCommon;
 using LanleZo;
-using WindowsBootGenius.Common;
-using WindowsBootGenius.GridModels;
 using WindowsBootGeniusShared.Helper;
 using WindowsBootGeniusShared.Helper.GA;
 using WindowsBootGeniusShared.Models;
@@ -74,7 +69,7 @@ namespace WindowsBootGenius.ViewModels
         {
             // The click is reported before navigating to the first guide page.
             GA.SendGAReport(GACategory.Repair, GAction.StartRepairClick, "", true);
-            Navigate.NavigateTo(PageToken.RepairFirstPage);
+            Navigate.NavigateTo(PageToken.RepairGuideOnePage);
         }
     }
 }

@@ -360,34 +360,6 @@ namespace WindowsBootGeniusShared.Behaviors
         
         #endregion
 
-        /// <summary>
-        /// Maps the current UI language to a short code; for example, Portuguese gives "pt-br" and
-        /// Japan gives "jp". A language not listed gives "".
-        /// </summary>
-        private static string GetLangFlag()
-        {
-            var lang = LanguageHelper.Instance.CurrentType;
-            var flag = "";
-            var langDic = new Dictionary<LanguageType, string>
-            {
-                {LanguageType.English,"en"},
-                {LanguageType.Spain,"es"},
-                {LanguageType.France,"fr"},
-                {LanguageType.Japan,"jp"},
-                {LanguageType.Chinese,"cn"},
-                {LanguageType.German,"de"},
-                {LanguageType.Portuguese,"pt-br"},
-                {LanguageType.Russian,"ru"},
-                {LanguageType.Arabic,"ar"},
-                {LanguageType.TraditionalChinese,"tw"},
-            };
-            if (langDic.ContainsKey(lang))
-            {
-                flag = langDic[lang];
-            }
-
-            return flag;
-        }
         #endregion
     }
 }

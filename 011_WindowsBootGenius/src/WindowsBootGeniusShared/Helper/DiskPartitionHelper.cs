@@ -331,7 +331,7 @@ namespace WindowsBootGeniusShared.Helper
                     // are read from the text after each '#'.
                     var currDependent = (data["Dependent"] ?? "").ToString();//C:,D:,P:
 
-                    int a = currDependent.IndexOf(@""""); int b = currDependent.IndexOf(@"""");
+                    int a = currAntecedent.IndexOf(@""""); int b = currDependent.IndexOf(@"""");
                     if (a <= 0 || b <= 0)
                     { break; }
 
@@ -575,7 +575,7 @@ namespace WindowsBootGeniusShared.Helper
             if (!Environment.Is64BitProcess && Environment.Is64BitOperatingSystem)
             {
                 var windir = Environment.GetEnvironmentVariable("windir");
-                if (string.IsNullOrEmpty(windir)) { windir = @"C:\Windows\Sysnative"; }
+                if (string.IsNullOrEmpty(windir)) { windir = @"C:\Windows"; }
                 string sysNativePath = Path.Combine(windir, "Sysnative");
                 var cd = "cd /d " + sysNativePath;
                 proc.StandardInput.WriteLine(cd);

@@ -1,7 +1,6 @@
 using NLog;
 
 using System;
-using CommonEntity;
 using WindowsBootGeniusShared.Languages;
 
 namespace WindowsBootGeniusShared.Helper

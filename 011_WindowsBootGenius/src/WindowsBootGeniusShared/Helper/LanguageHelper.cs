@@ -14,7 +14,7 @@ namespace WindowsBootGeniusShared.Helper
 {
     public partial class LanguageHelper : BindBase
     {
-        private const string _defLangeName = "en-US";
+        private const string _defLangeName = "en";
 
         private static readonly Dictionary<string, LanguageType> _lanDic = new Dictionary<string, LanguageType>()
         {
@@ -57,7 +57,7 @@ namespace WindowsBootGeniusShared.Helper
         /// </summary>
         public event EventHandler LanguageChanged;
 
-        private readonly string _languageRegKey = @"Microsoft\Windows\CurrentVersion\Uninstall";
+        private readonly string _languageRegKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
         private readonly string _languageRegPath = "{WBG_TSCN}_is1";
 
         private LanguageHelper()

@@ -1,6 +1,6 @@
-namespace PasswordAnalysis.Controls
+namespace WindowsBootGeniusShared.Controls
 {
-using PasswordAnalysis.Managers;
+using WindowsBootGeniusShared.Helper;
 
 using System;
 using System.Collections.Generic;

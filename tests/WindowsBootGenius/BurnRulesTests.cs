@@ -1,0 +1,161 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using DownloadServer;
+using IMAPI2.Interop;
+using WindowsBootGenius.Downloader;
+using WindowsBootGenius.Manager;
+using WindowsBootGenius.ViewModels;
+using WindowsBootGeniusShared.Helper;
+using WindowsBootGeniusShared.Models;
+using Xunit;
+
+namespace Tests.WindowsBootGenius
+{
+    public class BurnRulesTests
+    {
+        [Fact]
+        public void DeviceNamesAndSizesAsTheListShowsThem()
+        {
+            Assert.Equal("14.9 GB", SizeStringHelper.GetByteSizeString(16_000_000_000, true, 1, SizeUnit.Auto, true));
+            Assert.Equal("16.0 GB", SizeStringHelper.GetByteSizeString(16_000_000_000, true, 1, SizeUnit.Auto, false));
+            Assert.Equal("512.00 MB", SizeStringHelper.GetByteSizeString(512L * 1024 * 1024));
+            Assert.Equal("SanDisk Cruzer Blade", CommonHelper.SimplifyUSBName("SanDisk Cruzer Blade USB Device", "USB"));
+            Assert.Equal("Generic Flash Disk", CommonHelper.SimplifyUSBName("Generic Flash Disk", "USB"));
+        }
+
+        [Fact]
+        public void TheNextLetterIsTheFirstUnused()
+        {
+            Assert.Equal("X", DiskPartitionHelper.GetNextDiskLetter("XYZ"));
+        }
+
+        private static string[] Script(bool big, int partitions, bool force, out bool error)
+        {
+            var input = new StringWriter();
+            error = false;
+            BurnUsbHelper.Wait = ms => { };
+            BurnUsbHelper.PartitionsCount = disk => partitions;
+            BurnUsbHelper.WriteDiskpartScript(input, "E", big, "3", force, ref error);
+            return input.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        [Fact]
+        public void DiskpartScriptForSmallAndLargeSticks()
+        {
+            bool error;
+            string[] small = Script(false, 1, false, out error);
+            Assert.False(error);
+            Assert.Equal(new[] { "select disk 3", "clean", "clean", "clean", "convert mbr", "create partition primary", "RESCAN",
+                "active", "format quick override fs=fat32", "assign letter=E" }, small);
+
+            string[] large = Script(true, 2, false, out error);
+            Assert.Contains("create partition primary size=2048", large);
+            Assert.Equal(new[] { "create partition extended", "create partition logical", "format quick override fs=ntfs" }, large.Skip(10).Take(3));
+            Assert.StartsWith("assign letter=", large.Last());
+            Assert.NotEqual("assign letter=E", large.Last());
+
+            string[] none = Script(false, 0, false, out error);
+            Assert.True(error);
+            Assert.DoesNotContain("active", none);
+            Assert.Contains("active", Script(false, 0, true, out error));
+        }
+
+        [Fact]
+        public void MediaIsRewritableOrWriteOnce()
+        {
+            var cd = (BurnCDHelper)RuntimeHelpers.GetUninitializedObject(typeof(BurnCDHelper));
+            var rewritable = new[] { IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_CDRW, IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_DVDPLUSRW,
+                IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_DVDDASHRW, IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_DVDPLUSRW_DUALLAYER, IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_MAX };
+            var writeOnce = new[] { IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_CDR, IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_DVDPLUSR,
+                IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_DVDPLUSR_DUALLAYER, IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_DVDDASHR,
+                IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_DVDDASHR_DUALLAYER, IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_HDDVDR, IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_BDR };
+            foreach (IMAPI_MEDIA_PHYSICAL_TYPE type in Enum.GetValues(typeof(IMAPI_MEDIA_PHYSICAL_TYPE)))
+            {
+                Assert.Equal(rewritable.Contains(type), cd.IsRewritable(type));
+                Assert.Equal(writeOnce.Contains(type), cd.IsWriteOnce(type));
+            }
+        }
+
+        [Theory]
+        [InlineData("{\"url\":\"http://localhost/pe.iso\",\"size\":0}")]
+        [InlineData("{\"size\":10}")]
+        [InlineData("{\"url\":\"file:///c:/pe.iso\",\"size\":10}")]
+        public void ADownloadConfigNeedsAnHttpUrlAndASize(string json)
+        {
+            Assert.Throws<InvalidDataException>(() => PEDownloader.ParseConfig(json));
+        }
+
+        [Fact]
+        public void TheIsoIsDownloadedFromTheConfigTheServerGives()
+        {
+            string served = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "srv_" + Guid.NewGuid().ToString("N"))).FullName;
+            string work = Path.Combine(Path.GetTempPath(), "iso_" + Guid.NewGuid().ToString("N"));
+            byte[] iso = Enumerable.Range(0, 200_000).Select(i => (byte)i).ToArray();
+            File.WriteAllBytes(Path.Combine(served, "rescue.iso"), iso);
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            try
+            {
+                using (var server = new FileServer(served, port))
+                {
+                    server.Start();
+                    PEDownloadConfig config = PEDownloader.LoadConfig(server.Prefix + "wbg_pf.json");
+                    Assert.Equal(iso.Length, config.size);
+                    string path = PEDownloader.IsoPath(config, work);
+                    int last = -1;
+                    PEDownloader.Download(config, path, new SyncProgress(p => last = p)).GetAwaiter().GetResult();
+
+                    Assert.Equal(Path.Combine(work, "rescue.iso"), path);
+                    Assert.Equal(iso, File.ReadAllBytes(path));
+                    Assert.Equal(100, last);
+                }
+            }
+            finally
+            {
+                Directory.Delete(served, true);
+                if (Directory.Exists(work))
+                    Directory.Delete(work, true);
+            }
+        }
+
+        private class SyncProgress : IProgress<int>
+        {
+            private readonly Action<int> report;
+            public SyncProgress(Action<int> report) { this.report = report; }
+            public void Report(int value) { report(value); }
+        }
+
+        [Fact]
+        public void EachEngineResultGivesItsFailReason()
+        {
+            Assert.Equal(FailReasons.None, RepairBurnPageVM.CDFailReason((int)BurnCDErrorCode.BURNCD_ERR_SUCESS));
+            Assert.Equal(FailReasons.NoDisc, RepairBurnPageVM.CDFailReason(-1062600190));
+            Assert.Equal(FailReasons.NotWritable, RepairBurnPageVM.CDFailReason((int)BurnCDErrorCode.BURNCD_ERR_MEDIATYPE_UNKNOW));
+            Assert.Equal(FailReasons.EraseFailed, RepairBurnPageVM.CDFailReason((int)BurnCDErrorCode.BURNCD_ERR_ERASE_CD));
+            Assert.Equal(FailReasons.BurnFailed, RepairBurnPageVM.CDFailReason((int)BurnCDErrorCode.BURNCD_ERR_BURN_BOOTABLE_FAIL));
+
+            Assert.Equal(FailReasons.None, RepairBurnPageVM.UsbFailReason(1));
+            Assert.Equal(FailReasons.PartitionFailed, RepairBurnPageVM.UsbFailReason(127));
+            Assert.Equal(FailReasons.ExtractFailed, RepairBurnPageVM.UsbFailReason(38));
+            Assert.Equal(FailReasons.LicenseFailed, RepairBurnPageVM.UsbFailReason(40));
+
+            Assert.Equal(FailReasons.None, RepairBurnPageVM.RufusFailReason(0));
+            Assert.Equal(FailReasons.DeviceRemoved, RepairBurnPageVM.RufusFailReason((int)BurnUSBErrorCode.BURNUSB_ERR_INIT_RECORDER_FAIL));
+            Assert.Equal(FailReasons.BurnFailed, RepairBurnPageVM.RufusFailReason(USBDiskBurnCLR.DiskBurnManger.ENGINE_NOT_AVAILABLE));
+        }
+
+        [Fact]
+        public void AnUnmatchedUsbDeviceIsRefusedBeforeTheEngineWrites()
+        {
+            var device = new DeviceInfo { DiskIndex = 0, DeviceStrID = "null", deviceType = BootableDevice.Device_USB };
+
+            Assert.Equal((int)BurnUSBErrorCode.BURNUSB_ERR_INIT_RECORDER_FAIL, RufusBurnManager.GetInstance().RufuBurnPEToUsBDiak(device, "pe.iso"));
+        }
+    }
+}
