@@ -19,22 +19,10 @@ namespace CommonRegister.ViewModels.NewRegister
             {
                 return ViewData.ResultType;
             }
-            EnumResultType result;
-            if (string.IsNullOrWhiteSpace(ViewData.Email) || !ViewData.Email.Contains("@"))
-            {
-                result = EnumResultType.EmailError;
-            }
-            else if (string.IsNullOrWhiteSpace(ViewData.Code))
-            {
-                result = EnumResultType.VertifyCodeError;
-            }
-            else
-            {
-                RegisterResult state = WeblogMgr.Instance().Register(ViewData.Email, ViewData.Code);
-                result = state == RegisterResult.OK ? EnumResultType.Ok : EnumResultType.VertifyFailed;
-                ViewData.UserInfo = state == RegisterResult.OK ? new RegisterInfoModel { Email = ViewData.Email } : null;
-                CommonUrlAction.OnRegisterStateChanged(state);
-            }
+            RegisterResult state = WeblogMgr.Instance().Register(ViewData.Email, ViewData.Code);
+            EnumResultType result = state == RegisterResult.OK ? EnumResultType.Ok : EnumResultType.VertifyFailed;
+            ViewData.UserInfo = state == RegisterResult.OK ? new RegisterInfoModel { Email = ViewData.Email } : null;
+            CommonUrlAction.OnRegisterStateChanged(state);
             LogHelper.WriteLog(string.Format("{0} ended: {1}", operate, result));
             OnProcessEnded(operate, result);
             return result;
