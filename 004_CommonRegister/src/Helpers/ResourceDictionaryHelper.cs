@@ -51,7 +51,7 @@ namespace CommonRegister.Helpers
             {
                 if (languageResource == null)
                 {
-                    languageResource = new ResourceDictionary { Source = new Uri("/CommonRegister;component/Languages/en.xaml", UriKind.Relative) };
+                    languageResource = new ResourceDictionary { Source = new Uri("/CommonRegister;component/src/Languages/en.xaml", UriKind.Relative) };
                 }
                 return languageResource;
             }

@@ -37,6 +37,12 @@ namespace TS.MvvmLight.Command
         public RelayCommand(Action<T> execute, bool keepTargetAlive) : base(execute, keepTargetAlive)
         {
         }
+
+        /// <summary>A CommandParameter written in XAML comes as text: "2" is handed on as 2 to a RelayCommand&lt;int&gt;.</summary>
+        public override void Execute(object parameter)
+        {
+            base.Execute(parameter is IConvertible && !(parameter is T) ? Convert.ChangeType(parameter, typeof(T)) : parameter);
+        }
     }
 }
 
@@ -99,7 +105,17 @@ namespace TS.MvvmLight.Views
             if (!_pages.TryGetValue(key, out Uri page))
                 throw new ArgumentException("No page is configured for " + key, nameof(key));
             CurrentPageKey = key;
+            // Pages change only through a key: the frame keeps no back history to return to.
+            Frame.Navigated -= ClearBackHistory;
+            Frame.Navigated += ClearBackHistory;
             Frame.Navigate(page);
+        }
+
+        private void ClearBackHistory(object sender, System.Windows.Navigation.NavigationEventArgs e)
+        {
+            while (Frame.RemoveBackEntry() != null)
+            {
+            }
         }
     }
 }

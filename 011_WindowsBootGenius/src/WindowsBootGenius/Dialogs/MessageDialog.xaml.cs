@@ -105,9 +105,8 @@ namespace WindowsBootGenius.Dialogs
 
         private void OnShowUrl()
         {
-            // The text between the brackets goes to Process.Start, which opens it with its default
-            // shell handler.
-            Process.Start(text_msg_extra_dec.DecorationText);
+            // The text between the brackets is opened with its default shell handler.
+            Process.Start(new ProcessStartInfo(text_msg_extra_dec.DecorationText) { UseShellExecute = true });
         }
     }
 }

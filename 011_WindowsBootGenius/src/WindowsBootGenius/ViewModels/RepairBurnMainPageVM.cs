@@ -439,8 +439,9 @@ namespace WindowsBootGenius.ViewModels
                 }
 
                 //check the drive which contained bootinformation maker module free space size 
-                // The work folder goes on the fixed drive with the most free space.
-                CommonVM.Instance.CurHardDiskLargestFreeSpace = DriveInfo.GetDrives().Where(d => d.DriveType == DriveType.Fixed && d.IsReady)
+                // The work folder goes on the fixed drive with the most free space that is not on the device to burn.
+                CommonVM.Instance.CurHardDiskLargestFreeSpace = DriveInfo.GetDrives().Where(d => d.DriveType == DriveType.Fixed && d.IsReady
+                        && (SelectDevice.rootDirectory ?? string.Empty).IndexOf("(" + d.Name.Substring(0, 2) + ")", StringComparison.OrdinalIgnoreCase) < 0)
                     .OrderByDescending(d => d.TotalFreeSpace).Select(d => d.Name).FirstOrDefault() ?? string.Empty;
                 var dirtempwork = Path.Combine(CommonVM.Instance.CurHardDiskLargestFreeSpace, "WBG_ISO_TSCN");
                 // Only the first character of the path is passed, as a drive letter. If

@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using System.Windows;
 using TS.MvvmLight.Command;
@@ -48,7 +49,17 @@ namespace WindowsBootGenius.ViewModels
             IsBurning = true;
             DeviceInfo device = CommonVM.Instance.CurSelDevice;
             string iso = PEDownloader.IsoFile;
-            FailReasons reason = await Task.Run(() => Burn(device, iso));
+            FailReasons reason;
+            try
+            {
+                reason = await Task.Run(() => Burn(device, iso));
+            }
+            catch (Exception ex)
+            {
+                // An engine that throws (a missing native library, a recorder without a drive letter) fails the burn.
+                ld.Error(ex, "Burn of {0} failed.", device?.deviceName);
+                reason = FailReasons.BurnFailed;
+            }
             IsBurning = false;
             CommonVM.Instance.IsBurnPageNeedLoad = true;
             mainWindow?.IsdisabledControl(false, 1);
@@ -57,14 +68,14 @@ namespace WindowsBootGenius.ViewModels
             Navigate.NavigateTo(reason == FailReasons.None ? PageToken.RepairBurnSuccessPage : PageToken.RepairBurnFailPage);
         }
 
-        /// <summary>CD/DVD burns with IMAPI2; USB with the raw-write engine where it is supported, else classically.</summary>
+        /// <summary>CD/DVD burns with IMAPI2; USB with the raw-write engine where it is supported and lists the stick, else classically.</summary>
         public static FailReasons Burn(DeviceInfo device, string iso)
         {
             if (device == null)
                 return FailReasons.DeviceRemoved;
             if (device.deviceType == BootableDevice.Device_CD)
                 return CDFailReason(BurnCDHelper.GetInstance().StartBurn(device, iso, false));
-            if (CommonHelper.IsSupportRufuBurn())
+            if (CommonHelper.IsSupportRufuBurn() && device.DeviceStrID != "null")
                 return RufusFailReason(RufusBurnManager.GetInstance().RufuBurnPEToUsBDiak(device, iso));
             return UsbFailReason(BurnUsbHelper.GetInstance().StartBurn(device, iso, false));
         }

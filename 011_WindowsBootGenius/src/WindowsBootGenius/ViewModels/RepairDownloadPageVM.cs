@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading.Tasks;
+using System.Windows;
 using TS.MvvmLight.Command;
 using WindowsBootGenius.Downloader;
 using WindowsBootGeniusShared.Helper;
@@ -32,9 +33,12 @@ namespace WindowsBootGenius.ViewModels
             get { return new DelegateCommand(OnPageLoaded); }
         }
 
+        /// <summary>The left menu is locked while the ISO downloads, as it is while it burns.</summary>
         private async void OnPageLoaded()
         {
             CommonVM.Instance.CurIsoStatus = IsoStatus.Downloading;
+            MainWindowVM mainWindow = Application.Current.MainWindow.DataContext as MainWindowVM;
+            mainWindow?.IsdisabledControl(true, 1);
             try
             {
                 PEDownloadConfig config = await Task.Run(() => PEDownloader.LoadConfig(AppConfigHelper.Instance.PEDownloadConfigUrl));
@@ -43,6 +47,7 @@ namespace WindowsBootGenius.ViewModels
                 await PEDownloader.Download(config, iso, new Progress<int>(p => Progress = p));
                 PEDownloader.IsoFile = iso;
                 CommonVM.Instance.CurIsoStatus = IsoStatus.Downloaded;
+                mainWindow?.IsdisabledControl(false, 1);
                 Navigate.NavigateTo(PageToken.RepairBurnPage);
             }
             catch (Exception ex)
@@ -50,6 +55,7 @@ namespace WindowsBootGenius.ViewModels
                 ld.Error(ex, "Download of the rescue ISO failed.");
                 CommonVM.Instance.CurIsoStatus = IsoStatus.Failed;
                 CommonVM.Instance.CurFailReason = FailReasons.DownloadFailed;
+                mainWindow?.IsdisabledControl(false, 1);
                 Navigate.NavigateTo(PageToken.RepairDownloadFailPage);
             }
         }

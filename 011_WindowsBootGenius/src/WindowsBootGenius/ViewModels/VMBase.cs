@@ -1,3 +1,5 @@
+using System;
+using TS.MvvmLight.Command;
 using WindowsBootGeniusShared.Helper;
 using TS.MvvmLight.Ioc;
 using TS.MvvmLight.Views;
@@ -25,6 +27,12 @@ namespace WindowsBootGenius.ViewModels
             }
         }
 
+
+        /// <summary>Goes to the page whose PageToken name is the parameter (the guide pages' Back and Next).</summary>
+        public DelegateCommand<string> ExecuteNavigate
+        {
+            get { return new DelegateCommand<string>(page => Navigate.NavigateTo((PageToken)Enum.Parse(typeof(PageToken), page))); }
+        }
 
         public LanguageHelper Language
         {
