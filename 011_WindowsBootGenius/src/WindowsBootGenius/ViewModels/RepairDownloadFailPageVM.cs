@@ -1,18 +1,9 @@
-using TS.MvvmLight.Command;
-using WindowsBootGeniusShared.Models;
-
 namespace WindowsBootGenius.ViewModels
 {
+    /// <summary>
+    /// Try the download again, or go back to the device page (both through ExecuteNavigate).
+    /// </summary>
     public class RepairDownloadFailPageVM : VMBase
     {
-        public DelegateCommand ExecuteRetry
-        {
-            get { return new DelegateCommand(() => Navigate.NavigateTo(PageToken.RepairDownloadPage)); }
-        }
-
-        public DelegateCommand ExecuteBack
-        {
-            get { return new DelegateCommand(() => Navigate.NavigateTo(PageToken.RepairBurnMainPage)); }
-        }
     }
 }

@@ -28,7 +28,7 @@ namespace WindowsBootGenius.ViewModels
         }
 
 
-        /// <summary>Goes to the page whose PageToken name is the parameter (the guide pages' Back and Next).</summary>
+        /// <summary>Goes to the page whose PageToken name is the parameter: the pages' fixed Back, Next and Try again.</summary>
         public DelegateCommand<string> ExecuteNavigate
         {
             get { return new DelegateCommand<string>(page => Navigate.NavigateTo((PageToken)Enum.Parse(typeof(PageToken), page))); }
