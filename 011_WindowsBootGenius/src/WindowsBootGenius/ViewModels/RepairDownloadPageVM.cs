@@ -39,6 +39,7 @@ namespace WindowsBootGenius.ViewModels
             CommonVM.Instance.CurIsoStatus = IsoStatus.Downloading;
             MainWindowVM mainWindow = Application.Current.MainWindow.DataContext as MainWindowVM;
             mainWindow?.IsdisabledControl(true, 1);
+            PageToken next = PageToken.RepairBurnPage;
             try
             {
                 PEDownloadConfig config = await Task.Run(() => PEDownloader.LoadConfig(AppConfigHelper.Instance.PEDownloadConfigUrl));
@@ -47,17 +48,16 @@ namespace WindowsBootGenius.ViewModels
                 await PEDownloader.Download(config, iso, new Progress<int>(p => Progress = p));
                 PEDownloader.IsoFile = iso;
                 CommonVM.Instance.CurIsoStatus = IsoStatus.Downloaded;
-                mainWindow?.IsdisabledControl(false, 1);
-                Navigate.NavigateTo(PageToken.RepairBurnPage);
             }
             catch (Exception ex)
             {
                 ld.Error(ex, "Download of the rescue ISO failed.");
                 CommonVM.Instance.CurIsoStatus = IsoStatus.Failed;
                 CommonVM.Instance.CurFailReason = FailReasons.DownloadFailed;
-                mainWindow?.IsdisabledControl(false, 1);
-                Navigate.NavigateTo(PageToken.RepairDownloadFailPage);
+                next = PageToken.RepairDownloadFailPage;
             }
+            mainWindow?.IsdisabledControl(false, 1);
+            Navigate.NavigateTo(next);
         }
     }
 }
