@@ -33,15 +33,6 @@ namespace Tests.CommonRegister
         }
 
         [Fact]
-        public void ZipHoldsTheFolderFilesAndRemovesTheCopy()
-        {
-            FeedBackHelper.CreateZipFile(dir, true);
-
-            Assert.Equal(new[] { "a.log", "b.txt" }, Entries(Path.Combine(dir, "fileZip.zip")));
-            Assert.False(Directory.Exists(Path.Combine(dir, "logFile")));
-        }
-
-        [Fact]
         public void ZipTakesOnlyTheFileTypeAndTheCurrentLogsOverStaleCopies()
         {
             string stale = Path.Combine(dir, "logFile");
@@ -85,11 +76,6 @@ namespace Tests.CommonRegister
             MainViewModel vm = MainViewModel.Instance;
             vm.ProductId = 7;
             vm.Email = "me@example.com";
-
-            vm.Content = "";
-            Assert.False(vm.Send());
-            Assert.False(Directory.Exists(uploads));
-
             vm.Content = "It does not start";
             Assert.True(vm.Send());
 

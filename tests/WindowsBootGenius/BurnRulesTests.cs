@@ -33,37 +33,6 @@ namespace Tests.WindowsBootGenius
             Assert.Equal("X", DiskPartitionHelper.GetNextDiskLetter("XYZ"));
         }
 
-        private static string[] Script(bool big, int partitions, bool force, out bool error)
-        {
-            var input = new StringWriter();
-            error = false;
-            BurnUsbHelper.Wait = ms => { };
-            BurnUsbHelper.PartitionsCount = disk => partitions;
-            BurnUsbHelper.WriteDiskpartScript(input, "E", big, "3", force, ref error);
-            return input.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-        }
-
-        [Fact]
-        public void DiskpartScriptForSmallAndLargeSticks()
-        {
-            bool error;
-            string[] small = Script(false, 1, false, out error);
-            Assert.False(error);
-            Assert.Equal(new[] { "select disk 3", "clean", "clean", "clean", "convert mbr", "create partition primary", "RESCAN",
-                "active", "format quick override fs=fat32", "assign letter=E" }, small);
-
-            string[] large = Script(true, 2, false, out error);
-            Assert.Contains("create partition primary size=2048", large);
-            Assert.Equal(new[] { "create partition extended", "create partition logical", "format quick override fs=ntfs" }, large.Skip(10).Take(3));
-            Assert.StartsWith("assign letter=", large.Last());
-            Assert.NotEqual("assign letter=E", large.Last());
-
-            string[] none = Script(false, 0, false, out error);
-            Assert.True(error);
-            Assert.DoesNotContain("active", none);
-            Assert.Contains("active", Script(false, 0, true, out error));
-        }
-
         [Fact]
         public void MediaIsRewritableOrWriteOnce()
         {

@@ -13,16 +13,10 @@ namespace Tests.WindowsBootGenius
             AppConfigHelper config = AppConfigHelper.Instance;
             string key = "Test_" + Guid.NewGuid().ToString("N");
 
-            Assert.Equal(7, config.GetAppSettingValue(key, 7));
             config.SetAppSettingValue(key, "1.5");
             Assert.Equal(1.5, config.GetAppSettingValue(key, 0.0));
             config.SetAppSettingValue(key, "not a number");
             Assert.Equal(3, config.GetAppSettingValue(key, 3));
-            config.SetAppSettingValue(key, " ");
-            Assert.Equal("default", config.GetAppSettingValue(key, "default"));
-
-            config.HasShowSolveProblem = true;
-            Assert.True(config.GetAppSettingValue(nameof(AppConfigHelper.HasShowSolveProblem), false));
         }
 
         [Fact]

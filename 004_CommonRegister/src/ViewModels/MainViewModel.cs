@@ -47,11 +47,6 @@ namespace CommonRegister.ViewModels
         /// </summary>
         public bool Send()
         {
-            if (string.IsNullOrWhiteSpace(Content))
-            {
-                Message = "Please describe the problem.";
-                return false;
-            }
             string zipFile = string.Empty;
             string logDir = CommonUrlAction.CompressLog?.Invoke();
             if (!string.IsNullOrEmpty(logDir) && Directory.Exists(logDir))

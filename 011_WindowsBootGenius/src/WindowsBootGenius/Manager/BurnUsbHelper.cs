@@ -292,7 +292,84 @@ namespace WindowsBootGenius.Manager
                 myProcess.StartInfo.RedirectStandardOutput = true;
                 myProcess.StartInfo.RedirectStandardInput = true;
                 myProcess.Start();
-                WriteDiskpartScript(myProcess.StandardInput, strTargetDisk, bBigStorage, diskIndex, bForce, ref error);
+                myProcess.StandardInput.WriteLine("select disk " + diskIndex);
+                myProcess.StandardInput.WriteLine("clean");
+                // The commands are written to diskpart's standard input without waiting for
+                // replies. The sleeps only delay later writes so diskpart has time to work through
+                // the earlier ones.
+                Thread.Sleep(500);
+                myProcess.StandardInput.WriteLine("clean");
+                Thread.Sleep(500);
+                myProcess.StandardInput.WriteLine("clean");
+                myProcess.StandardInput.WriteLine("convert mbr");
+                Thread.Sleep(500);
+                // Sizes are in MB. Without bBigStorage, the primary partition takes the whole
+                // disk.
+                myProcess.StandardInput.WriteLine("create partition primary" + (bBigStorage ? " size=2048" : ""));
+                myProcess.StandardInput.WriteLine("RESCAN");
+                // The partition count is read through a separate query, not from diskpart's
+                // output, so the 15 s wait gives diskpart time to create the partition first. If
+                // none is seen, there is one more check after another 30 s.
+                Thread.Sleep(15000);
+                var cParPri = DiskPartitionHelper.GetPartitionsCount(diskIndex);
+                if (cParPri <= 0)
+                {
+                    Thread.Sleep(30000);
+                    cParPri = DiskPartitionHelper.GetPartitionsCount(diskIndex);
+                }
+
+                // bForce skips the check, so active, format and assign are sent even when no
+                // partition was counted.
+                if (bForce || cParPri > 0)
+                {
+                    myProcess.StandardInput.WriteLine("active");
+                    Thread.Sleep(500);
+                    // "override" makes diskpart force the volume to dismount before formatting.
+                    myProcess.StandardInput.WriteLine("format quick override fs=fat32");
+                    Thread.Sleep(500);
+                    // diskpart takes the letter alone, which is why the caller passes only the
+                    // first character.
+                    myProcess.StandardInput.WriteLine("assign letter=" + strTargetDisk);
+                }
+                else
+                {
+                    error = true;
+                    logger.Error("create partition primary failed: " + cParPri);
+                }
+
+                if (bBigStorage)
+                {
+                    Thread.Sleep(500);
+                    myProcess.StandardInput.WriteLine("create partition extended");
+
+                    Thread.Sleep(10000);
+                    myProcess.StandardInput.WriteLine("create partition logical");
+
+                    Thread.Sleep(10000);
+                    // The extended and logical partitions fill the rest of the disk. The second
+                    // partition is confirmed only when more than one partition is counted.
+                    cParPri = DiskPartitionHelper.GetPartitionsCount(diskIndex);
+                    if (bForce || cParPri > 1)
+                    {
+                        myProcess.StandardInput.WriteLine("format quick override fs=ntfs");
+
+                        Thread.Sleep(500);
+                        // The primary partition's letter is removed from the candidates so the
+                        // NTFS volume cannot be given the same one. For example, "e" leaves
+                        // "CDFGH…Z".
+                        var strTempDisk =
+                            "CDEFGHIJKLMNOPQRSTUVWXYZ".Replace(strTargetDisk.ToUpper(), string.Empty);
+                        var strNextDisk = DiskPartitionHelper.GetNextDiskLetter(strTempDisk);
+                        logger.Info("nextDisk letter is " + strNextDisk);
+                        myProcess.StandardInput.WriteLine("assign letter=" + strNextDisk);
+                    }
+                    else
+                    {
+                        // Only logged. error stays false, so the caller still goes on with the
+                        // FAT32 partition.
+                        logger.Error("create partition extended failed: " + cParPri);
+                    }
+                }
 
                 myProcess.StandardInput.WriteLine("exit");
                 var myStreamReader = myProcess.StandardOutput;
@@ -312,99 +389,6 @@ namespace WindowsBootGenius.Manager
 
             if (error) return 2;
             return 0;
-        }
-
-        /// <summary>
-        /// The waits and the partition count of the diskpart script; they are replaced only to follow the
-        /// script without a disk.
-        /// </summary>
-        internal static Action<int> Wait = Thread.Sleep;
-        internal static Func<string, int> PartitionsCount = DiskPartitionHelper.GetPartitionsCount;
-
-        /// <summary>
-        /// Writes the diskpart script to its standard input; error is set when the primary partition is not
-        /// found without bForce.
-        /// </summary>
-        internal static void WriteDiskpartScript(TextWriter input, string strTargetDisk, bool bBigStorage, string diskIndex, bool bForce, ref bool error)
-        {
-            input.WriteLine("select disk " + diskIndex);
-            input.WriteLine("clean");
-            // The commands are written to diskpart's standard input without waiting for
-            // replies. The sleeps only delay later writes so diskpart has time to work through
-            // the earlier ones.
-            Wait(500);
-            input.WriteLine("clean");
-            Wait(500);
-            input.WriteLine("clean");
-            input.WriteLine("convert mbr");
-            Wait(500);
-            // Sizes are in MB. Without bBigStorage, the primary partition takes the whole
-            // disk.
-            input.WriteLine("create partition primary" + (bBigStorage ? " size=2048" : ""));
-            input.WriteLine("RESCAN");
-            // The partition count is read through a separate query, not from diskpart's
-            // output, so the 15 s wait gives diskpart time to create the partition first. If
-            // none is seen, there is one more check after another 30 s.
-            Wait(15000);
-            var cParPri = PartitionsCount(diskIndex);
-            if (cParPri <= 0)
-            {
-                Wait(30000);
-                cParPri = PartitionsCount(diskIndex);
-            }
-
-            // bForce skips the check, so active, format and assign are sent even when no
-            // partition was counted.
-            if (bForce || cParPri > 0)
-            {
-                input.WriteLine("active");
-                Wait(500);
-                // "override" makes diskpart force the volume to dismount before formatting.
-                input.WriteLine("format quick override fs=fat32");
-                Wait(500);
-                // diskpart takes the letter alone, which is why the caller passes only the
-                // first character.
-                input.WriteLine("assign letter=" + strTargetDisk);
-            }
-            else
-            {
-                error = true;
-                logger.Error("create partition primary failed: " + cParPri);
-            }
-
-            if (bBigStorage)
-            {
-                Wait(500);
-                input.WriteLine("create partition extended");
-
-                Wait(10000);
-                input.WriteLine("create partition logical");
-
-                Wait(10000);
-                // The extended and logical partitions fill the rest of the disk. The second
-                // partition is confirmed only when more than one partition is counted.
-                cParPri = PartitionsCount(diskIndex);
-                if (bForce || cParPri > 1)
-                {
-                    input.WriteLine("format quick override fs=ntfs");
-
-                    Wait(500);
-                    // The primary partition's letter is removed from the candidates so the
-                    // NTFS volume cannot be given the same one. For example, "e" leaves
-                    // "CDFGH…Z".
-                    var strTempDisk =
-                        "CDEFGHIJKLMNOPQRSTUVWXYZ".Replace(strTargetDisk.ToUpper(), string.Empty);
-                    var strNextDisk = DiskPartitionHelper.GetNextDiskLetter(strTempDisk);
-                    logger.Info("nextDisk letter is " + strNextDisk);
-                    input.WriteLine("assign letter=" + strNextDisk);
-                }
-                else
-                {
-                    // Only logged. error stays false, so the caller still goes on with the
-                    // FAT32 partition.
-                    logger.Error("create partition extended failed: " + cParPri);
-                }
-            }
         }
     }
 }

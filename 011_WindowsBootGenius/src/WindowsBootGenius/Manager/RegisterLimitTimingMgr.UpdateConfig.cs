@@ -8,7 +8,7 @@ namespace WindowsBootGenius.Manager
     public partial class RegisterLimitTimingMgr
     {
         /// <summary>
-        /// Loads the trial config; a missing or unreadable file leaves no config, so no dialog is shown.
+        /// Loads the trial config; a missing or unreadable file leaves no config, which counts as not loaded.
         /// </summary>
         public void UpdateConfig(string path)
         {

@@ -75,7 +75,7 @@ namespace WindowsBootGenius.Manager
                 if (success)
                 {
                     UpdateConfig(_defaultJson);
-                    _isFailGetJsonFlag = false;
+                    _isFailGetJsonFlag = GetRegisterDialogInfo == null;
                 }
                 else
                 {
