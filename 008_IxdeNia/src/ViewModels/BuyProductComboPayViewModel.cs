@@ -11,6 +11,7 @@ using IxdeNia.Helpers;
 using IxdeNia.Helpers.Context;
 using IxdeNia.Models;
 using IxdeNia.Services;
+using LanleZo.Helpers.Context;
 
 #endregion
 
@@ -402,6 +403,7 @@ namespace IxdeNia.ViewModels
                 // The token is cleared first. If loading the cart throws before it is set again,
                 // polling stays idle instead of querying an old order.
                 _orderToken = "";
+                payment = payment ?? new List<PaymentMethod>();
                 ToBePaidPrice = data.Amount;
                 BuyProductName = data.GoodsName;
                 ImageQRCode = CreateQRCodeBtye(data.Body);
@@ -494,9 +496,11 @@ namespace IxdeNia.ViewModels
                 // Only one expiry timer may live at a time. The previous one is aborted before a
                 // new one starts, so a refresh restarts the five-minute window instead of adding a
                 // second one.
-                flushQRCode?.Abort();
+                EndThread(ref flushQRCode);
                 flushQRCode = new Thread(() =>
                 {
+                  try
+                  {
                     AidedBase.LogProt?.Info("QRCodeOverdueThread Init");
                     // 300000 ms is five minutes. After it passes, the QR code is masked and order
                     // polling stops, and the user must refresh to get a new code.
@@ -512,6 +516,11 @@ namespace IxdeNia.ViewModels
                     // and simply ends after the mask is shown.
                     DestroyTimerResource();
                     IsQRCodeMaskShow = true;
+                  }
+                  catch (ThreadInterruptedException)
+                  {
+                      // Ended by EndThread: the page closed, went back, was paid or refreshed.
+                  }
                 });
                 flushQRCode.Start();
             }
@@ -577,13 +586,15 @@ namespace IxdeNia.ViewModels
                 timeoutWatcher.Start();
                 // Any previous polling thread is aborted before the new one is created, which
                 // keeps a single poller per dialog.
-                pillingOrderThread?.Abort();
+                EndThread(ref pillingOrderThread);
                 pillingOrderThread = new Thread(() =>
                 {
+                  try
+                  {
                     // Elapsed.Minutes is the minutes component of the elapsed span, so the loop
-                    // keeps running until six whole minutes have passed. It also ends once
-                    // timeoutWatcher is stopped, because Elapsed no longer grows.
-                    while (timeoutWatcher.Elapsed.Minutes <= 5)
+                    // keeps running until six whole minutes have passed, unless EndThread has
+                    // taken this thread off the page first.
+                    while (pillingOrderThread == Thread.CurrentThread && timeoutWatcher.Elapsed.Minutes <= 5)
                     {
                         // While no token is set, polling idles once per second and makes no
                         // request.
@@ -611,45 +622,41 @@ namespace IxdeNia.ViewModels
                             }
                             if (codeStr == "1004")
                             {
-                                flushQRCode?.Abort();
+                                EndThread(ref flushQRCode);
                                 timeoutWatcher?.Stop();
                                 CurrentModeType = ToastType.OrderFailedFeedBack;
-                                // Aborting this thread from inside itself raises
-                                // ThreadAbortException here. The continue is never reached, so the
-                                // loop ends at this point.
-                                pillingOrderThread?.Abort();
+                                // Ending this thread from inside itself takes it off the page, so
+                                // the loop ends at the continue.
+                                EndThread(ref pillingOrderThread);
                                 continue;
                             }
-                            if (codeStr == "200" &&
-                                PayYesOrderDetailSever._orderInformation != null)
+                            // The order is kept here: the next lookup clears the static one.
+                            var order = PayYesOrderDetailSever._orderInformation;
+                            if (codeStr == "200" && order != null)
                             {
                                 AidedBase.LogProt?.Info("order datail:" +
-                                                        PayYesOrderDetailSever._orderInformation?.CustomOid);
+                                                        order.CustomOid);
                                 // Success handling is marshalled to the UI thread, because closing
-                                // ThisWin and opening the order dialog need the dispatcher. The
-                                // polling thread keeps looping meanwhile and may post this block
-                                // more than once before the abort on the UI thread takes effect.
+                                // ThisWin and opening the order dialog need the dispatcher. Polling
+                                // ends here, so the block is posted once.
                                 Task.Run(() =>
                                     {
                                         Application.Current.Dispatcher.Invoke(() =>
                                         {
                                             GAHelpers.GAPaymentSuccessful();
                                             GAHelpers.GAPayGoodsInfo(AidedBase.HttpComboGA);
-                                            GAHelpers.GAPaymentMethodOfSuc(PayYesOrderDetailSever._orderInformation?.PlatformType == 1
+                                            GAHelpers.GAPaymentMethodOfSuc(order.PlatformType == 1
                                                 ? "WeChatPay" : "Alipay");
                                             GAHelpers.GAPaySucTime(dateTime);
-                                            flushQRCode?.Abort();
+                                            EndThread(ref flushQRCode);
                                             timeoutWatcher?.Stop();
                                             ThisWin?.Close();
-                                            // The abort comes after ThisWin is closed and after
-                                            // the timing and analytics calls. This keeps those
-                                            // steps from being skipped if the abort throws on the
-                                            // calling side.
-                                            pillingOrderThread?.Abort();
-                                            ZendeDorBaseHelper.ShowPayOrderInformationDialog(PayYesOrderDetailSever._orderInformation);
+                                            EndThread(ref pillingOrderThread);
+                                            ZendeDorBaseHelper.ShowPayOrderInformationDialog(order);
                                         });
                                     }
                                 );
+                                break;
                             }
                         }
                         else
@@ -658,6 +665,11 @@ namespace IxdeNia.ViewModels
                             Thread.Sleep(1000);
                         }
                     }
+                  }
+                  catch (ThreadInterruptedException)
+                  {
+                      // Ended by EndThread while waiting.
+                  }
                 });
                 pillingOrderThread.Start();
             }
@@ -676,8 +688,8 @@ namespace IxdeNia.ViewModels
             try
             {
                 AidedBase.LogProt?.Info("DestroyResource Start");
-                flushQRCode?.Abort();
-                pillingOrderThread?.Abort();
+                EndThread(ref flushQRCode);
+                EndThread(ref pillingOrderThread);
                 timeoutWatcher?.Stop();
             }
             catch (Exception exception)
@@ -694,7 +706,7 @@ namespace IxdeNia.ViewModels
             try
             {
                 AidedBase.LogProt?.Info("DestroyTimerResource Start");
-                pillingOrderThread?.Abort();
+                EndThread(ref pillingOrderThread);
                 timeoutWatcher?.Stop();
             }
             catch (Exception exception)
@@ -703,6 +715,16 @@ namespace IxdeNia.ViewModels
             }
         }
 
+
+        /// <summary>
+        ///     Ends a page thread (Thread.Abort throws on this framework): the thread is taken off
+        ///     the page, which its loop checks, and woken from its wait.
+        /// </summary>
+        private static void EndThread(ref Thread thread)
+        {
+            thread?.Interrupt();
+            thread = null;
+        }
 
         /// <summary>
         ///     获取支付方式文字

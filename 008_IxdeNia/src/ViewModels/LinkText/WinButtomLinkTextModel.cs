@@ -2,16 +2,16 @@ using System.Windows;
 
 namespace IxdeNia.ViewModels.LinkText
 {
-    public class WinButtomLinkTextModel : Helpers.Context.ContextBase
+    public class WinButtomLinkTextModel : LanleZo.Helpers.Context.ContextBase
     {
         /// <summary>
         /// A new command object is built on every read of this property.
         /// </summary>
-        public Helpers.Context.RelayCommand WinFeedBack
+        public LanleZo.Helpers.Context.RelayCommand WinFeedBack
         {
             get
             {
-                return new Helpers.Context.RelayCommand(() =>
+                return new LanleZo.Helpers.Context.RelayCommand(() =>
                 {
                     Helpers.TSChinesePurchaseInitHelper.FeedBack();
 
@@ -21,11 +21,11 @@ namespace IxdeNia.ViewModels.LinkText
         /// <summary>
         /// Like the feedback command, each read builds a new command.
         /// </summary>
-        public Helpers.Context.RelayCommand WinJumpWebBuy
+        public LanleZo.Helpers.Context.RelayCommand WinJumpWebBuy
         {
             get
             {
-                return new Helpers.Context.RelayCommand(() =>
+                return new LanleZo.Helpers.Context.RelayCommand(() =>
                 {
                     Helpers.TSChinesePurchaseInitHelper.JumpWebBuy();
 

@@ -1,6 +1,6 @@
 namespace IxdeNia.ViewModels.LinkText
 {
-    public class WinMessageFormModel: Helpers.Context.ContextBase
+    public class WinMessageFormModel: LanleZo.Helpers.Context.ContextBase
     {
         /// <summary>
         /// Default template, replaced by the constructor argument.

@@ -1,15 +1,15 @@
 namespace IxdeNia.ViewModels.LinkText
 {
-    public class WinUserProtocolTextModel : Helpers.Context.ContextBase
+    public class WinUserProtocolTextModel : LanleZo.Helpers.Context.ContextBase
     {
         /// <summary>
         /// A new command object is built on every read.
         /// </summary>
-        public Helpers.Context.RelayCommand PrivacyPolicyWeb
+        public LanleZo.Helpers.Context.RelayCommand PrivacyPolicyWeb
         {
             get
             {
-                return new Helpers.Context.RelayCommand(() =>
+                return new LanleZo.Helpers.Context.RelayCommand(() =>
                 {
                     Helpers.TSChinesePurchaseInitHelper.PrivacyPolicy();
 
@@ -19,11 +19,11 @@ namespace IxdeNia.ViewModels.LinkText
         /// <summary>
         /// Each read of this property creates a fresh command.
         /// </summary>
-        public Helpers.Context.RelayCommand UserAgreementWeb
+        public LanleZo.Helpers.Context.RelayCommand UserAgreementWeb
         {
             get
             {
-                return new Helpers.Context.RelayCommand(() =>
+                return new LanleZo.Helpers.Context.RelayCommand(() =>
                 {
                     Helpers.TSChinesePurchaseInitHelper.UserAgreement();
 
