@@ -1,3 +1,4 @@
+// Stand-in for the purchase analytics (GA): analytics is not rebuilt, each event is written to the log.
 using System;
 
 namespace IxdeNia.Helpers.Context
