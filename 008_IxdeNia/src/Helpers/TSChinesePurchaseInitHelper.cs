@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Diagnostics;
+using System.Globalization;
 using CommonRegister.Helpers;
 using IxdeNia.Helpers.Context;
 
@@ -16,7 +17,7 @@ namespace IxdeNia.Helpers
         {
             try
             {
-                FeedBackHelper.ShowFeedBackWin(null, AidedBase.ProductMinPid);
+                FeedBackHelper.ShowFeedBackWin(CultureInfo.CurrentUICulture, AidedBase.ProductMinPid);
             }
             catch (Exception ex)
             {
