@@ -21,6 +21,16 @@ namespace MigrationBaseLibrary
         SET_ONLINE_DISK,
         REPAIR_BCD,
         SET_GUID,
+        PrepareDistribution,
+        ClearTargetDisk,
+        InitPartition,
+        InitOsParition,
+        CreateHelperSSD,
+        CopyData,
+        DeleteHelperSSD,
+        ClearSourceSysInfo,
+        InstallBootLoader,
+        Finish,
     }
 
     public enum MigrationStartInfo
@@ -42,6 +52,14 @@ namespace MigrationBaseLibrary
         ASSIGN_LETTER_ERR,
         BCD_REPAIR_ERR,
         USER_STOP,
+        SourceDiskIsSame,
+        TargetDiskInCorrect,
+        CopySizeExceed,
+        TargetDiskSizeLack,
+        TargetDiskNotInit,
+        DiskPartitionError,
+        InstallRowStartCodeFailed,
+        InstallBootLoaderFailed,
     }
     #endregion
 }

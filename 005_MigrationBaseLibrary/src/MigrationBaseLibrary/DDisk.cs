@@ -16,8 +16,8 @@ namespace MigrationBaseLibrary
     }
 
     /// <summary>
-    /// Members count up from UNKNOWN = 0 with no gaps, so inserting a member shifts every later
-    /// value.
+    /// The values are the Windows STORAGE_BUS_TYPE numbers (UNKNOWN = 0 up to MAX = 20, then
+    /// MAXRESERVED = 0x7F), so inserting a member shifts every later value.
     /// </summary>
     public enum InterfaceType
     {
@@ -35,8 +35,14 @@ namespace MigrationBaseLibrary
         SATA,
         SD,
         MMC,
+        VIRTUAL,
+        FILE_BACKED_VIRTUAL,
+        SPACES,
+        NVME,
+        SCM,
+        UFS,
         MAX,
-        FILE_BACKED_VIRTUAL
+        MAXRESERVED = 0x7F,
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using AppService.RoundKeyClient;
 using MigrationBaseLibrary;
 using SystemMigrationPlugin.Enums;
 using SystemMigrationPlugin.Models;
@@ -6,12 +5,12 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using TS.MvvmLight.Ioc;
 using TS.Base;
 using TS.UI.Controls;
 using System.Windows;
 using SystemMigrationPlugin.Dialogs;
-using AppService.Log;
 
 
 
@@ -54,7 +53,7 @@ namespace SystemMigrationPlugin.Helper
         /// <summary>
         /// 获取磁盘分区信息
         /// </summary>
-        public ObservableCollection<SingleDiskInfo> GetDiskInformation()
+        public ObservableCollection<SingleDiskInfo> GetDiskInformation(int retries = 3)
         {
             // Returns null when the library call fails or throws.
             lock (_lock)
@@ -68,11 +67,12 @@ namespace SystemMigrationPlugin.Helper
                         bool isNeedAgain = false;
                         var diskInfos = ConvertDiskInfo(baseDiskInfos, ref isNeedAgain);
                         // An incomplete snapshot yields an empty list and sets isNeedAgain, so the
-                        // read repeats until a complete one arrives. C# locks are re-entrant, so
-                        // the nested call does not block on _lock.
-                        if (isNeedAgain)
+                        // read repeats, half a second apart, at most `retries` more times. C# locks
+                        // are re-entrant, so the nested call does not block on _lock.
+                        if (isNeedAgain && retries > 0)
                         {
-                            diskInfos = GetDiskInformation();
+                            Thread.Sleep(500);
+                            diskInfos = GetDiskInformation(retries - 1);
                         }
                         return diskInfos;
                     }
@@ -112,10 +112,13 @@ namespace SystemMigrationPlugin.Helper
 
                     if (systemMigrationInterface.GetDiskInfomation(ref baseDiskInfos))
                     {
-                        // The flag doubles as ConvertDiskInfo's retry output and is overwritten on
-                        // the next line. An incomplete snapshot is not retried here and comes back
-                        // as an empty list.
-                        var diskInfos = ConvertDiskInfo(baseDiskInfos, ref isCanRefresh);
+                        // An incomplete snapshot is read again the way GetDiskInformation reads it.
+                        bool isNeedAgain = false;
+                        var diskInfos = ConvertDiskInfo(baseDiskInfos, ref isNeedAgain);
+                        if (isNeedAgain)
+                        {
+                            diskInfos = GetDiskInformation() ?? diskInfos;
+                        }
                         isCanRefresh = true;
                         CommInterfaceHelper.logBase.Info($"RefreshDiskInformation end  isCanRefresh{isCanRefresh}");
                         return diskInfos;
@@ -298,13 +301,13 @@ namespace SystemMigrationPlugin.Helper
                         // Values without a case leave DiskType at its default.
                         switch (diskInfo.disk_type)
                         {
-                            case DisksType.GPT:
+                            case DisksType.Disk_GPT:
                                 singleDiskInfo.DiskType = DiskType.GPT;
                                 break;
-                            case DisksType.MBR:
+                            case DisksType.Disk_MBR:
                                 singleDiskInfo.DiskType = DiskType.MBR;
                                 break;
-                            case DisksType.RAW:
+                            case DisksType.Disk_RAW:
                                 singleDiskInfo.DiskType = DiskType.RAW;
                                 break;
                             default:
@@ -325,7 +328,7 @@ namespace SystemMigrationPlugin.Helper
                             case MigrationBaseLibrary.InterfaceType.ATA:
                                 singleDiskInfo.DiskInterfaceType = Enums.InterfaceType.ATA;
                                 break;
-                            case MigrationBaseLibrary.InterfaceType.T1394:
+                            case MigrationBaseLibrary.InterfaceType.IEEE_1394:
                                 singleDiskInfo.DiskInterfaceType = Enums.InterfaceType.T1394;
                                 break;
                             case MigrationBaseLibrary.InterfaceType.SSA:
@@ -340,7 +343,7 @@ namespace SystemMigrationPlugin.Helper
                             case MigrationBaseLibrary.InterfaceType.RAID:
                                 singleDiskInfo.DiskInterfaceType = Enums.InterfaceType.RAID;
                                 break;
-                            case MigrationBaseLibrary.InterfaceType.ISCSI:
+                            case MigrationBaseLibrary.InterfaceType.iSCSI:
                                 singleDiskInfo.DiskInterfaceType = Enums.InterfaceType.ISCSI;
                                 break;
                             case MigrationBaseLibrary.InterfaceType.SAS:
@@ -358,7 +361,7 @@ namespace SystemMigrationPlugin.Helper
                             case MigrationBaseLibrary.InterfaceType.VIRTUAL:
                                 singleDiskInfo.DiskInterfaceType = Enums.InterfaceType.VIRTUAL;
                                 break;
-                            case MigrationBaseLibrary.InterfaceType.FILEBACKEDVIRTUAL:
+                            case MigrationBaseLibrary.InterfaceType.FILE_BACKED_VIRTUAL:
                                 singleDiskInfo.DiskInterfaceType = Enums.InterfaceType.FILEBACKEDVIRTUAL;
                                 break;
                             case MigrationBaseLibrary.InterfaceType.SPACES:
@@ -388,23 +391,23 @@ namespace SystemMigrationPlugin.Helper
                             var singlePartitionInfo = new SinglePartitionInfo();
                             singlePartitionInfo.PartitionName = partition.volume_name.ToString();
                             singlePartitionInfo.IsSystemPartition = partition.is_system_volume;
-                            // VT_UNALLOCATED maps to LOST. Types without a case keep the default
+                            // The library's LOST (unallocated) maps to LOST. Types without a case keep the default
                             // PartitionType.
                             switch (partition.volume_type)
                             {
-                                case MigrationBaseLibrary.PartitionType.VT_UNKNOWII:
+                                case MigrationBaseLibrary.PartitionType.UNKNOWN:
                                     singlePartitionInfo.PartitionType = Enums.PartitionType.UNKNOWN;
                                     break;
-                                case MigrationBaseLibrary.PartitionType.VT_EXIST:
+                                case MigrationBaseLibrary.PartitionType.EXIST:
                                     singlePartitionInfo.PartitionType = Enums.PartitionType.EXIST;
                                     break;
-                                case MigrationBaseLibrary.PartitionType.VT_ESP:
+                                case MigrationBaseLibrary.PartitionType.ESP:
                                     singlePartitionInfo.PartitionType = Enums.PartitionType.ESP;
                                     break;
-                                case MigrationBaseLibrary.PartitionType.VT_MSR:
+                                case MigrationBaseLibrary.PartitionType.MSR:
                                     singlePartitionInfo.PartitionType = Enums.PartitionType.MSR;
                                     break;
-                                case MigrationBaseLibrary.PartitionType.VT_UNALLOCATED:
+                                case MigrationBaseLibrary.PartitionType.LOST:
                                     singlePartitionInfo.PartitionType = Enums.PartitionType.LOST;
                                     break;
 

@@ -11,7 +11,6 @@ using TS.MvvmLight.Command;
 using TS.MvvmLight.Ioc;
 using TS.MvvmLight;
 using TS.MvvmLight.Views;
-using SystemMigrationPlugin.Common;
 using static AppService.Component.Components;
 
 namespace SystemMigrationPlugin.ViewModels
@@ -144,6 +143,8 @@ namespace SystemMigrationPlugin.ViewModels
                         DiskInterfaceType = diskInfo.DiskInterfaceType,
                         IsBasicDisk = diskInfo.IsBasicDisk,
                         DiskIndex = diskInfo.DiskIndex,
+                        DiskIndexStr = diskInfo.DiskIndexStr,
+                        IsCanMigrated = diskInfo.IsCanMigrated,
                         DiskName = diskInfo.DiskName,
                         DiskCapacity = diskInfo.DiskCapacity,
                         DiskTotalSize = diskInfo.DiskTotalSize,

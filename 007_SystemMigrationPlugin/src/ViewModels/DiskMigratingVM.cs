@@ -13,7 +13,7 @@ namespace SystemMigrationPlugin.ViewModels
     using AppService.Component;
     using AppService.Core;
     using MigrationBaseLibrary;
-    using SharedResouce;
+    using GAEnum = SharedResouce.GAEnum;
     using SystemMigrationPlugin.Dialogs;
     using SystemMigrationPlugin.Enums;
     using SystemMigrationPlugin.Helper;
@@ -394,21 +394,22 @@ namespace SystemMigrationPlugin.ViewModels
             // is handled back on the UI thread.
             Task.Factory.StartNew(() =>
             {
-                MigrationStartInfo startInfo = MigrationStartInfo.None;
+                MigrationStartInfo startInfo = MigrationStartInfo.NOMAL;
                 // True for any mix of SATA and NVME on both sides, for example a SATA source with
                 // an NVME target. Any other interface on either disk makes it false.
-                var is4KTo512 = (sourceDiskInfo.DiskInterfaceType == InterfaceType.SATA || sourceDiskInfo.DiskInterfaceType == InterfaceType.NVME)
-                              && (targetDiskInfo.DiskInterfaceType == InterfaceType.SATA || targetDiskInfo.DiskInterfaceType == InterfaceType.NVME);
+                var is4KTo512 = (sourceDiskInfo.DiskInterfaceType == Enums.InterfaceType.SATA || sourceDiskInfo.DiskInterfaceType == Enums.InterfaceType.NVME)
+                              && (targetDiskInfo.DiskInterfaceType == Enums.InterfaceType.SATA || targetDiskInfo.DiskInterfaceType == Enums.InterfaceType.NVME);
                 int ret = this._migrateBaseHelper.StartMigration(sourceDiskInfo.DiskId, targetDiskInfo.DiskId, Environment.Is64BitOperatingSystem, is4KTo512, ref startInfo);
                 Execute.OnUIThread((Action)(() =>
                 {
+                    this._timerGetTime.Stop();
                     this.CurrAction = Components.LanSer.GetString("Action_Tips11");
                     // Stored before navigating because MigratedFailedVM reads it in its
                     // constructor to pick the failure text.
                     this._migrateBaseHelper.Result = startInfo;
                     // Success needs both a zero return and no start info. A nonzero return with
-                    // None still goes to the failure page, where no failure text matches.
-                    if (ret == 0 && startInfo == MigrationStartInfo.None)
+                    // NOMAL still goes to the failure page, which shows the general reason.
+                    if (ret == 0 && startInfo == MigrationStartInfo.NOMAL)
                     {
                         //信息日志成功GA打点
                         CommInterfaceHelper.gABase.SendGAReport(GAEnum.GACategory.SystemMigrate.ToString(), GAEnum.GAction.Success.ToString(), "", true);
@@ -484,8 +485,8 @@ namespace SystemMigrationPlugin.ViewModels
             ulong currCopySize = 0;
             ulong totleCopySize = 0;
             ulong useSSDSize = 0;
-            MigratingStep currStep = MigratingStep.None;
-            if (this._migrateBaseHelper.GetMigratingProgressInfo(ref currCopySize, ref totleCopySize, ref useSSDSize, ref currStep) && totleCopySize > 0 && currCopySize > 0
+            MigratingStep currStep = MigratingStep.UNKNOWN;
+            if (this._migrateBaseHelper.GetMigratingProgressInfo(ref currCopySize, ref totleCopySize, ref useSSDSize, ref currStep) && currCopySize > 0
                && useSSDSize > 0)
             {
                 // Bytes to MB: 3,221,225,472 bytes is 3072 MB.

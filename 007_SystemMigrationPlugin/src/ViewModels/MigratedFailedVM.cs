@@ -174,7 +174,7 @@ namespace SystemMigrationPlugin.ViewModels
                 case MigrationStartInfo.TargetDiskNotInit:
                     this.FailReslut = Components.LanSer.GetString("FailResult_5");
                     break;
-                case MigrationStartInfo.ClearDiskFailed:
+                case MigrationStartInfo.CLEAR_DESTDISK_ERR:
                     this.FailReslut = Components.LanSer.GetString("FailResult_6");
                     break;
                 case MigrationStartInfo.DiskPartitionError:
@@ -186,10 +186,14 @@ namespace SystemMigrationPlugin.ViewModels
                 case MigrationStartInfo.InstallBootLoaderFailed:
                     this.FailReslut = Components.LanSer.GetString("FailResult_9");
                     break;
-                case MigrationStartInfo.CopySystemDataFailed:
+                case MigrationStartInfo.DISKCOPY_ERR:
                     this.FailReslut = Components.LanSer.GetString("FailResult_10");
                     break;
+                case MigrationStartInfo.USER_STOP:
+                    this.FailReslut = Components.LanSer.GetString("FailResult_11");
+                    break;
                 default:
+                    this.FailReslut = Components.LanSer.GetString("FailResult_12");
                     break;
             }
         }
@@ -205,8 +209,8 @@ namespace SystemMigrationPlugin.ViewModels
                 _migrateBaseHelper.DiskInfos = disks;
             }
 
-            SingleDiskInfo sourceDiskInfo = disks.FirstOrDefault(s => s.DiskId == this._migrateBaseHelper.SourceID);
-            SingleDiskInfo targetDiskInfo = disks.FirstOrDefault(s => s.DiskId == this._migrateBaseHelper.TargetID);
+            SingleDiskInfo sourceDiskInfo = disks?.FirstOrDefault(s => s.DiskId == this._migrateBaseHelper.SourceID);
+            SingleDiskInfo targetDiskInfo = disks?.FirstOrDefault(s => s.DiskId == this._migrateBaseHelper.TargetID);
             // Detached before leaving so this page's handler doesn't stay on the window.
             CommInterfaceHelper.native.GetCurrentWindow().Closing -= MigratedFailedVM_Closing;
             // Both disks still present goes to AutoExceptInfo. If either is missing, go to

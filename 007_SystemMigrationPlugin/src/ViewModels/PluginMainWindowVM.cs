@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using AppService.Component;
 using PluginInterface;
-using PluginInterface.Event;
-using PluginInterface.Event.Args;
 using SystemMigrationPlugin.Helper;
 using TS.MvvmLight;
 using TS.MvvmLight.Command;
@@ -12,7 +10,6 @@ using TS.MvvmLight.Ioc;
 using TS.MvvmLight.Views;
 using SystemMigrationPlugin.Enums;
 using AppService;
-using AppService.Mediator;
 
 namespace SystemMigrationPlugin.ViewModels
 {

@@ -1,5 +1,5 @@
 using AppService.Component;
-using AppService.Component.Components;
+using static AppService.Component.Components;
 using SharedResouce.GAEnum;
 using SystemMigrationPlugin.Adorner;
 using SystemMigrationPlugin.Dialogs;
@@ -323,8 +323,8 @@ namespace SystemMigrationPlugin.ViewModels
             MigrateBaseHelper migrateBase = SimpleIoc.Default.GetInstance<MigrateBaseHelper>();
             ObservableCollection<SingleDiskInfo> diskInfos2 = migrateBase.RefreshDiskInformation();
             // When disks have changed, Yes reloads the list and stays on the page. Any other
-            // answer continues with the existing selection and skips the partition reports and the
-            // migration confirmation.
+            // answer continues with the existing selection to the target check and the migration
+            // confirmation.
             if (!migrateBase.CompareDiskInfos(diskInfos2, migrateBase.DiskInfos))
             {
                 CommInterfaceHelper.logBase.Info($"TargetDiskCheck,Click Start--Compare False");
@@ -339,9 +339,7 @@ namespace SystemMigrationPlugin.ViewModels
                         CommInterfaceHelper.DeviceChangedEvent += CheckDiskRefresh;
                         return;
                     default:
-                        GAClickStart();
-                        Navigate();
-                        return;
+                        break;
                 }
             }
 

@@ -38,10 +38,24 @@ namespace TS.MvvmLight.Command
         {
         }
 
+        public RelayCommand(Action<T> execute) : base(execute, true)
+        {
+        }
+
         /// <summary>A CommandParameter written in XAML comes as text: "2" is handed on as 2 to a RelayCommand&lt;int&gt;.</summary>
         public override void Execute(object parameter)
         {
             base.Execute(parameter is IConvertible && !(parameter is T) ? Convert.ChangeType(parameter, typeof(T)) : parameter);
+        }
+    }
+}
+
+namespace TS.MvvmLight.Command
+{
+    public class RelayCommand : GalaSoft.MvvmLight.Command.RelayCommand
+    {
+        public RelayCommand(Action execute) : base(execute, true)
+        {
         }
     }
 }

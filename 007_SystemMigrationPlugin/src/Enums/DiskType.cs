@@ -1,0 +1,10 @@
+namespace SystemMigrationPlugin.Enums
+{
+    /// <summary>Partition style of a disk.</summary>
+    public enum DiskType
+    {
+        GPT,
+        MBR,
+        RAW,
+    }
+}

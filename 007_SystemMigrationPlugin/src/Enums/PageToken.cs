@@ -1,0 +1,13 @@
+namespace SystemMigrationPlugin.Enums
+{
+    /// <summary>The plug-in's pages, each mapped to its view in NavigateHelper.</summary>
+    public enum PageToken
+    {
+        Home,
+        TargetDiskCheck,
+        AutoExceptInfo,
+        DiskMigrating,
+        MigratedSuccess,
+        MigratedFailed,
+    }
+}
