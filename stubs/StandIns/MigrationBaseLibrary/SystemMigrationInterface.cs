@@ -1,6 +1,8 @@
 // Stand-in for the native disk-migration engine behind MigrationBaseLibrary.SystemMigrationInterface: the disk layout
-// is read from the JSON file that the appSettings key "DiskLayoutFile" names (none set: no disks); a migration walks
-// the engine's steps and counts the source's used bytes as copied. Nothing is written to any disk.
+// is read from the JSON file that the appSettings key "DiskLayoutFile" names (a path from the program's folder; none
+// set: no disks); a migration walks the engine's steps and counts the source's used bytes as copied. Nothing is
+// written to any disk.
+using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
@@ -33,7 +35,7 @@ namespace MigrationBaseLibrary
             string file = ConfigurationManager.AppSettings["DiskLayoutFile"];
             disks = string.IsNullOrEmpty(file)
                 ? new List<DiskInformation>()
-                : JsonSerializer.Deserialize<List<DiskInformation>>(File.ReadAllText(file), Options);
+                : JsonSerializer.Deserialize<List<DiskInformation>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, file)), Options);
             return true;
         }
 
