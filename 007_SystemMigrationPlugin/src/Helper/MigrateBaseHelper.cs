@@ -391,7 +391,7 @@ namespace SystemMigrationPlugin.Helper
                             var singlePartitionInfo = new SinglePartitionInfo();
                             singlePartitionInfo.PartitionName = partition.volume_name.ToString();
                             singlePartitionInfo.IsSystemPartition = partition.is_system_volume;
-                            // The library's LOST (unallocated) maps to LOST. Types without a case keep the default
+                            // LOST (unallocated) maps to LOST. Types without a case keep the default
                             // PartitionType.
                             switch (partition.volume_type)
                             {
