@@ -11,7 +11,6 @@ using PasswordAnalysis.Helpers;
 using PasswordAnalysis.Managers;
 using PasswordAnalysis.Models;
 using PasswordAnalysis.Properties;
-using PasswordAnalysis.Resources;
 using PasswordAnalysis.Services;
 using PasswordAnalysis.ViewModels;
 using PasswordAnalysis.Views;
@@ -31,16 +30,14 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using TS;
 using TS.Common;
-using TS.Common.Utils;
 using TS.UI;
-using TS.UI.AniEase;
 using TS.UI.Controls;
 using TS.UI.Navigations;
 using TS.UI.Presentations;
 using TSCommon;
 using UpdateCom.Helpers;
+using UpdaterHelper = UpdateCom.Helpers.UpdaterHelper;
 
 namespace PasswordAnalysis
 {
@@ -847,7 +844,7 @@ namespace PasswordAnalysis
         {
             if (this._viewManager == null)
             {
-                this._viewManager = appservice.GetViewManager();
+                this._viewManager = Services.PasswordAnalysisFactory.AppService.GetViewManager();
             }
             var radiobutton = sender as RadioButton;
             if (radiobutton != null)

@@ -1,5 +1,5 @@
 // Stand-in for the product's download server, on this machine: serves the files of one folder over HTTP
-// (wbg_trial.json, the ISO). /wbg_pf.json, when the folder has no such file, describes the folder's first
+// (wbg_trial.json, the ISO, the discount offer api/v1/activity/config/<pid>). /wbg_pf.json, when the folder has no such file, describes the folder's first
 // .iso: {"url": "<this server>/<iso>", "size": <bytes>}.
 using System;
 using System.IO;
@@ -59,8 +59,9 @@ namespace DownloadServer
 
         private async Task Answer(string name, HttpListenerResponse response)
         {
-            string file = Path.Combine(_folder, Path.GetFileName(Uri.UnescapeDataString(name)));
-            if (File.Exists(file))
+            // A path below the folder is served as it is (e.g. api/v1/activity/config/<pid>); nothing outside it.
+            string file = Path.GetFullPath(Path.Combine(_folder, Uri.UnescapeDataString(name)));
+            if (file.StartsWith(_folder + Path.DirectorySeparatorChar) && File.Exists(file))
             {
                 using (FileStream fs = File.OpenRead(file))
                 {

@@ -131,5 +131,9 @@ namespace PasswordAnalysis.Managers
         CloseApp_DiscountPopup = 56,//点击“×”按钮关闭软件次数	
 
         RegistrationSuc_DiscountPopup = 57,//注册成功数量
+
+        DiscountClick_WelcomePage = 58,
+
+        DiscountClick_LastPage = 59,
     }
 }

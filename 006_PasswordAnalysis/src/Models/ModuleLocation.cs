@@ -18,6 +18,8 @@ namespace PasswordAnalysis.Models
         /// <summary>
         /// 导入密码
         /// </summary>
-        PasswordImport
+        PasswordImport,
+
+        None
     }
 }

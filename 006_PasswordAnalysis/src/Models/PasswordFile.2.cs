@@ -1,4 +1,3 @@
-using PasswordAnalysis.File;
 
 namespace PasswordAnalysis.Models
 {

@@ -51,9 +51,10 @@ namespace PasswordAnalysis.Services
     {
         private static readonly string debugurl = "http://api-test.example/api/v1/activity/config/{0}";
         /// <summary>
-        /// {0} is the product id passed to GetDiscountInfoAsync.
+        /// {0} is the product id passed to GetDiscountInfoAsync. The appSettings key
+        /// DiscountConfigUrl names the server.
         /// </summary>
-        private static readonly string releaseurl = "https://api.example/api/v1/activity/config/{0}";
+        private static readonly string releaseurl = System.Configuration.ConfigurationManager.AppSettings["DiscountConfigUrl"] ?? "https://api.example/api/v1/activity/config/{0}";
         private static AppService.AppService appSerivice = PasswordAnalysisFactory.AppService;
         /// <summary>
         /// The loaded offer is cached here. While it is non-null, GetDiscountInfoAsync returns it
@@ -78,12 +79,12 @@ namespace PasswordAnalysis.Services
         public static event EventHandler<bool> ShowDiscountChangedEvent;
 
         /// <summary>
-        /// Sends the report only when e is true after the popup has been seen. It always re-raises
+        /// Sends the report only when isRegistered is true after the popup has been seen. It always re-raises
         /// the icon state, so the icon can hide after registration.
         /// </summary>
-        public static void CommonRegisterHelper_RegisterStateChangedEvent(object sender, bool e)
+        public static void CommonRegisterHelper_RegisterStateChangedEvent(object sender, bool isRegistered)
         {
-            if (e && isShowedDialog && !isRegistrationSuc_DiscountPopup)
+            if (isRegistered && isShowedDialog && !isRegistrationSuc_DiscountPopup)
             {
                 isRegistrationSuc_DiscountPopup = true;
                 GAManager.GetInstance().SendGAReport(GACategory.DiscountPopup, GAction.RegistrationSuc_DiscountPopup, CurrentDiscountInfo.Discount);

@@ -1,11 +1,9 @@
 using AppService;
 using AppService.Helper;
 using Backup;
-using DataModel;
 using DeviceService;
 using Messenger;
 using Microsoft.Win32;
-using PasswordAnalysis.Events;
 using PasswordAnalysis.Managers;
 using PasswordAnalysis.Services;
 using PasswordAnalysis.Views;

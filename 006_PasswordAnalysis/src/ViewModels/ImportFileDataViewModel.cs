@@ -322,7 +322,7 @@ namespace PasswordAnalysis.ViewModels
                                         DiscountsHelper.CommonRegisterHelper_ClickBuyEvent();
                                         if (PasswordAnalysisFactory.AppService.AppConfig.VersionName == "ZHCN")
                                         {
-                                            BuyProductHelper.BuyInValnotro();
+                                            BuyProductHelper.BuyInNxz();
                                             return;
                                         }
                                         else

@@ -102,7 +102,7 @@ namespace PasswordAnalysis.ViewModels
             // Without a device name, Device keeps its previous value and only the state is logged.
             if (activeDevice !=null && activeDevice.Content.DeviceName!=null)
             {
-                Device = activeDevice.Content.DeviceName + "(" + Helper.ProductTypeToDeviceType.Convert(activeDevice.Content.ProductType) + ")";
+                Device = activeDevice.Content.DeviceName + "(" + AppService.Helper.ProductTypeToDeviceType.Convert(activeDevice.Content.ProductType) + ")";
             }
             else
             {

@@ -115,7 +115,7 @@ namespace PasswordAnalysis.ViewModels
             // this.
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
-                Singleton<ImportManager>.GetInstance().ImportStatus = succeed ? ImportStatus.Completed : ImportStatus.Failed;
+                Singleton<ImportManager>.GetInstance().ImportStatus = succeed ? ImportStatus.Succeed : ImportStatus.Failed;
                 Protocols.ChangeView(NavigationOperation.GoToPage, this, "ImportCompleteView.xaml");
             });
         }
@@ -384,7 +384,7 @@ namespace PasswordAnalysis.ViewModels
                     Thread.Sleep(200);
                     if (dialog != null)
                     {
-                        pwd = dialog.Result;
+                        pwd = dialog.UserInputPwd;
                     }
                 }
                 var json = _keyChainManager.GetLimitDate();

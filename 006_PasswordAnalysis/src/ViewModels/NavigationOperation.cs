@@ -1,6 +1,4 @@
-using PasswordAnalysis.Config;
 using System.Windows;
-using ResP = PasswordAnalysis.Resources.Resources.PinSetting;
 
 
 namespace PasswordAnalysis.ViewModels

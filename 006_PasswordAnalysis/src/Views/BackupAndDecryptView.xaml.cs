@@ -10,8 +10,6 @@ namespace PasswordAnalysis.Views {
     using AppService;
     using DeviceService;
     using KeyChainDecrypt;
-    using ios_backupRestore_wrapper;
-    using ios_manager_wrapper;
     using TS.UI.Controls;
     /// <summary>
     /// BackupAndDecryptView.xaml 的交互逻辑
@@ -20,7 +18,7 @@ namespace PasswordAnalysis.Views {
     
         private PasswordAnalysis.Managers.KeyChainManager _keyChainManager;  
         private Backup.BackupManager _backupManager;
-        private AppService.AppConfig appConfig;
+        private AppConfig appConfig;
 
         /// <summary>
         /// Set only by FailedShowMessage. When one of these is showing, a later disconnect closes

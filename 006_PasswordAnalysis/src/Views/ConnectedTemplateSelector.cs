@@ -64,7 +64,7 @@ namespace PasswordAnalysis.Views
                         return (DataTemplate)cc.FindResource("NormalTemplate");
                     case DeviceService.DeviceStateType.Recovery:
                         return (DataTemplate)cc.FindResource("RecoveryTemplate");
-                    case DeviceService.DeviceStateType.DFU:
+                    case DeviceService.DeviceStateType.Dfu:
                         return (DataTemplate)cc.FindResource("DfuTemplate");                      
                 }
             }

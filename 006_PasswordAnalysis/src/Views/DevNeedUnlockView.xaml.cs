@@ -51,7 +51,7 @@ namespace PasswordAnalysis.Views
         }
         private void btn_screen_unlock_tool_Click(object sender, RoutedEventArgs e)
         {
-            TSCommon.ProductionHeader.Instance().JumpLink(TSCommon.ProductLinkType.Product, AppService.AppService.AppConfig.ProductCategory_4UKey);
+            TSCommon.ProductionHeader.Instance().JumpLink(TSCommon.ProductLinkType.Product, PasswordAnalysisFactory.AppService.AppConfig.ProductCategory_4UKey);
         }
 
         #endregion

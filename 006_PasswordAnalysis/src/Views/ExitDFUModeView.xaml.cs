@@ -68,7 +68,7 @@ namespace PasswordAnalysis.Views
             // With no active device, DeviceType keeps its previous value, which is null on first
             // load.
             if(device!=null)
-                DeviceType = Helper.ProductTypeToDeviceType.Convert(device.Content.ProductType);
+                DeviceType = AppService.Helper.ProductTypeToDeviceType.Convert(device.Content.ProductType);
 
             // Removing before adding keeps at most one subscription from this view.
             _historyManager.HistoryCountChangedEvent -= new HistoryCountChangedEventHandler(_historyManager_HistoryCountChangedEvent);
@@ -89,11 +89,11 @@ namespace PasswordAnalysis.Views
         private void btn_reiboot_Click(object sender, RoutedEventArgs e)
         {
             // This button and Download Now open the same product page.
-            TSCommon.ProductionHeader.Instance().JumpLink(TSCommon.ProductLinkType.Product, AppService.AppService.AppConfig.ProductCategory_ReiBoot);
+            TSCommon.ProductionHeader.Instance().JumpLink(TSCommon.ProductLinkType.Product, PasswordAnalysisFactory.AppService.AppConfig.ProductCategory_ReiBoot);
         }
         private void btn_Download_Now_Click(object sender, RoutedEventArgs e)
         {
-            TSCommon.ProductionHeader.Instance().JumpLink(TSCommon.ProductLinkType.Product, AppService.AppService.AppConfig.ProductCategory_ReiBoot);
+            TSCommon.ProductionHeader.Instance().JumpLink(TSCommon.ProductLinkType.Product, PasswordAnalysisFactory.AppService.AppConfig.ProductCategory_ReiBoot);
         }
 
         #endregion

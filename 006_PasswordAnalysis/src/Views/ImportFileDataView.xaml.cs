@@ -8,7 +8,6 @@ using System.Windows.Threading;
 using PasswordAnalysis.Managers;
 using PasswordAnalysis.Models;
 using static PasswordAnalysis.Managers.ViewManager;
-using PasswordAnalysis.Utilities;
 
 namespace PasswordAnalysis.Views
 {

@@ -5,5 +5,11 @@ namespace DllWrapper.Register
     {
         OK,
         Unregistered,
+        FAILED_STATE_CODE_ONE,
+        FAILED_STATE_CODE_TWO,
+        FAILED_STATE_CODE_THREE,
+        FAILED_STATE_CODE_FOUR,
+        FAILED_STATE_CODE_FIVE,
+        FAILED_NET_INVALID,
     }
 }

@@ -29,6 +29,21 @@ namespace TSCommon
         NxzTech,
         Tech,
         TechWeb,
+        Buy,
+        NXZ,
+        Other,
+        Ios_Register,
+        DataCable,
+        AndroidUnlock,
+        LinkTS,
+        ManualUrl,
+        None,
+        PhotoGuide,
+        MyProduct,
+        OrderProblem,
+        PasswordAnalysisHtmGuide,
+        PasswordAnalysisOpeningRating,
+        PasswordAnalysisOpeningOne,
     }
 
     public class ProductLinks

@@ -1,4 +1,3 @@
-using ActiveLockControl.Controls;
 using Backup;
 using CommonRegister;
 using DeviceService;

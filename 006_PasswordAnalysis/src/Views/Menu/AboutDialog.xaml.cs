@@ -10,8 +10,6 @@ using TS.UI.Controls;
 using TSCommon;
 using PasswordAnalysis.Services;
 using AppService;
-using Backup.PDJ.Model;
-using Render = TS.UI.MessageBox;
 using PasswordAnalysis.Managers;
 
 namespace PasswordAnalysis.Views.Menu

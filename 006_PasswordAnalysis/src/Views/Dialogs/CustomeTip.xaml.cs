@@ -1,0 +1,15 @@
+using TS.UI.Controls;
+
+namespace PasswordAnalysis.Views.Dialogs
+{
+    /// <summary>
+    /// Tells the format a custom import file must have.
+    /// </summary>
+    public partial class CustomeTip : ModernWindow
+    {
+        public CustomeTip()
+        {
+            InitializeComponent();
+        }
+    }
+}
