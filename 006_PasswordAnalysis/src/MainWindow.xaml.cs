@@ -437,13 +437,13 @@ namespace PasswordAnalysis
         }
 
         /// <summary>
-        /// OK starts the buy flow, split by VersionName like the other buy buttons. Cancel opens
-        /// the product support link. Any other result does nothing.
+        /// Buy starts the buy flow, split by VersionName like the other buy buttons. Contact opens
+        /// the product support link. Closing the box does nothing.
         /// </summary>
         public void ShowMessageBuyContactBox(string text, string title)
         {
             TS.UI.Controls.MessageBoxResult result = BuyContactMessageDialog2.ShowMessage(text, title);
-            if (result == TS.UI.Controls.MessageBoxResult.OK)
+            if (result == TS.UI.Controls.MessageBoxResult.PurchaseProducts)
             {
                 DiscountsHelper.CommonRegisterHelper_ClickBuyEvent();
                 if (this.appservice.AppConfig.VersionName == "ZHCN")
@@ -454,7 +454,7 @@ namespace PasswordAnalysis
                 BuyProductHelper.BuyInOther();
                 return;
             }
-            if (result == TS.UI.Controls.MessageBoxResult.Cancel)
+            if (result == TS.UI.Controls.MessageBoxResult.ContactCustomerService)
             {
                 ProductLinkHelper.Instance().JumpLink(ProductLinkType.MyProduct, string.Empty);
             }
@@ -909,6 +909,19 @@ namespace PasswordAnalysis
             {
                 sp_leftMenu.Width = 0;
             }
+        }
+
+        /// <summary>
+        /// An unregistered copy whose user looked at buying is offered the discount once, as the
+        /// window closes; closing the offer with its corner button keeps the program open.
+        /// </summary>
+        protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+        {
+            if (!DiscountsHelper.ShowDiscountDialog(DiscountsHelper.AllShowDiscount, (int)GALabel.WelcomePage_Buy))
+            {
+                e.Cancel = true;
+            }
+            base.OnClosing(e);
         }
 
         protected override void OnClosed(EventArgs e)

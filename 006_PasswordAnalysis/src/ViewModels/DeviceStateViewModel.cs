@@ -97,7 +97,7 @@ namespace PasswordAnalysis.ViewModels
                     this.DeviceMode = AppService.Helper.ProductTypeToDeviceType.Convert(activeDevice.Content.ProductType);
                     this.DeviceName = (activeDevice.Content.DeviceName == null ? string.Empty : activeDevice.Content.DeviceName);
                     this.UUID = activeDevice.Content.UniqueDeviceID;
-                    this.productVersion = activeDevice.Content.ProductVersion;
+                    this.ProductVersion = activeDevice.Content.ProductVersion;
                     this.DeviceMode = AppService.Helper.ProductTypeToDeviceType.Convert(activeDevice.Content.ProductType);
                 }
             });
@@ -176,7 +176,7 @@ namespace PasswordAnalysis.ViewModels
                     {
                         DeviceName = activeDevice.Content.DeviceName == null ? string.Empty : activeDevice.Content.DeviceName;
                         UUID = activeDevice.Content.UniqueDeviceID;
-                        productVersion = activeDevice.Content.ProductVersion;
+                        ProductVersion = activeDevice.Content.ProductVersion;
                         DeviceMode = AppService.Helper.ProductTypeToDeviceType.Convert(activeDevice.Content.ProductType);
                         OnNormalConnected(activeDevice.IsTrust, activeDevice.IsLocked);
                     }
@@ -292,7 +292,7 @@ namespace PasswordAnalysis.ViewModels
                         }
                         else
                         {
-                            NavigationCommands.BrowseBack.Execute(ViewLocator.DisconnectedViewUri.OriginalString, this._view.Frame);
+                            NavigationCommands.BrowseBack.Execute(ViewLocator.ConnectedViewUri.OriginalString, this._view.Frame);
                         }
                     }
                     else
