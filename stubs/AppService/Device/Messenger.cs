@@ -13,6 +13,8 @@ namespace Messenger
         private static readonly Messenger instance = new Messenger();
         private readonly GalaSoft.MvvmLight.Messaging.IMessenger inner = GalaSoft.MvvmLight.Messaging.Messenger.Default;
 
+        // The actions are kept alive (keepTargetAlive): callers register lambdas and unregister by recipient.
+
         public static Messenger Default
         {
             get { return instance; }
@@ -20,13 +22,13 @@ namespace Messenger
 
         public void Register<T>(object recipient, Action<T> action)
         {
-            inner.Register(recipient, action);
+            inner.Register(recipient, action, true);
         }
 
         /// <summary>The action receives the messages of the given type only.</summary>
         public void Register<T>(object recipient, Type messageType, Action<T> action)
         {
-            inner.Register(recipient, messageType, true, action);
+            inner.Register(recipient, messageType, true, action, true);
         }
 
         public void Unregister<T>(object recipient, Action<T> action)
