@@ -1,6 +1,6 @@
 // Stand-in for the outside application framework (AppService.AppService): the product's settings (appSettings Name,
 // VersionName, ProductCategory_*), the crash callback, the licence service (it hands on to the licence stand-in, which
-// always refuses) and the iTunes service (iTunes is a host, not rebuilt: it reports iTunes ready).
+// always refuses) and the iTunes service (iTunes is a host, not rebuilt: it reports iTunes ready and installs none).
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -164,7 +164,7 @@ namespace AppService
         void Retry();
     }
 
-    /// <summary>iTunes is a host, not rebuilt: it is ready, fits, and an install completes at once.</summary>
+    /// <summary>iTunes is a host, not rebuilt: it is ready and fits; no install can run here, so one fails.</summary>
     internal class TunesService : ITunesService
     {
         public event CheckiTunrsFitEventHandler CheckiTunrsFitEvent;
@@ -185,8 +185,8 @@ namespace AppService
         public void Start(string path)
         {
             iTunesInstallStartEvent?.Invoke(this, EventArgs.Empty);
-            iTunesInstallProgressingEvent?.Invoke(this, new InstallProgressingEventArgs { Progress = 1 });
-            iTunesInstallCompletedEvent?.Invoke(this, EventArgs.Empty);
+            Error = iTunesError.Other_Error;
+            iTunesInstallFailedEvent?.Invoke(this, Error);
         }
 
         public void Retry() { RetryEvent?.Invoke(this, EventArgs.Empty); }
