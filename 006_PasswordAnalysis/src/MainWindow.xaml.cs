@@ -11,7 +11,6 @@ using PasswordAnalysis.Helpers;
 using PasswordAnalysis.Managers;
 using PasswordAnalysis.Models;
 using PasswordAnalysis.Properties;
-using PasswordAnalysis.Resources;
 using PasswordAnalysis.Services;
 using PasswordAnalysis.ViewModels;
 using PasswordAnalysis.Views;
@@ -31,16 +30,14 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using TS;
 using TS.Common;
-using TS.Common.Utils;
 using TS.UI;
-using TS.UI.AniEase;
 using TS.UI.Controls;
 using TS.UI.Navigations;
 using TS.UI.Presentations;
 using TSCommon;
 using UpdateCom.Helpers;
+using UpdaterHelper = UpdateCom.Helpers.UpdaterHelper;
 
 namespace PasswordAnalysis
 {
@@ -440,13 +437,13 @@ namespace PasswordAnalysis
         }
 
         /// <summary>
-        /// OK starts the buy flow, split by VersionName like the other buy buttons. Cancel opens
-        /// the product support link. Any other result does nothing.
+        /// Buy starts the buy flow, split by VersionName like the other buy buttons. Contact opens
+        /// the product support link. Closing the box does nothing.
         /// </summary>
         public void ShowMessageBuyContactBox(string text, string title)
         {
             TS.UI.Controls.MessageBoxResult result = BuyContactMessageDialog2.ShowMessage(text, title);
-            if (result == TS.UI.Controls.MessageBoxResult.OK)
+            if (result == TS.UI.Controls.MessageBoxResult.PurchaseProducts)
             {
                 DiscountsHelper.CommonRegisterHelper_ClickBuyEvent();
                 if (this.appservice.AppConfig.VersionName == "ZHCN")
@@ -457,7 +454,7 @@ namespace PasswordAnalysis
                 BuyProductHelper.BuyInOther();
                 return;
             }
-            if (result == TS.UI.Controls.MessageBoxResult.Cancel)
+            if (result == TS.UI.Controls.MessageBoxResult.ContactCustomerService)
             {
                 ProductLinkHelper.Instance().JumpLink(ProductLinkType.MyProduct, string.Empty);
             }
@@ -847,7 +844,7 @@ namespace PasswordAnalysis
         {
             if (this._viewManager == null)
             {
-                this._viewManager = appservice.GetViewManager();
+                this._viewManager = Services.PasswordAnalysisFactory.AppService.GetViewManager();
             }
             var radiobutton = sender as RadioButton;
             if (radiobutton != null)
@@ -912,6 +909,19 @@ namespace PasswordAnalysis
             {
                 sp_leftMenu.Width = 0;
             }
+        }
+
+        /// <summary>
+        /// An unregistered copy whose user looked at buying is offered the discount once, as the
+        /// window closes; closing the offer with its corner button keeps the program open.
+        /// </summary>
+        protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+        {
+            if (!DiscountsHelper.ShowDiscountDialog(DiscountsHelper.AllShowDiscount, (int)GALabel.WelcomePage_Buy))
+            {
+                e.Cancel = true;
+            }
+            base.OnClosing(e);
         }
 
         protected override void OnClosed(EventArgs e)
