@@ -1,6 +1,7 @@
 // Stand-in for the outside application framework's page classes (AppService.ViewBase, AppService.ViewModelBase): a page
 // in a TS.UI ModernFrame; at Loaded its view model (set on the page, else found by name: X.Views.NameView ->
-// X.ViewModels.NameViewModel) is activated and given the page, at Unloaded it is deactivated.
+// X.ViewModels.NameViewModel) is activated and given the page, at Unloaded it is deactivated; while it is shown, its
+// window closes only when the view model's TryClose agrees.
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -39,6 +40,8 @@ namespace AppService
 
     public class ViewBase : UserControl, INotifyPropertyChanged, IDisposable
     {
+        private Window window;
+
         public ViewBase()
         {
             Loaded += OnLoaded;
@@ -71,11 +74,26 @@ namespace AppService
                 vm.OnActive();
                 vm.OnViewLoad(this);
             }
+            window = Window.GetWindow(this);
+            if (window != null)
+            {
+                window.Closing -= OnWindowClosing;
+                window.Closing += OnWindowClosing;
+            }
         }
 
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
             (ReadLocalValue(DataContextProperty) as ViewModelBase)?.OnDeactivate();
+            if (window != null) window.Closing -= OnWindowClosing;
+        }
+
+        private void OnWindowClosing(object sender, CancelEventArgs e)
+        {
+            if (!e.Cancel && ReadLocalValue(DataContextProperty) is ViewModelBase vm && !vm.TryClose())
+            {
+                e.Cancel = true;
+            }
         }
 
         public virtual void Dispose()

@@ -1,6 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using Backup;
+using DeviceService;
+using KeyChainDecrypt;
+using Newtonsoft.Json;
 using PasswordAnalysis.Models;
+using PasswordAnalysis.Services;
+using Restore;
 
 namespace PasswordAnalysis.Managers
 {
@@ -38,14 +45,21 @@ namespace PasswordAnalysis.Managers
             UserPassword = password;
         }
 
+        /// <summary>
+        /// The entries chosen for the import, as the JSON the keychain writer takes.
+        /// </summary>
         public string GetLimitDate()
         {
-            throw new NotImplementedException();
+            return JsonConvert.SerializeObject(ImportManager.GetInstance().FileDatas);
         }
 
+        /// <summary>
+        /// A device is there, and a device with a backup password had it checked.
+        /// </summary>
         public bool CanStart()
         {
-            throw new NotImplementedException();
+            DeviceContext device = PasswordAnalysisFactory.AppService.GetDeviceManager().GetActiveDevice();
+            return device != null && (IsPasswordOk || !PasswordAnalysisFactory.AppService.GetBackupManager().HaveBackupPassword(device.DeviceId));
         }
 
         public void Start(Keychain keychain)
@@ -53,9 +67,39 @@ namespace PasswordAnalysis.Managers
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Writes the chosen entries into the device: a partial backup, the entries added to its
+        /// keychain with the backup password, and the backup restored. False when a step fails.
+        /// </summary>
+        public bool Import(DeviceContext device, string password)
+        {
+            BackupManager backupManager = PasswordAnalysisFactory.AppService.GetBackupManager();
+            string backupPath = backupManager.GetBackupSavedPath(device.DeviceId, true);
+            return backupManager.StartBackup(device.DeviceId, true)
+                && new KeyChainDecryptWrapper().AddPassData(backupPath, TempPath, password, GetLimitDate()) == 0
+                && new RestoreManager(PasswordAnalysisFactory.AppService.GetDeviceManager(), Messenger.Messenger.Default).Restore(device.DeviceId, backupPath);
+        }
+
+        /// <summary>
+        /// Removes the backups of the connected device and the working folder.
+        /// </summary>
         public void DeleteBackupFiles()
         {
-            throw new NotImplementedException();
+            var folders = new List<string> { TempPath };
+            DeviceContext device = PasswordAnalysisFactory.AppService.GetDeviceManager().GetActiveDevice();
+            if (device != null)
+            {
+                BackupManager backupManager = PasswordAnalysisFactory.AppService.GetBackupManager();
+                folders.Add(backupManager.GetBackupSavedPath(device.DeviceId, true));
+                folders.Add(backupManager.GetBackupSavedPath(device.DeviceId, false));
+            }
+            foreach (string folder in folders)
+            {
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
         }
     }
 }

@@ -53,15 +53,15 @@ namespace PasswordAnalysis.Models
         }
 
         /// <summary>
-        /// Case-sensitive substring match over four fields, all of which must be non-null. An empty
-        /// key matches every record.
+        /// Case-sensitive substring match over four fields; a field left empty (null) matches
+        /// nothing. An empty key matches every record with a field.
         /// </summary>
         public bool IsSearchMatch(string key)
         {
-            if (this.Title.Contains(key) ||
-                this.Address.Contains(key) ||
-                this.Account.Contains(key) ||
-                this.Password.Contains(key)
+            if (this.Title?.Contains(key) == true ||
+                this.Address?.Contains(key) == true ||
+                this.Account?.Contains(key) == true ||
+                this.Password?.Contains(key) == true
                 )
                 return true;
             return false;
@@ -74,8 +74,9 @@ namespace PasswordAnalysis.Models
     public class PasswordFileManager
     {
         /// <summary>
-        /// Returns null if the file is missing or parsing fails. A header row is required.
-        /// FileShare.ReadWrite lets the file open while another program still has it open.
+        /// Returns null if the file is missing or parsing fails. A header row is required; fields are
+        /// comma-separated whatever the user's culture. FileShare.ReadWrite lets the file open while
+        /// another program still has it open.
         /// </summary>
         public static List<LastPassFileInfo> GetLastPassFileInfo(string fileName)
         {
@@ -83,9 +84,9 @@ namespace PasswordAnalysis.Models
                 return null;
             UTF8Encoding encoding = new UTF8Encoding(true);
             List<LastPassFileInfo> list = new List<LastPassFileInfo>();
-            using (var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+            using (var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             using (var content = new StreamReader(fileStream, encoding))
-            using (var csvReader = new CsvReader(content, CultureInfo.CurrentCulture, false))
+            using (var csvReader = new CsvReader(content, CultureInfo.InvariantCulture, false))
             {
                 try
                 {
@@ -109,9 +110,9 @@ namespace PasswordAnalysis.Models
            
              UTF8Encoding encoding = new UTF8Encoding(true);
             List<KeeperFileInfo> list = new List<KeeperFileInfo>();
-            using (var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+            using (var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             using (var content = new StreamReader(fileStream, encoding))
-            using (var csvReader = new CsvReader(content, CultureInfo.CurrentCulture, false))
+            using (var csvReader = new CsvReader(content, CultureInfo.InvariantCulture, false))
             {
                 while (csvReader.Read())
                 {
@@ -132,9 +133,9 @@ namespace PasswordAnalysis.Models
                 return null;
             UTF8Encoding encoding = new UTF8Encoding(true);
             List<ChromeFileInfo> list = new List<ChromeFileInfo>();
-            using (var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+            using (var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             using (var content = new StreamReader(fileStream, encoding))
-            using (var csvReader = new CsvReader(content, CultureInfo.CurrentCulture, false))
+            using (var csvReader = new CsvReader(content, CultureInfo.InvariantCulture, false))
             {
                 try
                 {
@@ -168,10 +169,10 @@ namespace PasswordAnalysis.Models
                 if (txt[i] == "" || i == (txt.Count() - 1))
                 {
                     file = new OnePasswordFileInfo();
-                    file.username = tempList[7].Split('=')[1];
-                    file.password = tempList[8].Split('=')[1];
-                    file.title = tempList[1].Split('=')[1];
-                    file.website = tempList[6].Split('=')[1];
+                    file.username = tempList[7].Split(new[] { '=' }, 2)[1];
+                    file.password = tempList[8].Split(new[] { '=' }, 2)[1];
+                    file.title = tempList[1].Split(new[] { '=' }, 2)[1];
+                    file.website = tempList[6].Split(new[] { '=' }, 2)[1];
                     list.Add(file);
                     tempList = new List<string>();
                 }
@@ -187,7 +188,7 @@ namespace PasswordAnalysis.Models
             if (!File.Exists(fileName))
                 return null;
             List<DashlaneFileInfo> list = new List<DashlaneFileInfo>();
-            using (var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+            using (var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             using (var content = new StreamReader(fileStream))
             {
                 var dict = JsonConvert.DeserializeObject<Dictionary<string, List<DashlaneFileInfo>>>(content.ReadToEnd());
@@ -202,9 +203,9 @@ namespace PasswordAnalysis.Models
                 return null;
             List<CustomFileInfo> list = new List<CustomFileInfo>();
             UTF8Encoding encoding = new UTF8Encoding(true);
-            using (var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+            using (var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             using (var content = new StreamReader(fileStream, encoding))
-            using (var csvReader = new CsvReader(content, CultureInfo.CurrentCulture, false))
+            using (var csvReader = new CsvReader(content, CultureInfo.InvariantCulture, false))
             {
                 try
                 {

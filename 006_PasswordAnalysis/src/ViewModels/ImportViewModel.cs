@@ -14,16 +14,20 @@ namespace PasswordAnalysis.ViewModels
         {
             get
             {
-                // No active device leads to the disconnected page, a locked device to the unlock
-                // page, otherwise source selection. _device is set in OnActive, so the page must
-                // be activated before this runs.
+                // No active device leads to the disconnected page, an untrusted device to the trust
+                // page, a locked device to the unlock page, otherwise source selection. _device is
+                // set in OnActive, so the page must be activated before this runs.
                 return new RelayCommand(p =>
                 {
                     GAManager.GetInstance().SendGAReport(GACategory.Main, GAction.Password2Device, "");
                     var dev = _device.GetActiveDevice();
                     if (dev!=null)
                     {
-                        if (dev.IsLocked)
+                        if (!dev.IsTrust)
+                        {
+                            Protocols.ChangeView(NavigationOperation.GoToPage, this, "DevNeedTrustView.xaml");
+                        }
+                        else if (dev.IsLocked)
                         {
                             Protocols.ChangeView(NavigationOperation.GoToPage, this, "DevNeedUnlockView.xaml");
                         }

@@ -125,8 +125,7 @@ namespace PasswordAnalysis.ViewModels
         /// </summary>
         public override void OnDisconnected()
         {
-            ViewModelLocator.GetInstance().BackupAndDecryptViewModel.OnActive();
-            var deviceName = ViewModelLocator.GetInstance().BackupAndDecryptViewModel.CurrentDevice.Content.DeviceName;
+            var deviceName = DeviceName;
             base.OnDisconnected();
             _restoreTimer.Enabled = false;
             _restoreTimer.Stop();
@@ -140,8 +139,8 @@ namespace PasswordAnalysis.ViewModels
         }
 
         /// <summary>
-        /// Closing needs confirmation. On OK the progress resets and the backup files are deleted
-        /// before the close is allowed; Cancel keeps both.
+        /// Closing needs confirmation. On OK (the dialog's first button) the progress resets and the
+        /// backup files are deleted before the close is allowed; Cancel keeps both.
         /// </summary>
         public override bool TryClose()
         {
@@ -150,7 +149,7 @@ namespace PasswordAnalysis.ViewModels
             var btnCancel = MultiLanguage.GetInstance().GetString("btn_cancel");
             var result = BuyContactMessageDialog2.ShowTwoButtonMessage(message, "", btnOk, btnCancel);
 
-            if (result == TS.UI.Controls.MessageBoxResult.OK)
+            if (result == TS.UI.Controls.MessageBoxResult.PurchaseProducts)
             {
                 ProgressValue = 0;
                 _keyChainManager.DeleteBackupFiles();
@@ -349,14 +348,17 @@ namespace PasswordAnalysis.ViewModels
             Messenger.Messenger.Default.Unregister<MessageBase>(this, typeof(RestoreFailMessage));
             Messenger.Messenger.Default.Unregister<MessageBase>(this, typeof(RestoreFinishMessage));
 
-           
+            _preBackupTimer.Dispose();
+            _decryptTimer.Dispose();
+            _restoreTimer.Dispose();
             base.OnDeactivate();
 
         }
 
         /// <summary>
-        /// Decryption runs on a dedicated long-running thread. With no backup password set, that
-        /// thread waits for the dialog below and takes its Result instead of the default password.
+        /// The backup, the keychain write and the restore run on a dedicated long-running thread.
+        /// With no backup password set, that thread first waits for the dialog below to set the
+        /// default password, and ends the import when it could not.
         /// </summary>
         public void ImportTheData(DeviceContext activeDevice, bool decryptRes)
         {
@@ -373,22 +375,17 @@ namespace PasswordAnalysis.ViewModels
             // decryption.
             Task.Factory.StartNew(() =>
             {
-                var keyChainDecrypt = new KeyChainDecryptWrapper();
-                var backupTarget = _backupManager.GetBackupSavedPath(activeDevice.DeviceId, true);
-                var destPath = _keyChainManager.TempPath;
                 if (!hasPassword)
                 {
-                    // Set 200 ms after the dialog is created, so dialog is non-null by the time it
-                    // is read.
+                    // Set once the dialog has closed.
                     dialogAutoresut.WaitOne();
-                    Thread.Sleep(200);
-                    if (dialog != null)
+                    if (dialog.RemoveStatus != 0)
                     {
-                        pwd = dialog.UserInputPwd;
+                        GotoComplete(false);
+                        return;
                     }
                 }
-                var json = _keyChainManager.GetLimitDate();
-                keyChainDecrypt.AddPassData(backupTarget, destPath, pwd,json);
+                GotoComplete(_keyChainManager.Import(activeDevice, pwd));
             },
             default(CancellationToken),
             TaskCreationOptions.LongRunning,
@@ -397,18 +394,15 @@ namespace PasswordAnalysis.ViewModels
             if (!hasPassword)
             {
                 // Invoke is synchronous and ShowDialog blocks, so this method returns only after
-                // the dialog closes. The signal therefore has to come from a separate task.
+                // the dialog, which sets the default backup password (RemoveType 3), closes.
                 DispatcherHelper.UIDispatcher.Invoke(new Action(() => {
                     dialog = new ShowInputPwdDialog();
                     dialog.Owner = Application.Current.MainWindow;
                     dialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                     dialog.DeviceID = activeDevice.DeviceId;
-                    Task.Run(() =>
-                    {
-                        Thread.Sleep(200);
-                        dialogAutoresut.Set();
-                    });
+                    dialog.RemoveType = 3;
                     dialog.ShowDialog();
+                    dialogAutoresut.Set();
                 }));
             }
         }

@@ -89,12 +89,7 @@ namespace DeviceService
             {
                 return null;
             }
-            var values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            foreach (string line in File.ReadAllLines(file))
-            {
-                int eq = line.IndexOf('=');
-                if (eq > 0) values[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
-            }
+            Dictionary<string, string> values = ReadDescription(folder);
             string Get(string key) => values.TryGetValue(key, out string v) ? v : null;
             var device = new DeviceContext
             {
@@ -112,6 +107,18 @@ namespace DeviceService
             };
             device.DeviceId = device.Content.UniqueDeviceID;
             return device;
+        }
+
+        /// <summary>The key=value lines of the folder's device.txt.</summary>
+        internal static Dictionary<string, string> ReadDescription(string folder)
+        {
+            var values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (string line in File.ReadAllLines(Path.Combine(folder, DescriptionFile)))
+            {
+                int eq = line.IndexOf('=');
+                if (eq > 0) values[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
+            }
+            return values;
         }
 
         /// <summary>Device events are written to logs\device.log under the program folder.</summary>

@@ -1,0 +1,110 @@
+extern alias appservice;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using PasswordAnalysis.Managers;
+using PasswordAnalysis.Models;
+using PasswordAnalysis.Services;
+using PasswordAnalysis.ViewModels;
+using Xunit;
+using BackupBackingFileMessage = appservice::Backup.BackupBackingFileMessage;
+
+namespace Tests.PasswordAnalysis
+{
+    public class PasswordFileTests
+    {
+        [Theory]
+        [InlineData(ImportFileType.Chrome, "name,url,username,password\nmail,https://mail.example,ann,p1\n", "p1")]
+        [InlineData(ImportFileType.LastPass, "url,username,password,extra,name,grouping,fav\nhttps://mail.example,ann,p1,,mail,,0\n", "p1")]
+        [InlineData(ImportFileType.Keeper, "Work,mail,ann,p1,https://mail.example\n", "p1")]
+        [InlineData(ImportFileType.Custom, "Title,Website,Account,Password\nmail,https://mail.example,ann,p1\n", "p1")]
+        [InlineData(ImportFileType.Dashlane, "{\"AUTHENTIFIANT\":[{\"title\":\"mail\",\"domain\":\"https://mail.example\",\"email\":\"\",\"login\":\"ann\",\"password\":\"p1\"}]}", "p1")]
+        [InlineData(ImportFileType.OnePassword, "uuid=1\ntitle=mail\nnotesPlain=\nscope=Default\ncategory=001\ncreatedAt=1\nwebsite=https://mail.example\nusername=ann\npassword=a=b=", "a=b=")]
+        public void EachExportGivesItsEntryFromAReadOnlyFileUnderASemicolonCulture(ImportFileType type, string content, string password)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, content);
+            File.SetAttributes(file, FileAttributes.ReadOnly);
+            CultureInfo before = CultureInfo.CurrentCulture;
+            var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            culture.TextInfo.ListSeparator = ";";
+            CultureInfo.CurrentCulture = culture;
+            try
+            {
+                DeviceFileInfo entry = Assert.Single(PasswordFileManager.GetPasswordFileInfo(file, type));
+                Assert.Equal(("mail", "https://mail.example", "ann", password), (entry.Title, entry.Address, entry.Account, entry.Password));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = before;
+                File.SetAttributes(file, FileAttributes.Normal);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void AFileOfAnotherFormatOrNoChosenTypeGivesNoList()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "just,some\ntext,here\n");
+            Assert.Null(PasswordFileManager.GetPasswordFileInfo(file, ImportFileType.Custom));
+            Assert.Null(PasswordFileManager.GetPasswordFileInfo(file, ImportFileType.None));
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void SearchPassesOverTheFieldsAnEntryLacks()
+        {
+            var entry = new DeviceFileInfo(null) { Account = "ann", Password = "p1" };
+            Assert.True(entry.IsSearchMatch("an"));
+            Assert.False(entry.IsSearchMatch("mail"));
+        }
+    }
+
+    [Collection(DeviceFolder.Collection)]
+    public class ImportPipelineTests
+    {
+        [Fact]
+        public void ThePartialBackupOfTheImportingPageKeepsTheManifestsAndTheKeychainOnly()
+        {
+            var page = new ImportingViewModel();
+            page.OnActive();
+            try
+            {
+                bool Kept(string name)
+                {
+                    var file = new BackupBackingFileMessage { LocalFileName = name };
+                    appservice::Messenger.Messenger.Default.Send(file);
+                    return file.ShouldSave();
+                }
+                Assert.True(Kept("udid/Manifest.plist"));
+                Assert.True(Kept("udid/51/51a4616e576dd33cd2abadfea874eb8ff246bf0e"));
+                Assert.False(Kept("udid/3d/3d0d7e5fb2ce288813306e4d4636395e047a3d28"));
+            }
+            finally
+            {
+                page.OnDeactivate();
+            }
+        }
+
+        [Fact]
+        public void TheChosenEntriesEndInTheKeychainOfTheDevice()
+        {
+            using (var device = new DeviceFolder("[{\"Kind\":\"Wi-Fi\",\"Title\":\"home\",\"Password\":\"w1\"}]", "secret"))
+            {
+                File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(device.Folder, "HomeDomain")).FullName, "notes.txt"), "kept");
+                ImportManager.GetInstance().FileDatas = new List<DeviceFileInfo> { new DeviceFileInfo(null) { Title = "mail", Address = "https://mail.example", Account = "ann", Password = "p1" } };
+                var keyChainManager = new KeyChainManager();
+
+                Assert.True(keyChainManager.Import(PasswordAnalysisFactory.AppService.GetDeviceManager().GetActiveDevice(), "secret"));
+
+                JArray keychain = JArray.Parse(File.ReadAllText(device.Keychain));
+                Assert.Equal(new[] { "w1", "p1" }, keychain.Select(e => (string)e["Password"]));
+                Assert.Equal(("Website", "https://mail.example", "ann"), ((string)keychain[1]["Kind"], (string)keychain[1]["Address"], (string)keychain[1]["Account"]));
+                Assert.Equal("kept", File.ReadAllText(Path.Combine(device.Folder, "HomeDomain", "notes.txt")));
+            }
+        }
+    }
+}
