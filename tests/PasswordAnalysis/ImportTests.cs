@@ -104,6 +104,9 @@ namespace Tests.PasswordAnalysis
                 Assert.Equal(new[] { "w1", "p1" }, keychain.Select(e => (string)e["Password"]));
                 Assert.Equal(("Website", "https://mail.example", "ann"), ((string)keychain[1]["Kind"], (string)keychain[1]["Address"], (string)keychain[1]["Account"]));
                 Assert.Equal("kept", File.ReadAllText(Path.Combine(device.Folder, "HomeDomain", "notes.txt")));
+
+                keyChainManager.DeleteBackupFiles();
+                Assert.False(Directory.Exists(PasswordAnalysisFactory.AppService.GetBackupManager().GetBackupSavedPath(device.Id, true)));
             }
         }
     }

@@ -56,12 +56,22 @@ namespace PasswordAnalysis.Managers
             File.WriteAllText(file, json);
         }
 
+        public void Add(Keychain keychain)
+        {
+            Change(() => historys.Add(keychain));
+        }
+
         public void Delete(Keychain keychain)
+        {
+            Change(() => historys.Remove(keychain));
+        }
+
+        private void Change(Action change)
         {
             int count;
             lock (sync)
             {
-                historys.Remove(keychain);
+                change();
                 count = historys.Count;
             }
             HistoryCountChangedEvent?.Invoke(this, count);

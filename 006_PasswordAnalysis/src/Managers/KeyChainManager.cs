@@ -35,6 +35,11 @@ namespace PasswordAnalysis.Managers
 
         public bool IsPasswordOk { get; set; }
 
+        /// <summary>
+        /// The scan that PasswordView shows.
+        /// </summary>
+        public Keychain CurrentKeychain { get; private set; }
+
         public string TempPath
         {
             get { return Path.Combine(Path.GetTempPath(), "PasswordAnalysis", "Keychain"); }
@@ -64,7 +69,7 @@ namespace PasswordAnalysis.Managers
 
         public void Start(Keychain keychain)
         {
-            throw new NotImplementedException();
+            CurrentKeychain = keychain;
         }
 
         /// <summary>
@@ -78,6 +83,53 @@ namespace PasswordAnalysis.Managers
             return backupManager.StartBackup(device.DeviceId, true)
                 && new KeyChainDecryptWrapper().AddPassData(backupPath, TempPath, password, GetLimitDate()) == 0
                 && new RestoreManager(PasswordAnalysisFactory.AppService.GetDeviceManager(), Messenger.Messenger.Default).Restore(device.DeviceId, backupPath);
+        }
+
+        /// <summary>
+        /// Scans the device: a backup with its backup password (a device without one first gets the
+        /// default password through setDefaultPassword, whose result is 0 when set and -35 when the
+        /// user gave up), its keychain decrypted, and the scan kept in the history and opened.
+        /// Null, after the failure event, when a step fails.
+        /// </summary>
+        public Keychain Scan(DeviceContext device, Func<int> setDefaultPassword)
+        {
+            BackupManager backupManager = PasswordAnalysisFactory.AppService.GetBackupManager();
+            string password = UserPassword;
+            if (!backupManager.HaveBackupPassword(device.DeviceId))
+            {
+                int result = setDefaultPassword();
+                if (result != 0)
+                {
+                    (result == -35 ? UserCancelsSetPasswordEvent : SetBackupPasswordFailedEvent)?.Invoke(this, EventArgs.Empty);
+                    return null;
+                }
+                password = defaultPassword;
+            }
+            string backupPath = backupManager.GetBackupSavedPath(device.DeviceId, false);
+            if (!backupManager.StartBackup(device.DeviceId, false))
+            {
+                BackupOrDecryptFailedEvent?.Invoke(this, new BackupOrDecryptFailedEventArgs("backup"));
+                return null;
+            }
+            if (new KeyChainDecryptWrapper().Decrypt(backupPath, TempPath, password) != 0)
+            {
+                BackupOrDecryptFailedEvent?.Invoke(this, new BackupOrDecryptFailedEventArgs("decrypt"));
+                return null;
+            }
+            var keychain = new Keychain
+            {
+                DeviceName = device.Content.DeviceName,
+                DeviceType = AppService.Helper.ProductTypeToDeviceType.Convert(device.Content.ProductType),
+                UniqueDeviceID = device.Content.UniqueDeviceID,
+                ProductVersion = device.Content.ProductVersion,
+                DecryptTime = DateTime.Now,
+                Entries = JsonConvert.DeserializeObject<List<KeychainEntry>>(File.ReadAllText(Path.Combine(TempPath, KeyChainDecryptWrapper.DecryptedFile))),
+            };
+            HistoryManager history = PasswordAnalysisFactory.AppService.GetHistoryManager();
+            history.Add(keychain);
+            history.Save();
+            Start(keychain);
+            return keychain;
         }
 
         /// <summary>

@@ -748,8 +748,8 @@ namespace PasswordAnalysis.ViewModels
                 {
                     GAManager.GetInstance().SendGAReport(GACategory.Main, GAction.History, "Start");
                     // Invoke blocks until the dialog closes, so msgRes is set before the check
-                    // below. The flow goes on only for Continue. The initial Yes, like any other
-                    // result, leaves the history page in place.
+                    // below. The flow goes on only for the first button (PurchaseProducts). The
+                    // initial Yes, like any other result, leaves the history page in place.
                     TS.UI.Controls.MessageBoxResult msgRes = TS.UI.Controls.MessageBoxResult.Yes;
                     TS.UI.Presentations.DispatcherHelper.UIDispatcher.Invoke(() =>
                     {
@@ -758,7 +758,7 @@ namespace PasswordAnalysis.ViewModels
                         string no = TS.UI.MultiLanguage.GetInstance().GetString("btn_cancel");
                         msgRes = PasswordAnalysis.Controls.BuyContactMessageDialog2.ShowTwoButtonMessage(content, "", yes, no, null);
                     });
-                    if (msgRes == TS.UI.Controls.MessageBoxResult.Continue)
+                    if (msgRes == TS.UI.Controls.MessageBoxResult.PurchaseProducts)
                     {
                         Protocols.EnterModule(string.Empty);
                         var dev = PasswordAnalysisFactory.AppService.GetDeviceManager().GetActiveDevice();

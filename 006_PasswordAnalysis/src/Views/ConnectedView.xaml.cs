@@ -9,6 +9,8 @@ using DeviceService;
 using PasswordAnalysis.Controls;
 using PasswordAnalysis.Managers;
 using PasswordAnalysis.Services;
+using PasswordAnalysis.ViewModels;
+using PasswordAnalysis.Views.Dialogs;
 
 namespace PasswordAnalysis.Views
 {
@@ -78,6 +80,26 @@ namespace PasswordAnalysis.Views
         {
             
             base.Dispose();
+        }
+
+        /// <summary>
+        /// Scans the device on the backup page; a device with a backup password has it checked
+        /// first, as for an import.
+        /// </summary>
+        private void Start_scan_Click(object sender, RoutedEventArgs e)
+        {
+            DeviceContext device = _deviceManager.GetActiveDevice();
+            if (device != null && PasswordAnalysisFactory.AppService.GetBackupManager().HaveBackupPassword(device.DeviceId))
+            {
+                PasswordMessageDialog passwordDialog = new PasswordMessageDialog(MultiLanguage.GetInstance().GetString("backup_password_msgbox_head_tip_restore"));
+                passwordDialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                passwordDialog.Owner = Application.Current.MainWindow;
+                passwordDialog.ShowDialog();
+            }
+            if (_keychainManager.CanStart())
+            {
+                Protocols.ChangeView(NavigationOperation.GoToPage, this, "BackupAndDecryptView.xaml");
+            }
         }
 
         /// <summary>

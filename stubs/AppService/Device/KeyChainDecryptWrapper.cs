@@ -40,6 +40,17 @@ namespace KeyChainDecrypt
             return 0;
         }
 
+        /// <summary>Opens the keychain of the backup at backupPath into destPath\keychain.json; the results of AddPassData.</summary>
+        public int Decrypt(string backupPath, string destPath, string password)
+        {
+            string keychainFile;
+            int result = Open(backupPath, destPath, password, out keychainFile);
+            if (result != 0) return result;
+            File.Copy(keychainFile, Path.Combine(destPath, DecryptedFile), true);
+            global::Messenger.Messenger.Default.Send(new KeyChainDecryptEndMessage());
+            return 0;
+        }
+
         private static int Open(string backupPath, string destPath, string password, out string keychainFile)
         {
             global::Messenger.Messenger.Default.Send(new KeyChainDecryptStartMessage());

@@ -188,15 +188,15 @@ namespace PasswordAnalysis.Views.Dialogs
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             isShow = false;
-            // Only a removal of type 4 still at -35 asks for confirmation. Accepting lets the
-            // close go on, and declining cancels it and keeps the dialog open.
+            // Only a removal of type 4 still at -35 asks for confirmation. Accepting (the first
+            // button) lets the close go on, and declining cancels it and keeps the dialog open.
             if (RemoveType == 4 && RemoveStatus == -35)
             {
                 string messageLog = MultiLanguage.GetInstance().GetString("msg_Remove_Password_hazard");
                 string btnYes = MultiLanguage.GetInstance().GetString("msg_Remove_Password_Yes");
                 string btnCancle = MultiLanguage.GetInstance().GetString("btn_cancel");
                 var result = BuyContactMessageDialog2.ShowMessage(messageLog, string.Empty, btnYes, btnCancle, this);
-                if (result == TS.UI.Controls.MessageBoxResult.Accept)
+                if (result == TS.UI.Controls.MessageBoxResult.PurchaseProducts)
                 {
                     isShow = false;
                     e.Cancel = false;
