@@ -8,11 +8,12 @@ namespace Tests.PasswordAnalysis
     /// <summary>
     /// A device folder in the temp folder that IOS_DEVICE_DIR names while a test runs: an unlocked,
     /// trusted iPhone with the given keychain file (KeychainDomain/keychain-backup.plist) and backup password.
-    /// The tests that move IOS_DEVICE_DIR or XDG_CONFIG_HOME run one after the other in this collection.
+    /// The tests that change what the whole process reads (IOS_DEVICE_DIR, XDG_CONFIG_HOME, the appSettings)
+    /// run in this collection, alone.
     /// </summary>
     public sealed class DeviceFolder : IDisposable
     {
-        public const string Collection = "PasswordAnalysis device and app-data folders";
+        public const string Collection = "PasswordAnalysis process-wide settings";
 
         public DeviceFolder(string keychain, string backupPassword)
         {
@@ -40,7 +41,7 @@ namespace Tests.PasswordAnalysis
         }
     }
 
-    [CollectionDefinition(DeviceFolder.Collection)]
+    [CollectionDefinition(DeviceFolder.Collection, DisableParallelization = true)]
     public class DeviceFolderCollection
     {
     }

@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Tests.PasswordAnalysis
 {
+    [Collection(DeviceFolder.Collection)]
     public class DiscountTests
     {
         [Fact]
