@@ -1,6 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using Backup;
+using DeviceService;
+using KeyChainDecrypt;
+using Newtonsoft.Json;
 using PasswordAnalysis.Models;
+using PasswordAnalysis.Services;
+using Restore;
 
 namespace PasswordAnalysis.Managers
 {
@@ -28,6 +35,11 @@ namespace PasswordAnalysis.Managers
 
         public bool IsPasswordOk { get; set; }
 
+        /// <summary>
+        /// The scan that PasswordView shows.
+        /// </summary>
+        public Keychain CurrentKeychain { get; private set; }
+
         public string TempPath
         {
             get { return Path.Combine(Path.GetTempPath(), "PasswordAnalysis", "Keychain"); }
@@ -38,24 +50,108 @@ namespace PasswordAnalysis.Managers
             UserPassword = password;
         }
 
+        /// <summary>
+        /// The entries chosen for the import, as the JSON the keychain writer takes.
+        /// </summary>
         public string GetLimitDate()
         {
-            throw new NotImplementedException();
+            return JsonConvert.SerializeObject(ImportManager.GetInstance().FileDatas);
         }
 
+        /// <summary>
+        /// A device is there, and a device with a backup password had it checked.
+        /// </summary>
         public bool CanStart()
         {
-            throw new NotImplementedException();
+            DeviceContext device = PasswordAnalysisFactory.AppService.GetDeviceManager().GetActiveDevice();
+            return device != null && (IsPasswordOk || !PasswordAnalysisFactory.AppService.GetBackupManager().HaveBackupPassword(device.DeviceId));
         }
 
         public void Start(Keychain keychain)
         {
-            throw new NotImplementedException();
+            CurrentKeychain = keychain;
         }
 
+        /// <summary>
+        /// Writes the chosen entries into the device: a partial backup, the entries added to its
+        /// keychain with the backup password, and the backup restored. False when a step fails.
+        /// </summary>
+        public bool Import(DeviceContext device, string password)
+        {
+            BackupManager backupManager = PasswordAnalysisFactory.AppService.GetBackupManager();
+            string backupPath = backupManager.GetBackupSavedPath(device.DeviceId, true);
+            return backupManager.StartBackup(device.DeviceId, true)
+                && new KeyChainDecryptWrapper().AddPassData(backupPath, TempPath, password, GetLimitDate()) == 0
+                && new RestoreManager(PasswordAnalysisFactory.AppService.GetDeviceManager(), Messenger.Messenger.Default).Restore(device.DeviceId, backupPath);
+        }
+
+        /// <summary>
+        /// Scans the device: a backup with its backup password (a device without one first gets the
+        /// default password through setDefaultPassword, whose result is 0 when set and -35 when the
+        /// user gave up), its keychain decrypted, and the scan kept in the history and opened.
+        /// Null, after the failure event, when a step fails.
+        /// </summary>
+        public Keychain Scan(DeviceContext device, Func<int> setDefaultPassword)
+        {
+            BackupManager backupManager = PasswordAnalysisFactory.AppService.GetBackupManager();
+            string password = UserPassword;
+            if (!backupManager.HaveBackupPassword(device.DeviceId))
+            {
+                int result = setDefaultPassword();
+                if (result != 0)
+                {
+                    (result == -35 ? UserCancelsSetPasswordEvent : SetBackupPasswordFailedEvent)?.Invoke(this, EventArgs.Empty);
+                    return null;
+                }
+                password = defaultPassword;
+            }
+            string backupPath = backupManager.GetBackupSavedPath(device.DeviceId, false);
+            if (!backupManager.StartBackup(device.DeviceId, false))
+            {
+                BackupOrDecryptFailedEvent?.Invoke(this, new BackupOrDecryptFailedEventArgs("backup"));
+                return null;
+            }
+            if (new KeyChainDecryptWrapper().Decrypt(backupPath, TempPath, password) != 0)
+            {
+                BackupOrDecryptFailedEvent?.Invoke(this, new BackupOrDecryptFailedEventArgs("decrypt"));
+                return null;
+            }
+            var keychain = new Keychain
+            {
+                DeviceName = device.Content.DeviceName,
+                DeviceType = AppService.Helper.ProductTypeToDeviceType.Convert(device.Content.ProductType),
+                UniqueDeviceID = device.Content.UniqueDeviceID,
+                ProductVersion = device.Content.ProductVersion,
+                DecryptTime = DateTime.Now,
+                Entries = JsonConvert.DeserializeObject<List<KeychainEntry>>(File.ReadAllText(Path.Combine(TempPath, KeyChainDecryptWrapper.DecryptedFile))),
+            };
+            HistoryManager history = PasswordAnalysisFactory.AppService.GetHistoryManager();
+            history.Add(keychain);
+            history.Save();
+            Start(keychain);
+            return keychain;
+        }
+
+        /// <summary>
+        /// Removes the backups of the connected device and the working folder.
+        /// </summary>
         public void DeleteBackupFiles()
         {
-            throw new NotImplementedException();
+            var folders = new List<string> { TempPath };
+            DeviceContext device = PasswordAnalysisFactory.AppService.GetDeviceManager().GetActiveDevice();
+            if (device != null)
+            {
+                BackupManager backupManager = PasswordAnalysisFactory.AppService.GetBackupManager();
+                folders.Add(backupManager.GetBackupSavedPath(device.DeviceId, true));
+                folders.Add(backupManager.GetBackupSavedPath(device.DeviceId, false));
+            }
+            foreach (string folder in folders)
+            {
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
         }
     }
 }
