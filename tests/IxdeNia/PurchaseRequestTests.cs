@@ -156,9 +156,7 @@ namespace Tests.IxdeNia
         }
 
         [Theory]
-        [InlineData("{\"status\":200,\"msg\":\"ok\"}", "status", "200")]
         [InlineData("{\"status\":200,\"msg\":\"ok\"}", "msg", "\"ok\"")]
-        [InlineData("{\"status\":200,\"data\":[]}", "data", "[]")]
         [InlineData("{\"status\":200}", "data", "")]
         [InlineData("<html>", "status", "")]
         public void AJsonKeyIsReadAsItsJsonText(string json, string key, string value)

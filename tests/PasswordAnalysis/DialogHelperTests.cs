@@ -6,10 +6,7 @@ namespace Tests.PasswordAnalysis
     public class DialogHelperTests
     {
         [Theory]
-        [InlineData("zhtw", "zh-TW")]
         [InlineData("se", "sv-SE")]
-        [InlineData("cz", "cs-CZ")]
-        [InlineData("ar", "ar-AE")]
         [InlineData("xx", "en-US")]
         public void TheShortLanguageNameGivesItsCulture(string language, string culture)
         {

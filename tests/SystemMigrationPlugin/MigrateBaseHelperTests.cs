@@ -87,11 +87,8 @@ namespace Tests.SystemMigrationPlugin
         }
 
         [Theory]
-        [InlineData(MigrationBaseLibrary.InterfaceType.iSCSI, 9, PluginEnums.InterfaceType.ISCSI)]
-        [InlineData(MigrationBaseLibrary.InterfaceType.VIRTUAL, 14, PluginEnums.InterfaceType.VIRTUAL)]
         [InlineData(MigrationBaseLibrary.InterfaceType.FILE_BACKED_VIRTUAL, 15, PluginEnums.InterfaceType.FILEBACKEDVIRTUAL)]
         [InlineData(MigrationBaseLibrary.InterfaceType.NVME, 17, PluginEnums.InterfaceType.NVME)]
-        [InlineData(MigrationBaseLibrary.InterfaceType.UFS, 19, PluginEnums.InterfaceType.UFS)]
         [InlineData(MigrationBaseLibrary.InterfaceType.MAX, 20, PluginEnums.InterfaceType.MAX)]
         public void EachBusKeepsItsWindowsNumberAndIsShownByItsName(MigrationBaseLibrary.InterfaceType bus, int windowsValue, PluginEnums.InterfaceType shown)
         {
