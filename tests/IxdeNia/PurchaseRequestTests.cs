@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Threading;
 using IxdeNia.Helpers.Context;
 using IxdeNia.Models;
 using IxdeNia.Services;
@@ -175,6 +176,39 @@ namespace Tests.IxdeNia
             MethodInfo decode = typeof(BuyProductComboPayViewModel).GetMethod("CreateQRCodeBtye", BindingFlags.NonPublic | BindingFlags.Instance);
 
             Assert.Equal(image, (byte[])decode.Invoke(page, new object[] { body }));
+        }
+
+        // The payment page's polling thread, made without its window (no WPF is loaded), on an order token.
+        private static (BuyProductComboPayViewModel, Thread) Polling(string token)
+        {
+            var page = (BuyProductComboPayViewModel)RuntimeHelpers.GetUninitializedObject(typeof(BuyProductComboPayViewModel));
+            typeof(BuyProductComboPayViewModel).GetField("_orderToken", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, token);
+            page.PollingOrderInformation();
+            var thread = (Thread)typeof(BuyProductComboPayViewModel).GetField("pillingOrderThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+            return (page, thread);
+        }
+
+        [Fact]
+        public void AnOrderTheServerFailsTwiceEndsPollingWithTheFailedToast()
+        {
+            (BuyProductComboPayViewModel page, Thread thread) = Polling("unknown");
+
+            Assert.True(thread.Join(TimeSpan.FromSeconds(20)));
+            Assert.Equal(ToastType.OrderFailedFeedBack, page.CurrentModeType);
+        }
+
+        [Fact]
+        public void ClosingThePageEndsThePollingOfAnUnpaidOrder()
+        {
+            PhoneVerifyCodeServer.GetInstance(Phone);
+            BuyProductcComboServer.GetInstance(ProductComboServer.GetInstance()._getCombos[0], Phone, _server.SentCode(Phone));
+            (BuyProductComboPayViewModel page, Thread thread) = Polling(BuyProductcComboServer._shoppingCart.Token);
+            Thread.Sleep(1500);
+
+            page.DestroyResource();
+
+            Assert.True(thread.Join(TimeSpan.FromSeconds(5)));
+            Assert.Equal(ToastType.None, page.CurrentModeType);
         }
     }
 }
