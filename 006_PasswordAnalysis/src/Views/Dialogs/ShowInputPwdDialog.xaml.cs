@@ -44,9 +44,19 @@ namespace PasswordAnalysis.Views.Dialogs
 
         private void Btn_ShowAgain_Click(object sender, RoutedEventArgs e)
         {
-            // Retry always reruns the check with UserInputPwd, whatever RemoveType opened the
-            // dialog.
-            CheckiOS13Password();
+            // Retry reruns the operation that RemoveType opened the dialog for.
+            if (RemoveType == 1 || RemoveType == 4)
+            {
+                RemoveiOS13Password();
+            }
+            else if (RemoveType == 3)
+            {
+                SetiOS13Password();
+            }
+            else
+            {
+                CheckiOS13Password();
+            }
 
         }
 
