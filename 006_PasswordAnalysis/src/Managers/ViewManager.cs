@@ -60,6 +60,8 @@ namespace PasswordAnalysis.Managers
                 PasswordAnalysisFactory.AppService.GetViewManager().CurrentLocation = location;
                 RadioButton item = location == ModuleLocation.History ? main.rb_ViewHistory
                     : location == ModuleLocation.PasswordImport ? main.rb_ImportPassword : main.rb_ViewPassword;
+                // An item still checked from before raises Checked again only after it is cleared.
+                item.IsChecked = false;
                 item.IsChecked = true;
             });
         }
