@@ -5,6 +5,7 @@ using System.Windows.Interop;
 using PluginInterface.Native;
 using SystemMigrationPlugin;
 using SystemMigrationPlugin.Helper;
+using SystemMigrationPlugin.Views;
 
 namespace SystemMigrationHost
 {
@@ -17,23 +18,23 @@ namespace SystemMigrationHost
         private const int WM_DEVICECHANGE = 0x0219;
         private readonly Button home = new Button
         {
-            Content = "Move the system to another disk",
             HorizontalAlignment = HorizontalAlignment.Center,
             VerticalAlignment = VerticalAlignment.Center,
             Padding = new Thickness(20, 10, 20, 10),
         };
-        private FrameworkElement shell;
 
         public MainWindow()
         {
             InitializeComponent();
-            home.Click += (s, e) => ContentFrame.Content = shell;
+            home.SetResourceReference(ContentControl.ContentProperty, "TargetCheck_Title");
+            // A new shell each time: the page left at Home unloads once more when the next one opens, and its
+            // unload clears the device-change handlers, the new page's among them.
+            home.Click += (s, e) => ContentFrame.Content = new PluginMainWindow();
             SourceInitialized += (s, e) => HwndSource.FromHwnd(new WindowInteropHelper(this).Handle).AddHook(WndProc);
             Loaded += (s, e) =>
             {
                 var services = new HostServices();
-                shell = PluginEntry.Start(services, services, services, services, services, this);
-                ContentFrame.Content = shell;
+                ContentFrame.Content = PluginEntry.Start(services, services, services, services, services, this);
             };
         }
 
