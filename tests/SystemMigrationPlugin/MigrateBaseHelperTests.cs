@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Configuration;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 using MigrationBaseLibrary;
 using SystemMigrationPlugin.Helper;
 using SystemMigrationPlugin.Models;
@@ -108,6 +111,27 @@ namespace Tests.SystemMigrationPlugin
 
             Assert.Empty(helper.ConvertDiskInfo(layout, ref again));
             Assert.True(again);
+        }
+
+        [Fact]
+        public void AReadThatStaysIncompleteIsTriedAFewTimesAndGivesNoDisks()
+        {
+            var layout = Layout();
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, JsonSerializer.Serialize(layout));
+            ConfigurationManager.AppSettings["DiskLayoutFile"] = file;
+            try
+            {
+                Assert.Equal(new[] { "D0", "D1" }, helper.GetDiskInformation().Select(d => d.DiskId));
+                layout[1].volume_vector[0].total_size = 0;
+                File.WriteAllText(file, JsonSerializer.Serialize(layout));
+                Assert.Empty(helper.GetDiskInformation());
+            }
+            finally
+            {
+                ConfigurationManager.AppSettings["DiskLayoutFile"] = null;
+                File.Delete(file);
+            }
         }
 
         [Theory]
