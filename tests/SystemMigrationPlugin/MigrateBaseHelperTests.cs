@@ -134,6 +134,22 @@ namespace Tests.SystemMigrationPlugin
             }
         }
 
+        [Fact]
+        public void AnEngineThatThrowsEndsTheMigrationWithCode3AndNoReason()
+        {
+            ConfigurationManager.AppSettings["DiskLayoutFile"] = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+            try
+            {
+                MigrationStartInfo info = MigrationStartInfo.NOMAL;
+                Assert.Equal(3, helper.StartMigration("D0", "D1", true, true, ref info));
+                Assert.Equal(MigrationStartInfo.NOMAL, info); // the failure page gives its general reason for this
+            }
+            finally
+            {
+                ConfigurationManager.AppSettings["DiskLayoutFile"] = null;
+            }
+        }
+
         [Theory]
         [InlineData(1023UL, "1023B")]
         [InlineData(1024UL, "1.00KB")]
