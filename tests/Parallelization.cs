@@ -1,2 +1,2 @@
-// The tests share the test host's appSettings (read, set and reloaded from its config file), so they run one at a time.
+// The tests share what the whole process reads (the test host's appSettings, IOS_DEVICE_DIR, XDG_CONFIG_HOME), so they run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]

@@ -1,20 +1,15 @@
 using System;
 using System.IO;
 using PasswordAnalysis.Services;
-using Xunit;
 
 namespace Tests.PasswordAnalysis
 {
     /// <summary>
     /// A device folder in the temp folder that IOS_DEVICE_DIR names while a test runs: an unlocked,
     /// trusted iPhone with the given keychain file (KeychainDomain/keychain-backup.plist) and backup password.
-    /// The tests that change what the whole process reads (IOS_DEVICE_DIR, XDG_CONFIG_HOME, the appSettings)
-    /// run in this collection, alone.
     /// </summary>
     public sealed class DeviceFolder : IDisposable
     {
-        public const string Collection = "PasswordAnalysis process-wide settings";
-
         public DeviceFolder(string keychain, string backupPassword)
         {
             // The device service is created before the setting names a folder, so it watches none.
@@ -39,10 +34,5 @@ namespace Tests.PasswordAnalysis
             Environment.SetEnvironmentVariable("IOS_DEVICE_DIR", null);
             Directory.Delete(Folder, true);
         }
-    }
-
-    [CollectionDefinition(DeviceFolder.Collection, DisableParallelization = true)]
-    public class DeviceFolderCollection
-    {
     }
 }

@@ -10,7 +10,6 @@ using Xunit;
 
 namespace Tests.PasswordAnalysis
 {
-    [Collection(DeviceFolder.Collection)]
     public class DiscountTests
     {
         [Fact]

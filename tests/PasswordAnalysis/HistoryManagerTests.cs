@@ -10,7 +10,6 @@ using Xunit;
 namespace Tests.PasswordAnalysis
 {
     /// <summary>The history file lies under the application-data folder, which XDG_CONFIG_HOME moves on Linux.</summary>
-    [Collection(DeviceFolder.Collection)]
     public class HistoryManagerTests : IDisposable
     {
         private readonly string home = Path.Combine(Path.GetTempPath(), "pa_history_" + Guid.NewGuid().ToString("N"));

@@ -63,7 +63,6 @@ namespace Tests.PasswordAnalysis
         }
     }
 
-    [Collection(DeviceFolder.Collection)]
     public class ImportPipelineTests
     {
         [Fact]
