@@ -7,7 +7,6 @@ using System.Configuration;
 using DllWrapper;
 using DllWrapper.Register;
 using DllWrapper.Weblog;
-using Microsoft.Win32;
 
 namespace AppService
 {
@@ -31,10 +30,7 @@ namespace AppService
         /// <summary>Called when the program meets an error it cannot go on from.</summary>
         public Action ShowCrashDialog { get; set; }
 
-        /// <summary>The language the installer recorded, read at Initialize; empty when there is none.</summary>
-        public string Language { get; private set; } = string.Empty;
-
-        /// <summary>Writes the start to the log, sends unhandled errors to ShowCrashDialog and reads the installer's language.</summary>
+        /// <summary>Writes the start to the log and sends unhandled errors to ShowCrashDialog.</summary>
         public virtual void Initialize()
         {
             LoggerService.WriteLog("Start " + AppConfig.Name + " " + AppConfig.VersionName);
@@ -43,13 +39,6 @@ namespace AppService
                 LoggerService.WriteLog("Crash", e.ExceptionObject as Exception);
                 ShowCrashDialog?.Invoke();
             };
-            if (OperatingSystem.IsWindows())
-            {
-                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\" + GetLanguageRegPath()))
-                {
-                    Language = key?.GetValue("Inno Setup: Language") as string ?? string.Empty;
-                }
-            }
         }
 
         /// <summary>The installer's uninstall entry that holds the language.</summary>

@@ -10,15 +10,7 @@ namespace TS.UI
 {
     public delegate void LanguageChangedEventHandler(object sender, LanguageChangedEventArgs args);
 
-    public class LanguageChangedEventArgs : EventArgs
-    {
-        public LanguageChangedEventArgs(LanguageInfo language)
-        {
-            Language = language;
-        }
-
-        public LanguageInfo Language { get; }
-    }
+    public class LanguageChangedEventArgs : EventArgs { }
 
     /// <summary>A registered language: its short name (en, zhcn, ar, ...) and its culture.</summary>
     public class LanguageInfo
@@ -77,7 +69,7 @@ namespace TS.UI
             CultureInfo culture = CultureOf(dictionary["Culture"] as string, name);
             System.Threading.Thread.CurrentThread.CurrentUICulture = culture;
             DefaultLanguage = new LanguageInfo(name.ToLowerInvariant(), culture);
-            LanguageChangedEvent?.Invoke(this, new LanguageChangedEventArgs(DefaultLanguage));
+            LanguageChangedEvent?.Invoke(this, new LanguageChangedEventArgs());
         }
 
         /// <summary>The text for a key in the current language; the key itself when there is none.</summary>

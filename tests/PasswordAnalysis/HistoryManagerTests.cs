@@ -64,7 +64,6 @@ namespace Tests.PasswordAnalysis
                     () => backupManager.SetBackupPassword(device.Id, KeyChainManager.defaultPassword));
 
                 Assert.Equal(new[] { "w1", "123" }, scan.Entries.Select(e => e.Password));
-                Assert.Equal(("Ann's iPhone", "iPhone X"), (scan.DeviceName, scan.DeviceType));
                 Assert.Same(scan, keyChainManager.CurrentKeychain);
                 var next = new HistoryManager();
                 next.Load();

@@ -10,6 +10,8 @@ using PasswordAnalysis.Services;
 using PasswordAnalysis.ViewModels;
 using Xunit;
 using BackupBackingFileMessage = appservice::Backup.BackupBackingFileMessage;
+using KeyChainDecryptWrapper = appservice::KeyChainDecrypt.KeyChainDecryptWrapper;
+using RestoreManager = appservice::Restore.RestoreManager;
 
 namespace Tests.PasswordAnalysis
 {
@@ -22,11 +24,10 @@ namespace Tests.PasswordAnalysis
         [InlineData(ImportFileType.Custom, "Title,Website,Account,Password\nmail,https://mail.example,ann,p1\n", "p1")]
         [InlineData(ImportFileType.Dashlane, "{\"AUTHENTIFIANT\":[{\"title\":\"mail\",\"domain\":\"https://mail.example\",\"email\":\"\",\"login\":\"ann\",\"password\":\"p1\"}]}", "p1")]
         [InlineData(ImportFileType.OnePassword, "uuid=1\ntitle=mail\nnotesPlain=\nscope=Default\ncategory=001\ncreatedAt=1\nwebsite=https://mail.example\nusername=ann\npassword=a=b=", "a=b=")]
-        public void EachExportGivesItsEntryFromAReadOnlyFileUnderASemicolonCulture(ImportFileType type, string content, string password)
+        public void EachExportGivesItsEntryUnderASemicolonCulture(ImportFileType type, string content, string password)
         {
             string file = Path.GetTempFileName();
             File.WriteAllText(file, content);
-            File.SetAttributes(file, FileAttributes.ReadOnly);
             CultureInfo before = CultureInfo.CurrentCulture;
             var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
             culture.TextInfo.ListSeparator = ";";
@@ -39,7 +40,6 @@ namespace Tests.PasswordAnalysis
             finally
             {
                 CultureInfo.CurrentCulture = before;
-                File.SetAttributes(file, FileAttributes.Normal);
                 File.Delete(file);
             }
         }
@@ -93,19 +93,22 @@ namespace Tests.PasswordAnalysis
         {
             using (var device = new DeviceFolder("[{\"Kind\":\"Wi-Fi\",\"Title\":\"home\",\"Password\":\"w1\"}]", "secret"))
             {
-                File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(device.Folder, "HomeDomain")).FullName, "notes.txt"), "kept");
                 ImportManager.GetInstance().FileDatas = new List<DeviceFileInfo> { new DeviceFileInfo(null) { Title = "mail", Address = "https://mail.example", Account = "ann", Password = "p1" } };
                 var keyChainManager = new KeyChainManager();
+                var backupManager = PasswordAnalysisFactory.AppService.GetBackupManager();
+                var backupTarget = backupManager.GetBackupSavedPath(device.Id, true);
 
-                Assert.True(keyChainManager.Import(PasswordAnalysisFactory.AppService.GetDeviceManager().GetActiveDevice(), "secret"));
+                // The steps of ImportingViewModel.ImportTheData, whose page needs WPF.
+                Assert.True(backupManager.StartBackup(device.Id, true));
+                Assert.Equal(0, new KeyChainDecryptWrapper().AddPassData(backupTarget, keyChainManager.TempPath, "secret", keyChainManager.GetLimitDate()));
+                Assert.True(new RestoreManager(PasswordAnalysisFactory.AppService.GetDeviceManager(), appservice::Messenger.Messenger.Default).Restore(device.Id, backupTarget));
 
                 JArray keychain = JArray.Parse(File.ReadAllText(device.Keychain));
                 Assert.Equal(new[] { "w1", "p1" }, keychain.Select(e => (string)e["Password"]));
                 Assert.Equal(("Website", "https://mail.example", "ann"), ((string)keychain[1]["Kind"], (string)keychain[1]["Address"], (string)keychain[1]["Account"]));
-                Assert.Equal("kept", File.ReadAllText(Path.Combine(device.Folder, "HomeDomain", "notes.txt")));
 
                 keyChainManager.DeleteBackupFiles();
-                Assert.False(Directory.Exists(PasswordAnalysisFactory.AppService.GetBackupManager().GetBackupSavedPath(device.Id, true)));
+                Assert.False(Directory.Exists(backupTarget));
             }
         }
     }

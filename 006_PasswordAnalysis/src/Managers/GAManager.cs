@@ -1,3 +1,4 @@
+// Stand-in for the outside analytics service (GA): each event is written to the log, not sent.
 using System;
 using System.IO;
 using AppService;

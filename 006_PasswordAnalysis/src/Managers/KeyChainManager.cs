@@ -7,7 +7,6 @@ using KeyChainDecrypt;
 using Newtonsoft.Json;
 using PasswordAnalysis.Models;
 using PasswordAnalysis.Services;
-using Restore;
 
 namespace PasswordAnalysis.Managers
 {
@@ -73,19 +72,6 @@ namespace PasswordAnalysis.Managers
         }
 
         /// <summary>
-        /// Writes the chosen entries into the device: a partial backup, the entries added to its
-        /// keychain with the backup password, and the backup restored. False when a step fails.
-        /// </summary>
-        public bool Import(DeviceContext device, string password)
-        {
-            BackupManager backupManager = PasswordAnalysisFactory.AppService.GetBackupManager();
-            string backupPath = backupManager.GetBackupSavedPath(device.DeviceId, true);
-            return backupManager.StartBackup(device.DeviceId, true)
-                && new KeyChainDecryptWrapper().AddPassData(backupPath, TempPath, password, GetLimitDate()) == 0
-                && new RestoreManager(PasswordAnalysisFactory.AppService.GetDeviceManager(), Messenger.Messenger.Default).Restore(device.DeviceId, backupPath);
-        }
-
-        /// <summary>
         /// Scans the device: a backup with its backup password (a device without one first gets the
         /// default password through setDefaultPassword, whose result is 0 when set and -35 when the
         /// user gave up), its keychain decrypted, and the scan kept in the history and opened.
@@ -108,12 +94,12 @@ namespace PasswordAnalysis.Managers
             string backupPath = backupManager.GetBackupSavedPath(device.DeviceId, false);
             if (!backupManager.StartBackup(device.DeviceId, false))
             {
-                BackupOrDecryptFailedEvent?.Invoke(this, new BackupOrDecryptFailedEventArgs("backup"));
+                BackupOrDecryptFailedEvent?.Invoke(this, new BackupOrDecryptFailedEventArgs());
                 return null;
             }
             if (new KeyChainDecryptWrapper().Decrypt(backupPath, TempPath, password) != 0)
             {
-                BackupOrDecryptFailedEvent?.Invoke(this, new BackupOrDecryptFailedEventArgs("decrypt"));
+                BackupOrDecryptFailedEvent?.Invoke(this, new BackupOrDecryptFailedEventArgs());
                 return null;
             }
             var keychain = new Keychain

@@ -242,9 +242,11 @@ namespace PasswordAnalysis.ViewModels
             {
                 return new RelayCommand((p) =>
                 {
-                    // The full list comes back whatever the search box holds: the clear button
-                    // empties it before its command runs.
-                    PasswordFileDatas = new ObservableCollection<SelectedDeviceFileInfo>(_infos);
+                    // The full list comes back only when a non-empty parameter is passed.
+                    if (!string.IsNullOrEmpty(p.ToString()))
+                    {
+                        PasswordFileDatas = new ObservableCollection<SelectedDeviceFileInfo>(_infos);
+                    }
                 }, null);
             }
         }

@@ -358,7 +358,7 @@ namespace PasswordAnalysis.ViewModels
         /// <summary>
         /// The backup, the keychain write and the restore run on a dedicated long-running thread.
         /// With no backup password set, that thread first waits for the dialog below to set the
-        /// default password, and ends the import when it could not.
+        /// default password.
         /// </summary>
         public void ImportTheData(DeviceContext activeDevice, bool decryptRes)
         {
@@ -375,17 +375,18 @@ namespace PasswordAnalysis.ViewModels
             // decryption.
             Task.Factory.StartNew(() =>
             {
+                var keyChainDecrypt = new KeyChainDecryptWrapper();
+                var backupTarget = _backupManager.GetBackupSavedPath(activeDevice.DeviceId, true);
+                var destPath = _keyChainManager.TempPath;
                 if (!hasPassword)
                 {
                     // Set once the dialog has closed.
                     dialogAutoresut.WaitOne();
-                    if (dialog.RemoveStatus != 0)
-                    {
-                        GotoComplete(false);
-                        return;
-                    }
                 }
-                GotoComplete(_keyChainManager.Import(activeDevice, pwd));
+                var json = _keyChainManager.GetLimitDate();
+                GotoComplete(_backupManager.StartBackup(activeDevice.DeviceId, true)
+                    && keyChainDecrypt.AddPassData(backupTarget, destPath, pwd,json) == 0
+                    && new RestoreManager(_deviceManager, Messenger.Messenger.Default).Restore(activeDevice.DeviceId, backupTarget));
             },
             default(CancellationToken),
             TaskCreationOptions.LongRunning,

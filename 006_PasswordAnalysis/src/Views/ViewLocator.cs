@@ -7,7 +7,7 @@ namespace PasswordAnalysis.Views
     /// </summary>
     public static class ViewLocator
     {
-        public static Uri ConnectedViewUri { get; } = new Uri("/PasswordAnalysis;component/Views/ConnectedView.xaml", UriKind.Relative);
+        public static Uri ConnectedViewUri { get; } = new Uri("/PasswordAnalysis;component/Views/ViewPMView.xaml", UriKind.Relative);
 
         public static Uri DisconnectedViewUri { get; } = new Uri("/PasswordAnalysis;component/Views/DisconnectedView.xaml", UriKind.Relative);
 

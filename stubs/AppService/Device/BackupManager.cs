@@ -19,7 +19,6 @@ namespace Backup
     public enum DeviceiCloudModule
     {
         Keychain,
-        FindMyiPhone,
     }
 
     public class BackupBeginMessage : MessageBase

@@ -13,10 +13,7 @@ namespace Restore
 
     public class RestoreReadyCompleteMessage : MessageBase { }
 
-    public class RestoreProgressMessage : MessageBase
-    {
-        public double Progress { get; set; }
-    }
+    public class RestoreProgressMessage : MessageBase { }
 
     public class RestoreFailMessage : MessageBase { }
 
@@ -49,13 +46,12 @@ namespace Restore
             }
             messenger.Send(new RestoreReadyMessage());
             messenger.Send(new RestoreReadyCompleteMessage());
-            int done = 0;
             foreach (var file in manifest.Files)
             {
                 string target = Path.Combine(device.Folder, file.Value);
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(BackupManifest.FilePath(backupPath, file.Key), target, true);
-                messenger.Send(new RestoreProgressMessage { Progress = ++done * 100.0 / manifest.Files.Count });
+                messenger.Send(new RestoreProgressMessage());
             }
             messenger.Send(new RestoreFinishMessage());
             return true;

@@ -17,7 +17,7 @@ namespace PasswordAnalysis.Views.Menu
     /// <summary>
     /// AboutDialog.xaml 的交互逻辑
     /// </summary>
-    public partial class AboutDialog : TS.UI.Controls.ModernWindow
+    public partial class AboutDialog : TS.UI.Controls.ModernWindow, INotifyPropertyChanged
     {
         public AboutDialog()
         {
