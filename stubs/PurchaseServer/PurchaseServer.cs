@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -166,7 +167,7 @@ namespace PurchaseServer
             return Envelope(200, "", new JObject
             {
                 ["custom_oid"] = oid, ["body"] = BlankQr, ["scene"] = "qrcode", ["token"] = token, ["create_time"] = now,
-                ["goods_name"] = plan["name"], ["amount"] = ((double)plan["price"]).ToString("0.00"), ["vendor"] = "",
+                ["goods_name"] = plan["name"], ["amount"] = ((double)plan["price"]).ToString("0.00", CultureInfo.InvariantCulture), ["vendor"] = "",
                 ["cart"] = plan["cart"]
             });
         }

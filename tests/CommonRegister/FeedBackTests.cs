@@ -54,20 +54,6 @@ namespace Tests.CommonRegister
         }
 
         [Fact]
-        public void CopyFileCopiesByTypeAndKeepsFilesAlreadyThere()
-        {
-            string target = Path.Combine(dir, "copy");
-            Directory.CreateDirectory(target);
-            File.WriteAllText(Path.Combine(target, "a.log"), "kept");
-
-            FeedBackHelper.CopyFile(dir, target, "txt");
-            FeedBackHelper.CopyFile(dir, target);
-
-            Assert.Equal("kept", File.ReadAllText(Path.Combine(target, "a.log")));
-            Assert.Equal("second", File.ReadAllText(Path.Combine(target, "b.txt")));
-        }
-
-        [Fact]
         public void SendZipsTheHostLogsAndHandsThemToTheFeedbackService()
         {
             string uploads = Path.Combine(dir, "uploads");

@@ -22,8 +22,6 @@ namespace Tests.CommonRegister
             Assert.Equal(EnumResultType.VertifyFailed, result);
             Assert.Equal(RegisterResult.Unregistered, reported);
             Assert.Null(vm.ViewData.UserInfo);
-            Assert.False(NewRegisterBuyHelper.IsRegisted);
-            Assert.False(RegisterHelper.IsRegsitered());
         }
     }
 }

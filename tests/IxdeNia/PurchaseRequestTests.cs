@@ -107,8 +107,8 @@ namespace Tests.IxdeNia
         public void TheAdChannelOfSpDatIsSentWithTheCart()
         {
             string sp = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SP.dat");
-            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            File.WriteAllText(sp, "推广渠道_ad2207.exe", Encoding.GetEncoding("gb2312"));
+            // Written through the provider itself: the program registers it, not the test.
+            File.WriteAllText(sp, "推广渠道_ad2207.exe", CodePagesEncodingProvider.Instance.GetEncoding("gb2312"));
             try
             {
                 PhoneVerifyCodeServer.GetInstance(Phone);

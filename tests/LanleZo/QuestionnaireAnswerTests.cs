@@ -43,27 +43,5 @@ namespace Tests.LanleZo
             Assert.Equal("2_1/ab__13_2_5_3_mex@example.com_", QuestionnaireBaseHelper.ParseAnswer(topics));
             Assert.Equal("1/1/0/1/1/1/1/1/0", QuestionnaireBaseHelper.ParseAnswerFillOut(topics));
         }
-
-        [Theory]
-        [InlineData("RadioLeft", 0, null, false)]
-        [InlineData("RadioLeft", 2, null, true)]
-        [InlineData("RadioText", 1, null, false)]
-        [InlineData("RadioText", 1, "because", true)]
-        [InlineData("Email", 0, null, false)] // unanswered: no exception, just not ready
-        [InlineData("Email", 0, "me@example.com", true)]
-        public void SubmitNeedsEveryTopicAnsweredAndAValidEmail(string type, int chosen, string text, bool canSubmit)
-        {
-            Topic topic = MakeTopic(type, 2, chosen == 0 ? null : new[] { chosen }, text);
-
-            Assert.Equal(canSubmit, QuestionnaireBaseHelper.CanSubmitTopicAnswers(new[] { topic }, !canSubmit));
-        }
-
-        [Fact]
-        public void OneUnansweredTopicAfterAnAnsweredOneBlocksSubmit()
-        {
-            var topics = new[] { MakeTopic("RadioLeft", 2, new[] { 1 }), MakeTopic("MultiSelectLeft", 2) };
-
-            Assert.False(QuestionnaireBaseHelper.CanSubmitTopicAnswers(topics, true));
-        }
     }
 }

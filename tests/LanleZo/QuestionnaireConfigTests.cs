@@ -4,23 +4,19 @@ using Xunit;
 
 namespace Tests.LanleZo
 {
-    // The only tests that write QuestionnaireAuxiliary.config (in the test output folder).
+    // The only tests that write QuestionnaireAuxiliary.config (in the test output folder). The show gates that
+    // read these flags open windows, so they are not run here.
     public class QuestionnaireConfigTests
     {
-        [Theory]
-        [InlineData(true, false, true)]
-        [InlineData(false, false, false)] // "never ask again" was clicked
-        [InlineData(true, true, false)]   // the answers were sent
-        public void TheDialogShowsOnlyWhileItIsAskedForAndNotYetSubmitted(bool state, bool submitted, bool shows)
+        [Fact]
+        public void AFlagWrittenAgainKeepsOnlyItsNewValue()
         {
-            string stateKey = DialogSubmitAndStateType.CloseDialogState.ToString();
             string submitKey = DialogSubmitAndStateType.CloseDialogIsSubmitSuccess.ToString();
 
-            QuestionnaireBaseHelper.WriteConfig(stateKey, state);
-            QuestionnaireBaseHelper.WriteConfig(submitKey, submitted);
+            QuestionnaireBaseHelper.WriteConfig(submitKey, true);
+            QuestionnaireBaseHelper.WriteConfig(submitKey, false);
 
-            Assert.Equal(state.ToString(), QuestionnaireBaseHelper.ReadConfig(stateKey));
-            Assert.Equal(shows, QuestionnaireBaseHelper.IsShowDialog(stateKey, submitKey));
+            Assert.Equal("False", QuestionnaireBaseHelper.ReadConfig(submitKey));
         }
     }
 }

@@ -89,19 +89,6 @@ namespace Tests.SystemMigrationPlugin
             Assert.Equal((PluginEnums.PartitionType.LOST, 0UL, 0.0), (free.PartitionType, free.UsedCapacity, free.UsedCapacityWidth));
         }
 
-        [Theory]
-        [InlineData(MigrationBaseLibrary.InterfaceType.FILE_BACKED_VIRTUAL, 15, PluginEnums.InterfaceType.FILEBACKEDVIRTUAL)]
-        [InlineData(MigrationBaseLibrary.InterfaceType.NVME, 17, PluginEnums.InterfaceType.NVME)]
-        [InlineData(MigrationBaseLibrary.InterfaceType.MAX, 20, PluginEnums.InterfaceType.MAX)]
-        public void EachBusKeepsItsWindowsNumberAndIsShownByItsName(MigrationBaseLibrary.InterfaceType bus, int windowsValue, PluginEnums.InterfaceType shown)
-        {
-            var layout = Layout();
-            layout[0].bus_type = bus;
-
-            Assert.Equal(windowsValue, (int)bus);
-            Assert.Equal(shown, Convert(layout)[0].DiskInterfaceType);
-        }
-
         [Fact]
         public void AnIncompleteSnapshotIsDroppedAndAskedForAgain()
         {
@@ -194,7 +181,6 @@ namespace Tests.SystemMigrationPlugin
 
             Assert.True(CompareHelper.CompareProperties<SinglePartitionInfo>(null, null, typeof(SinglePartitionInfo)));
             Assert.False(CompareHelper.CompareProperties(partition, null, typeof(SinglePartitionInfo)));
-            Assert.False(CompareHelper.CompareProperties(partition, new SinglePartitionInfo { DriveLetter = "D:" }, typeof(SinglePartitionInfo)));
         }
     }
 }

@@ -21,7 +21,6 @@ namespace CommonRegister.ViewModels
         public string Email { get; set; }
         public string Content { get; set; }
         public string IconImage { get; private set; }
-        public string SuccessImage { get; private set; }
 
         private string message;
         public string Message
@@ -38,7 +37,6 @@ namespace CommonRegister.ViewModels
         public void InitImages()
         {
             IconImage = ResourceDictionaryHelper.IconPath;
-            SuccessImage = ResourceDictionaryHelper.SuccessImagePath;
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(null));
         }
 

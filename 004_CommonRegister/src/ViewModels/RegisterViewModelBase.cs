@@ -13,7 +13,6 @@ namespace CommonRegister.ViewModels
         public static event Action<EnumCommonRegisterOperateType, ViewDataBase> VMActionProcessEnded;
         public static event Action<EnumCommonRegisterOperateType, RunInfo, ViewDataBase> VMActionProgressUpdated;
         public static event Action<EnumResultType, ViewDataBase> VMActionResult;
-        public static event Action<EnumCommonRegisterOperateType, EventArgs, ViewDataBase> VMActionCommunicate;
 
         public ViewDataBase ViewData { get; } = new ViewDataBase();
 

@@ -10,6 +10,7 @@ namespace SystemMigrationPlugin.Helper
     /// </summary>
     public static class NavigateHelper
     {
+        public static SimpleIoc simpleIoc;
         public static NavigationService<PageToken> navigate;
         public static void InitNavigation()
         {

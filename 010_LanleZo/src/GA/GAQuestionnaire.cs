@@ -1,5 +1,5 @@
 // Analytics stand-in (GA is not rebuilt): each questionnaire event is written to the log, not sent; the calls
-// that report a result return the sender's result code (0 = sent).
+// that report a result return 0 (sent).
 using System;
 using System.Threading.Tasks;
 using LanleZo.Helpers.Context;
@@ -8,21 +8,10 @@ namespace LanleZo.GA
 {
     public static class GAQuestionnaire
     {
-        /// <summary>
-        /// Takes one event (dialog type, action, label) and returns its result code, 0 = sent. By
-        /// default the event is written to the log.
-        /// </summary>
-        public static Func<string, string, string, int> Sender { get; set; } = LogEvent;
-
-        private static int LogEvent(string dialogType, string action, string label)
+        private static int Send(string dialogType, string action, string label = "")
         {
             LogHelper.WriteLog("GA {0} {1} {2}", dialogType, action, label);
             return 0;
-        }
-
-        private static int Send(string dialogType, string action, string label = "")
-        {
-            return Sender(dialogType, action, label);
         }
 
         private static string Seconds(DateTime start)

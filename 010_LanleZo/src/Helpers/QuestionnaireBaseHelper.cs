@@ -15,8 +15,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.IO;
 using System.Threading.Tasks;
-using System.Text.RegularExpressions;
-using Newtonsoft.Json;
 
 namespace LanleZo.Helpers
 {
@@ -31,7 +29,10 @@ namespace LanleZo.Helpers
             try
             {
 
-                if (IsShowDialog(DialogSubmitAndStateType.CloseDialogState.ToString(), DialogSubmitAndStateType.CloseDialogIsSubmitSuccess.ToString()))
+                string showcontext = ReadConfig(DialogSubmitAndStateType.CloseDialogState.ToString());
+                // The dialog shows only while its state is "true" and its submit flag is "false".
+                // The comparison ignores case to match the "True"/"False" written by WriteConfig.
+                if (ReadConfig(DialogSubmitAndStateType.CloseDialogIsSubmitSuccess.ToString()).ToLower().Equals("false") && showcontext.ToLower().Equals("true"))
                 {
                     // Topic 4 is removed from every configured list. If nothing remains, the
                     // default topics are used instead.
@@ -94,7 +95,8 @@ namespace LanleZo.Helpers
 
             try
             {
-                if (IsShowDialog(DialogSubmitAndStateType.OtherDialogStateOne.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessOne.ToString()))
+                string showcontext = ReadConfig(DialogSubmitAndStateType.OtherDialogStateOne.ToString());
+                if (ReadConfig(DialogSubmitAndStateType.OtherDialogIsSubmitSuccessOne.ToString()).ToLower().Equals("false") && showcontext.ToLower().Equals("true"))
                 {
                     int[] topic = QuestionnaireCustomizeHelper.ZQuestionnaires.FirstOrDefault(e => e.QuestionnaireID == 3)?.QuestTopiclist?.Where(e => e != 4).ToArray();
                     if (topic != null && topic.Count() > 0)
@@ -123,7 +125,8 @@ namespace LanleZo.Helpers
 
             try
             {
-                if (IsShowDialog(DialogSubmitAndStateType.OtherDialogStateTwo.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessTwo.ToString()))
+                string showcontext = ReadConfig(DialogSubmitAndStateType.OtherDialogStateTwo.ToString());
+                if (ReadConfig(DialogSubmitAndStateType.OtherDialogIsSubmitSuccessTwo.ToString()).ToLower().Equals("false") && showcontext.ToLower().Equals("true"))
                 {
                     int[] topic = QuestionnaireCustomizeHelper.ZQuestionnaires.FirstOrDefault(e => e.QuestionnaireID == 4)?.QuestTopiclist?.Where(e => e != 4).ToArray();
                     if (topic != null && topic.Count() > 0)
@@ -150,7 +153,8 @@ namespace LanleZo.Helpers
 
             try
             {
-                if (IsShowDialog(DialogSubmitAndStateType.OtherDialogStateThree.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessThree.ToString()))
+                string showcontext = ReadConfig(DialogSubmitAndStateType.OtherDialogStateThree.ToString());
+                if (ReadConfig(DialogSubmitAndStateType.OtherDialogIsSubmitSuccessThree.ToString()).ToLower().Equals("false") && showcontext.ToLower().Equals("true"))
                 {
                     int[] topic = QuestionnaireCustomizeHelper.ZQuestionnaires.FirstOrDefault(e => e.QuestionnaireID == 5)?.QuestTopiclist?.Where(e => e != 4).ToArray();
                     if (topic != null && topic.Count() > 0)
@@ -170,16 +174,6 @@ namespace LanleZo.Helpers
                 GAQuestionnaire.GAPopupSuccessRate(DialogTypes.Other5.ToString());
                 LogHelper.WriteErrorLog("ShowOtherDialogThree exception:" + exception.Message, exception);
             }
-        }
-        /// <summary>
-        /// 是否展示窗口
-        /// </summary>
-        internal static bool IsShowDialog(string state, string submit)
-        {
-            string showcontext = ReadConfig(state);
-            // The dialog shows only while its state is "true" and its submit flag is "false".
-            // The comparison ignores case to match the "True"/"False" written by WriteConfig.
-            return ReadConfig(submit).ToLower().Equals("false") && showcontext.ToLower().Equals("true");
         }
         internal static void ShowDialogSubmitSuccess(DialogTypes dialogType)
         {
@@ -439,80 +433,6 @@ namespace LanleZo.Helpers
 
 
         /// <summary>
-        /// 反序列化 json文件
-        /// </summary>
-        internal static T ReadJson<T>(string jsonName, string productName)
-        {
-            // The path is resolved against the application base directory, not the current
-            // directory. A missing file throws FileNotFoundException to the caller.
-            string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, jsonName);
-            string json = File.ReadAllText(filePath);
-            // 转换 json 的占位符插值
-            LogHelper.WriteLog("ReadJson Url：{0}", filePath);
-            // Every literal "{0}" is replaced before parsing. A null product name removes the
-            // placeholder.
-            json = json.Replace("{0}", productName);
-            // With NullValueHandling.Ignore, an explicit JSON null leaves the property's
-            // initializer value in place.
-            return JsonConvert.DeserializeObject<T>(json, new JsonSerializerSettings
-            {
-                NullValueHandling = NullValueHandling.Ignore
-            });
-        }
-
-        /// <summary>
-        /// 逻辑判断是否能提交问卷 (the check of the three questionnaire view models)
-        /// </summary>
-        internal static bool CanSubmitTopicAnswers(IEnumerable<Topic> getTopics, bool isTopicAnswer)
-        {
-            // Every topic must pass. The first failure gives false. With no topics the value
-            // stays as it was. RadioText needs a checked answer with text, Email must match the
-            // pattern, and every topic needs a checked answer or some text.
-            foreach (var se in getTopics.Select(x => new
-            {
-                answer = string.Join(",", x.TopicAnswers.Where(s => s.CheckState == true).Select(D => D.Answer)),
-                ResultText = x.TopicTypes == "RadioText" ? x.TopicAnswers.FirstOrDefault(o => o.CheckState == true)?.Text : x.TopicAnswers.FirstOrDefault(s => s.Text != null)?.Text,
-                x.TopicTypes
-            }).ToList())
-            {
-                if (se.TopicTypes == "RadioText")
-                {
-                    if (!string.IsNullOrEmpty(se.answer) && !string.IsNullOrEmpty(se.ResultText))
-                    {
-                        isTopicAnswer = true;
-                    }
-                    else
-                    {
-                        return false;
-                    }
-                }
-
-                if (se.TopicTypes == "Email")
-                {
-                    Regex reg = new Regex("^[a-zA-Z0-9_-]+@[a-zA-Z0-9_-]+(\\.[a-zA-Z0-9_-]+)+$");
-                    if (se.ResultText != null && reg.IsMatch(se.ResultText))
-                    {
-                        isTopicAnswer = true;
-                    }
-                    else
-                    {
-                        return false;
-                    }
-                }
-
-                if (!string.IsNullOrEmpty(se.answer) || !string.IsNullOrEmpty(se.ResultText))
-                {
-                    isTopicAnswer = true;
-                }
-                else
-                {
-                    return false;
-                }
-            }
-            return isTopicAnswer;
-        }
-
-        /// <summary>
         /// 将问题结果字段拼接为要求格式
         /// </summary>
         internal static string ParseAnswer(ObservableCollection<Topic> getTopics)
@@ -713,7 +633,7 @@ namespace LanleZo.Helpers
                 GAQuestionnaire.GACloseQuestAsync(dialogType);
                 submitResult = GAQuestionnaire.GASubmitAnswer(answerstr, dialogType);
 
-                if (submitResult == 0)
+                if (submitResult != -1)
                 {
                     GAQuestionnaire.GAUserSubmitSuccessTime(dateTime,dialogType);
                 }

@@ -541,7 +541,21 @@ namespace LanleZo.Helpers
         /// <returns></returns>
         public static T ReadJson<T>(string jsonName)
         {
-            return QuestionnaireBaseHelper.ReadJson<T>(jsonName, QuestionnaireCustomizeHelper.ProProductName);
+            // The path is resolved against the application base directory, not the current
+            // directory. A missing file throws FileNotFoundException to the caller.
+            string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, jsonName);
+            string json = File.ReadAllText(filePath);
+            // 转换 json 的占位符插值
+            LogHelper.WriteLog("ReadJson Url：{0}", filePath);
+            // Every literal "{0}" is replaced before parsing. A null ProProductName removes the
+            // placeholder.
+            json = json.Replace("{0}", QuestionnaireCustomizeHelper.ProProductName);
+            // With NullValueHandling.Ignore, an explicit JSON null leaves the property's
+            // initializer value in place.
+            return JsonConvert.DeserializeObject<T>(json, new JsonSerializerSettings
+            {
+                NullValueHandling = NullValueHandling.Ignore
+            });
         }
         /// <summary>
         /// 读取问卷语言: the culture named by "Language" in Questionnaire.yaml in the base

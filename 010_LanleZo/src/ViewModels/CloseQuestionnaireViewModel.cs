@@ -216,7 +216,62 @@ namespace LanleZo.ViewModels
         /// </summary>
         internal void CanSubmitTopicAnswers()
         {
-            IsTopicAnswer = QuestionnaireBaseHelper.CanSubmitTopicAnswers(GetTopics, IsTopicAnswer);
+            // Each topic is flattened. "answer" joins the checked answers with commas, e.g. "A,C".
+            // ResultText is the checked answer's text for RadioText, otherwise the first non-null
+            // text.
+            var listTopics = GetTopics.Select(x => new
+            {
+                x.TopicTitle,
+                answer = string.Join(",", x.TopicAnswers.Where(s => s.CheckState == true).Select(D => D.Answer)),
+                ResultText = x.TopicTypes == "RadioText" ? x.TopicAnswers.FirstOrDefault(o => o.CheckState == true)?.Text : x.TopicAnswers.FirstOrDefault(s => s.Text != null)?.Text,
+                TopicType = x.TopicTypes
+            }).ToList();
+
+            // Stops at the first unanswered topic, so the flag ends up true only if every topic
+            // passes. With no topics the flag keeps its previous value.
+            foreach (var item in listTopics)
+            {
+                if (item.TopicType == "RadioText")
+                {
+                    if (!string.IsNullOrEmpty(item.answer) & !string.IsNullOrEmpty(item.ResultText))
+                    {
+                        IsTopicAnswer = true;
+                    }
+                    else
+                    {
+                        IsTopicAnswer = false;
+                        break;
+                    }
+                }
+                if (item.TopicType == "Email")
+                {
+                    Regex reg = new Regex(@"^[a-zA-Z0-9_-]+@[a-zA-Z0-9_-]+(\.[a-zA-Z0-9_-]+)+$");
+                    if (item.ResultText != null && reg.IsMatch(item.ResultText))
+                    {
+                        IsTopicAnswer = true;
+                    }
+                    else
+                    {
+                        IsTopicAnswer = false;
+                        break;
+                    }
+                }
+                else
+                {
+
+                    // A RadioText topic that passed its own check above also reaches this
+                    // any-answer-or-text check.
+                    if (!string.IsNullOrEmpty(item.answer) || !string.IsNullOrEmpty(item.ResultText))
+                    {
+                        IsTopicAnswer = true;
+                    }
+                    else
+                    {
+                        IsTopicAnswer = false;
+                        break;
+                    }
+                }
+            }
         }
         /// <summary>
         /// 获取问卷输出结果

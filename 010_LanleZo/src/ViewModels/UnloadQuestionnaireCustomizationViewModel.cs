@@ -192,7 +192,56 @@ namespace LanleZo.ViewModels
 		/// </summary>
 		internal void CanSubmitTopicAnswers()
 		{
-			IsTopicAnswer = QuestionnaireBaseHelper.CanSubmitTopicAnswers(GetTopics, IsTopicAnswer);
+			// Same rules as the other questionnaire. Every topic must pass, and the first failure
+			// stops with false. RadioText needs a checked answer with text, Email must match the
+			// pattern, and every topic needs a checked answer or some text.
+			foreach (var se in GetTopics.Select(x => new
+			{
+				TopicType = x.TopicTitle,
+				answer = string.Join(",", x.TopicAnswers.Where(s => s.CheckState == true).Select(D => D.Answer)),
+				ResultText = x.TopicTypes == "RadioText" ? x.TopicAnswers.FirstOrDefault(o => o.CheckState == true)?.Text : x.TopicAnswers.FirstOrDefault(s => s.Text != null)?.Text,
+				x.TopicTypes
+			}).ToList())
+			{
+				if (se.TopicTypes == "RadioText")
+				{
+					if (!string.IsNullOrEmpty(se.answer) && !string.IsNullOrEmpty(se.ResultText))
+					{
+						IsTopicAnswer = true;
+					}
+					else
+					{
+						IsTopicAnswer = false;
+						return;
+					}
+				}
+
+				if (se.TopicTypes == "Email")
+				{
+					Regex reg = new Regex("^[a-zA-Z0-9_-]+@[a-zA-Z0-9_-]+(\\.[a-zA-Z0-9_-]+)+$");
+					if (se.ResultText != null && reg.IsMatch(se.ResultText))
+					{
+						IsTopicAnswer = true;
+					}
+					else
+					{
+						IsTopicAnswer = false;
+						return;
+					}
+				}
+
+				if (!string.IsNullOrEmpty(se.answer) || !string.IsNullOrEmpty(se.ResultText))
+				{
+					IsTopicAnswer = true;
+				}
+				else
+				{
+					IsTopicAnswer = false;
+					return;
+				}
+			}
+
+
 		}
 
 		private int _isSbumit;

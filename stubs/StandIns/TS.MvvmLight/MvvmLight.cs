@@ -62,7 +62,7 @@ namespace TS.MvvmLight.Command
 
 namespace TS.MvvmLight.Ioc
 {
-    public static class SimpleIoc
+    public class SimpleIoc
     {
         public static GalaSoft.MvvmLight.Ioc.SimpleIoc Default
         {

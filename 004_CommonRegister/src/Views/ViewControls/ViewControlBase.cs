@@ -56,11 +56,6 @@ namespace CommonRegister.Views.ViewControls
                 {
                     NotifyEveryView(new Action<ViewControlBase>(view => { view.VMResult(r, d); }));
                 };
-
-                RegisterViewModelBase.VMActionCommunicate += (o, a, d) =>
-                {
-                    NotifyEveryView(new Action<ViewControlBase>(view => { view.VMCommunicate(o, a, d); }));
-                };
             }
             catch
             {
