@@ -645,6 +645,14 @@ namespace LanleZo.Helpers
             // running at that point is returned as -1.
             Thread.Sleep(5000);
 
+            //设置全局异常捕获，避免未捕获异常导致弹框
+            Application.Current.DispatcherUnhandledException += delegate (object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
+            {
+                //使用这个属性是否处理，防止程序traceback
+                e.Handled = true;
+                LogHelper.WriteErrorLog("GA:" + sender.ToString());
+            };
+
             return submitResult;
         }
 
