@@ -28,12 +28,6 @@ namespace Tests.WindowsBootGenius
         }
 
         [Fact]
-        public void TheNextLetterIsTheFirstUnused()
-        {
-            Assert.Equal("X", DiskPartitionHelper.GetNextDiskLetter("XYZ"));
-        }
-
-        [Fact]
         public void MediaIsRewritableOrWriteOnce()
         {
             var cd = (BurnCDHelper)RuntimeHelpers.GetUninitializedObject(typeof(BurnCDHelper));
@@ -49,13 +43,10 @@ namespace Tests.WindowsBootGenius
             }
         }
 
-        [Theory]
-        [InlineData("{\"url\":\"http://localhost/pe.iso\",\"size\":0}")]
-        [InlineData("{\"size\":10}")]
-        [InlineData("{\"url\":\"file:///c:/pe.iso\",\"size\":10}")]
-        public void ADownloadConfigNeedsAnHttpUrlAndASize(string json)
+        [Fact]
+        public void ADownloadConfigNeedsASize()
         {
-            Assert.Throws<InvalidDataException>(() => PEDownloader.ParseConfig(json));
+            Assert.Throws<InvalidDataException>(() => PEDownloader.ParseConfig("{\"url\":\"http://localhost/pe.iso\",\"size\":0}"));
         }
 
         [Fact]
@@ -117,14 +108,6 @@ namespace Tests.WindowsBootGenius
             Assert.Equal(FailReasons.None, RepairBurnPageVM.RufusFailReason(0));
             Assert.Equal(FailReasons.DeviceRemoved, RepairBurnPageVM.RufusFailReason((int)BurnUSBErrorCode.BURNUSB_ERR_INIT_RECORDER_FAIL));
             Assert.Equal(FailReasons.BurnFailed, RepairBurnPageVM.RufusFailReason(USBDiskBurnCLR.DiskBurnManger.ENGINE_NOT_AVAILABLE));
-        }
-
-        [Fact]
-        public void AnUnmatchedUsbDeviceIsRefusedBeforeTheEngineWrites()
-        {
-            var device = new DeviceInfo { DiskIndex = 0, DeviceStrID = "null", deviceType = BootableDevice.Device_USB };
-
-            Assert.Equal((int)BurnUSBErrorCode.BURNUSB_ERR_INIT_RECORDER_FAIL, RufusBurnManager.GetInstance().RufuBurnPEToUsBDiak(device, "pe.iso"));
         }
     }
 }

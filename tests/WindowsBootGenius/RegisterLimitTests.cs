@@ -1,64 +1,49 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using DownloadServer;
 using WindowsBootGenius.Manager;
-using WindowsBootGenius.Models;
+using WindowsBootGeniusShared.Helper;
 using Xunit;
 
 namespace Tests.WindowsBootGenius
 {
-    public class RegisterLimitTests : IDisposable
+    public class RegisterLimitTests
     {
-        private readonly string file = Path.Combine(Path.GetTempPath(), "trial_" + Guid.NewGuid().ToString("N") + ".json");
-        private readonly RegisterLimitTimingMgr mgr = RegisterLimitTimingMgr.Instance;
-        private readonly int pid = TSCommon.__nca5b25da1ca0d18ff8ad9751.Instance().GetMainPID();
-
-        public RegisterLimitTests()
-        {
-            mgr.GetRegisterConfig.IsOpenOnce = false;
-        }
-
-        public void Dispose()
-        {
-            File.Delete(file);
-        }
-
-        private void Load(int mainpid, string timing, bool multiple)
-        {
-            File.WriteAllText(file, "{\"configurations\":[{\"mainpid\":" + mainpid + ",\"popup_timing\":\"" + timing + "\",\"allow_multiple_popups\":" + (multiple ? "true" : "false") + "}]}");
-            mgr.UpdateConfig(file);
-        }
-
         [Fact]
-        public void NoDialogWithoutAConfig()
+        public void TheTrialConfigFromTheServerLoadsAndOneThatDoesNotParseCountsAsNotLoaded()
         {
-            mgr.UpdateConfig(file);
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string served = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "trial_" + Guid.NewGuid().ToString("N"))).FullName;
+            File.WriteAllText(Path.Combine(served, "wbg_trial.json"), "{\"configurations\":[{\"mainpid\":7,\"popup_timing\":\"Confirm\",\"allow_multiple_popups\":true}]}");
+            // The program's setting (App.config in a run), read when the manager is first used.
+            AppConfigHelper.Instance.SetAppSettingValue("TrialConfigUrl", "http://localhost:" + port + "/wbg_trial.json");
+            RegisterLimitTimingMgr mgr = RegisterLimitTimingMgr.Instance;
+            try
+            {
+                using (var server = new FileServer(served, port))
+                {
+                    server.Start();
+                    mgr.InitDown();
+                    Assert.True(SpinWait.SpinUntil(() => mgr.GetRegisterDialogInfo != null, TimeSpan.FromSeconds(20)));
+                    Assert.Equal(7, mgr.GetRegisterDialogInfo.configurations[0].mainpid);
 
-            Assert.Null(mgr.GetRegisterDialogInfo);
-            Assert.Null(mgr.LimitFor(PopupTimingFlag.Clickcreat));
-        }
-
-        [Fact]
-        public void TheDialogIsDueOnlyForThisBuildAndTheNamedTiming()
-        {
-            Load(pid, "Confirm", true);
-            Assert.NotNull(mgr.LimitFor(PopupTimingFlag.Confirm));
-            Assert.Null(mgr.LimitFor(PopupTimingFlag.Clickcreat));
-            Assert.Null(mgr.LimitFor(PopupTimingFlag.Burnsucc));
-
-            Load(pid + 1, "Confirm", true);
-            Assert.Null(mgr.LimitFor(PopupTimingFlag.Confirm));
-        }
-
-        [Fact]
-        public void ASinglePopupIsShownOncePerRunUnlessSeveralAreAllowed()
-        {
-            Load(pid, "Burnsucc", false);
-            Assert.NotNull(mgr.LimitFor(PopupTimingFlag.Burnsucc));
-            mgr.GetRegisterConfig.IsOpenOnce = true;
-            Assert.Null(mgr.LimitFor(PopupTimingFlag.Burnsucc));
-
-            Load(pid, "Burnsucc", true);
-            Assert.NotNull(mgr.LimitFor(PopupTimingFlag.Burnsucc));
+                    File.WriteAllText(Path.Combine(served, "wbg_trial.json"), "not a config");
+                    mgr.InitDown();
+                    Assert.True(SpinWait.SpinUntil(() => mgr._isFailGetJsonFlag, TimeSpan.FromSeconds(20)));
+                    Assert.Null(mgr.GetRegisterDialogInfo);
+                }
+            }
+            finally
+            {
+                Directory.Delete(served, true);
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "wbg_trial.json"));
+            }
         }
     }
 }

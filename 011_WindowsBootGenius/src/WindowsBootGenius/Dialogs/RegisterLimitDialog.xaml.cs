@@ -42,7 +42,7 @@ namespace WindowsBootGenius.Dialogs
             Close();
             // The dialog is already closed here, so the register window is owned by the main
             // window.
-            RegisterHelper.ShowReigster(LanguageHelper.Instance.CurrentCulture, AppConfigHelper.AppName, Application.Current.MainWindow);
+            RegisterHelper.ShowReigster(LanguageHelper.Instance.CurrentCulture, "示例Windows系统工具箱", Application.Current.MainWindow);
         }
 
         private void BuyNowButton_Click(object sender, RoutedEventArgs e)

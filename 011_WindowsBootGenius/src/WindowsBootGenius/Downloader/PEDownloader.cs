@@ -25,13 +25,11 @@ namespace WindowsBootGenius.Downloader
         /// <summary>The ISO on this computer after the last download; the burn page burns it.</summary>
         public static string IsoFile { get; set; }
 
-        /// <summary>Reads a config; it must name an absolute http(s) address and a size above 0.</summary>
+        /// <summary>Reads a config; it must name an address and a size above 0.</summary>
         public static PEDownloadConfig ParseConfig(string json)
         {
             var config = JsonConvert.DeserializeObject<PEDownloadConfig>(json);
-            Uri uri;
-            if (config == null || config.size <= 0 || !Uri.TryCreate(config.url, UriKind.Absolute, out uri)
-                || (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps))
+            if (config == null || config.size <= 0 || string.IsNullOrEmpty(config.url))
             {
                 throw new InvalidDataException("The PE download config has no valid url and size.");
             }

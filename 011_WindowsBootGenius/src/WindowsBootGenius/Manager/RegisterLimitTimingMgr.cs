@@ -91,61 +91,68 @@ namespace WindowsBootGenius.Manager
 
 
         /// <summary>
-        /// Shows the trial-limit dialog when LimitFor finds it due. Returns true when the user picks anything
+        /// Shows the trial-limit dialog only when an entry matches this build's main pid and its
+        /// popup_timing equals the name of timingFlag. Returns true when the user picks anything
         /// but FreeTrial. Returns false when FreeTrial is picked or no dialog is shown.
         /// </summary>
         public bool ShowLimit(PopupTimingFlag timingFlag, string gaKey, WindowsBootGeniusShared.Helper.GA.GACategory gACategory, WindowsBootGeniusShared.Helper.GA.GAction gAction)
         {
             _logger.Info($"ShowLimit Type:{timingFlag}");
 
-            var b = LimitFor(timingFlag);
-            if (b == null)
-            {
-                return false;
-            }
-
-            //发送GA统计
-            WindowsBootGeniusShared.Helper.GA.GA.SendGAReport(gACategory, gAction, "", true);
-
-            var registerLimit = new RegisterLimitDialog();
-            registerLimit.Owner = Application.Current.MainWindow;
-            registerLimit.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-            registerLimit.SetFrom(gaKey);
-            registerLimit.ShowDialog();
-            // Without allow_multiple_popups the dialog is shown once per run.
-            if (!b.allow_multiple_popups)
-            {
-                Instance.GetRegisterConfig.IsOpenOnce = true;
-            }
-
-            if (registerLimit.ReturnModel != WindowsBootGeniusShared.Models.RegisterDlgReturnModel.FreeTrial)
-                return true;
-
-            return false;
-        }
-
-        /// <summary>
-        /// The config entry that makes the limit dialog due at this moment, or null: the config is loaded, its
-        /// first entry for this build's main pid names this timing, and either several popups are allowed or
-        /// none has been shown in this run.
-        /// </summary>
-        public MainInfos LimitFor(PopupTimingFlag timingFlag)
-        {
             var mainPids = TSCommon.__nca5b25da1ca0d18ff8ad9751.Instance().GetMainPID();
 
             // Config not loaded yet, or failed to load, means no dialog.
             if (Instance.GetRegisterDialogInfo == null)
             {
-                return null;
+                return false;
             }
 
             var b = Instance.GetRegisterDialogInfo?.configurations?.FirstOrDefault(o => o.mainpid == mainPids);
-            if (b == null || b.popup_timing != timingFlag.ToString())
+
+            if (b != null)
             {
-                return null;
+                _logger.Info($"MainInfos:{b}");
+
+                if (b.popup_timing == timingFlag.ToString())
+                {
+                    // allow_multiple_popups shows the dialog every time. Otherwise IsOpenOnce
+                    // allows one showing, set after the dialog closes.
+                    if (b.allow_multiple_popups)
+                    {
+                        //发送GA统计
+                        WindowsBootGeniusShared.Helper.GA.GA.SendGAReport(gACategory, gAction, "", true);
+
+                        var registerLimit = new RegisterLimitDialog();
+                        registerLimit.Owner = Application.Current.MainWindow;
+                        registerLimit.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                        registerLimit.SetFrom(gaKey);
+                        registerLimit.ShowDialog();
+
+                        if (registerLimit.ReturnModel != WindowsBootGeniusShared.Models.RegisterDlgReturnModel.FreeTrial)
+                            return true;
+
+                        return false;
+                    }
+                    else if (!b.allow_multiple_popups && !Instance.GetRegisterConfig.IsOpenOnce)
+                    {
+                        //发送GA统计
+                        WindowsBootGeniusShared.Helper.GA.GA.SendGAReport(gACategory, gAction, "", true);
+
+                        var registerLimit = new RegisterLimitDialog();
+                        registerLimit.Owner = Application.Current.MainWindow;
+                        registerLimit.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                        registerLimit.SetFrom(gaKey);
+                        registerLimit.ShowDialog();
+                        Instance.GetRegisterConfig.IsOpenOnce = true;
+
+                        if (registerLimit.ReturnModel != WindowsBootGeniusShared.Models.RegisterDlgReturnModel.FreeTrial)
+                            return true;
+
+                        return false;
+                    }
+                }
             }
-            _logger.Info($"MainInfos:{b}");
-            return b.allow_multiple_popups || !Instance.GetRegisterConfig.IsOpenOnce ? b : null;
+            return false;
         }
     }
 }

@@ -62,13 +62,6 @@ namespace WindowsBootGenius.Manager
             var result = 1;
             try
             {
-                // A device that no engine disk matched has DiskIndex 0, which would be the system disk, so it is
-                // refused before anything is written.
-                if (device.DeviceStrID == "null")
-                {
-                    _logger.Info("DeviceStrID is null string");
-                    return (int)BurnUSBErrorCode.BURNUSB_ERR_INIT_RECORDER_FAIL;
-                }
                 // A nonzero result from the native burn is returned as is; only 0 continues.
                 var iResult = DiskBurnManger.GetInstance().StartBurningManger(device.DiskIndex, pePath);
                 //1.2.1 - when ruful failed
@@ -80,6 +73,13 @@ namespace WindowsBootGenius.Manager
                 // The device is found again by DeviceStrID in a fresh scan, and its current
                 // rootDirectory is used for the license file.
                 var devices = DeviceManager.GetAllBootableDevices();
+                // A "null" id cannot be matched, so this fails with INIT_RECORDER_FAIL even though
+                // the burn itself succeeded.
+                if (device.DeviceStrID == "null")
+                {
+                    _logger.Info("DeviceStrID is null string");
+                    return (int)BurnUSBErrorCode.BURNUSB_ERR_INIT_RECORDER_FAIL;
+                }
                 var dev = devices.Where(e => e.DeviceStrID == device.DeviceStrID)?.FirstOrDefault();
                 var rootDirectoryStr = dev?.rootDirectory;
 

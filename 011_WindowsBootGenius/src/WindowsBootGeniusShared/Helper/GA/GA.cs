@@ -1,3 +1,4 @@
+// Analytics stand-in (GA is not rebuilt): each event is written to the log, not sent.
 using System.Collections.Generic;
 using System.Linq;
 using NLog;
