@@ -81,6 +81,8 @@ namespace PurchaseServer
                 }
                 using (HttpListenerResponse response = context.Response)
                 {
+                    // Each answer closes its connection: a request sent on a kept one now and then got no answer (the response ended early).
+                    response.KeepAlive = false;
                     try
                     {
                         string body;
