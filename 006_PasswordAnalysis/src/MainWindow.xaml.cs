@@ -682,10 +682,15 @@ namespace PasswordAnalysis
         /// </summary>
         private string GetSysOSVersion()
         {
-            IEnumerable<object> os = from x in new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem").Get().Cast<ManagementObject>()
-                                     select x.GetPropertyValue("Caption");
+            string name;
+            using (var searcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem"))
+            using (var results = searcher.Get())
+            {
+                IEnumerable<object> os = from x in results.Cast<ManagementObject>()
+                                         select x.GetPropertyValue("Caption");
 
-            string name = os.FirstOrDefault().ToString();
+                name = os.FirstOrDefault().ToString();
+            }
             if (System.Environment.Is64BitOperatingSystem)
             {
                 name += " x64";
@@ -926,10 +931,7 @@ namespace PasswordAnalysis
 
         protected override void OnClosed(EventArgs e)
         {
-            Messenger.Messenger.Default.Unregister<NavigationMessage>(this, p =>
-            {
-                return;
-            });
+            Messenger.Messenger.Default.Unregister<NavigationMessage>(this, (Action<NavigationMessage>)null);
             // appservice is disposed before the base close handling runs.
             this.appservice.Dispose();
             base.OnClosed(e);

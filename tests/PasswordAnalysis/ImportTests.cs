@@ -10,6 +10,7 @@ using PasswordAnalysis.Services;
 using PasswordAnalysis.ViewModels;
 using Xunit;
 using BackupBackingFileMessage = appservice::Backup.BackupBackingFileMessage;
+using DeviceDisconnectedMessage = appservice::DeviceService.DeviceDisconnectedMessage;
 using KeyChainDecryptWrapper = appservice::KeyChainDecrypt.KeyChainDecryptWrapper;
 using RestoreManager = appservice::Restore.RestoreManager;
 
@@ -109,6 +110,33 @@ namespace Tests.PasswordAnalysis
 
                 keyChainManager.DeleteBackupFiles();
                 Assert.False(Directory.Exists(backupTarget));
+            }
+        }
+    }
+
+    public class DeviceScreenTests
+    {
+        [Fact]
+        public void UnpluggingADeviceInRecoveryModeLeavesTheRecoveryPageForTheDisconnectedPage()
+        {
+            var pages = new List<string>();
+            var recipient = new object();
+            appservice::Messenger.Messenger.Default.Register<NavigationMessage>(recipient, m => pages.Add((string)m.Target));
+            var device = new DeviceFolder("[]", null);
+            string description = Path.Combine(device.Folder, "device.txt");
+            File.WriteAllText(description, File.ReadAllText(description).Replace("State=Normal", "State=Recovery"));
+            var page = new ExitRecoveryModeViewModel();
+            page.OnActive();
+            try
+            {
+                device.Dispose();
+                appservice::Messenger.Messenger.Default.Send(new DeviceDisconnectedMessage { DeviceId = device.Id });
+                Assert.Equal(new[] { "/PasswordAnalysis;component/Views/DisconnectedView.xaml" }, pages);
+            }
+            finally
+            {
+                page.OnDeactivate();
+                appservice::Messenger.Messenger.Default.Unregister<NavigationMessage>(recipient, (System.Action<NavigationMessage>)null);
             }
         }
     }

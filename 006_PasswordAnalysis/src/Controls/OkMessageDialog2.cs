@@ -27,7 +27,7 @@ namespace PasswordAnalysis.Controls
             {
                 if (okButton == null)
                 {
-                    okButton = CreateCloseDialogButton(Application.Current.FindResource("btn_ok").ToString(), true, false, MessageBoxResult.PurchaseProducts);
+                    okButton = CreateCloseDialogButton(Application.Current.FindResource("btn_ok").ToString(), true, false, MessageBoxResult.OK);
                 }
 
                 return okButton;

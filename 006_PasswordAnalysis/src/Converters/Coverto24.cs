@@ -18,7 +18,7 @@ namespace PasswordAnalysis.Converters
             }
             else
             {
-                return DateTime.Now.ToString();
+                return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             }
         }
 

@@ -192,7 +192,8 @@ namespace PasswordAnalysis.Models
             using (var content = new StreamReader(fileStream))
             {
                 var dict = JsonConvert.DeserializeObject<Dictionary<string, List<DashlaneFileInfo>>>(content.ReadToEnd());
-                list = dict["AUTHENTIFIANT"];
+                if (dict != null)
+                    list = dict["AUTHENTIFIANT"];
             }
             return list;
         }

@@ -25,8 +25,10 @@ namespace PasswordAnalysis.Services
         public static void ShowFeedBack()
         {
             #region os
-            string osInfo = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem")
-                   .Get()
+            string osInfo;
+            using (var searcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem"))
+            using (var results = searcher.Get())
+                osInfo = results
                    .Cast<ManagementObject>()
                    .Select(x => x.GetPropertyValue("Caption"))
                    .FirstOrDefault()

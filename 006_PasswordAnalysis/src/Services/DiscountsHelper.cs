@@ -198,8 +198,8 @@ namespace PasswordAnalysis.Services
                             // taken from the remote image address.
                             var picPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + Path.GetExtension(response.Body.Image));
                             LoggerService.WriteLog("Download discount image to " + picPath);
-                            WebClient web = new WebClient();
-                            web.DownloadFile(response.Body.Image, picPath);
+                            using (WebClient web = new WebClient())
+                                web.DownloadFile(response.Body.Image, picPath);
                             // The File.Exists checks in the visibility properties rely on Image
                             // now being the local path.
                             response.Body.Image = picPath;

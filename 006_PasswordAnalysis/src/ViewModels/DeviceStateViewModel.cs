@@ -671,14 +671,14 @@ namespace PasswordAnalysis.ViewModels
         }
 
         /// <summary>
-        /// The Disconnected page is shown only while the manager still reports an active device.
-        /// With no active device, this page stays shown.
+        /// The Disconnected page is shown once the manager reports no active device. While it
+        /// still reports one, this page stays shown.
         /// </summary>
         public override void OnDisconnected()
         {
             base.OnDisconnected();
             var dev = PasswordAnalysisFactory.AppService.GetDeviceManager().GetActiveDevice();
-            if (dev != null)
+            if (dev == null)
             {
                 Protocols.ChangeView(NavigationOperation.GoToPage, this, "DisconnectedView.xaml");
             }

@@ -333,6 +333,7 @@ namespace PasswordAnalysis.ViewModels
             Messenger.Messenger.Default.Unregister<MessageBase>(this, typeof(BackupBeginMessage));
             Messenger.Messenger.Default.Unregister<MessageBase>(this, typeof(BackupReadyMessage));
             Messenger.Messenger.Default.Unregister<MessageBase>(this, typeof(BackupReadyCompleteMessage));
+            Messenger.Messenger.Default.Unregister<MessageBase>(this, typeof(BackupPasscodeShowedMessage));
             Messenger.Messenger.Default.Unregister<MessageBase>(this, typeof(BackupBackingFileMessage));
             Messenger.Messenger.Default.Unregister<MessageBase>(this, typeof(BackupBackingProgressMessage));
             Messenger.Messenger.Default.Unregister<MessageBase>(this, typeof(BackupFailedMessage));

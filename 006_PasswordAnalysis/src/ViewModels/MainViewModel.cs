@@ -29,7 +29,7 @@ namespace PasswordAnalysis.ViewModels
         public MainViewModel()
         {
             _iTunesService = PasswordAnalysisFactory.AppService.GetTunesService();
-            ShowDiscountIcon = DiscountsHelper.AllShowDiscount;
+            ShowDiscountIcon = DiscountsHelper.AllShowDiscount && DialogHelper.GetCultureInfoFromLanguage("").Name != "ru-RU";
             DiscountsHelper.ShowDiscountChangedEvent += DiscountsHelper_ShowDiscountChangedEvent;
             DiscountsHelper.GetDiscountInfoAsync(TecorderPCaller.Instance().GetMainPID());
             // Removing and then adding leaves at most one subscription of this instance's handler.

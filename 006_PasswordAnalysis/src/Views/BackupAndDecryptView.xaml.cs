@@ -177,8 +177,8 @@ namespace PasswordAnalysis.Views {
             return;
         }
         /// <summary>
-        /// Undoes the messenger registrations and keychain event subscriptions made in Loaded, so a
-        /// disposed view gets no more of these callbacks.
+        /// Undoes the messenger registrations, keychain and language event subscriptions made in
+        /// Loaded, so a disposed view gets no more of these callbacks.
         /// </summary>
         public override void Dispose()
         {
@@ -187,6 +187,7 @@ namespace PasswordAnalysis.Views {
             _keyChainManager.BackupOrDecryptFailedEvent -= this._keyChainManager_BackupOrDecryptFailedEvent;
             _keyChainManager.SetBackupPasswordFailedEvent -= this._keyChainManager_SetBackupPasswordFailedEvent;
             _keyChainManager.UserCancelsSetPasswordEvent -= this._keyChainManager_UserCancelsSetPasswordEvent;
+            TS.UI.MultiLanguage.GetInstance().LanguageChangedEvent -= this.BackupEventHandler;
             base.Dispose();
         }
 

@@ -78,7 +78,8 @@ namespace PasswordAnalysis.Views
         }
         public override void Dispose()
         {
-            
+            _historyManager.HistoryCountChangedEvent -= new HistoryCountChangedEventHandler(_historyManager_HistoryCountChangedEvent);
+            TS.UI.MultiLanguage.GetInstance().LanguageChangedEvent -= this.ConnectedEventHandler;
             base.Dispose();
         }
 

@@ -38,6 +38,11 @@ namespace PasswordAnalysis.Views
             view_prepassword.Visibility = _historyManager.HasHistory() ? Visibility.Visible : Visibility.Hidden;
         }
 
+        private void ViewBase_Unloaded(object sender, RoutedEventArgs e)
+        {
+            _historyManager.HistoryCountChangedEvent -= new HistoryCountChangedEventHandler(_historyManager_HistoryCountChangedEvent);
+        }
+
         /// <summary>
         /// The count may arrive off the UI thread. Visibility is re-read from HasHistory, and the
         /// null check covers calls made before the named element exists.

@@ -39,6 +39,11 @@ namespace PasswordAnalysis.Views
             view_prepassword.Visibility = _historyManager.HasHistory() ? Visibility.Visible : Visibility.Hidden;
         }
 
+        private void ViewBase_Unloaded(object sender, RoutedEventArgs e)
+        {
+            _historyManager.HistoryCountChangedEvent -= new HistoryCountChangedEventHandler(_historyManager_HistoryCountChangedEvent);
+        }
+
         private void _historyManager_HistoryCountChangedEvent(object sender, int count)
         {
             // The event is not assumed to arrive on the UI thread. The null check covers a call

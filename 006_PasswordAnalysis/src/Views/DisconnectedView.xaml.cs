@@ -61,10 +61,10 @@ namespace PasswordAnalysis.Views
         private void _historyManager_HistoryCountChangedEvent(object sender, int count)
         {
             // Marshalled to the UI thread. The null check covers a call that comes before the
-            // element is created.
+            // element is created; on the password import page the button stays collapsed.
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
-                if (view_prepassword != null)
+                if (view_prepassword != null && _viewManager.CurrentLocation != ModuleLocation.PasswordImport)
                     view_prepassword.Visibility = _historyManager.HasHistory() ? Visibility.Visible : Visibility.Hidden;
             });
         }

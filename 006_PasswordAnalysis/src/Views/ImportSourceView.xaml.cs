@@ -42,9 +42,8 @@ namespace PasswordAnalysis.Views
 
         private void View_loaded(object sender, RoutedEventArgs e)
         {
-            // Hidden on every load whatever the current type. It shows again only when the
-            // selected type next changes.
-            this.CustomTip.Visibility = Visibility.Collapsed;
+            // Follows the type already selected, as on a selection change.
+            SelectedFileTypeChangedEvent();
 
             manyTypeImportText.Text = string.Format(MultiLanguage.GetInstance().GetString("import_accounts_to_IOS_keychain"), PasswordAnalysisFactory.AppService.AppConfig.Name);
         }

@@ -226,6 +226,7 @@ namespace PasswordAnalysis.Views.Dialogs
         private void ModernWindow_Closed(object sender, EventArgs e)
         {
             canChangePassword = false;
+            MultiLanguage.GetInstance().LanguageChangedEvent -= new LanguageChangedEventHandler(LanService_LanguageChanged);
         }
 
         private void TextBlock_Loaded(object sender, RoutedEventArgs e)

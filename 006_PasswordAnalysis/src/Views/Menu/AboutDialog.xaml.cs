@@ -102,6 +102,12 @@ namespace PasswordAnalysis.Views.Menu
             MultiLanguage.GetInstance().LanguageChangedEvent += LanService_LanguageChanged;
         }
 
+        protected override void OnClosed(EventArgs e)
+        {
+            MultiLanguage.GetInstance().LanguageChangedEvent -= LanService_LanguageChanged;
+            base.OnClosed(e);
+        }
+
         private string productversion;
         private string todaydate;
 
@@ -132,7 +138,7 @@ namespace PasswordAnalysis.Views.Menu
             if (this.gd_about_Head != null && this.tb_about_intro != null && this.sp_about_website != null)
             {
                 // Only Arabic switches the header, intro and website row to right-to-left. Every
-                // other language sets the window to left-to-right.
+                // other language sets the window and those three back to left-to-right.
                 if (MultiLanguage.GetInstance().DefaultLanguage.Name == "ar")
                 {
                     this.gd_about_Head.FlowDirection = FlowDirection.RightToLeft;
@@ -142,6 +148,9 @@ namespace PasswordAnalysis.Views.Menu
                 else
                 {
                     this.FlowDirection = FlowDirection.LeftToRight;
+                    this.gd_about_Head.FlowDirection = FlowDirection.LeftToRight;
+                    this.tb_about_intro.FlowDirection = FlowDirection.LeftToRight;
+                    this.sp_about_website.FlowDirection = FlowDirection.LeftToRight;
                 }
             }
         }
