@@ -66,8 +66,9 @@ namespace SystemMigrationPlugin.Helper
                     RoutedEventHandler loadedEventHandler = null;
                     loadedEventHandler = (s, E) =>
                     {
-                        // If the content was cleared before Loaded fired, nothing is added.
-                        if (GetAdornerContent(frameworkElement) != null)
+                        // If the content was cleared or replaced before Loaded fired, this handler
+                        // adds nothing; the handler of the current content adds it.
+                        if (GetAdornerContent(frameworkElement) == e.NewValue)
                         {
                             AdornerLayer layer = AdornerLayer.GetAdornerLayer(frameworkElement);
                             if (layer == null)
@@ -97,7 +98,8 @@ namespace SystemMigrationPlugin.Helper
                 // GetAdorners returns an array, so removing an item inside the loop does not
                 // disturb the iteration. Only the first NormalAdorner holding the old content is
                 // removed.
-                var themesObjs = addornerLayer.GetAdorners(frameworkElement);
+                // null when the layer holds no adorners for the element.
+                var themesObjs = addornerLayer.GetAdorners(frameworkElement) ?? new System.Windows.Documents.Adorner[0];
                 foreach (System.Windows.Documents.Adorner item in themesObjs)
                 {
                     if (item is Adorner.NormalAdorner && (item as Adorner.NormalAdorner).Child == e.OldValue)

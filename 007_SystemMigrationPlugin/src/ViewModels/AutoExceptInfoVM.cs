@@ -319,6 +319,7 @@ namespace SystemMigrationPlugin.ViewModels
             // The close prompt is detached before leaving this page so it does not fire on later
             // pages. The constructor attaches it again.
             CommInterfaceHelper.native.GetCurrentWindow().Closing -= AutoExceptInfoVM_Closing;
+            LanSer.LanguageChangedEvent -= LanSer_LanguageChangedEvent;
             Navigate.NavigateTo(pageToken);
         }
         /// <summary>
@@ -328,6 +329,7 @@ namespace SystemMigrationPlugin.ViewModels
         {
             CommInterfaceHelper.logBase.Info("AutoExceptInfo Click Start--BackTo TargetDiskCheck");
             CommInterfaceHelper.native.GetCurrentWindow().Closing -= AutoExceptInfoVM_Closing;
+            LanSer.LanguageChangedEvent -= LanSer_LanguageChangedEvent;
             Navigate.NavigateTo(PageToken.TargetDiskCheck);
         }
     }

@@ -213,6 +213,7 @@ namespace SystemMigrationPlugin.ViewModels
             SingleDiskInfo targetDiskInfo = disks?.FirstOrDefault(s => s.DiskId == this._migrateBaseHelper.TargetID);
             // Detached before leaving so this page's handler doesn't stay on the window.
             CommInterfaceHelper.native.GetCurrentWindow().Closing -= MigratedFailedVM_Closing;
+            Components.LanSer.LanguageChangedEvent -= LanSer_LanguageChangedEvent;
             // Both disks still present goes to AutoExceptInfo. If either is missing, go to
             // TargetDiskCheck.
             if (sourceDiskInfo != null && targetDiskInfo != null)

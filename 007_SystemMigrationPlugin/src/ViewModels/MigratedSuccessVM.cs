@@ -118,6 +118,7 @@ namespace SystemMigrationPlugin.ViewModels
             // Detached before leaving so that closing the window from a later page doesn't log
             // this page's close message.
             CommInterfaceHelper.native.GetCurrentWindow().Closing -= MigratedSuccessVM_Closing;
+            Components.LanSer.LanguageChangedEvent -= LanSer_LanguageChangedEvent;
             CommInterfaceHelper.logBase.Info("MigratedSuccessPage GoTo TargetDiskCheckPage");
             Navigate.NavigateTo(PageToken.TargetDiskCheck);
         }

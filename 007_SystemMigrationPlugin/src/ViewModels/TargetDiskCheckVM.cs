@@ -336,6 +336,8 @@ namespace SystemMigrationPlugin.ViewModels
                     case MessageBoxResult.OK:
                     case MessageBoxResult.Yes:
                         RefreshDiskInfo();
+                        // RefreshDiskInfo has attached it again, so it is removed first to keep one copy.
+                        CommInterfaceHelper.DeviceChangedEvent -= CheckDiskRefresh;
                         CommInterfaceHelper.DeviceChangedEvent += CheckDiskRefresh;
                         return;
                     default:
@@ -473,10 +475,11 @@ namespace SystemMigrationPlugin.ViewModels
 
         public void Navigate()
         {
-            // Unhooks this page from window closing and device changes before leaving it, so a
-            // later device change does not prompt from here.
+            // Unhooks this page from window closing, device and language changes before leaving
+            // it, so a later device change does not prompt from here.
             CommInterfaceHelper.native.GetCurrentWindow().Closing -= TargetDiskCheckVM_Closing;
             CommInterfaceHelper.DeviceChangedEventClear();
+            Components.LanSer.LanguageChangedEvent -= LanSer_LanguageChangedEvent;
             _navigate.NavigateTo(PageToken.AutoExceptInfo);
         }
 
@@ -485,10 +488,11 @@ namespace SystemMigrationPlugin.ViewModels
             CommInterfaceHelper.native.GetCurrentWindow().Closing -= TargetDiskCheckVM_Closing;
             CommInterfaceHelper.logBase.Info("TargetDiskCheck,Click Start--BackTo Home");
             CommInterfaceHelper.DeviceChangedEventClear();
+            Components.LanSer.LanguageChangedEvent -= LanSer_LanguageChangedEvent;
             CommInterfaceHelper.native.NativeTo("Home");
         }
         /// <summary>
-        /// Same unhooking as on navigation, for when the view unloads by other means.
+        /// Same window and device unhooking as on navigation, for when the view unloads by other means.
         /// </summary>
         public void UnLoad()
         {
