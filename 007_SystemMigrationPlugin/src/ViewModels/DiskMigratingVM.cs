@@ -495,7 +495,8 @@ namespace SystemMigrationPlugin.ViewModels
                 // Convert.ToInt32 rounds to nearest, with halves going to even: 2.5 gives 2 and
                 // 3.5 gives 4.
                 this.CurrCopyCapacity = string.Format("{0}", Convert.ToInt32(curCopySizeMb));
-                // The shown total, the progress ratio and the remaining time use useSSDSize.
+                // The shown total and the progress ratio use useSSDSize. The remaining time below
+                // uses totleCopySize.
                 double totleCopySizeMb = useSSDSize / Math.Pow(1024, 2);
                 this.TotalCopyCapacity = string.Format("{0}", Convert.ToInt32(totleCopySizeMb));
                 this.Migrate_Progress = string.Format("{0} MB / {1} MB", this.CurrCopyCapacity, this.TotalCopyCapacity);
@@ -506,10 +507,10 @@ namespace SystemMigrationPlugin.ViewModels
                 this.MigratingSpeed = string.Format("{0} MB / min", downSpeed.ToString("F2"));
                 // "hh" is the hour part only (0–23), so 25 hours elapsed shows as "01:00:00".
                 this.UsedTime = span.ToString(@"hh\:mm\:ss");
-                // The bytes not yet copied divided by current speed. 6144 MB left at 1536 MB/min
-                // gives 4 minutes, shown as "00:04:00".
+                // totleCopySize is the engine's remaining bytes (re_bytes), divided by current
+                // speed. 6144 MB left at 1536 MB/min gives 4 minutes, shown as "00:04:00".
                 TimeSpan remainSpan = TimeSpan.FromMinutes(                    
-                    ((useSSDSize - currCopySize) / Math.Pow(1024, 2)) / downSpeed);
+                    (totleCopySize / Math.Pow(1024, 2)) / downSpeed);
                 this.RemainTime = remainSpan.ToString(@"hh\:mm\:ss");
 
                 // The ratio is rounded to two places before scaling, so progress moves in whole
