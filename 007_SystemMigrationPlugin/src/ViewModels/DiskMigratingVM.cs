@@ -431,6 +431,7 @@ namespace SystemMigrationPlugin.ViewModels
                     // After the migration has ended, closing the window no longer asks for
                     // confirmation.
                     CommInterfaceHelper.native.GetCurrentWindow().Closing -= DiskMigratingVM_Closing;
+                    Components.LanSer.LanguageChangedEvent -= LanSer_LanguageChangedEvent;
                 }));
             });
         }
@@ -506,8 +507,8 @@ namespace SystemMigrationPlugin.ViewModels
                 this.MigratingSpeed = string.Format("{0} MB / min", downSpeed.ToString("F2"));
                 // "hh" is the hour part only (0–23), so 25 hours elapsed shows as "01:00:00".
                 this.UsedTime = span.ToString(@"hh\:mm\:ss");
-                // Whole totleCopySize divided by current speed. 6144 MB at 1536 MB/min gives 4
-                // minutes, shown as "00:04:00".
+                // totleCopySize is the engine's remaining bytes (re_bytes), divided by current
+                // speed. 6144 MB left at 1536 MB/min gives 4 minutes, shown as "00:04:00".
                 TimeSpan remainSpan = TimeSpan.FromMinutes(                    
                     (totleCopySize / Math.Pow(1024, 2)) / downSpeed);
                 this.RemainTime = remainSpan.ToString(@"hh\:mm\:ss");
