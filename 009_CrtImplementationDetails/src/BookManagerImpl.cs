@@ -72,7 +72,6 @@ public unsafe partial class BookManagerImpl : IBookManager, IDisposable
 		bookInfo.Size = *(long*)(book + 1032);
 		bookInfo.OriginalName = StringConverter.ToCSharpString((sbyte*)(book + 1040), 65001u);
 		bookInfo.Author = StringConverter.ToCSharpString((sbyte*)(book + 1240), 65001u);
-		bookInfo.Size = *(book + 1440);
 		bookInfo.Path = StringConverter.ToCSharpString((sbyte*)(book + 1441), 65001u);
 		bookInfo.Timestamp = *(long*)(book + 1648);
 	}

@@ -24,8 +24,8 @@ internal unsafe partial class StringConverter
 	}
 
 	/// <summary>
-	/// Only code pages 0 (ASCII), 65000 (UTF-7) and 65001 (UTF-8) are handled; any other value
-	/// throws.
+	/// Only code pages 0 (the system ANSI page), 65000 (UTF-7) and 65001 (UTF-8) are handled;
+	/// any other value throws.
 	/// </summary>
 	public static string ToCSharpString(StdString* src, uint codePage)
 	{
@@ -50,7 +50,7 @@ internal unsafe partial class StringConverter
 		switch (codePage)
 		{
 			case 0u:
-				result = Encoding.ASCII.GetString(bytes);
+				result = Encoding.GetEncoding(0).GetString(bytes);
 				break;
 			case 65000u:
 				result = Encoding.UTF7.GetString(bytes);

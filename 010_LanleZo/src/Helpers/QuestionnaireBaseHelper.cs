@@ -616,6 +616,8 @@ namespace LanleZo.Helpers
 
 
 
+        private static bool _isGAExceptionHandlerSet;
+
         /// <summary>
         /// 发送GA创建上报会话，保证会话id有效性(DialogSubmit)
         /// </summary>
@@ -645,13 +647,17 @@ namespace LanleZo.Helpers
             // running at that point is returned as -1.
             Thread.Sleep(5000);
 
-            //设置全局异常捕获，避免未捕获异常导致弹框
-            Application.Current.DispatcherUnhandledException += delegate (object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
+            //设置全局异常捕获，避免未捕获异常导致弹框 (attached once for the app's lifetime)
+            if (!_isGAExceptionHandlerSet)
             {
-                //使用这个属性是否处理，防止程序traceback
-                e.Handled = true;
-                LogHelper.WriteErrorLog("GA:" + sender.ToString());
-            };
+                _isGAExceptionHandlerSet = true;
+                Application.Current.DispatcherUnhandledException += delegate (object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
+                {
+                    //使用这个属性是否处理，防止程序traceback
+                    e.Handled = true;
+                    LogHelper.WriteExceptionLog("GA:" + sender.ToString(), e.Exception);
+                };
+            }
 
             return submitResult;
         }

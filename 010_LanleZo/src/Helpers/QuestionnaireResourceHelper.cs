@@ -148,13 +148,14 @@ namespace LanleZo.Helpers
                     return;
                 }
             }
-            var xml = XmlReader.Create(stream);
+            var xml = XmlReader.Create(stream, new XmlReaderSettings { CloseInput = true });
             if (xml == null)
             {
                 return;
             }
             if (System.Windows.Application.Current == null)
             {
+                xml.Dispose();
                 return;
             }
             try
@@ -184,6 +185,7 @@ namespace LanleZo.Helpers
             }
             catch (Exception ex)
             {
+                WriteLog("LoadXmlLanguageResource exception:" + ex.Message + " ");
             }
             finally
             {
@@ -589,7 +591,7 @@ namespace LanleZo.Helpers
                 // The path is taken under HKLM. A null TSQuestionnaires or RegistryUri throws
                 // here, and the exception is logged below.
                 string RegistryUri = ReadJson<TSconfigs>("TSConfig.json")?.TSQuestionnaires.RegistryUri;
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(RegistryUri);
+                using RegistryKey key = Registry.LocalMachine.OpenSubKey(RegistryUri);
                 if (key != null)
                 {
                     var versions = key.GetValue("DisplayVersion");

@@ -245,7 +245,7 @@ namespace LanleZo.ViewModels
                 }
                 if (item.TopicType == "Email")
                 {
-                    Regex reg = new Regex(@"^[a-zA-Z0-9_-]+@[a-zA-Z0-9_-]+(\.[a-zA-Z0-9_-]+)+$");
+                    Regex reg = new Regex(@"^[a-zA-Z0-9_.+-]+@[a-zA-Z0-9_-]+(\.[a-zA-Z0-9_-]+)+$");
                     if (item.ResultText != null && reg.IsMatch(item.ResultText))
                     {
                         IsTopicAnswer = true;

@@ -218,7 +218,7 @@ namespace LanleZo.ViewModels
 
 				if (se.TopicTypes == "Email")
 				{
-					Regex reg = new Regex("^[a-zA-Z0-9_-]+@[a-zA-Z0-9_-]+(\\.[a-zA-Z0-9_-]+)+$");
+					Regex reg = new Regex("^[a-zA-Z0-9_.+-]+@[a-zA-Z0-9_-]+(\\.[a-zA-Z0-9_-]+)+$");
 					if (se.ResultText != null && reg.IsMatch(se.ResultText))
 					{
 						IsTopicAnswer = true;
