@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices.ComTypes;
 using DownloadServer;
 using IMAPI2.Interop;
 using WindowsBootGenius.Downloader;
@@ -41,6 +42,46 @@ namespace Tests.WindowsBootGenius
                 Assert.Equal(rewritable.Contains(type), cd.IsRewritable(type));
                 Assert.Equal(writeOnce.Contains(type), cd.IsWriteOnce(type));
             }
+        }
+
+        [Fact]
+        public void EachProgressProviderAdvisesOnItsOwnObject()
+        {
+            Container first = new Container(), second = new Container();
+            Provider<DiscFormat2Erase_Events>("DiscFormat2Erase_EventsProvider", first, second).Update += (sender, elapsed, total) => { };
+            Assert.Equal(new[] { 0, 1 }, new[] { first.Point.Advised, second.Point.Advised });
+
+            first = new Container(); second = new Container();
+            Provider<DiscFormat2Data_Events>("DiscFormat2Data_EventsProvider", first, second).Update += (sender, args) => { };
+            Assert.Equal(new[] { 0, 1 }, new[] { first.Point.Advised, second.Point.Advised });
+        }
+
+        /// <summary>Makes a provider on each container and gives back the second.</summary>
+        private static T Provider<T>(string name, Container first, Container second)
+        {
+            Type type = typeof(T).Assembly.GetType("IMAPI2.Interop." + name);
+            object one = Activator.CreateInstance(type, first), two = Activator.CreateInstance(type, second);
+            // Their clean-up releases a COM object, which these plain stand-ins are not.
+            GC.SuppressFinalize(one);
+            GC.SuppressFinalize(two);
+            return (T)two;
+        }
+
+        private class Container : IConnectionPointContainer
+        {
+            public readonly Point Point = new Point();
+            public void EnumConnectionPoints(out IEnumConnectionPoints ppEnum) { throw new NotSupportedException(); }
+            public void FindConnectionPoint(ref Guid riid, out IConnectionPoint ppCP) { ppCP = Point; }
+        }
+
+        private class Point : IConnectionPoint
+        {
+            public int Advised;
+            public void Advise(object pUnkSink, out int pdwCookie) { pdwCookie = ++Advised; }
+            public void Unadvise(int dwCookie) { Advised--; }
+            public void GetConnectionInterface(out Guid pIID) { throw new NotSupportedException(); }
+            public void GetConnectionPointContainer(out IConnectionPointContainer ppCPC) { throw new NotSupportedException(); }
+            public void EnumConnections(out IEnumConnections ppEnum) { throw new NotSupportedException(); }
         }
 
         [Fact]

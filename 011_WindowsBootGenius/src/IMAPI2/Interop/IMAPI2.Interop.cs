@@ -72,17 +72,16 @@ namespace IMAPI2.Interop
     {
         private Hashtable m_aEventSinkHelpers;
         /// <summary>
-        /// Static: the connection point is found once, from the first provider's container, and
-        /// every later instance reuses it whatever container it is given.
+        /// Each provider finds the connection point of the container it is given.
         /// </summary>
-        private static IConnectionPoint m_ConnectionPoint;
+        private IConnectionPoint m_ConnectionPoint;
 
         public DiscFormat2Erase_EventsProvider(object pointContainer)
         {
             lock (this)
             {
                 this.m_aEventSinkHelpers = new Hashtable();
-                // The first container passed in must implement IConnectionPointContainer.
+                // The container passed in must implement IConnectionPointContainer.
                 if (m_ConnectionPoint == null)
                 {
                     Guid riid = typeof(DDiscFormat2EraseEvents).GUID;
@@ -209,14 +208,14 @@ namespace IMAPI2.Interop
     }
 
     /// <summary>
-    /// Same pattern as the erase provider, for the data-write Update event. It has its own static
-    /// connection point, found once.
+    /// Same pattern as the erase provider, for the data-write Update event. Each provider has the
+    /// connection point of its own container.
     /// </summary>
     [ClassInterface(ClassInterfaceType.None)]
     internal sealed class DiscFormat2Data_EventsProvider : DiscFormat2Data_Events, IDisposable
     {
         private Hashtable m_aEventSinkHelpers;
-        private static IConnectionPoint m_ConnectionPoint;
+        private IConnectionPoint m_ConnectionPoint;
 
         public DiscFormat2Data_EventsProvider(object pointContainer)
         {

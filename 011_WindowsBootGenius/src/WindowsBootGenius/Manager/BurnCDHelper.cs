@@ -208,10 +208,13 @@ namespace WindowsBootGenius.Manager
                 if (this.IsRewritable(eMediaType))
                 {
                     logger.Info("EraseMedia: " + curDevice.rootDirectory);
+                    bool acquired = false;
                     try
                     {
-                        // Exclusive access is held for the erase and released after it.
+                        // Exclusive access is held for the erase and released after it, also when
+                        // the erase fails.
                         discRecorder.AcquireExclusiveAccess(true, "imapi_erase_test");
+                        acquired = true;
 
                         IDiscFormat2Erase discErase = new MsftDiscFormat2EraseClass();
                         discErase.Recorder = discRecorder;
@@ -225,6 +228,10 @@ namespace WindowsBootGenius.Manager
                         logger.Error("EraseMedia exception: " + exc);
                         logger.Error(exc.Message);
                         logger.Error(exc.ToString());
+                        if (acquired)
+                        {
+                            discRecorder.ReleaseExclusiveAccess();
+                        }
                         return (int)BurnCDErrorCode.BURNCD_ERR_ERASE_CD;
                     }
                     discRecorder.ReleaseExclusiveAccess();

@@ -201,8 +201,8 @@ namespace WindowsBootGenius.ViewModels
 
             Win32Helper.SetForegroundWindow(Process.GetCurrentProcess());
 
-            // Each load makes a new detector. The paired removal and addition keep each handler
-            // attached only once on it.
+            // Each load makes a new detector, and unload disposes it. The paired removal and
+            // addition keep each handler attached only once on it.
             driveDetector = new DriveDetector();
             if (driveDetector != null)
             {
@@ -231,6 +231,7 @@ namespace WindowsBootGenius.ViewModels
                 driveDetector.DeviceArrived -= OnDriveArrived;
                 driveDetector.DeviceRemoved -= OnDriveRemoved;
                 driveDetector.QueryRemove -= OnQueryRemove;
+                driveDetector.Dispose();
             }
         }
 
@@ -507,7 +508,7 @@ namespace WindowsBootGenius.ViewModels
 
             // Updating the list runs on a worker task while the modal loading dialog blocks this
             // method. The continuation runs whether InitDevicesList succeeds or throws, so the
-            // dialog always closes.
+            // dialog always closes; a throw is logged.
             Task taskDevices = new Task(() =>
             {
                 InitDevicesList();
@@ -515,6 +516,10 @@ namespace WindowsBootGenius.ViewModels
 
             taskDevices.ContinueWith((p) =>
             {
+                if (p.IsFaulted)
+                {
+                    logger.Error(string.Format("RefreshDevice error{0}", p.Exception));
+                }
                 DispatcherHelper.SyncRunOnUI(() =>
                 {
                     loading.Close();

@@ -261,7 +261,9 @@ namespace WindowsBootGeniusShared.Behaviors
         {
             _logger.Info("Click menu [ShowSystemMenu].");
 
-            SystemCommands.ShowSystemMenu(sender as Window, Mouse.GetPosition(null));
+            // ShowSystemMenu takes a screen point in device-independent units.
+            var window = sender as Window;
+            SystemCommands.ShowSystemMenu(window, PresentationSource.FromVisual(window).CompositionTarget.TransformFromDevice.Transform(window.PointToScreen(Mouse.GetPosition(window))));
         }
         #endregion
 

@@ -50,6 +50,11 @@ namespace WindowsBootGeniusShared.Behaviors
         private static void OnMaximizeWindow(object sender, ExecutedRoutedEventArgs e) => SystemCommands.MaximizeWindow(sender as Window);
         private static void OnMinimizeWindow(object sender, ExecutedRoutedEventArgs e) => SystemCommands.MinimizeWindow(sender as Window);
         private static void OnRestoreWindow(object sender, ExecutedRoutedEventArgs e) => SystemCommands.RestoreWindow(sender as Window);
-        private static void OnShowSystemMenu(object sender, ExecutedRoutedEventArgs e) => SystemCommands.ShowSystemMenu(sender as Window, Mouse.GetPosition(null));
+        private static void OnShowSystemMenu(object sender, ExecutedRoutedEventArgs e)
+        {
+            // ShowSystemMenu takes a screen point in device-independent units.
+            var window = sender as Window;
+            SystemCommands.ShowSystemMenu(window, PresentationSource.FromVisual(window).CompositionTarget.TransformFromDevice.Transform(window.PointToScreen(Mouse.GetPosition(window))));
+        }
     }
 }

@@ -68,20 +68,21 @@ public class RichTextBlock : TextBlock
     }
 
     /// <summary>
-    /// Loaded can fire more than once. Clearing the list and re-subscribing with -= then +=
-    /// prevents duplicate entries and handlers.
+    /// Loaded can fire more than once. After a rebuild Inlines hold generated pieces, so the
+    /// decorations are collected only while none are known; -= then += prevents duplicate handlers.
     /// </summary>
     private void RichTextBlock_Loaded(object sender, RoutedEventArgs e)
     {
-        RichTexts.Clear();
-
-        foreach (Inline item in Inlines)
+        if (RichTexts.Count == 0)
         {
-            if (item is RichText)
+            foreach (Inline item in Inlines)
             {
-                RichTexts.Add(item as RichText);
-                (item as RichText).DecorationTextChangedEvent -= Item_DecorationTextChangedEvent;
-                (item as RichText).DecorationTextChangedEvent += Item_DecorationTextChangedEvent;
+                if (item is RichText)
+                {
+                    RichTexts.Add(item as RichText);
+                    (item as RichText).DecorationTextChangedEvent -= Item_DecorationTextChangedEvent;
+                    (item as RichText).DecorationTextChangedEvent += Item_DecorationTextChangedEvent;
+                }
             }
         }
 
@@ -103,9 +104,9 @@ public class RichTextBlock : TextBlock
             }
 
             // 保存未被修改的字符串
-            string UnchangedText = Text;
+            string UnchangedText = Text ?? string.Empty;
             // 将字符串用RichText以外的标记分割
-            string[] textArray = Text.Split(RichTexts.Select(p => { return p.DecorationText; }).ToArray(),
+            string[] textArray = UnchangedText.Split(RichTexts.Select(p => { return p.DecorationText; }).ToArray(),
                 StringSplitOptions.RemoveEmptyEntries);
             // Maps each segment's start index in Text to the inline that shows it.
             Dictionary<int, RichText> textDic = new Dictionary<int, RichText>();
@@ -145,14 +146,9 @@ public class RichTextBlock : TextBlock
                 }
             }
 
-            // If no decoration occurs in Text, the current Inlines stay.
-            if (textDic.Count == 0)
-            {
-                return;
-            }
-
             // Plain pieces are searched in the masked text, so they cannot land on decorated
-            // spans. For example, "Click here now" with "here" gives entries at 0, 6 and 10.
+            // spans. For example, "Click here now" with "here" gives entries at 0, 6 and 10. If no
+            // decoration occurs in Text, Text is one plain piece and replaces the earlier Inlines.
             foreach (string item in textArray)
             {
                 if (UnchangedText.Contains(item))

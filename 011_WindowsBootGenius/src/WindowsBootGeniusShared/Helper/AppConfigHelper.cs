@@ -241,7 +241,7 @@ namespace WindowsBootGeniusShared.Helper
                     return false;
                 }
                 var dir = Path.GetDirectoryName(configPath);
-                if (!Directory.Exists(dir))
+                if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
                 {
                     // Creates any missing parent folders as well. The file is then overwritten
                     // whole.

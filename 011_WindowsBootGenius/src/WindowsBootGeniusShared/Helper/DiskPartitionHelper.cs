@@ -537,7 +537,7 @@ namespace WindowsBootGeniusShared.Helper
         {
             strOutput = "";
             strError = "";
-            Process proc = new Process();
+            using Process proc = new Process();
             proc.StartInfo.FileName = "cmd.exe";
             // /C makes cmd run the command and exit, so ReadToEnd can return. Quotes inside strCmd
             // must already be escaped by the caller.
@@ -547,8 +547,10 @@ namespace WindowsBootGeniusShared.Helper
             proc.StartInfo.RedirectStandardOutput = true;
             proc.StartInfo.RedirectStandardError = true;
             proc.Start();
+            // stderr is read beside stdout, so a full stderr pipe cannot block the command.
+            var error = proc.StandardError.ReadToEndAsync();
             strOutput = proc.StandardOutput.ReadToEnd();
-            strError = proc.StandardError.ReadToEnd();
+            strError = error.Result;
             proc.WaitForExit();
 
             // The return value is always 0; callers must inspect strOutput and strError to find
@@ -560,7 +562,7 @@ namespace WindowsBootGeniusShared.Helper
         {
             strOutput = "";
             strError = "";
-            Process proc = new Process();
+            using Process proc = new Process();
             proc.StartInfo.Verb = "runas";
             proc.StartInfo.FileName = "cmd.exe";
             proc.StartInfo.CreateNoWindow = true;
@@ -585,8 +587,10 @@ namespace WindowsBootGeniusShared.Helper
             // would never return.
             proc.StandardInput.WriteLine("exit");
 
+            // stderr is read beside stdout, so a full stderr pipe cannot block the command.
+            var error = proc.StandardError.ReadToEndAsync();
             strOutput = proc.StandardOutput.ReadToEnd();
-            strError = proc.StandardError.ReadToEnd();
+            strError = error.Result;
             proc.WaitForExit();
 
             return 0;
@@ -597,7 +601,7 @@ namespace WindowsBootGeniusShared.Helper
         {
             strOutput = "";
             strError = "";
-            Process proc = new Process();
+            using Process proc = new Process();
             proc.StartInfo.Verb = "runas";
             proc.StartInfo.FileName = "cmd.exe";
             proc.StartInfo.CreateNoWindow = true;
@@ -618,8 +622,10 @@ namespace WindowsBootGeniusShared.Helper
             // finish.
             proc.StandardInput.WriteLine("exit");
 
+            // stderr is read beside stdout, so a full stderr pipe cannot block the command.
+            var error = proc.StandardError.ReadToEndAsync();
             strOutput = proc.StandardOutput.ReadToEnd();
-            strError = proc.StandardError.ReadToEnd();
+            strError = error.Result;
             proc.WaitForExit();
 
             return 0;
