@@ -146,9 +146,15 @@ public class RichTextBlock : TextBlock
                 }
             }
 
+            // If Text holds neither a decoration nor other text, the current Inlines stay. A text
+            // without decoration is one plain piece below and replaces the earlier Inlines.
+            if (textDic.Count == 0 && textArray.Length == 0)
+            {
+                return;
+            }
+
             // Plain pieces are searched in the masked text, so they cannot land on decorated
-            // spans. For example, "Click here now" with "here" gives entries at 0, 6 and 10. If no
-            // decoration occurs in Text, Text is one plain piece and replaces the earlier Inlines.
+            // spans. For example, "Click here now" with "here" gives entries at 0, 6 and 10.
             foreach (string item in textArray)
             {
                 if (UnchangedText.Contains(item))
