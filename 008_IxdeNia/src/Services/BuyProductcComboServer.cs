@@ -162,10 +162,12 @@ namespace IxdeNia.Services
 
                 if (File.Exists(sppath))
                 {
-                    FileStream fs = new FileStream(sppath, FileMode.Open);
-                    StreamReader sr = new StreamReader(fs, System.Text.Encoding.GetEncoding("gb2312"), true);
-                    string str = sr.ReadToEnd();
-                    fs.Close();
+                    string str;
+                    using (FileStream fs = new FileStream(sppath, FileMode.Open))
+                    {
+                        StreamReader sr = new StreamReader(fs, System.Text.Encoding.GetEncoding("gb2312"), true);
+                        str = sr.ReadToEnd();
+                    }
                     // Takes the text between the last underscore and the last dot, so "x_abc.dat"
                     // yields "abc"; a content without both marks throws and falls into the catch,
                     // returning empty.

@@ -75,6 +75,8 @@ namespace IxdeNia.Services
             catch (Exception ex)
             {
                 Helpers.Context.AidedBase.LogProt?.Error("PhoneVerifyCodeServer:", ex);
+                _massage = "网络异常，请确保您的网络连接正常";
+                Helpers.Context.GAHelpers.GAReasonOfGetVerifCodeFailed("OtherError");
             }
         }
 

@@ -19,8 +19,8 @@ namespace CommonRegister.Views.ViewControls
     public class ViewControlBase: UserControl
     {
         /// <summary>
-        /// Holds only views between Loaded and Unloaded; adds and removes take lockobj, but
-        /// NotifyEveryView reads it without the lock.
+        /// Holds only views between Loaded and Unloaded; adds, removes and NotifyEveryView's copy
+        /// take lockobj.
         /// </summary>
         private static List<ViewControlBase> lstLoadedView = new List<ViewControlBase>();
         public DialogBase ParentWindow { get; private set; }
@@ -63,18 +63,23 @@ namespace CommonRegister.Views.ViewControls
         }
 
         /// <summary>
-        /// Iterates by index so a view that unloads during a callback shrinks the list without an
-        /// enumerator exception; a view may then be skipped for that event.
+        /// Iterates a copy taken under lockobj, so a view that loads or unloads meanwhile neither
+        /// skips nor repeats a view; the callbacks run outside the lock.
         /// </summary>
         private static void NotifyEveryView(Action<ViewControlBase> act)
         {
-            for (int i = 0; i < lstLoadedView.Count; i++)
+            ViewControlBase[] views;
+            lock (lockobj)
+            {
+                views = lstLoadedView.ToArray();
+            }
+            for (int i = 0; i < views.Length; i++)
             {
                 // Each view is isolated: an exception in one is swallowed so the rest still
                 // receive the event.
                 try
                 {
-                    ViewControlBase view = lstLoadedView[i];
+                    ViewControlBase view = views[i];
                     if (act != null)
                         act(view);
                 }
