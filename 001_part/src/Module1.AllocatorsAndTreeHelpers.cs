@@ -297,7 +297,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.bk* cuq(std.bk* _Arg)
+    internal static unsafe std.wstring* cuq(std.wstring* _Arg)
     {
         return _Arg;
     }
@@ -326,7 +326,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cux(std.bk* self, byte* _First, byte* _Last, std.forward_iterator_tag __unnamed002)
+    internal static unsafe void cux(std.wstring* self, byte* _First, byte* _Last, std.forward_iterator_tag __unnamed002)
     {
         cqs(self, (uint)(_Last - _First));
         std.input_iterator_tag _Cat = default(std.input_iterator_tag);
@@ -632,7 +632,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe int cxc(std.bk** _First, std.bk** _Last)
+    internal static unsafe int cxc(std.wstring** _First, std.wstring** _Last)
     {
         return (int)((byte*)*_Last - (byte*)*_First) / 24;
     }
@@ -944,18 +944,18 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.bk* cyu(std.vq* self)
+    internal static unsafe std.wstring* cyu(std.vq* self)
     {
-        std.bk* _Last = *(std.bk**)((byte*)self + 4);
-        *(std.bk**)self = _Last;
+        std.wstring* _Last = *(std.wstring**)((byte*)self + 4);
+        *(std.wstring**)self = _Last;
         return _Last;
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.vq* cyw(std.vq* self, std.bk* _Dest, std.oo* _Al_)
+    internal static unsafe std.vq* cyw(std.vq* self, std.wstring* _Dest, std.oo* _Al_)
     {
-        *(std.bk**)self = _Dest;
-        *(std.bk**)((byte*)self + 4) = _Dest;
+        *(std.wstring**)self = _Dest;
+        *(std.wstring**)((byte*)self + 4) = _Dest;
         *(std.oo**)((byte*)self + 8) = _Al_;
         return self;
     }

@@ -884,7 +884,7 @@ internal partial class Module1
     /// Returns the end iterator: start plus size (offset 16) times 2 bytes. A size of 3 gives start
     /// + 6.
     /// </summary>
-    internal static unsafe std.qy* dpf(std.bk* h, std.qy* n)
+    internal static unsafe std.qy* dpf(std.wstring* h, std.qy* n)
     {
         char* p = (char*)h;
         // A capacity word (offset 20) above 7 means the text lives on the heap and offset 0 holds
@@ -898,7 +898,7 @@ internal partial class Module1
         return n;
     }
 
-    internal static unsafe std.qy* dpg(std.bk* h, std.qy* n)
+    internal static unsafe std.qy* dpg(std.wstring* h, std.qy* n)
     {
         char* p = (char*)h;
         if (7u < (uint)(*(int*)((nint)h + 20)))
@@ -910,7 +910,7 @@ internal partial class Module1
         return n;
     }
 
-    internal static unsafe std.bk* bul(std.bk* h, [MarshalAs(UnmanagedType.U2)] char _Ch)
+    internal static unsafe std.wstring* bul(std.wstring* h, [MarshalAs(UnmanagedType.U2)] char _Ch)
     {
         bui(h, _Ch);
         return h;
@@ -932,7 +932,7 @@ internal partial class Module1
     /// Inequality: the negation of cqr, with the operands in reverse order.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool dpj(char* _Left, std.bk* _Right)
+    internal static unsafe bool dpj(char* _Left, std.wstring* _Right)
     {
         return !cqr(_Right, _Left);
     }
@@ -976,7 +976,7 @@ internal partial class Module1
     /// Equality with the wide text on the left; it delegates to cqr.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cgu(char* _Left, std.bk* _Right)
+    internal static unsafe bool cgu(char* _Left, std.wstring* _Right)
     {
         return cqr(_Right, _Left);
     }
@@ -1006,7 +1006,7 @@ internal partial class Module1
     /// matches only an empty string.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cqr(std.bk* h, char* _Ptr)
+    internal static unsafe bool cqr(std.wstring* h, char* _Ptr)
     {
         char* q = _Ptr;
         if (*(short*)_Ptr != 0)
@@ -1062,12 +1062,12 @@ internal partial class Module1
         return CreateDirectoryW(lpPathName, lpSecurityAttributes);
     }
 
-    internal static unsafe uint dpy(std.bj* h)
+    internal static unsafe uint dpy(std.@string* h)
     {
         return (uint)(*(int*)((nint)h + 16));
     }
 
-    internal static unsafe sbyte* dvz(std.bj* h, uint _Off)
+    internal static unsafe sbyte* dvz(std.@string* h, uint _Off)
     {
         sbyte* p = (sbyte*)h;
         // The narrow string uses the same layout with a threshold of 15: a capacity above 15 means

@@ -892,18 +892,18 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe std.bk* At(std.lh* self, uint _Pos)
+    internal static unsafe std.wstring* At(std.lh* self, uint _Pos)
     {
         // No bounds check. Elements are 24 bytes, so _Pos 2 is 48 bytes in.
-        return (std.bk*)((int)(_Pos * 24) + *(int*)self);
+        return (std.wstring*)((int)(_Pos * 24) + *(int*)self);
     }
 
-    internal static unsafe std.bk* AtConst(std.lh* self, uint _Pos)
+    internal static unsafe std.wstring* AtConst(std.lh* self, uint _Pos)
     {
-        return (std.bk*)((int)(_Pos * 24) + *(int*)self);
+        return (std.wstring*)((int)(_Pos * 24) + *(int*)self);
     }
 
-    internal static unsafe void PushBack(std.lh* self, std.bk* _Val)
+    internal static unsafe void PushBack(std.lh* self, std.wstring* _Val)
     {
         EmplaceBack(self, _Val);
     }
@@ -911,7 +911,7 @@ internal partial class Module1
     /// <summary>
     /// Same growth rule as above, with 24-byte elements. cib handles the full-capacity case.
     /// </summary>
-    internal static unsafe void EmplaceBack(std.lh* self, std.bk* value)
+    internal static unsafe void EmplaceBack(std.lh* self, std.wstring* value)
     {
         uint last = (uint)(*(int*)((nint)self + 4));
         int hasRoom;
@@ -937,7 +937,7 @@ internal partial class Module1
     /// <summary>
     /// Assumes spare capacity, like the 52-byte version.
     /// </summary>
-    internal static unsafe void EmplaceBackUnchecked(std.lh* self, std.bk* value)
+    internal static unsafe void EmplaceBackUnchecked(std.lh* self, std.wstring* value)
     {
         dvf(*(int*)((nint)self + 4), value);
         *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + 24;

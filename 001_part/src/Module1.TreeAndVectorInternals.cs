@@ -132,22 +132,22 @@ internal partial class Module1
 		return self;
 	}
 
-	unsafe internal static std.bk* dcu(std.bk* _Ptr)
+	unsafe internal static std.wstring* dcu(std.wstring* _Ptr)
 	{
 		return _Ptr;
 	}
 
-	unsafe internal static int dcv(std.bk** _First, std.bk** _Last, std.random_access_iterator_tag tag)
+	unsafe internal static int dcv(std.wstring** _First, std.wstring** _Last, std.random_access_iterator_tag tag)
 	{
 		return (*(int*)_Last - *(int*)_First) / 24;
 	}
 
-	unsafe internal static std.bk* dcw(std.bk* _Src, int unused)
+	unsafe internal static std.wstring* dcw(std.wstring* _Src, int unused)
 	{
 		return _Src;
 	}
 
-	internal static unsafe void dcz(std.bk** _It, std.bk* _UIt)
+	internal static unsafe void dcz(std.wstring** _It, std.wstring* _UIt)
 	{
 		*(int*)_It = (int)_UIt;
 	}
@@ -907,7 +907,7 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal static unsafe void dhp(std.oo* allocator, std.bk* _Ptr)
+	internal static unsafe void dhp(std.oo* allocator, std.wstring* _Ptr)
 	{
 		atq(_Ptr);
 	}
@@ -933,9 +933,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Constructs at the current end, then advances by 24 bytes, the size of one std.bk.
+	/// Constructs at the current end, then advances by 24 bytes, the size of one std.wstring.
 	/// </summary>
-	internal static unsafe void dht(std.vq* self, std.bk* value)
+	internal static unsafe void dht(std.vq* self, std.wstring* value)
 	{
 		dvf(*(int*)((int)self + 4), value);
 		*(int*)((int)self + 4) += 24;
