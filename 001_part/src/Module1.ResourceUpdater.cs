@@ -31,7 +31,7 @@ internal partial class Module1
         }
         var error = wmemcpy_s(pszDest, (uint)nDestLength, pszSrc, (uint)nSrcLength);
         // Zero and the CRT truncation code 80 both return normally. Any other errno is passed to
-        // ayr as an HRESULT.
+        // AtlThrow as an HRESULT.
         if (error == 0 || error == 80)
         {
             return;
@@ -39,14 +39,14 @@ internal partial class Module1
         // ENOMEM maps to E_OUTOFMEMORY.
         if (error == 12)
         {
-            ayr(-2147024882);
+            AtlThrow(-2147024882);
         }
         // EINVAL and ERANGE map to E_INVALIDARG. Everything else maps to E_FAIL.
         if (error == 12 || error == 22 || error == 34)
         {
-            ayr(-2147024809);
+            AtlThrow(-2147024809);
         }
-        ayr(-2147467259);
+        AtlThrow(-2147467259);
     }
 
     internal static unsafe ATL.IAtlStringMgr* AsStringManager(ATL.CAtlStringMgr* self)
@@ -64,13 +64,13 @@ internal partial class Module1
 
     internal static unsafe ATL.ATLImplementationDetails.CAtlStringMgrStaticInitializer* ConstructStringManagerInitializer(ATL.ATLImplementationDetails.CAtlStringMgrStaticInitializer* self)
     {
-        bcc();
+        GetStringManager();
         return self;
     }
 
     internal static unsafe void EnsureStringManager()
     {
-        bcc();
+        GetStringManager();
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -518,13 +518,13 @@ internal partial class Module1
 
     internal static unsafe void DestroyString(ATL.mm* self)
     {
-        bph((ATL.mn*)self);
+        DestroyString((ATL.mn*)self);
     }
 
     internal static unsafe ATL.mm* ConstructString(ATL.mm* self)
     {
-        ATL.IAtlStringMgr* manager = bcc();
-        bpi((ATL.mn*)self, manager);
+        ATL.IAtlStringMgr* manager = GetStringManager();
+        ConstructString((ATL.mn*)self, manager);
         return self;
     }
 
@@ -537,20 +537,20 @@ internal partial class Module1
         // pointer for writing is handed out, so other strings never see the edit.
         if ((byte)((*(int*)((nint)data + 12) > 1) ? 1 : 0) != 0)
         {
-            bpf(self, *(int*)((nint)data + 4));
+            Fork(self, *(int*)((nint)data + 4));
         }
         return (char*)(*(int*)self);
     }
 
     internal static unsafe ushort* ElementAt(ATL.ng* self, int nIndex)
     {
-        // The index must be in [0, count). Any other index takes the ayp path and null is returned
+        // The index must be in [0, count). Any other index takes the AtlRaiseException path and null is returned
         // after it.
         if (nIndex >= 0 && nIndex < *(int*)((nint)self + 4))
         {
             return (ushort*)(nIndex * 2 + *(int*)self);
         }
-        ayp(3221225612u, 1u);
+        AtlRaiseException(3221225612u, 1u);
         return null;
     }
 
