@@ -250,7 +250,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe sbyte* cum(sbyte* _Ptr, sbyte* __unnamed001, _Cvtvec* __unnamed002)
+    internal static unsafe sbyte* DuplicateString(sbyte* _Ptr, sbyte* __unnamed001, _Cvtvec* __unnamed002)
     {
         uint _Count;
         sbyte* _End = _Ptr;
@@ -267,9 +267,9 @@ internal unsafe partial class Module1
         // 0. Example: "abc" gives 4.
         _Count = (uint)(_End - _Ptr + 1);
         sbyte* _Dest = (sbyte*)calloc(_Count, 1u);
-        // dun is called when calloc fails; the copy below assumes _Dest is non-null.
+        // ThrowBadAlloc is called when calloc fails; the copy below assumes _Dest is non-null.
         if (_Dest == null)
-            dun();
+            ThrowBadAlloc();
 
         sbyte* _Next = _Dest;
         for (; 0 < _Count; --_Count, ++_Next, ++_Ptr)
@@ -699,9 +699,9 @@ internal unsafe partial class Module1
 
     [CLSCompliant(false)]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cxo(char* _Left, uint _Left_size, char* _Right, uint _Right_size)
+    internal static unsafe bool StringEquals(char* _Left, uint _Left_size, char* _Right, uint _Right_size)
     {
-        return (_Left_size == _Right_size && cqy(_Left, _Right, _Left_size) == 0);
+        return (_Left_size == _Right_size && CompareChars(_Left, _Right, _Left_size) == 0);
     }
 
     [CLSCompliant(false)]

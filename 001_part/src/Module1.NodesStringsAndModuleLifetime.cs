@@ -884,7 +884,7 @@ internal partial class Module1
     /// Returns the end iterator: start plus size (offset 16) times 2 bytes. A size of 3 gives start
     /// + 6.
     /// </summary>
-    internal static unsafe std.qy* dpf(std.wstring* h, std.qy* n)
+    internal static unsafe std.qy* EndIterator(std.wstring* h, std.qy* n)
     {
         char* p = (char*)h;
         // A capacity word (offset 20) above 7 means the text lives on the heap and offset 0 holds
@@ -898,7 +898,7 @@ internal partial class Module1
         return n;
     }
 
-    internal static unsafe std.qy* dpg(std.wstring* h, std.qy* n)
+    internal static unsafe std.qy* BeginIterator(std.wstring* h, std.qy* n)
     {
         char* p = (char*)h;
         if (7u < (uint)(*(int*)((nint)h + 20)))
@@ -929,12 +929,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Inequality: the negation of cqr, with the operands in reverse order.
+    /// Inequality: the negation of StringEquals, with the operands in reverse order.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool dpj(char* _Left, std.wstring* _Right)
+    internal static unsafe bool StringDiffers(char* _Left, std.wstring* _Right)
     {
-        return !cqr(_Right, _Left);
+        return !StringEquals(_Right, _Left);
     }
 
     internal static unsafe char* dpl(std.qy* _It)
@@ -973,12 +973,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Equality with the wide text on the left; it delegates to cqr.
+    /// Equality with the wide text on the left; it delegates to StringEquals.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cgu(char* _Left, std.wstring* _Right)
+    internal static unsafe bool StringEquals(char* _Left, std.wstring* _Right)
     {
-        return cqr(_Right, _Left);
+        return StringEquals(_Right, _Left);
     }
 
     internal static unsafe void dpt(std.qy* _First, std.qy* _Last)
@@ -1006,7 +1006,7 @@ internal partial class Module1
     /// matches only an empty string.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cqr(std.wstring* h, char* _Ptr)
+    internal static unsafe bool StringEquals(std.wstring* h, char* _Ptr)
     {
         char* q = _Ptr;
         if (*(short*)_Ptr != 0)
@@ -1028,9 +1028,9 @@ internal partial class Module1
         }
 
         uint size = (uint)(*(int*)((nint)h + 16));
-        // cqy compares exactly size characters, and both sides hold that many only once the
+        // CompareChars compares exactly size characters, and both sides hold that many only once the
         // lengths match. The length test therefore has to come first.
-        return (int)size == length && cqy(p, _Ptr, size) == 0;
+        return (int)size == length && CompareChars(p, _Ptr, size) == 0;
     }
 
     internal static unsafe void dpx(std.qy* A_0, std.qy* A_1, std.cg A_2)
@@ -1062,12 +1062,12 @@ internal partial class Module1
         return CreateDirectoryW(lpPathName, lpSecurityAttributes);
     }
 
-    internal static unsafe uint dpy(std.@string* h)
+    internal static unsafe uint ContainerSize(std.@string* h)
     {
         return (uint)(*(int*)((nint)h + 16));
     }
 
-    internal static unsafe sbyte* dvz(std.@string* h, uint _Off)
+    internal static unsafe sbyte* CharAt(std.@string* h, uint _Off)
     {
         sbyte* p = (sbyte*)h;
         // The narrow string uses the same layout with a threshold of 15: a capacity above 15 means
@@ -1077,7 +1077,7 @@ internal partial class Module1
             p = (sbyte*)(*(int*)h);
         }
 
-        // _Off is not checked here; the caller must keep it within the length returned by dpy.
+        // _Off is not checked here; the caller must keep it within the length returned by ContainerSize.
         return p + _Off;
     }
 
