@@ -5,7 +5,7 @@ using System.Security;
 internal unsafe partial class Module1
 {
     [CLSCompliant(false)]
-    internal static unsafe std.oh* csx(std.oi* self, std.oh* result)
+    internal static unsafe std.oh* EndIterator(std.oi* self, std.oh* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -131,7 +131,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void ctp(std.lm* self, std.pi* _Rootnode)
+    internal static unsafe void EraseSubtree(std.lm* self, std.pi* _Rootnode)
     {
         std.pi* next = _Rootnode;
         if (*((sbyte*)_Rootnode + 13) == 0)
@@ -140,7 +140,7 @@ internal unsafe partial class Module1
             {
                 // The side at offset 8 is erased by recursion and the side at offset 0 by the
                 // loop, so recursion depth follows only that one side, not the node count.
-                ctp(self, *(std.pi**)((byte*)next + 8));
+                EraseSubtree(self, *(std.pi**)((byte*)next + 8));
                 // The child at offset 0 must be read before the node is freed below; reading it
                 // afterwards would touch freed memory.
                 next = *(std.pi**)next;
@@ -181,14 +181,14 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void ctu(std.lq* self, std.pn* _Rootnode)
+    internal static unsafe void EraseSubtree(std.lq* self, std.pn* _Rootnode)
     {
         std.pn* next = _Rootnode;
         if (*((sbyte*)_Rootnode + 13) == 0)
         {
             do
             {
-                ctu(self, *(std.pn**)((byte*)next + 8));
+                EraseSubtree(self, *(std.pn**)((byte*)next + 8));
                 next = *(std.pn**)next;
                 std.lo* value = (std.lo*)((byte*)_Rootnode + 16);
                 brw((std.lh*)((byte*)value + 4));
@@ -225,14 +225,14 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void ctz(std.oi* self, std.qk* _Rootnode)
+    internal static unsafe void EraseSubtree(std.oi* self, std.qk* _Rootnode)
     {
         std.qk* next = _Rootnode;
         if (*((sbyte*)_Rootnode + 13) == 0)
         {
             do
             {
-                ctz(self, *(std.qk**)((byte*)next + 8));
+                EraseSubtree(self, *(std.qk**)((byte*)next + 8));
                 next = *(std.qk**)next;
                 cyn((std.og*)((byte*)_Rootnode + 16));
                 cye((std.vj*)self, _Rootnode);
@@ -705,7 +705,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.pi* cxq(std.lm* self, int* _Keyval)
+    internal static unsafe std.pi* FindLowerBound(std.lm* self, int* _Keyval)
     {
         // FIND FIRST ELEMENT NOT LESS THAN _KEYVAL
         std.pi* _Pnext = *(std.pi**)self;
@@ -968,15 +968,15 @@ internal unsafe partial class Module1
 
     [CLSCompliant(false)]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cyy(std.lm* self, int* _Left, int* _Right)
+    internal static unsafe bool KeyLess(std.lm* self, int* _Left, int* _Right)
     {
         return *_Left < *_Right;
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.pk* crj(std.lm* self, std.pk* _Pnode, int* _Keyval)
+    internal static unsafe std.pk* LowerBound(std.lm* self, std.pk* _Pnode, int* _Keyval)
     {
-        *(std.pi**)_Pnode = cxq(self, _Keyval);
+        *(std.pi**)_Pnode = FindLowerBound(self, _Keyval);
         return _Pnode;
     }
 
@@ -1010,15 +1010,15 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* czf(std.np* self, std.px* _Pnode)
+    internal static unsafe ushort* NodeKey(std.np* self, std.px* _Pnode)
     {
         return (ushort*)((byte*)_Pnode + 16);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.jh* czg(std.np* self, std.jh* _Pnode, ushort* _Keyval)
+    internal static unsafe std.jh* LowerBound(std.np* self, std.jh* _Pnode, ushort* _Keyval)
     {
-        *(void**)_Pnode = dev(self, _Keyval);
+        *(void**)_Pnode = FindLowerBound(self, _Keyval);
         return _Pnode;
     }
 
@@ -1043,15 +1043,15 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* czk(std.nu* self, std.qb* _Pnode)
+    internal static unsafe ushort* NodeKey(std.nu* self, std.qb* _Pnode)
     {
         return (ushort*)((byte*)_Pnode + 16);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.nt* czl(std.nu* self, std.nt* _Pnode, ushort* _Keyval)
+    internal static unsafe std.nt* LowerBound(std.nu* self, std.nt* _Pnode, ushort* _Keyval)
     {
-        *(void**)_Pnode = dew(self, _Keyval);
+        *(void**)_Pnode = FindLowerBound(self, _Keyval);
         return _Pnode;
     }
 
@@ -1076,15 +1076,15 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* czp(std.nz* self, std.qe* _Pnode)
+    internal static unsafe ushort* NodeKey(std.nz* self, std.qe* _Pnode)
     {
         return (ushort*)((byte*)_Pnode + 16);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.ny* czq(std.nz* self, std.ny* _Pnode, ushort* _Keyval)
+    internal static unsafe std.ny* LowerBound(std.nz* self, std.ny* _Pnode, ushort* _Keyval)
     {
-        *(void**)_Pnode = dex(self, _Keyval);
+        *(void**)_Pnode = FindLowerBound(self, _Keyval);
         return _Pnode;
     }
 
@@ -1109,15 +1109,15 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* czu(std.oe* self, std.qh* _Pnode)
+    internal static unsafe ushort* NodeKey(std.oe* self, std.qh* _Pnode)
     {
         return (ushort*)((byte*)_Pnode + 16);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.od* czv(std.oe* self, std.od* _Pnode, ushort* _Keyval)
+    internal static unsafe std.od* LowerBound(std.oe* self, std.od* _Pnode, ushort* _Keyval)
     {
-        *(void**)_Pnode = dey(self, _Keyval);
+        *(void**)_Pnode = FindLowerBound(self, _Keyval);
         return _Pnode;
     }
 
@@ -1128,21 +1128,21 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe uint* czy(std.oi* self, std.qk* _Pnode)
+    internal static unsafe uint* NodeKey(std.oi* self, std.qk* _Pnode)
     {
         return (uint*)((byte*)_Pnode + 16);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.oh* czz(std.oi* self, std.oh* _Pnode, uint* _Keyval)
+    internal static unsafe std.oh* LowerBound(std.oi* self, std.oh* _Pnode, uint* _Keyval)
     {
-        *(void**)_Pnode = dez(self, _Keyval);
+        *(void**)_Pnode = FindLowerBound(self, _Keyval);
         return _Pnode;
     }
 
     [CLSCompliant(false)]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool daa(std.qa* self, ushort* _Left, ushort* _Right)
+    internal static unsafe bool KeyLess(std.qa* self, ushort* _Left, ushort* _Right)
     {
         return (uint)(*_Left) < (uint)(*_Right);
     }
@@ -1190,7 +1190,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* dag(std.np* self, std.no* _Val)
+    internal static unsafe ushort* KeyOf(std.np* self, std.no* _Val)
     {
         return (ushort*)_Val;
     }
@@ -1202,7 +1202,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* dai(std.nu* self, std.ns* _Val)
+    internal static unsafe ushort* KeyOf(std.nu* self, std.ns* _Val)
     {
         return (ushort*)_Val;
     }
@@ -1214,7 +1214,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* dak(std.nz* self, std.nx* _Val)
+    internal static unsafe ushort* KeyOf(std.nz* self, std.nx* _Val)
     {
         return (ushort*)_Val;
     }
@@ -1226,7 +1226,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* dam(std.oe* self, std.oc* _Val)
+    internal static unsafe ushort* KeyOf(std.oe* self, std.oc* _Val)
     {
         return (ushort*)_Val;
     }
@@ -1238,7 +1238,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe uint* dao(std.oi* self, std.og* _Val)
+    internal static unsafe uint* KeyOf(std.oi* self, std.og* _Val)
     {
         return (uint*)_Val;
     }

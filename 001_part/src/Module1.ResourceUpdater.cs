@@ -384,7 +384,7 @@ internal partial class Module1
         return (std.ll*)(*(int*)self + 16);
     }
 
-    internal static unsafe std.lk* BeginIterator(std.lm* self, std.lk* result)
+    internal static unsafe std.lk* EndIterator(std.lm* self, std.lk* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -413,13 +413,13 @@ internal partial class Module1
         return (uint)(*(int*)((nint)self + 4));
     }
 
-    internal static unsafe std.ln* BeginIterator(std.lq* self, std.ln* result)
+    internal static unsafe std.ln* EndIterator(std.lq* self, std.ln* result)
     {
         *(int*)result = *(int*)self;
         return result;
     }
 
-    internal static unsafe std.lr* BeginIterator(std.lq* self, std.lr* result)
+    internal static unsafe std.lr* EndIterator(std.lq* self, std.lr* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -609,13 +609,13 @@ internal partial class Module1
         return (std.no*)(*(int*)self + 16);
     }
 
-    internal static unsafe std.nn* BeginIterator(std.np* self, std.nn* result)
+    internal static unsafe std.nn* EndIterator(std.np* self, std.nn* result)
     {
         *(int*)result = *(int*)self;
         return result;
     }
 
-    internal static unsafe std.jh* BeginIterator(std.np* self, std.jh* result)
+    internal static unsafe std.jh* EndIterator(std.np* self, std.jh* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -649,7 +649,7 @@ internal partial class Module1
         return (byte)((*(int*)((nint)self + 4) == 0) ? 1 : 0) != 0;
     }
 
-    internal static unsafe std.nr* BeginIterator(std.nu* self, std.nr* result)
+    internal static unsafe std.nr* EndIterator(std.nu* self, std.nr* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -683,7 +683,7 @@ internal partial class Module1
         return (byte)((*(int*)((nint)self + 4) == 0) ? 1 : 0) != 0;
     }
 
-    internal static unsafe std.nw* BeginIterator(std.nz* self, std.nw* result)
+    internal static unsafe std.nw* EndIterator(std.nz* self, std.nw* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -723,13 +723,13 @@ internal partial class Module1
         return (byte)((*(int*)((nint)self + 4) == 0) ? 1 : 0) != 0;
     }
 
-    internal static unsafe std.ob* BeginIterator(std.oe* self, std.ob* result)
+    internal static unsafe std.ob* EndIterator(std.oe* self, std.ob* result)
     {
         *(int*)result = *(int*)self;
         return result;
     }
 
-    internal static unsafe std.od* BeginIterator(std.oe* self, std.od* result)
+    internal static unsafe std.od* EndIterator(std.oe* self, std.od* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -800,7 +800,7 @@ internal partial class Module1
         return (byte)((*(int*)((nint)self + 4) == 0) ? 1 : 0) != 0;
     }
 
-    internal static unsafe std.of* BeginIterator(std.oi* self, std.of* result)
+    internal static unsafe std.of* EndIterator(std.oi* self, std.of* result)
     {
         *(int*)result = *(int*)self;
         return result;

@@ -388,7 +388,7 @@ internal partial class Module1
 	/// result is the first node whose key is not less than *_Keyval, or the head when every key is
 	/// smaller.
 	/// </summary>
-	internal static unsafe std.px* dev(std.np* self, ushort* _Keyval)
+	internal static unsafe std.px* FindLowerBound(std.np* self, ushort* _Keyval)
 	{
 		std.px* result = (std.px*)*(int*)self;
 		std.px* node = (std.px*)*(int*)((int)result + 4);
@@ -411,9 +411,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same lower-bound walk and node layout as dev, on another tree type.
+	/// Same lower-bound walk and node layout as FindLowerBound, on another tree type.
 	/// </summary>
-	internal static unsafe std.qb* dew(std.nu* self, ushort* _Keyval)
+	internal static unsafe std.qb* FindLowerBound(std.nu* self, ushort* _Keyval)
 	{
 		std.qb* result = (std.qb*)*(int*)self;
 		std.qb* node = (std.qb*)*(int*)((int)result + 4);
@@ -433,9 +433,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same lower-bound walk and node layout as dev, on another tree type.
+	/// Same lower-bound walk and node layout as FindLowerBound, on another tree type.
 	/// </summary>
-	internal static unsafe std.qe* dex(std.nz* self, ushort* _Keyval)
+	internal static unsafe std.qe* FindLowerBound(std.nz* self, ushort* _Keyval)
 	{
 		std.qe* result = (std.qe*)*(int*)self;
 		std.qe* node = (std.qe*)*(int*)((int)result + 4);
@@ -455,9 +455,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same lower-bound walk and node layout as dev, on another tree type.
+	/// Same lower-bound walk and node layout as FindLowerBound, on another tree type.
 	/// </summary>
-	internal static unsafe std.qh* dey(std.oe* self, ushort* _Keyval)
+	internal static unsafe std.qh* FindLowerBound(std.oe* self, ushort* _Keyval)
 	{
 		std.qh* result = (std.qh*)*(int*)self;
 		std.qh* node = (std.qh*)*(int*)((int)result + 4);
@@ -477,9 +477,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same lower-bound walk as dev, except that the key at offset 16 is a 32-bit unsigned value.
+	/// Same lower-bound walk as FindLowerBound, except that the key at offset 16 is a 32-bit unsigned value.
 	/// </summary>
-	internal static unsafe std.qk* dez(std.oi* self, uint* _Keyval)
+	internal static unsafe std.qk* FindLowerBound(std.oi* self, uint* _Keyval)
 	{
 		std.qk* result = (std.qk*)*(int*)self;
 		std.qk* node = (std.qk*)*(int*)((int)result + 4);
@@ -498,27 +498,27 @@ internal partial class Module1
 		return result;
 	}
 
-	unsafe internal static ushort* dfa(std.no* _Val)
+	unsafe internal static ushort* KeyOf(std.no* _Val)
 	{
 		return (ushort*)_Val;
 	}
 
-	unsafe internal static ushort* dfb(std.ns* _Val)
+	unsafe internal static ushort* KeyOf(std.ns* _Val)
 	{
 		return (ushort*)_Val;
 	}
 
-	unsafe internal static ushort* dfc(std.nx* _Val)
+	unsafe internal static ushort* KeyOf(std.nx* _Val)
 	{
 		return (ushort*)_Val;
 	}
 
-	unsafe internal static ushort* dfd(std.oc* _Val)
+	unsafe internal static ushort* KeyOf(std.oc* _Val)
 	{
 		return (ushort*)_Val;
 	}
 
-	unsafe internal static uint* dfe(std.og* _Val)
+	unsafe internal static uint* KeyOf(std.og* _Val)
 	{
 		return (uint*)_Val;
 	}
@@ -660,34 +660,34 @@ internal partial class Module1
 	/// detectable as !(a&lt;b) &amp;&amp; !(b&lt;a).
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	unsafe internal static bool dft(std.np* self, ushort* _Left, ushort* _Right)
+	unsafe internal static bool KeyLess(std.np* self, ushort* _Left, ushort* _Right)
 	{
 		return *_Left < *_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	unsafe internal static bool dfu(std.nu* self, ushort* _Left, ushort* _Right)
+	unsafe internal static bool KeyLess(std.nu* self, ushort* _Left, ushort* _Right)
 	{
 		return *_Left < *_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	unsafe internal static bool dfv(std.nz* self, ushort* _Left, ushort* _Right)
+	unsafe internal static bool KeyLess(std.nz* self, ushort* _Left, ushort* _Right)
 	{
 		return *_Left < *_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	unsafe internal static bool dfw(std.oe* self, ushort* _Left, ushort* _Right)
+	unsafe internal static bool KeyLess(std.oe* self, ushort* _Left, ushort* _Right)
 	{
 		return *_Left < *_Right;
 	}
 
 	/// <summary>
-	/// Same ordering as dft, but on 32-bit unsigned keys.
+	/// Same ordering as KeyLess, but on 32-bit unsigned keys.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	unsafe internal static bool dfx(std.oi* self, uint* _Left, uint* _Right)
+	unsafe internal static bool KeyLess(std.oi* self, uint* _Left, uint* _Right)
 	{
 		return *(uint*)_Left < *(uint*)_Right;
 	}
