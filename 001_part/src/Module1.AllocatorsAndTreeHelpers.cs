@@ -148,7 +148,7 @@ internal unsafe partial class Module1
                 // The stored value starts at offset 16, and only its member at offset 4 needs
                 // destroying before the 32-byte node is freed.
                 btt((std.ky*)((byte*)value + 4));
-                cya((std.vh*)self, _Rootnode);
+                DeallocateNode((std.vh*)self, _Rootnode);
                 _Rootnode = next;
             }
             while (*((sbyte*)next + 13) == 0);
@@ -192,7 +192,7 @@ internal unsafe partial class Module1
                 next = *(std.pn**)next;
                 std.lo* value = (std.lo*)((byte*)_Rootnode + 16);
                 brw((std.lh*)((byte*)value + 4));
-                cyd((std.vi*)self, _Rootnode);
+                DeallocateNode((std.vi*)self, _Rootnode);
                 _Rootnode = next;
             }
             while (*((sbyte*)next + 13) == 0);
@@ -235,7 +235,7 @@ internal unsafe partial class Module1
                 EraseSubtree(self, *(std.qk**)((byte*)next + 8));
                 next = *(std.qk**)next;
                 cyn((std.og*)((byte*)_Rootnode + 16));
-                cye((std.vj*)self, _Rootnode);
+                DeallocateNode((std.vj*)self, _Rootnode);
                 _Rootnode = next;
             }
             while (*((sbyte*)next + 13) == 0);
@@ -793,7 +793,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cya(std.vh* _Al, std.pi* _Ptr)
+    internal static unsafe void DeallocateNode(std.vh* _Al, std.pi* _Ptr)
     {
         delete(_Ptr, 32u);
     }
@@ -811,13 +811,13 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cyd(std.vi* _Al, std.pn* _Ptr)
+    internal static unsafe void DeallocateNode(std.vi* _Al, std.pn* _Ptr)
     {
         delete(_Ptr, 32u);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cye(std.vj* _Al, std.qk* _Ptr)
+    internal static unsafe void DeallocateNode(std.vj* _Al, std.qk* _Ptr)
     {
         delete(_Ptr, 24u);
     }

@@ -14,7 +14,7 @@ internal partial class Module1
     /// Allocates raw, uninitialized storage for _Count elements of 24 bytes each. A zero count
     /// returns null without allocating anything.
     /// </summary>
-    internal static unsafe std.qk* djs(std.vj* h, uint _Count)
+    internal static unsafe std.qk* AllocateNodes(std.vj* h, uint _Count)
     {
         uint _Bytes = unchecked(_Count * 24u);
         void* _Vec;
@@ -178,7 +178,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe uint dlo(std.lm* h)
+    internal static unsafe uint MaxSize(std.lm* h)
     {
         return 134217727u;
     }
@@ -189,7 +189,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe uint dlq(std.lq* h)
+    internal static unsafe uint MaxSize(std.lq* h)
     {
         return 134217727u;
     }
@@ -200,7 +200,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe uint dls(std.np* h)
+    internal static unsafe uint MaxSize(std.np* h)
     {
         return 153391689u;
     }
@@ -211,7 +211,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe uint dlu(std.nu* h)
+    internal static unsafe uint MaxSize(std.nu* h)
     {
         return 134217727u;
     }
@@ -222,7 +222,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe uint dlw(std.nz* h)
+    internal static unsafe uint MaxSize(std.nz* h)
     {
         return 153391689u;
     }
@@ -233,7 +233,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe uint dly(std.oe* h)
+    internal static unsafe uint MaxSize(std.oe* h)
     {
         return 44739242u;
     }
@@ -245,14 +245,14 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same limit that djs uses to guard 24-byte elements.
+    /// Same limit that AllocateNodes uses to guard 24-byte elements.
     /// </summary>
-    internal static unsafe uint dma(std.oi* h)
+    internal static unsafe uint MaxSize(std.oi* h)
     {
         return 178956970u;
     }
 
-    internal static unsafe uint dmb(std.vh* A_0)
+    internal static unsafe uint MaxSize(std.vh* A_0)
     {
         return 134217727u;
     }
@@ -262,7 +262,7 @@ internal partial class Module1
         return (std.vh*)h;
     }
 
-    internal static unsafe uint dmc(std.vi* A_0)
+    internal static unsafe uint MaxSize(std.vi* A_0)
     {
         return 134217727u;
     }
@@ -272,7 +272,7 @@ internal partial class Module1
         return (std.vi*)h;
     }
 
-    internal static unsafe uint dmd(std.si* A_0)
+    internal static unsafe uint MaxSize(std.si* A_0)
     {
         return 153391689u;
     }
@@ -282,7 +282,7 @@ internal partial class Module1
         return (std.si*)h;
     }
 
-    internal static unsafe uint dme(std.sj* A_0)
+    internal static unsafe uint MaxSize(std.sj* A_0)
     {
         return 134217727u;
     }
@@ -292,7 +292,7 @@ internal partial class Module1
         return (std.sj*)h;
     }
 
-    internal static unsafe uint dmf(std.sk* A_0)
+    internal static unsafe uint MaxSize(std.sk* A_0)
     {
         return 153391689u;
     }
@@ -302,7 +302,7 @@ internal partial class Module1
         return (std.sk*)h;
     }
 
-    internal static unsafe uint dmg(std.sl* A_0)
+    internal static unsafe uint MaxSize(std.sl* A_0)
     {
         return 44739242u;
     }
@@ -313,9 +313,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Matches the 24-byte bound checked in djs, the allocator for this same type.
+    /// Matches the 24-byte bound checked in AllocateNodes, the allocator for this same type.
     /// </summary>
-    internal static unsafe uint dmh(std.vj* A_0)
+    internal static unsafe uint MaxSize(std.vj* A_0)
     {
         return 178956970u;
     }
@@ -396,11 +396,11 @@ internal partial class Module1
         ushort* p = (ushort*)(*(int*)_Val1);
         *(short*)h = *(short*)p;
         // Both words of the container are zeroed first, and then the first word is replaced by
-        // what dob returns; the second word stays zero.
+        // what AllocateHeadNode returns; the second word stays zero.
         n = (std.oj*)((nint)h + 4);
         *(int*)n = 0;
         *(int*)((nint)n + 4) = 0;
-        *(int*)n = (int)dob((std.pl*)n);
+        *(int*)n = (int)AllocateHeadNode((std.pl*)n);
         return h;
     }
 
@@ -482,7 +482,7 @@ internal partial class Module1
         n = (std.om*)((nint)h + 4);
         *(int*)n = 0;
         *(int*)((nint)n + 4) = 0;
-        *(int*)n = (int)doc((std.pp*)n);
+        *(int*)n = (int)AllocateHeadNode((std.pp*)n);
         return h;
     }
 
@@ -541,7 +541,7 @@ internal partial class Module1
         n = (std.oj*)((nint)h + 4);
         *(int*)n = 0;
         *(int*)((nint)n + 4) = 0;
-        *(int*)n = (int)dob((std.pl*)n);
+        *(int*)n = (int)AllocateHeadNode((std.pl*)n);
         return h;
     }
 
@@ -581,7 +581,7 @@ internal partial class Module1
         n = (std.om*)((nint)h + 4);
         *(int*)n = 0;
         *(int*)((nint)n + 4) = 0;
-        *(int*)n = (int)doc((std.pp*)n);
+        *(int*)n = (int)AllocateHeadNode((std.pp*)n);
         return h;
     }
 
@@ -606,7 +606,7 @@ internal partial class Module1
         std.ok* n = (std.ok*)((nint)h + 4);
         *(int*)n = 0;
         *(int*)((nint)n + 4) = 0;
-        *(int*)n = (int)dod((std.qm*)n);
+        *(int*)n = (int)AllocateHeadNode((std.qm*)n);
         return h;
     }
 
@@ -614,7 +614,7 @@ internal partial class Module1
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)dob((std.pl*)h);
+        *(int*)h = (int)AllocateHeadNode((std.pl*)h);
         return h;
     }
 
@@ -622,7 +622,7 @@ internal partial class Module1
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)dod((std.qm*)h);
+        *(int*)h = (int)AllocateHeadNode((std.qm*)h);
         return h;
     }
 
@@ -630,7 +630,7 @@ internal partial class Module1
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)doc((std.pp*)h);
+        *(int*)h = (int)AllocateHeadNode((std.pp*)h);
         return h;
     }
 
@@ -649,7 +649,7 @@ internal partial class Module1
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)dob((std.pl*)h);
+        *(int*)h = (int)AllocateHeadNode((std.pl*)h);
         return h;
     }
 
@@ -665,7 +665,7 @@ internal partial class Module1
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)doc((std.pp*)h);
+        *(int*)h = (int)AllocateHeadNode((std.pp*)h);
         return h;
     }
 
@@ -673,7 +673,7 @@ internal partial class Module1
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)dod((std.qm*)h);
+        *(int*)h = (int)AllocateHeadNode((std.qm*)h);
         return h;
     }
 
@@ -681,7 +681,7 @@ internal partial class Module1
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)dob(h);
+        *(int*)h = (int)AllocateHeadNode(h);
         return h;
     }
 
@@ -689,7 +689,7 @@ internal partial class Module1
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)doc(h);
+        *(int*)h = (int)AllocateHeadNode(h);
         return h;
     }
 
@@ -697,23 +697,23 @@ internal partial class Module1
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)dod(h);
+        *(int*)h = (int)AllocateHeadNode(h);
         return h;
     }
 
     internal static unsafe void dny(std.pl* h)
     {
-        *(int*)h = (int)dob(h);
+        *(int*)h = (int)AllocateHeadNode(h);
     }
 
     internal static unsafe void dnz(std.pp* h)
     {
-        *(int*)h = (int)doc(h);
+        *(int*)h = (int)AllocateHeadNode(h);
     }
 
     internal static unsafe void doa(std.qm* h)
     {
-        *(int*)h = (int)dod(h);
+        *(int*)h = (int)AllocateHeadNode(h);
     }
 
     internal static unsafe std.ol* cut(std.ol* h)

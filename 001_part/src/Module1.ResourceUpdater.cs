@@ -767,14 +767,14 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The fields are zeroed first, then the head sentinel node from cdi is stored at offset 0. The
+    /// The fields are zeroed first, then the head sentinel node from AllocateHeadNode is stored at offset 0. The
     /// size at offset 4 stays 0.
     /// </summary>
     internal static unsafe std.lf* ConstructTree(std.lf* self)
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
-        *(int*)self = (int)cdi((std.qd*)self);
+        *(int*)self = (int)AllocateHeadNode((std.qd*)self);
         return self;
     }
 
@@ -810,7 +810,7 @@ internal partial class Module1
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
-        *(int*)self = (int)cdc((std.pz*)self);
+        *(int*)self = (int)AllocateHeadNode((std.pz*)self);
         return self;
     }
 
@@ -880,7 +880,7 @@ internal partial class Module1
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
-        *(int*)self = (int)cdu((std.qj*)self);
+        *(int*)self = (int)AllocateHeadNode((std.qj*)self);
         return self;
     }
 
@@ -888,7 +888,7 @@ internal partial class Module1
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
-        *(int*)self = (int)cdo((std.qg*)self);
+        *(int*)self = (int)AllocateHeadNode((std.qg*)self);
         return self;
     }
 

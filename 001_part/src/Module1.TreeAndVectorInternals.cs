@@ -990,21 +990,21 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe void die(std.pl* self, std.pi* _Pnode)
+	internal static unsafe void FreeNodeStorage(std.pl* self, std.pi* _Pnode)
 	{
-		cya((std.vh*)self, _Pnode);
+		DeallocateNode((std.vh*)self, _Pnode);
 	}
 
 	/// <summary>
 	/// The pair's mapped part is at offset 4 of the value at node+16, and it is destroyed before
-	/// the node memory is released. Plain die skips this step, so it only suits nodes whose value
+	/// the node memory is released. Plain FreeNodeStorage skips this step, so it only suits nodes whose value
 	/// holds nothing to destroy.
 	/// </summary>
-	internal static unsafe void dig(std.lm* self, std.pi* _Newnode)
+	internal static unsafe void FreeNode(std.lm* self, std.pi* _Newnode)
 	{
 		std.ll* value = (std.ll*)((int)_Newnode + 16);
 		btt((std.ky*)((int)value + 4));
-		cya((std.vh*)self, _Newnode);
+		DeallocateNode((std.vh*)self, _Newnode);
 	}
 
 	/// <summary>
@@ -1027,19 +1027,19 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe void dij(std.pp* self, std.pn* _Pnode)
+	internal static unsafe void FreeNodeStorage(std.pp* self, std.pn* _Pnode)
 	{
-		cyd((std.vi*)self, _Pnode);
+		DeallocateNode((std.vi*)self, _Pnode);
 	}
 
 	/// <summary>
 	/// Destroys the mapped part at value+4 before freeing the node.
 	/// </summary>
-	internal static unsafe void dil(std.lq* self, std.pn* _Newnode)
+	internal static unsafe void FreeNode(std.lq* self, std.pn* _Newnode)
 	{
 		std.lo* value = (std.lo*)((int)_Newnode + 16);
 		brw((std.lh*)((int)value + 4));
-		cyd((std.vi*)self, _Newnode);
+		DeallocateNode((std.vi*)self, _Newnode);
 	}
 
 	internal static unsafe std.jt* dim(std.jt* self)
@@ -1054,18 +1054,18 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe void din(std.pz* self, std.px* _Pnode)
+	internal static unsafe void FreeNodeStorage(std.pz* self, std.px* _Pnode)
 	{
-		clk((std.si*)self, _Pnode);
+		DeallocateNode((std.si*)self, _Pnode);
 	}
 
 	/// <summary>
 	/// The value at node+16 is passed to cmt before the node is freed.
 	/// </summary>
-	internal static unsafe void dip(std.np* self, std.px* _Newnode)
+	internal static unsafe void FreeNode(std.np* self, std.px* _Newnode)
 	{
 		cmt((std.no*)((int)_Newnode + 16), 0u);
-		clk((std.si*)self, _Newnode);
+		DeallocateNode((std.si*)self, _Newnode);
 	}
 
 	unsafe internal static uint diq(std.np* self)
@@ -1085,15 +1085,15 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe void dis(std.qd* self, std.qb* _Pnode)
+	internal static unsafe void FreeNodeStorage(std.qd* self, std.qb* _Pnode)
 	{
-		clm((std.sj*)self, _Pnode);
+		DeallocateNode((std.sj*)self, _Pnode);
 	}
 
-	internal static unsafe void diu(std.nu* self, std.qb* _Newnode)
+	internal static unsafe void FreeNode(std.nu* self, std.qb* _Newnode)
 	{
 		cmu((std.ns*)((int)_Newnode + 16), 0u);
-		clm((std.sj*)self, _Newnode);
+		DeallocateNode((std.sj*)self, _Newnode);
 	}
 
 	internal static unsafe std.jv* div(std.jv* self)
@@ -1108,15 +1108,15 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe void diw(std.qg* self, std.qe* _Pnode)
+	internal static unsafe void FreeNodeStorage(std.qg* self, std.qe* _Pnode)
 	{
-		clo((std.sk*)self, _Pnode);
+		DeallocateNode((std.sk*)self, _Pnode);
 	}
 
-	internal static unsafe void diy(std.nz* self, std.qe* _Newnode)
+	internal static unsafe void FreeNode(std.nz* self, std.qe* _Newnode)
 	{
 		cmv((std.nx*)((int)_Newnode + 16), 0u);
-		clo((std.sk*)self, _Newnode);
+		DeallocateNode((std.sk*)self, _Newnode);
 	}
 
 	internal static unsafe std.jw* diz(std.jw* self)
@@ -1131,9 +1131,9 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe void dja(std.qj* self, std.qh* _Pnode)
+	internal static unsafe void FreeNodeStorage(std.qj* self, std.qh* _Pnode)
 	{
-		clq((std.sl*)self, _Pnode);
+		DeallocateNode((std.sl*)self, _Pnode);
 	}
 
 	/// <summary>
@@ -1151,18 +1151,18 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe void dje(std.qm* self, std.qk* _Pnode)
+	internal static unsafe void FreeNodeStorage(std.qm* self, std.qk* _Pnode)
 	{
-		cye((std.vj*)self, _Pnode);
+		DeallocateNode((std.vj*)self, _Pnode);
 	}
 
 	/// <summary>
 	/// The value at node+16 is passed to cyn before the node is freed.
 	/// </summary>
-	internal static unsafe void djg(std.oi* self, std.qk* _Newnode)
+	internal static unsafe void FreeNode(std.oi* self, std.qk* _Newnode)
 	{
 		cyn((std.og*)((int)_Newnode + 16));
-		cye((std.vj*)self, _Newnode);
+		DeallocateNode((std.vj*)self, _Newnode);
 	}
 
 	internal static unsafe std.lk* boc(std.lk* self)
@@ -1177,7 +1177,7 @@ internal partial class Module1
 	/// to 0. Such counts therefore request uint.MaxValue bytes instead, so the result can never be
 	/// a block smaller than asked for.
 	/// </summary>
-	internal static unsafe std.pi* dji(std.vh* self, uint _Count)
+	internal static unsafe std.pi* AllocateNodes(std.vh* self, uint _Count)
 	{
 		uint size = _Count * 32;
 		if (134217727 < _Count)
@@ -1210,10 +1210,10 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same sizing and allocation rules as dji: 32-byte nodes, an overflow cap above 134217727, the
+	/// Same sizing and allocation rules as AllocateNodes: 32-byte nodes, an overflow cap above 134217727, the
 	/// 4096-byte split and null for zero.
 	/// </summary>
-	internal static unsafe std.pn* djl(std.vi* self, uint _Count)
+	internal static unsafe std.pn* AllocateNodes(std.vi* self, uint _Count)
 	{
 		uint size = _Count * 32;
 		if (134217727 < _Count)
