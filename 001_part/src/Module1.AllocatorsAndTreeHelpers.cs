@@ -234,7 +234,7 @@ internal unsafe partial class Module1
             {
                 EraseSubtree(self, *(std.qk**)((byte*)next + 8));
                 next = *(std.qk**)next;
-                cyn((std.og*)((byte*)_Rootnode + 16));
+                DestroyPair((std.og*)((byte*)_Rootnode + 16));
                 DeallocateNode((std.vj*)self, _Rootnode);
                 _Rootnode = next;
             }
@@ -426,7 +426,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cvs(byte* _First, byte* _Last, std.ow* _Al, std.br _Cat)
+    internal static unsafe void DestroyRange(byte* _First, byte* _Last, std.ow* _Al, std.br _Cat)
     {
     }
 
@@ -447,19 +447,19 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cvx(rescle.e.VersionStampValue* _First, rescle.e.VersionStampValue* _Last, std.ps* _Al, std.cg __unnamed003)
+    internal static unsafe void DestroyRange(rescle.e.VersionStampValue* _First, rescle.e.VersionStampValue* _Last, std.ps* _Al, std.cg __unnamed003)
     {
         if (_First != _Last)
             do
             {
-                bdd(_First);
+                DestroyVersionStampValue(_First);
                 _First = (rescle.e.VersionStampValue*)((byte*)_First + 52);
             }
             while (_First != _Last);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cvy(std.si* __unnamed000, std.px** _Ptr)
+    internal static unsafe void DestroyElement(std.si* __unnamed000, std.px** _Ptr)
     {
     }
 
@@ -484,7 +484,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cwc(std.sj* __unnamed000, std.qb** _Ptr)
+    internal static unsafe void DestroyElement(std.sj* __unnamed000, std.qb** _Ptr)
     {
     }
 
@@ -497,7 +497,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cwe(std.sk* __unnamed000, std.qe** _Ptr)
+    internal static unsafe void DestroyElement(std.sk* __unnamed000, std.qe** _Ptr)
     {
     }
 
@@ -510,7 +510,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cwg(std.sl* __unnamed000, std.qh** _Ptr)
+    internal static unsafe void DestroyElement(std.sl* __unnamed000, std.qh** _Ptr)
     {
     }
 
@@ -523,17 +523,17 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cwi(sbyte* _First, sbyte* _Last, std.ew* _Al, std.br _Cat)
+    internal static unsafe void DestroyRange(sbyte* _First, sbyte* _Last, std.ew* _Al, std.br _Cat)
     {
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cwk(rescle.Translate* _First, rescle.Translate* _Last, std.qo* _Al, std.br _Cat)
+    internal static unsafe void DestroyRange(rescle.Translate* _First, rescle.Translate* _Last, std.qo* _Al, std.br _Cat)
     {
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cwl(rescle.VersionStringTable* _First, rescle.VersionStringTable* _Last, std.qr* _Al, std.cg __unnamed003)
+    internal static unsafe void DestroyRange(rescle.VersionStringTable* _First, rescle.VersionStringTable* _Last, std.qr* _Al, std.cg __unnamed003)
     {
         if (_First != _Last)
             do
@@ -575,7 +575,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cws(std.ky* _First, std.ky* _Last, std.sd* _Al, std.cg __unnamed003)
+    internal static unsafe void DestroyRange(std.ky* _First, std.ky* _Last, std.sd* _Al, std.cg __unnamed003)
     {
         if (_First != _Last)
             do
@@ -587,7 +587,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cwt(rescle.IconsValue._ICONENTRY* _First, rescle.IconsValue._ICONENTRY* _Last, std.sf* _Al, std.br _Cat)
+    internal static unsafe void DestroyRange(rescle.IconsValue._ICONENTRY* _First, rescle.IconsValue._ICONENTRY* _Last, std.sf* _Al, std.br _Cat)
     {
     }
 
@@ -823,25 +823,25 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cyf(std.vh* __unnamed000, std.ll* _Ptr)
+    internal static unsafe void DestroyElement(std.vh* __unnamed000, std.ll* _Ptr)
     {
         btt((std.ky*)((byte*)_Ptr + 4));
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cyg(std.vi* __unnamed000, std.lo* _Ptr)
+    internal static unsafe void DestroyElement(std.vi* __unnamed000, std.lo* _Ptr)
     {
         brw((std.lh*)((byte*)_Ptr + 4));
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cyh(std.vj* __unnamed000, std.og* _Ptr)
+    internal static unsafe void DestroyElement(std.vj* __unnamed000, std.og* _Ptr)
     {
-        cyn(_Ptr);
+        DestroyPair(_Ptr);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void* cyi(std.ll* self, uint _Flags)
+    internal static unsafe void* DestroyAndDelete(std.ll* self, uint _Flags)
     {
         btt((std.ky*)((byte*)self + 4));
         if ((_Flags & 1u) != 0u)
@@ -850,7 +850,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void* cyj(std.lo* self, uint _Flags)
+    internal static unsafe void* DestroyAndDelete(std.lo* self, uint _Flags)
     {
         brw((std.lh*)((byte*)self + 4));
         if ((_Flags & 1u) != 0u)
@@ -859,32 +859,32 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void* cyk(std.og* self, uint _Flags)
+    internal static unsafe void* DestroyAndDelete(std.og* self, uint _Flags)
     {
-        cyn(self);
+        DestroyPair(self);
         if ((_Flags & 1u) != 0u)
             delete(self, 8u);
         return (self);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cyl(std.ll* self)
+    internal static unsafe void DestroyPair(std.ll* self)
     {
         btt((std.ky*)((byte*)self + 4));
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cym(std.lo* self)
+    internal static unsafe void DestroyPair(std.lo* self)
     {
         brw((std.lh*)((byte*)self + 4));
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cyn(std.og* self)
+    internal static unsafe void DestroyPair(std.og* self)
     {
         int z = *(int*)((byte*)self + 4);
         if (z != 0)
-            bvv(z, 1u);
+            DestroyAndDelete(z, 1u);
     }
 
     [CLSCompliant(false)]

@@ -148,7 +148,7 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe void dlg(std.sd* __unnamed000, std.ky* _Ptr, std.ky* h)
+    internal static unsafe void ConstructElement(std.sd* __unnamed000, std.ky* _Ptr, std.ky* h)
     {
         blp(_Ptr, h);
     }
@@ -157,17 +157,17 @@ internal partial class Module1
     /// Pointers throughout this file are read and written as 32-bit ints, which holds only in a
     /// 32-bit process.
     /// </summary>
-    internal static unsafe void dlh(std.vh* __unnamed000, std.pi** _Ptr, std.pi** h)
+    internal static unsafe void ConstructElement(std.vh* __unnamed000, std.pi** _Ptr, std.pi** h)
     {
         *(int*)_Ptr = *(int*)h;
     }
 
-    internal static unsafe void dli(std.vi* __unnamed000, std.pn** _Ptr, std.pn** h)
+    internal static unsafe void ConstructElement(std.vi* __unnamed000, std.pn** _Ptr, std.pn** h)
     {
         *(int*)_Ptr = *(int*)h;
     }
 
-    internal static unsafe void dlj(std.vj* __unnamed000, std.qk** _Ptr, std.qk** h)
+    internal static unsafe void ConstructElement(std.vj* __unnamed000, std.qk** _Ptr, std.qk** h)
     {
         *(int*)_Ptr = *(int*)h;
     }
@@ -459,13 +459,13 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Copies the 16-bit key, then constructs a VersionInfo in place at offset 4 through bcx.
+    /// Copies the 16-bit key, then constructs a VersionInfo in place at offset 4 through ConstructVersionInfo.
     /// </summary>
     internal static unsafe std.oc* dmv(std.oc* h, std.piecewise_construct_t __unnamed000, std.vr* _Val1, std.di* _Val2)
     {
         ushort* n = (ushort*)(*(int*)_Val1);
         *(short*)h = *(short*)n;
-        bcx((rescle.VersionInfo*)((nint)h + 4));
+        ConstructVersionInfo((rescle.VersionInfo*)((nint)h + 4));
         return h;
     }
 
@@ -513,7 +513,7 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe void dnc(std.qu* __unnamed000, std.kz* _Ptr, std.kz* h)
+    internal static unsafe void ConstructElement(std.qu* __unnamed000, std.kz* _Ptr, std.kz* h)
     {
         cms(_Ptr, h);
     }
@@ -569,7 +569,7 @@ internal partial class Module1
     {
         ushort* n = (ushort*)(*(int*)_Val1);
         *(short*)h = *(short*)n;
-        bcx((rescle.VersionInfo*)((nint)h + 4));
+        ConstructVersionInfo((rescle.VersionInfo*)((nint)h + 4));
         return h;
     }
 

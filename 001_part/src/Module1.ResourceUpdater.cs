@@ -441,7 +441,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Grows by one 52-byte element. When end equals the capacity end, chh reallocates. Otherwise
+    /// Grows by one 52-byte element. When end equals the capacity end, EmplaceReallocate reallocates. Otherwise
     /// the element is built in place at the old end.
     /// </summary>
     internal static unsafe void EmplaceBack(std.ls* self, rescle.e.VersionStampValue* value)
@@ -458,12 +458,12 @@ internal partial class Module1
         }
         if ((byte)hasRoom != 0)
         {
-            bdc(last, value);
+            ConstructVersionStampValue(last, value);
             *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + 52;
         }
         else
         {
-            chh(self, last, value);
+            EmplaceReallocate(self, last, value);
         }
     }
 
@@ -473,7 +473,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void EmplaceBackUnchecked(std.ls* self, rescle.e.VersionStampValue* value)
     {
-        bdc(*(int*)((nint)self + 4), value);
+        ConstructVersionStampValue(*(int*)((nint)self + 4), value);
         *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + 52;
     }
 
@@ -839,7 +839,7 @@ internal partial class Module1
         int pointer = *(int*)self;
         if (pointer != 0)
         {
-            bvv((rescle.IconsValue*)pointer, 1u);
+            DestroyAndDelete((rescle.IconsValue*)pointer, 1u);
         }
     }
 
@@ -858,7 +858,7 @@ internal partial class Module1
             *(int*)self = (int)taken;
             if (old != null)
             {
-                bvv(old, 1u);
+                DestroyAndDelete(old, 1u);
             }
         }
         return self;
@@ -866,12 +866,12 @@ internal partial class Module1
 
     internal static unsafe std.ol* AssignNull(std.ol* self, void* nullValue)
     {
-        // The slot is cleared before deletion, so it never holds a freed pointer while bvv runs.
+        // The slot is cleared before deletion, so it never holds a freed pointer while DestroyAndDelete runs.
         rescle.IconsValue* old = (rescle.IconsValue*)(*(int*)self);
         *(int*)self = 0;
         if (old != null)
         {
-            bvv(old, 1u);
+            DestroyAndDelete(old, 1u);
         }
         return self;
     }
@@ -909,7 +909,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same growth rule as above, with 24-byte elements. cib handles the full-capacity case.
+    /// Same growth rule as above, with 24-byte elements. EmplaceReallocate handles the full-capacity case.
     /// </summary>
     internal static unsafe void EmplaceBack(std.lh* self, std.wstring* value)
     {
@@ -930,7 +930,7 @@ internal partial class Module1
         }
         else
         {
-            cib(self, last, value);
+            EmplaceReallocate(self, last, value);
         }
     }
 

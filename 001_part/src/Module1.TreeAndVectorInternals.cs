@@ -72,17 +72,17 @@ internal partial class Module1
 		*(int*)((int)self + 4) += 12;
 	}
 
-	internal static unsafe void dcg(std.ps* allocator, rescle.e.VersionStampValue* _Ptr)
+	internal static unsafe void DestroyElement(std.ps* allocator, rescle.e.VersionStampValue* _Ptr)
 	{
-		bdd(_Ptr);
+		DestroyVersionStampValue(_Ptr);
 	}
 
-	internal static unsafe void dci(std.qr* allocator, rescle.VersionStringTable* _Ptr)
+	internal static unsafe void DestroyElement(std.qr* allocator, rescle.VersionStringTable* _Ptr)
 	{
 		bti((std.ou*)((int)_Ptr + 4));
 	}
 
-	internal static unsafe void dck(std.sd* allocator, std.ky* _Ptr)
+	internal static unsafe void DestroyElement(std.sd* allocator, std.ky* _Ptr)
 	{
 		btt(_Ptr);
 	}
@@ -359,7 +359,7 @@ internal partial class Module1
 	/// <summary>
 	/// A node pointer holds nothing to destroy.
 	/// </summary>
-	internal static unsafe void deq(std.vh* allocator, std.pi** _Ptr)
+	internal static unsafe void DestroyElement(std.vh* allocator, std.pi** _Ptr)
 	{
 	}
 
@@ -368,7 +368,7 @@ internal partial class Module1
 		return _Val;
 	}
 
-	internal static unsafe void des(std.vi* allocator, std.pn** _Ptr)
+	internal static unsafe void DestroyElement(std.vi* allocator, std.pn** _Ptr)
 	{
 	}
 
@@ -377,7 +377,7 @@ internal partial class Module1
 		return _Val;
 	}
 
-	internal static unsafe void deu(std.vj* allocator, std.qk** _Ptr)
+	internal static unsafe void DestroyElement(std.vj* allocator, std.qk** _Ptr)
 	{
 	}
 
@@ -527,9 +527,9 @@ internal partial class Module1
 	/// Destroys the object, then frees its 52 bytes only when bit 0 of flags is set. Without that
 	/// bit, the storage stays with the caller.
 	/// </summary>
-	internal static unsafe void* dff(rescle.e.VersionStampValue* self, uint flags)
+	internal static unsafe void* DestroyAndDelete(rescle.e.VersionStampValue* self, uint flags)
 	{
-		bdd(self);
+		DestroyVersionStampValue(self);
 		if ((flags & 1) != 0)
 		{
 			delete(self, 52);
@@ -540,7 +540,7 @@ internal partial class Module1
 	/// <summary>
 	/// Destroys only the member at offset 4, then frees 16 bytes if bit 0 of flags is set.
 	/// </summary>
-	internal static unsafe void* dfh(rescle.VersionStringTable* self, uint flags)
+	internal static unsafe void* DestroyAndDelete(rescle.VersionStringTable* self, uint flags)
 	{
 		bti((std.ou*)((int)self + 4));
 		if ((flags & 1) != 0)
@@ -553,7 +553,7 @@ internal partial class Module1
 	/// <summary>
 	/// Frees 12 bytes only when bit 0 of flags is set.
 	/// </summary>
-	internal static unsafe void* dfj(std.ky* self, uint flags)
+	internal static unsafe void* DestroyAndDelete(std.ky* self, uint flags)
 	{
 		btt(self);
 		if ((flags & 1) != 0)
@@ -638,7 +638,7 @@ internal partial class Module1
 		rescle.e.VersionStampValue* current;
 		for (current = (rescle.e.VersionStampValue*)*(int*)self; current != last; current = (rescle.e.VersionStampValue*)((int)current + 52))
 		{
-			bdd(current);
+			DestroyVersionStampValue(current);
 		}
 	}
 
@@ -907,7 +907,7 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal static unsafe void dhp(std.oo* allocator, std.wstring* _Ptr)
+	internal static unsafe void ConstructElement(std.oo* allocator, std.wstring* _Ptr)
 	{
 		atq(_Ptr);
 	}
@@ -915,7 +915,7 @@ internal partial class Module1
 	/// <summary>
 	/// Resets all three words of the element to zero.
 	/// </summary>
-	internal static unsafe void dhq(std.sd* allocator, std.ky* _Ptr)
+	internal static unsafe void ConstructElement(std.sd* allocator, std.ky* _Ptr)
 	{
 		*(int*)_Ptr = 0;
 		*(int*)((int)_Ptr + 4) = 0;
@@ -928,7 +928,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void dhs(std.wb* self, rescle.e.VersionStampValue* value)
 	{
-		bdc(*(int*)((int)self + 4), value);
+		ConstructVersionStampValue(*(int*)((int)self + 4), value);
 		*(int*)((int)self + 4) += 52;
 	}
 
@@ -1157,11 +1157,11 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The value at node+16 is passed to cyn before the node is freed.
+	/// The value at node+16 is passed to DestroyPair before the node is freed.
 	/// </summary>
 	internal static unsafe void FreeNode(std.oi* self, std.qk* _Newnode)
 	{
-		cyn((std.og*)((int)_Newnode + 16));
+		DestroyPair((std.og*)((int)_Newnode + 16));
 		DeallocateNode((std.vj*)self, _Newnode);
 	}
 
