@@ -888,7 +888,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe rescle.IconsValue._ICONENTRY* cyo(std.vo* self)
+    internal static unsafe rescle.IconsValue._ICONENTRY* ReleaseGuard(std.vo* self)
     {
         rescle.IconsValue._ICONENTRY* _Last = *(rescle.IconsValue._ICONENTRY**)((byte*)self + 4);
 
@@ -897,12 +897,12 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cyp(std.vo* self)
+    internal static unsafe void DestroyGuard(std.vo* self)
     {
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.vo* cyq(std.vo* self, rescle.IconsValue._ICONENTRY* _Dest, std.sf* _Al_)
+    internal static unsafe std.vo* ConstructGuard(std.vo* self, rescle.IconsValue._ICONENTRY* _Dest, std.sf* _Al_)
     {
         *(rescle.IconsValue._ICONENTRY**)self = _Dest;
         *(rescle.IconsValue._ICONENTRY**)((byte*)self + 4) = _Dest;
@@ -911,7 +911,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.ky* cyr(std.vp* self)
+    internal static unsafe std.ky* ReleaseGuard(std.vp* self)
     {
         std.ky* _Last = *(std.ky**)((byte*)self + 4);
         *(std.ky**)self = _Last;
@@ -919,7 +919,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cys(std.vp* self)
+    internal static unsafe void DestroyGuard(std.vp* self)
     {
         std.ky* _Last = *(std.ky**)((byte*)self + 4);
         std.ky* _First = *(std.ky**)self;
@@ -935,7 +935,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.vp* cyt(std.vp* self, std.ky* _Dest, std.sd* _Al_)
+    internal static unsafe std.vp* ConstructGuard(std.vp* self, std.ky* _Dest, std.sd* _Al_)
     {
         *(std.ky**)self = _Dest;
         *(std.ky**)((byte*)self + 4) = _Dest;
@@ -944,7 +944,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.wstring* cyu(std.vq* self)
+    internal static unsafe std.wstring* ReleaseGuard(std.vq* self)
     {
         std.wstring* _Last = *(std.wstring**)((byte*)self + 4);
         *(std.wstring**)self = _Last;
@@ -952,7 +952,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.vq* cyw(std.vq* self, std.wstring* _Dest, std.oo* _Al_)
+    internal static unsafe std.vq* ConstructGuard(std.vq* self, std.wstring* _Dest, std.oo* _Al_)
     {
         *(std.wstring**)self = _Dest;
         *(std.wstring**)((byte*)self + 4) = _Dest;

@@ -137,7 +137,7 @@ internal partial class Module1
     /// advances that pointer by one 48-byte element. The caller must already have room for one more
     /// element.
     /// </summary>
-    internal static unsafe void dle(std.vz* h, std.kz* n)
+    internal static unsafe void EmplaceBack(std.vz* h, std.kz* n)
     {
         cms((std.kz*)(*(int*)((nint)h + 4)), n);
         *(int*)((nint)h + 4) = *(int*)((nint)h + 4) + 48;

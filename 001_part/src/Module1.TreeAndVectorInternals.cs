@@ -43,7 +43,7 @@ internal partial class Module1
 	/// Constructs the element at the current end (offset 4) before moving the end on by one 24-byte
 	/// element.
 	/// </summary>
-	internal static unsafe void dca(std.vq* self)
+	internal static unsafe void EmplaceBack(std.vq* self)
 	{
 		atq(*(int*)((int)self + 4));
 		*(int*)((int)self + 4) += 24;
@@ -63,7 +63,7 @@ internal partial class Module1
 	/// Constructs an empty 12-byte element in place by zeroing its three words, then advances the
 	/// end.
 	/// </summary>
-	internal static unsafe void dcd(std.vp* self)
+	internal static unsafe void EmplaceBack(std.vp* self)
 	{
 		std.ky* item = (std.ky*)*(int*)((int)self + 4);
 		*(int*)item = 0;
@@ -566,10 +566,10 @@ internal partial class Module1
 	/// <summary>
 	/// Guard over a run of elements being constructed: offset 0 is the first slot, offset 4 is one
 	/// past the last constructed slot, and offset 8 is the allocator. Setting first equal to
-	/// current marks every element as kept, so the cleanup in dfl then destroys nothing. The return
+	/// current marks every element as kept, so the cleanup in DestroyGuard then destroys nothing. The return
 	/// value is the end of the constructed run.
 	/// </summary>
-	internal static unsafe std.kz* dfk(std.vz* self)
+	internal static unsafe std.kz* ReleaseGuard(std.vz* self)
 	{
 		int last = *(int*)((int)self + 4);
 		*(int*)self = last;
@@ -577,9 +577,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Destroys whatever lies between offset 0 and offset 4. Call dfk first to keep the elements.
+	/// Destroys whatever lies between offset 0 and offset 4. Call ReleaseGuard first to keep the elements.
 	/// </summary>
-	internal static unsafe void dfl(std.vz* self)
+	internal static unsafe void DestroyGuard(std.vz* self)
 	{
 		clx(*(int*)self, *(int*)((int)self + 4), *(int*)((int)self + 8));
 	}
@@ -587,7 +587,7 @@ internal partial class Module1
 	/// <summary>
 	/// Starts the guard with an empty run at _Dest: first and current are the same address.
 	/// </summary>
-	internal static unsafe std.vz* dfm(std.vz* self, std.kz* _Dest, std.qu* _Al_)
+	internal static unsafe std.vz* ConstructGuard(std.vz* self, std.kz* _Dest, std.qu* _Al_)
 	{
 		*(int*)self = (int)_Dest;
 		*(int*)((int)self + 4) = (int)_Dest;
@@ -596,21 +596,21 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same release rule as dfk, for 16-byte VersionStringTable elements.
+	/// Same release rule as ReleaseGuard, for 16-byte VersionStringTable elements.
 	/// </summary>
-	internal static unsafe rescle.VersionStringTable* dfn(std.wa* self)
+	internal static unsafe rescle.VersionStringTable* ReleaseGuard(std.wa* self)
 	{
 		int last = *(int*)((int)self + 4);
 		*(int*)self = last;
 		return (rescle.VersionStringTable*)last;
 	}
 
-	internal static unsafe void dfo(std.wa* self)
+	internal static unsafe void DestroyGuard(std.wa* self)
 	{
 		clw(*(int*)self, *(int*)((int)self + 4), *(int*)((int)self + 8));
 	}
 
-	internal static unsafe std.wa* dfp(std.wa* self, rescle.VersionStringTable* _Dest, std.qr* _Al_)
+	internal static unsafe std.wa* ConstructGuard(std.wa* self, rescle.VersionStringTable* _Dest, std.qr* _Al_)
 	{
 		*(int*)self = (int)_Dest;
 		*(int*)((int)self + 4) = (int)_Dest;
@@ -619,9 +619,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same release rule as dfk, for 52-byte VersionStampValue elements.
+	/// Same release rule as ReleaseGuard, for 52-byte VersionStampValue elements.
 	/// </summary>
-	internal static unsafe rescle.e.VersionStampValue* dfq(std.wb* self)
+	internal static unsafe rescle.e.VersionStampValue* ReleaseGuard(std.wb* self)
 	{
 		int last = *(int*)((int)self + 4);
 		*(int*)self = last;
@@ -632,7 +632,7 @@ internal partial class Module1
 	/// Destroys each 52-byte element from first up to current. If the two are equal, the loop does
 	/// nothing.
 	/// </summary>
-	internal static unsafe void dfr(std.wb* self)
+	internal static unsafe void DestroyGuard(std.wb* self)
 	{
 		rescle.e.VersionStampValue* last = (rescle.e.VersionStampValue*)*(int*)((int)self + 4);
 		rescle.e.VersionStampValue* current;
@@ -642,7 +642,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe std.wb* dfs(std.wb* self, rescle.e.VersionStampValue* _Dest, std.ps* _Al_)
+	internal static unsafe std.wb* ConstructGuard(std.wb* self, rescle.e.VersionStampValue* _Dest, std.ps* _Al_)
 	{
 		*(int*)self = (int)_Dest;
 		*(int*)((int)self + 4) = (int)_Dest;
@@ -926,7 +926,7 @@ internal partial class Module1
 	/// Constructs the element at the current end first and only then moves the end on by 52 bytes.
 	/// This way the guard never counts a slot that was not built.
 	/// </summary>
-	internal static unsafe void dhs(std.wb* self, rescle.e.VersionStampValue* value)
+	internal static unsafe void EmplaceBack(std.wb* self, rescle.e.VersionStampValue* value)
 	{
 		ConstructVersionStampValue(*(int*)((int)self + 4), value);
 		*(int*)((int)self + 4) += 52;
@@ -935,7 +935,7 @@ internal partial class Module1
 	/// <summary>
 	/// Constructs at the current end, then advances by 24 bytes, the size of one std.wstring.
 	/// </summary>
-	internal static unsafe void dht(std.vq* self, std.wstring* value)
+	internal static unsafe void EmplaceBack(std.vq* self, std.wstring* value)
 	{
 		dvf(*(int*)((int)self + 4), value);
 		*(int*)((int)self + 4) += 24;
@@ -958,7 +958,7 @@ internal partial class Module1
 	/// <summary>
 	/// Constructs a 12-byte std.ky at the current end, then advances.
 	/// </summary>
-	internal static unsafe void dia(std.vp* self, std.ky* value)
+	internal static unsafe void EmplaceBack(std.vp* self, std.ky* value)
 	{
 		blp(*(int*)((int)self + 4), value);
 		*(int*)((int)self + 4) += 12;
