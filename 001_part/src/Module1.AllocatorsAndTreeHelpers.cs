@@ -74,7 +74,7 @@ internal unsafe partial class Module1
 
     [CLSCompliant(false)]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ctc(std.kc* self, std.kc* _Right)
+    internal static unsafe bool IteratorsDiffer(std.kc* self, std.kc* _Right)
     {
         return *(int*)self != *(int*)_Right;
     }
@@ -87,14 +87,14 @@ internal unsafe partial class Module1
 
     [CLSCompliant(false)]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ctg(std.kd* self, std.kd* _Right)
+    internal static unsafe bool IteratorsDiffer(std.kd* self, std.kd* _Right)
     {
         return *(int*)self != *(int*)_Right;
     }
 
     [CLSCompliant(false)]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cth(std.kd* self, std.kd* _Right)
+    internal static unsafe bool IteratorsEqual(std.kd* self, std.kd* _Right)
     {
         return *(int*)self == *(int*)_Right;
     }
@@ -308,7 +308,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.ol* cut(std.ol* self, rescle.IconsValue* _Ptr)
+    internal static unsafe std.ol* ConstructPointer(std.ol* self, rescle.IconsValue* _Ptr)
     {
         *(rescle.IconsValue**)self = _Ptr;
         return self;
@@ -1305,7 +1305,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.nt* daz(std.nu* self, std.nt* _Result, std.ju _Where, std.piecewise_construct_t* _Tag, std.vr* _Args1, std.di* _Args2)
+    internal static unsafe std.nt* EmplaceHint(std.nu* self, std.nt* _Result, std.ju _Where, std.piecewise_construct_t* _Tag, std.vr* _Args1, std.di* _Args2)
     {
         std.qb* _Newnode = dgi((std.qd*)self, _Tag, _Args1, _Args2);
         dgj(self, _Result, _Where, (std.ns*)((byte*)_Newnode + 16), _Newnode);
@@ -1313,7 +1313,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.jh* dbc(std.np* self, std.jh* _Result, std.jt _Where, std.piecewise_construct_t* _Tag, std.vr* _Args1, std.di* _Args2)
+    internal static unsafe std.jh* EmplaceHint(std.np* self, std.jh* _Result, std.jt _Where, std.piecewise_construct_t* _Tag, std.vr* _Args1, std.di* _Args2)
     {
         std.px* _Newnode = dgn((std.pz*)self, _Tag, _Args1, _Args2);
         dgo(self, _Result, _Where, (std.no*)((byte*)_Newnode + 16), _Newnode);
@@ -1334,7 +1334,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.pk* dbh(std.lm* self, std.pk* _Result, std.kb _Where, std.piecewise_construct_t* _Tag, std.vs* _Args1, std.di* _Args2)
+    internal static unsafe std.pk* EmplaceHint(std.lm* self, std.pk* _Result, std.kb _Where, std.piecewise_construct_t* _Tag, std.vs* _Args1, std.di* _Args2)
     {
         std.pi* _Newnode = dgt((std.pl*)self, _Tag, _Args1, _Args2);
         dgu(self, _Result, _Where, (std.ll*)((byte*)_Newnode + 16), _Newnode);

@@ -390,7 +390,7 @@ internal partial class Module1
     /// Builds a key/value pair in place: the 16-bit key is copied through the pointer in _Val1, and
     /// the container at offset 4 starts empty.
     /// </summary>
-    internal static unsafe std.no* dmn(std.no* h, std.piecewise_construct_t __unnamed000, std.vr* _Val1, std.di* _Val2)
+    internal static unsafe std.no* ConstructPair(std.no* h, std.piecewise_construct_t __unnamed000, std.vr* _Val1, std.di* _Val2)
     {
         std.oj* n;
         ushort* p = (ushort*)(*(int*)_Val1);
@@ -419,7 +419,7 @@ internal partial class Module1
     /// The 32-bit key is copied, and the three words at offset 4 are zeroed, leaving that member
     /// with no storage.
     /// </summary>
-    internal static unsafe std.ll* dmq(std.ll* h, std.piecewise_construct_t __unnamed000, std.vs* _Val1, std.di* _Val2)
+    internal static unsafe std.ll* ConstructPair(std.ll* h, std.piecewise_construct_t __unnamed000, std.vs* _Val1, std.di* _Val2)
     {
         std.ky* n;
         int* p = (int*)(*(int*)_Val1);
@@ -445,7 +445,7 @@ internal partial class Module1
     /// <summary>
     /// Copies the 32-bit key and zeroes the single word stored after it.
     /// </summary>
-    internal static unsafe std.og* dmt(std.og* h, std.piecewise_construct_t __unnamed000, std.vt* _Val1, std.di* _Val2)
+    internal static unsafe std.og* ConstructPair(std.og* h, std.piecewise_construct_t __unnamed000, std.vt* _Val1, std.di* _Val2)
     {
         uint* n = (uint*)(*(int*)_Val1);
         *(int*)h = *(int*)n;
@@ -461,7 +461,7 @@ internal partial class Module1
     /// <summary>
     /// Copies the 16-bit key, then constructs a VersionInfo in place at offset 4 through ConstructVersionInfo.
     /// </summary>
-    internal static unsafe std.oc* dmv(std.oc* h, std.piecewise_construct_t __unnamed000, std.vr* _Val1, std.di* _Val2)
+    internal static unsafe std.oc* ConstructPair(std.oc* h, std.piecewise_construct_t __unnamed000, std.vr* _Val1, std.di* _Val2)
     {
         ushort* n = (ushort*)(*(int*)_Val1);
         *(short*)h = *(short*)n;
@@ -474,7 +474,7 @@ internal partial class Module1
         return _Node;
     }
 
-    internal static unsafe std.nx* dmx(std.nx* h, std.piecewise_construct_t __unnamed000, std.vr* _Val1, std.di* _Val2)
+    internal static unsafe std.nx* ConstructPair(std.nx* h, std.piecewise_construct_t __unnamed000, std.vr* _Val1, std.di* _Val2)
     {
         std.om* n;
         ushort* p = (ushort*)(*(int*)_Val1);
@@ -491,7 +491,7 @@ internal partial class Module1
         return _Node;
     }
 
-    internal static unsafe std.lo* dmz(std.lo* h, std.piecewise_construct_t __unnamed000, std.vt* _Val1, std.di* _Val2)
+    internal static unsafe std.lo* ConstructPair(std.lo* h, std.piecewise_construct_t __unnamed000, std.vt* _Val1, std.di* _Val2)
     {
         std.lh* n;
         uint* p = (uint*)(*(int*)_Val1);
@@ -533,7 +533,7 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe std.no* dnh(std.no* h, std.vr* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
+    internal static unsafe std.no* ConstructPair(std.no* h, std.vr* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
     {
         std.oj* n;
         ushort* p = (ushort*)(*(int*)_Val1);
@@ -545,7 +545,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.ll* dni(std.ll* h, std.vs* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
+    internal static unsafe std.ll* ConstructPair(std.ll* h, std.vs* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
     {
         std.ky* n;
         int* p = (int*)(*(int*)_Val1);
@@ -557,7 +557,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.og* dnj(std.og* h, std.vt* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
+    internal static unsafe std.og* ConstructPair(std.og* h, std.vt* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
     {
         uint* n = (uint*)(*(int*)_Val1);
         *(int*)h = *(int*)n;
@@ -565,7 +565,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.oc* dnk(std.oc* h, std.vr* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
+    internal static unsafe std.oc* ConstructPair(std.oc* h, std.vr* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
     {
         ushort* n = (ushort*)(*(int*)_Val1);
         *(short*)h = *(short*)n;
@@ -573,7 +573,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.nx* dnl(std.nx* h, std.vr* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
+    internal static unsafe std.nx* ConstructPair(std.nx* h, std.vr* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
     {
         std.om* n;
         ushort* p = (ushort*)(*(int*)_Val1);
@@ -585,7 +585,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.lo* dnm(std.lo* h, std.vt* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
+    internal static unsafe std.lo* ConstructPair(std.lo* h, std.vt* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
     {
         std.lh* n;
         uint* p = (uint*)(*(int*)_Val1);
@@ -598,9 +598,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Zeroes the leading word, then sets up the container at offset 4 the same way dnp does.
+    /// Zeroes the leading word, then sets up the container at offset 4 the same way ConstructTree does.
     /// </summary>
-    internal static unsafe rescle.ResourceUpdater.IconResInfo* dnn(rescle.ResourceUpdater.IconResInfo* h)
+    internal static unsafe rescle.ResourceUpdater.IconResInfo* ConstructIconResInfo(rescle.ResourceUpdater.IconResInfo* h)
     {
         *(int*)h = 0;
         std.ok* n = (std.ok*)((nint)h + 4);
@@ -610,7 +610,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.oj* dno(std.oj* h)
+    internal static unsafe std.oj* ConstructTree(std.oj* h)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
@@ -618,7 +618,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.ok* dnp(std.ok* h)
+    internal static unsafe std.ok* ConstructTree(std.ok* h)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
@@ -626,7 +626,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.om* dnq(std.om* h)
+    internal static unsafe std.om* ConstructTree(std.om* h)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
@@ -637,7 +637,7 @@ internal partial class Module1
     /// <summary>
     /// All three words null: an empty range that has no storage yet.
     /// </summary>
-    internal static unsafe std.lh* bjn(std.lh* h)
+    internal static unsafe std.lh* ConstructVector(std.lh* h)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
@@ -645,7 +645,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.lm* dnr(std.lm* h, std.ve* _Parg)
+    internal static unsafe std.lm* ConstructTree(std.lm* h, std.ve* _Parg)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
@@ -661,7 +661,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.lq* dnt(std.lq* h, std.pq* _Parg)
+    internal static unsafe std.lq* ConstructTree(std.lq* h, std.pq* _Parg)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
@@ -669,7 +669,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.oi* dnu(std.oi* h, std.pq* _Parg)
+    internal static unsafe std.oi* ConstructTree(std.oi* h, std.pq* _Parg)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
@@ -677,7 +677,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.pl* dnv(std.pl* h, std.ve* _Parg)
+    internal static unsafe std.pl* ConstructTree(std.pl* h, std.ve* _Parg)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
@@ -685,7 +685,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.pp* dnw(std.pp* h, std.pq* _Parg)
+    internal static unsafe std.pp* ConstructTree(std.pp* h, std.pq* _Parg)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
@@ -693,7 +693,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.qm* dnx(std.qm* h, std.pq* _Parg)
+    internal static unsafe std.qm* ConstructTree(std.qm* h, std.pq* _Parg)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
@@ -716,7 +716,7 @@ internal partial class Module1
         *(int*)h = (int)AllocateHeadNode(h);
     }
 
-    internal static unsafe std.ol* cut(std.ol* h)
+    internal static unsafe std.ol* ConstructPointer(std.ol* h)
     {
         *(int*)h = 0;
         return h;

@@ -6,28 +6,28 @@ internal partial class Module1
 	/// Builds a node from the piecewise key and value arguments, then inserts it at the _Where
 	/// hint. The node's value starts 16 bytes into the node, after the link fields.
 	/// </summary>
-	internal static unsafe std.oh* dbm(std.oi* self, std.oh* result, std.kd _Where, std.piecewise_construct_t* piecewise, std.vt* keyArgs, std.di* valueArgs)
+	internal static unsafe std.oh* EmplaceHint(std.oi* self, std.oh* result, std.kd _Where, std.piecewise_construct_t* piecewise, std.vt* keyArgs, std.di* valueArgs)
 	{
 		std.qk* node = dgz((std.qm*)self, piecewise, keyArgs, valueArgs);
 		dha(self, result, _Where, (std.og*)((int)node + 16), node);
 		return result;
 	}
 
-	internal static unsafe std.od* dbp(std.oe* self, std.od* result, std.jw _Where, std.piecewise_construct_t* piecewise, std.vr* keyArgs, std.di* valueArgs)
+	internal static unsafe std.od* EmplaceHint(std.oe* self, std.od* result, std.jw _Where, std.piecewise_construct_t* piecewise, std.vr* keyArgs, std.di* valueArgs)
 	{
 		std.qh* node = dhd((std.qj*)self, piecewise, keyArgs, valueArgs);
 		dhe(self, result, _Where, (std.oc*)((int)node + 16), node);
 		return result;
 	}
 
-	internal static unsafe std.ny* dbs(std.nz* self, std.ny* result, std.jv _Where, std.piecewise_construct_t* piecewise, std.vr* keyArgs, std.di* valueArgs)
+	internal static unsafe std.ny* EmplaceHint(std.nz* self, std.ny* result, std.jv _Where, std.piecewise_construct_t* piecewise, std.vr* keyArgs, std.di* valueArgs)
 	{
 		std.qe* node = dhh((std.qg*)self, piecewise, keyArgs, valueArgs);
 		dhi(self, result, _Where, (std.nx*)((int)node + 16), node);
 		return result;
 	}
 
-	internal static unsafe std.lr* dbv(std.lq* self, std.lr* result, std.kc _Where, std.piecewise_construct_t* piecewise, std.vt* keyArgs, std.di* valueArgs)
+	internal static unsafe std.lr* EmplaceHint(std.lq* self, std.lr* result, std.kc _Where, std.piecewise_construct_t* piecewise, std.vt* keyArgs, std.di* valueArgs)
 	{
 		std.pn* node = dhl((std.pp*)self, piecewise, keyArgs, valueArgs);
 		dhm(self, result, _Where, (std.lo*)((int)node + 16), node);
@@ -984,7 +984,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.kb* cre(std.kb* self)
+	internal static unsafe std.kb* ConstructIterator(std.kb* self)
 	{
 		*(int*)self = 0;
 		return self;
@@ -1021,7 +1021,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.kc* bwq(std.kc* self)
+	internal static unsafe std.kc* ConstructIterator(std.kc* self)
 	{
 		*(int*)self = 0;
 		return self;
@@ -1048,7 +1048,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.jt* bxj(std.jt* self)
+	internal static unsafe std.jt* ConstructIterator(std.jt* self)
 	{
 		*(int*)self = 0;
 		return self;
@@ -1079,7 +1079,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.ju* bxs(std.ju* self)
+	internal static unsafe std.ju* ConstructIterator(std.ju* self)
 	{
 		*(int*)self = 0;
 		return self;
@@ -1102,7 +1102,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.jv* byc(std.jv* self)
+	internal static unsafe std.jv* ConstructIterator(std.jv* self)
 	{
 		*(int*)self = 0;
 		return self;
@@ -1125,7 +1125,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.jw* byn(std.jw* self)
+	internal static unsafe std.jw* ConstructIterator(std.jw* self)
 	{
 		*(int*)self = 0;
 		return self;
@@ -1145,7 +1145,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.kd* byx(std.kd* self)
+	internal static unsafe std.kd* ConstructIterator(std.kd* self)
 	{
 		*(int*)self = 0;
 		return self;
@@ -1165,7 +1165,7 @@ internal partial class Module1
 		DeallocateNode((std.vj*)self, _Newnode);
 	}
 
-	internal static unsafe std.lk* boc(std.lk* self)
+	internal static unsafe std.lk* ConstructIterator(std.lk* self)
 	{
 		*(int*)self = 0;
 		return self;
@@ -1203,7 +1203,7 @@ internal partial class Module1
 		return (std.pi*)block;
 	}
 
-	internal static unsafe std.ln* bom(std.ln* self)
+	internal static unsafe std.ln* ConstructIterator(std.ln* self)
 	{
 		*(int*)self = 0;
 		return self;
@@ -1236,31 +1236,31 @@ internal partial class Module1
 		return (std.pn*)block;
 	}
 
-	internal static unsafe std.kf* bxh(std.kf* self)
+	internal static unsafe std.kf* ConstructIterator(std.kf* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe std.nq* bxq(std.nq* self)
+	internal static unsafe std.nq* ConstructIterator(std.nq* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe std.nv* bya(std.nv* self)
+	internal static unsafe std.nv* ConstructIterator(std.nv* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe std.oa* byk(std.oa* self)
+	internal static unsafe std.oa* ConstructIterator(std.oa* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe std.of* brj(std.of* self)
+	internal static unsafe std.of* ConstructIterator(std.of* self)
 	{
 		*(int*)self = 0;
 		return self;
