@@ -1084,7 +1084,7 @@ internal partial class Module1
     /// <summary>
     /// Always throws; the two exceptions are kept separately so that neither hides the other.
     /// </summary>
-    internal static void dpz(Exception innerException, Exception nestedException)
+    internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
     {
         throw new ModuleLoadExceptionHandlerException(
             "A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n",
@@ -1095,12 +1095,12 @@ internal partial class Module1
     /// <summary>
     /// Always throws ModuleLoadException.
     /// </summary>
-    internal static void dqa(string errorMessage)
+    internal static void ThrowModuleLoadException(string errorMessage)
     {
         throw new ModuleLoadException(errorMessage);
     }
 
-    internal static void dqa(string errorMessage, Exception innerException)
+    internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
     {
         throw new ModuleLoadException(errorMessage, innerException);
     }
@@ -1108,13 +1108,13 @@ internal partial class Module1
     /// <summary>
     /// Handlers added here are called by ModuleUninitializer when the runtime unloads.
     /// </summary>
-    internal static void dqb(EventHandler handler)
+    internal static void RegisterModuleUninitializer(EventHandler handler)
     {
         ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
     [SecuritySafeCritical]
-    internal static unsafe Guid dqc(_GUID* guid)
+    internal static unsafe Guid FromGUID(_GUID* guid)
     {
         // The native GUID layout is a 4-byte field at offset 0, two 2-byte fields at 4 and 6, then
         // 8 single bytes at offsets 8 through 15.
@@ -1142,7 +1142,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe int dqf(void* cookie)
+    internal static unsafe int DoNothing(void* cookie)
     {
         GC.KeepAlive(int.MaxValue);
         return 0;
@@ -1201,25 +1201,25 @@ internal partial class Module1
     /// step.
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe void dqt(LanguageSupport* h)
+    internal static unsafe void InitializeDefaultAppDomain(LanguageSupport* h)
     {
         dri((aat*)h, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         dqk();
     }
 
     /// <summary>
-    /// Registers drc for the unload events. The message given to dri names this registration step.
+    /// Registers DomainUnload for the unload events. The message given to dri names this registration step.
     /// </summary>
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void dqx(LanguageSupport* h)
+    internal static unsafe void InitializeUninitializer(LanguageSupport* h)
     {
         dri((aat*)h, "The C++ module failed to load during registration for the unload events.\n");
-        dqb(drc);
+        RegisterModuleUninitializer(DomainUnload);
     }
 
     [SecurityCritical]
-    internal static void dqz()
+    internal static void UninitializeAppDomain()
     {
         _app_exit_callback();
     }
@@ -1228,7 +1228,7 @@ internal partial class Module1
     /// Runs the exit callbacks and clears the flags. It always returns 0.
     /// </summary>
     [SecurityCritical]
-    internal static unsafe int dra(void* cookie)
+    internal static unsafe int UninitializeDefaultDomain(void* cookie)
     {
         _exit_callback();
         arf = false;
@@ -1246,23 +1246,23 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Handler for the unload events registered by dqx. It may be raised more than once, and its
+    /// Handler for the unload events registered by InitializeUninitializer. It may be raised more than once, and its
     /// body must run at most once.
     /// </summary>
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [SecurityCritical]
     [PrePrepareMethod]
-    internal static void drc(object A_0, EventArgs A_1)
+    internal static void DomainUnload(object A_0, EventArgs A_1)
     {
         // arh must be set, and only the first caller to swap arb from 0 to 1 gets through; every
         // later call does nothing.
         if (arh != 0 && Interlocked.Exchange(ref arb, 1) == 0)
         {
-            // The count is decremented before dqz runs, so whether this is the last unload is
-            // decided first. Only that last caller runs drb, while dqz runs for every caller that
+            // The count is decremented before UninitializeAppDomain runs, so whether this is the last unload is
+            // decided first. Only that last caller runs drb, while UninitializeAppDomain runs for every caller that
             // gets this far.
             bool lastUnload = Interlocked.Decrement(ref arg) == 0;
-            dqz();
+            UninitializeAppDomain();
             if (lastUnload)
             {
                 drb();
@@ -1271,18 +1271,18 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Failure-path counterpart of drc. It runs the same decrement and callbacks without the
+    /// Failure-path counterpart of DomainUnload. It runs the same decrement and callbacks without the
     /// arh/arb guard, and it turns any cleanup error into an exception that keeps both failures.
     /// </summary>
     [DebuggerStepThrough]
     [SecurityCritical]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static unsafe void drd(LanguageSupport* h, Exception innerException)
+    internal static unsafe void Cleanup(LanguageSupport* h, Exception innerException)
     {
         try
         {
             bool lastUnload = Interlocked.Decrement(ref arg) == 0;
-            dqz();
+            UninitializeAppDomain();
             if (lastUnload)
             {
                 drb();
@@ -1290,27 +1290,27 @@ internal partial class Module1
         }
         catch (Exception ex)
         {
-            // dpz always throws, so the original failure travels out as the inner exception with
+            // ThrowNestedModuleLoadException always throws, so the original failure travels out as the inner exception with
             // this one as the nested exception.
-            dpz(innerException, ex);
+            ThrowNestedModuleLoadException(innerException, ex);
         }
         catch
         {
             // Catches thrown objects that are not Exception; no nested exception is available for
             // them, so null is passed.
-            dpz(innerException, null);
+            ThrowNestedModuleLoadException(innerException, null);
         }
     }
 
     [SecurityCritical]
-    internal static unsafe LanguageSupport* dre(LanguageSupport* h)
+    internal static unsafe LanguageSupport* ConstructLanguageSupport(LanguageSupport* h)
     {
         drk((aat*)h);
         return h;
     }
 
     [SecurityCritical]
-    internal static unsafe void drf(LanguageSupport* h)
+    internal static unsafe void DestroyLanguageSupport(LanguageSupport* h)
     {
         drj((aat*)h);
     }
