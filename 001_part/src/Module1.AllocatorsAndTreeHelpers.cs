@@ -1144,7 +1144,7 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool KeyLess(std.qa* self, ushort* _Left, ushort* _Right)
     {
-        return (uint)(*_Left) < (uint)(*_Right);
+        return *_Left < *_Right;
     }
 
     [CLSCompliant(false)]

@@ -158,7 +158,7 @@ internal partial class Module1
         // The word at offset 24 is compared with the VS_FIXEDFILEINFO signature 0xFEEF04BD,
         // written here as a signed int. A match means the fixed file info block is present and may
         // be read through GetFixedFileInfo.
-        return (byte)((*(int*)((nint)self + 24) == -17890115) ? 1 : 0) != 0;
+        return *(int*)((nint)self + 24) == -17890115;
     }
 
     internal static unsafe tagVS_FIXEDFILEINFO* GetFixedFileInfo(rescle.VersionInfo* self)
@@ -247,7 +247,7 @@ internal partial class Module1
         dataCheck = (std.ky*)dataField;
         // The value bytes live in a vector at offset 28. An empty value adds neither data nor
         // padding.
-        if ((byte)((*(int*)dataCheck == *(int*)((nint)dataCheck + 4)) ? 1 : 0) == 0)
+        if (*(int*)dataCheck != *(int*)((nint)dataCheck + 4))
         {
             dataRemainder = length & 3;
             if (dataRemainder > 0)
@@ -292,13 +292,13 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsFirstFieldSet(rescle.ResourceUpdater* self)
     {
-        return (byte)((byte)((*(int*)((nint)self + 44) == 0) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)((nint)self + 44) != 0;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsSecondFieldSet(rescle.ResourceUpdater* self)
     {
-        return (byte)((byte)((*(int*)((nint)self + 92) == 0) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)((nint)self + 92) != 0;
     }
 
     internal static unsafe rescle.f.__l2.jg* ConstructCapture(rescle.f.__l2.jg* self, uint* value)
@@ -375,7 +375,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.lk* self, std.lk* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.ll* IteratorValue(std.lk* self)
@@ -393,7 +393,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.ln* self, std.ln* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.lo* IteratorValue(std.ln* self)
@@ -404,7 +404,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsEqual(std.kc* self, std.kc* _Right)
     {
-        return (byte)((*(int*)self == *(int*)_Right) ? 1 : 0) != 0;
+        return *(int*)self == *(int*)_Right;
     }
 
     internal static unsafe uint ContainerSize(std.lq* self)
@@ -535,7 +535,7 @@ internal partial class Module1
         ATL.CStringData* data = (ATL.CStringData*)(*(int*)self - 16);
         // A count above 1 means the buffer is shared. It is forked at its current length before a
         // pointer for writing is handed out, so other strings never see the edit.
-        if ((byte)((*(int*)((nint)data + 12) > 1) ? 1 : 0) != 0)
+        if (*(int*)((nint)data + 12) > 1)
         {
             Fork(self, *(int*)((nint)data + 4));
         }
@@ -584,7 +584,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.kf* self, std.kf* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.nn* Advance(std.nn* self)
@@ -601,7 +601,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsEqual(std.jt* self, std.jt* _Right)
     {
-        return (byte)((*(int*)self == *(int*)_Right) ? 1 : 0) != 0;
+        return *(int*)self == *(int*)_Right;
     }
 
     internal static unsafe std.no* IteratorValue(std.jh* self)
@@ -624,7 +624,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.nq* self, std.nq* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.nr* Advance(std.nr* self)
@@ -646,7 +646,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsEmpty(std.nu* self)
     {
-        return (byte)((*(int*)((nint)self + 4) == 0) ? 1 : 0) != 0;
+        return *(int*)((nint)self + 4) == 0;
     }
 
     internal static unsafe std.nr* EndIterator(std.nu* self, std.nr* result)
@@ -658,7 +658,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.nv* self, std.nv* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.nw* Advance(std.nw* self)
@@ -680,7 +680,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsEmpty(std.nz* self)
     {
-        return (byte)((*(int*)((nint)self + 4) == 0) ? 1 : 0) != 0;
+        return *(int*)((nint)self + 4) == 0;
     }
 
     internal static unsafe std.nw* EndIterator(std.nz* self, std.nw* result)
@@ -692,7 +692,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.oa* self, std.oa* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.ob* Advance(std.ob* self)
@@ -709,7 +709,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.jw* self, std.jw* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.oc* IteratorValue(std.od* self)
@@ -720,7 +720,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsEmpty(std.oe* self)
     {
-        return (byte)((*(int*)((nint)self + 4) == 0) ? 1 : 0) != 0;
+        return *(int*)((nint)self + 4) == 0;
     }
 
     internal static unsafe std.ob* EndIterator(std.oe* self, std.ob* result)
@@ -781,7 +781,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.of* self, std.of* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.og* IteratorValue(std.of* self)
@@ -797,7 +797,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsEmpty(std.oi* self)
     {
-        return (byte)((*(int*)((nint)self + 4) == 0) ? 1 : 0) != 0;
+        return *(int*)((nint)self + 4) == 0;
     }
 
     internal static unsafe std.of* EndIterator(std.oi* self, std.of* result)
@@ -1019,7 +1019,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.op* self, std.op* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.oq* Advance(std.oq* self)
@@ -1041,7 +1041,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsEmpty(std.la* self)
     {
-        return (byte)((*(int*)self == *(int*)((nint)self + 4)) ? 1 : 0) != 0;
+        return *(int*)self == *(int*)((nint)self + 4);
     }
 
     internal static unsafe rescle.VersionStringTable* VectorEnd(std.la* self)
@@ -1108,7 +1108,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.os* self, std.os* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.ot* Advance(std.ot* self)

@@ -689,7 +689,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	unsafe internal static bool KeyLess(std.oi* self, uint* _Left, uint* _Right)
 	{
-		return *(uint*)_Left < *(uint*)_Right;
+		return *_Left < *_Right;
 	}
 
 	unsafe internal static std.rn* dxv(std.rm* self)
