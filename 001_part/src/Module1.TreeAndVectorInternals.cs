@@ -6,28 +6,28 @@ internal partial class Module1
 	/// Builds a node from the piecewise key and value arguments, then inserts it at the _Where
 	/// hint. The node's value starts 16 bytes into the node, after the link fields.
 	/// </summary>
-	internal static unsafe std.oh* dbm(std.oi* self, std.oh* result, std.kd _Where, std.piecewise_construct_t* piecewise, std.vt* keyArgs, std.di* valueArgs)
+	internal static unsafe std.oh* EmplaceHint(std.oi* self, std.oh* result, std.kd _Where, std.piecewise_construct_t* piecewise, std.vt* keyArgs, std.di* valueArgs)
 	{
 		std.qk* node = dgz((std.qm*)self, piecewise, keyArgs, valueArgs);
 		dha(self, result, _Where, (std.og*)((int)node + 16), node);
 		return result;
 	}
 
-	internal static unsafe std.od* dbp(std.oe* self, std.od* result, std.jw _Where, std.piecewise_construct_t* piecewise, std.vr* keyArgs, std.di* valueArgs)
+	internal static unsafe std.od* EmplaceHint(std.oe* self, std.od* result, std.jw _Where, std.piecewise_construct_t* piecewise, std.vr* keyArgs, std.di* valueArgs)
 	{
 		std.qh* node = dhd((std.qj*)self, piecewise, keyArgs, valueArgs);
 		dhe(self, result, _Where, (std.oc*)((int)node + 16), node);
 		return result;
 	}
 
-	internal static unsafe std.ny* dbs(std.nz* self, std.ny* result, std.jv _Where, std.piecewise_construct_t* piecewise, std.vr* keyArgs, std.di* valueArgs)
+	internal static unsafe std.ny* EmplaceHint(std.nz* self, std.ny* result, std.jv _Where, std.piecewise_construct_t* piecewise, std.vr* keyArgs, std.di* valueArgs)
 	{
 		std.qe* node = dhh((std.qg*)self, piecewise, keyArgs, valueArgs);
 		dhi(self, result, _Where, (std.nx*)((int)node + 16), node);
 		return result;
 	}
 
-	internal static unsafe std.lr* dbv(std.lq* self, std.lr* result, std.kc _Where, std.piecewise_construct_t* piecewise, std.vt* keyArgs, std.di* valueArgs)
+	internal static unsafe std.lr* EmplaceHint(std.lq* self, std.lr* result, std.kc _Where, std.piecewise_construct_t* piecewise, std.vt* keyArgs, std.di* valueArgs)
 	{
 		std.pn* node = dhl((std.pp*)self, piecewise, keyArgs, valueArgs);
 		dhm(self, result, _Where, (std.lo*)((int)node + 16), node);
@@ -43,7 +43,7 @@ internal partial class Module1
 	/// Constructs the element at the current end (offset 4) before moving the end on by one 24-byte
 	/// element.
 	/// </summary>
-	internal static unsafe void dca(std.vq* self)
+	internal static unsafe void EmplaceBack(std.vq* self)
 	{
 		atq(*(int*)((int)self + 4));
 		*(int*)((int)self + 4) += 24;
@@ -63,7 +63,7 @@ internal partial class Module1
 	/// Constructs an empty 12-byte element in place by zeroing its three words, then advances the
 	/// end.
 	/// </summary>
-	internal static unsafe void dcd(std.vp* self)
+	internal static unsafe void EmplaceBack(std.vp* self)
 	{
 		std.ky* item = (std.ky*)*(int*)((int)self + 4);
 		*(int*)item = 0;
@@ -72,17 +72,17 @@ internal partial class Module1
 		*(int*)((int)self + 4) += 12;
 	}
 
-	internal static unsafe void dcg(std.ps* allocator, rescle.e.VersionStampValue* _Ptr)
+	internal static unsafe void DestroyElement(std.ps* allocator, rescle.e.VersionStampValue* _Ptr)
 	{
-		bdd(_Ptr);
+		DestroyVersionStampValue(_Ptr);
 	}
 
-	internal static unsafe void dci(std.qr* allocator, rescle.VersionStringTable* _Ptr)
+	internal static unsafe void DestroyElement(std.qr* allocator, rescle.VersionStringTable* _Ptr)
 	{
 		bti((std.ou*)((int)_Ptr + 4));
 	}
 
-	internal static unsafe void dck(std.sd* allocator, std.ky* _Ptr)
+	internal static unsafe void DestroyElement(std.sd* allocator, std.ky* _Ptr)
 	{
 		btt(_Ptr);
 	}
@@ -132,22 +132,22 @@ internal partial class Module1
 		return self;
 	}
 
-	unsafe internal static std.bk* dcu(std.bk* _Ptr)
+	unsafe internal static std.wstring* dcu(std.wstring* _Ptr)
 	{
 		return _Ptr;
 	}
 
-	unsafe internal static int dcv(std.bk** _First, std.bk** _Last, std.random_access_iterator_tag tag)
+	unsafe internal static int dcv(std.wstring** _First, std.wstring** _Last, std.random_access_iterator_tag tag)
 	{
 		return (*(int*)_Last - *(int*)_First) / 24;
 	}
 
-	unsafe internal static std.bk* dcw(std.bk* _Src, int unused)
+	unsafe internal static std.wstring* dcw(std.wstring* _Src, int unused)
 	{
 		return _Src;
 	}
 
-	internal static unsafe void dcz(std.bk** _It, std.bk* _UIt)
+	internal static unsafe void dcz(std.wstring** _It, std.wstring* _UIt)
 	{
 		*(int*)_It = (int)_UIt;
 	}
@@ -359,7 +359,7 @@ internal partial class Module1
 	/// <summary>
 	/// A node pointer holds nothing to destroy.
 	/// </summary>
-	internal static unsafe void deq(std.vh* allocator, std.pi** _Ptr)
+	internal static unsafe void DestroyElement(std.vh* allocator, std.pi** _Ptr)
 	{
 	}
 
@@ -368,7 +368,7 @@ internal partial class Module1
 		return _Val;
 	}
 
-	internal static unsafe void des(std.vi* allocator, std.pn** _Ptr)
+	internal static unsafe void DestroyElement(std.vi* allocator, std.pn** _Ptr)
 	{
 	}
 
@@ -377,7 +377,7 @@ internal partial class Module1
 		return _Val;
 	}
 
-	internal static unsafe void deu(std.vj* allocator, std.qk** _Ptr)
+	internal static unsafe void DestroyElement(std.vj* allocator, std.qk** _Ptr)
 	{
 	}
 
@@ -388,7 +388,7 @@ internal partial class Module1
 	/// result is the first node whose key is not less than *_Keyval, or the head when every key is
 	/// smaller.
 	/// </summary>
-	internal static unsafe std.px* dev(std.np* self, ushort* _Keyval)
+	internal static unsafe std.px* FindLowerBound(std.np* self, ushort* _Keyval)
 	{
 		std.px* result = (std.px*)*(int*)self;
 		std.px* node = (std.px*)*(int*)((int)result + 4);
@@ -411,9 +411,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same lower-bound walk and node layout as dev, on another tree type.
+	/// Same lower-bound walk and node layout as FindLowerBound, on another tree type.
 	/// </summary>
-	internal static unsafe std.qb* dew(std.nu* self, ushort* _Keyval)
+	internal static unsafe std.qb* FindLowerBound(std.nu* self, ushort* _Keyval)
 	{
 		std.qb* result = (std.qb*)*(int*)self;
 		std.qb* node = (std.qb*)*(int*)((int)result + 4);
@@ -433,9 +433,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same lower-bound walk and node layout as dev, on another tree type.
+	/// Same lower-bound walk and node layout as FindLowerBound, on another tree type.
 	/// </summary>
-	internal static unsafe std.qe* dex(std.nz* self, ushort* _Keyval)
+	internal static unsafe std.qe* FindLowerBound(std.nz* self, ushort* _Keyval)
 	{
 		std.qe* result = (std.qe*)*(int*)self;
 		std.qe* node = (std.qe*)*(int*)((int)result + 4);
@@ -455,9 +455,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same lower-bound walk and node layout as dev, on another tree type.
+	/// Same lower-bound walk and node layout as FindLowerBound, on another tree type.
 	/// </summary>
-	internal static unsafe std.qh* dey(std.oe* self, ushort* _Keyval)
+	internal static unsafe std.qh* FindLowerBound(std.oe* self, ushort* _Keyval)
 	{
 		std.qh* result = (std.qh*)*(int*)self;
 		std.qh* node = (std.qh*)*(int*)((int)result + 4);
@@ -477,9 +477,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same lower-bound walk as dev, except that the key at offset 16 is a 32-bit unsigned value.
+	/// Same lower-bound walk as FindLowerBound, except that the key at offset 16 is a 32-bit unsigned value.
 	/// </summary>
-	internal static unsafe std.qk* dez(std.oi* self, uint* _Keyval)
+	internal static unsafe std.qk* FindLowerBound(std.oi* self, uint* _Keyval)
 	{
 		std.qk* result = (std.qk*)*(int*)self;
 		std.qk* node = (std.qk*)*(int*)((int)result + 4);
@@ -498,27 +498,27 @@ internal partial class Module1
 		return result;
 	}
 
-	unsafe internal static ushort* dfa(std.no* _Val)
+	unsafe internal static ushort* KeyOf(std.no* _Val)
 	{
 		return (ushort*)_Val;
 	}
 
-	unsafe internal static ushort* dfb(std.ns* _Val)
+	unsafe internal static ushort* KeyOf(std.ns* _Val)
 	{
 		return (ushort*)_Val;
 	}
 
-	unsafe internal static ushort* dfc(std.nx* _Val)
+	unsafe internal static ushort* KeyOf(std.nx* _Val)
 	{
 		return (ushort*)_Val;
 	}
 
-	unsafe internal static ushort* dfd(std.oc* _Val)
+	unsafe internal static ushort* KeyOf(std.oc* _Val)
 	{
 		return (ushort*)_Val;
 	}
 
-	unsafe internal static uint* dfe(std.og* _Val)
+	unsafe internal static uint* KeyOf(std.og* _Val)
 	{
 		return (uint*)_Val;
 	}
@@ -527,9 +527,9 @@ internal partial class Module1
 	/// Destroys the object, then frees its 52 bytes only when bit 0 of flags is set. Without that
 	/// bit, the storage stays with the caller.
 	/// </summary>
-	internal static unsafe void* dff(rescle.e.VersionStampValue* self, uint flags)
+	internal static unsafe void* DestroyAndDelete(rescle.e.VersionStampValue* self, uint flags)
 	{
-		bdd(self);
+		DestroyVersionStampValue(self);
 		if ((flags & 1) != 0)
 		{
 			delete(self, 52);
@@ -540,7 +540,7 @@ internal partial class Module1
 	/// <summary>
 	/// Destroys only the member at offset 4, then frees 16 bytes if bit 0 of flags is set.
 	/// </summary>
-	internal static unsafe void* dfh(rescle.VersionStringTable* self, uint flags)
+	internal static unsafe void* DestroyAndDelete(rescle.VersionStringTable* self, uint flags)
 	{
 		bti((std.ou*)((int)self + 4));
 		if ((flags & 1) != 0)
@@ -553,7 +553,7 @@ internal partial class Module1
 	/// <summary>
 	/// Frees 12 bytes only when bit 0 of flags is set.
 	/// </summary>
-	internal static unsafe void* dfj(std.ky* self, uint flags)
+	internal static unsafe void* DestroyAndDelete(std.ky* self, uint flags)
 	{
 		btt(self);
 		if ((flags & 1) != 0)
@@ -566,10 +566,10 @@ internal partial class Module1
 	/// <summary>
 	/// Guard over a run of elements being constructed: offset 0 is the first slot, offset 4 is one
 	/// past the last constructed slot, and offset 8 is the allocator. Setting first equal to
-	/// current marks every element as kept, so the cleanup in dfl then destroys nothing. The return
+	/// current marks every element as kept, so the cleanup in DestroyGuard then destroys nothing. The return
 	/// value is the end of the constructed run.
 	/// </summary>
-	internal static unsafe std.kz* dfk(std.vz* self)
+	internal static unsafe std.kz* ReleaseGuard(std.vz* self)
 	{
 		int last = *(int*)((int)self + 4);
 		*(int*)self = last;
@@ -577,9 +577,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Destroys whatever lies between offset 0 and offset 4. Call dfk first to keep the elements.
+	/// Destroys whatever lies between offset 0 and offset 4. Call ReleaseGuard first to keep the elements.
 	/// </summary>
-	internal static unsafe void dfl(std.vz* self)
+	internal static unsafe void DestroyGuard(std.vz* self)
 	{
 		clx(*(int*)self, *(int*)((int)self + 4), *(int*)((int)self + 8));
 	}
@@ -587,7 +587,7 @@ internal partial class Module1
 	/// <summary>
 	/// Starts the guard with an empty run at _Dest: first and current are the same address.
 	/// </summary>
-	internal static unsafe std.vz* dfm(std.vz* self, std.kz* _Dest, std.qu* _Al_)
+	internal static unsafe std.vz* ConstructGuard(std.vz* self, std.kz* _Dest, std.qu* _Al_)
 	{
 		*(int*)self = (int)_Dest;
 		*(int*)((int)self + 4) = (int)_Dest;
@@ -596,21 +596,21 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same release rule as dfk, for 16-byte VersionStringTable elements.
+	/// Same release rule as ReleaseGuard, for 16-byte VersionStringTable elements.
 	/// </summary>
-	internal static unsafe rescle.VersionStringTable* dfn(std.wa* self)
+	internal static unsafe rescle.VersionStringTable* ReleaseGuard(std.wa* self)
 	{
 		int last = *(int*)((int)self + 4);
 		*(int*)self = last;
 		return (rescle.VersionStringTable*)last;
 	}
 
-	internal static unsafe void dfo(std.wa* self)
+	internal static unsafe void DestroyGuard(std.wa* self)
 	{
 		clw(*(int*)self, *(int*)((int)self + 4), *(int*)((int)self + 8));
 	}
 
-	internal static unsafe std.wa* dfp(std.wa* self, rescle.VersionStringTable* _Dest, std.qr* _Al_)
+	internal static unsafe std.wa* ConstructGuard(std.wa* self, rescle.VersionStringTable* _Dest, std.qr* _Al_)
 	{
 		*(int*)self = (int)_Dest;
 		*(int*)((int)self + 4) = (int)_Dest;
@@ -619,9 +619,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same release rule as dfk, for 52-byte VersionStampValue elements.
+	/// Same release rule as ReleaseGuard, for 52-byte VersionStampValue elements.
 	/// </summary>
-	internal static unsafe rescle.e.VersionStampValue* dfq(std.wb* self)
+	internal static unsafe rescle.e.VersionStampValue* ReleaseGuard(std.wb* self)
 	{
 		int last = *(int*)((int)self + 4);
 		*(int*)self = last;
@@ -632,17 +632,17 @@ internal partial class Module1
 	/// Destroys each 52-byte element from first up to current. If the two are equal, the loop does
 	/// nothing.
 	/// </summary>
-	internal static unsafe void dfr(std.wb* self)
+	internal static unsafe void DestroyGuard(std.wb* self)
 	{
 		rescle.e.VersionStampValue* last = (rescle.e.VersionStampValue*)*(int*)((int)self + 4);
 		rescle.e.VersionStampValue* current;
 		for (current = (rescle.e.VersionStampValue*)*(int*)self; current != last; current = (rescle.e.VersionStampValue*)((int)current + 52))
 		{
-			bdd(current);
+			DestroyVersionStampValue(current);
 		}
 	}
 
-	internal static unsafe std.wb* dfs(std.wb* self, rescle.e.VersionStampValue* _Dest, std.ps* _Al_)
+	internal static unsafe std.wb* ConstructGuard(std.wb* self, rescle.e.VersionStampValue* _Dest, std.ps* _Al_)
 	{
 		*(int*)self = (int)_Dest;
 		*(int*)((int)self + 4) = (int)_Dest;
@@ -660,36 +660,36 @@ internal partial class Module1
 	/// detectable as !(a&lt;b) &amp;&amp; !(b&lt;a).
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	unsafe internal static bool dft(std.np* self, ushort* _Left, ushort* _Right)
+	unsafe internal static bool KeyLess(std.np* self, ushort* _Left, ushort* _Right)
 	{
 		return *_Left < *_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	unsafe internal static bool dfu(std.nu* self, ushort* _Left, ushort* _Right)
+	unsafe internal static bool KeyLess(std.nu* self, ushort* _Left, ushort* _Right)
 	{
 		return *_Left < *_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	unsafe internal static bool dfv(std.nz* self, ushort* _Left, ushort* _Right)
+	unsafe internal static bool KeyLess(std.nz* self, ushort* _Left, ushort* _Right)
 	{
 		return *_Left < *_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	unsafe internal static bool dfw(std.oe* self, ushort* _Left, ushort* _Right)
+	unsafe internal static bool KeyLess(std.oe* self, ushort* _Left, ushort* _Right)
 	{
 		return *_Left < *_Right;
 	}
 
 	/// <summary>
-	/// Same ordering as dft, but on 32-bit unsigned keys.
+	/// Same ordering as KeyLess, but on 32-bit unsigned keys.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	unsafe internal static bool dfx(std.oi* self, uint* _Left, uint* _Right)
+	unsafe internal static bool KeyLess(std.oi* self, uint* _Left, uint* _Right)
 	{
-		return *(uint*)_Left < *(uint*)_Right;
+		return *_Left < *_Right;
 	}
 
 	unsafe internal static std.rn* dxv(std.rm* self)
@@ -907,7 +907,7 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal static unsafe void dhp(std.oo* allocator, std.bk* _Ptr)
+	internal static unsafe void ConstructElement(std.oo* allocator, std.wstring* _Ptr)
 	{
 		atq(_Ptr);
 	}
@@ -915,7 +915,7 @@ internal partial class Module1
 	/// <summary>
 	/// Resets all three words of the element to zero.
 	/// </summary>
-	internal static unsafe void dhq(std.sd* allocator, std.ky* _Ptr)
+	internal static unsafe void ConstructElement(std.sd* allocator, std.ky* _Ptr)
 	{
 		*(int*)_Ptr = 0;
 		*(int*)((int)_Ptr + 4) = 0;
@@ -926,16 +926,16 @@ internal partial class Module1
 	/// Constructs the element at the current end first and only then moves the end on by 52 bytes.
 	/// This way the guard never counts a slot that was not built.
 	/// </summary>
-	internal static unsafe void dhs(std.wb* self, rescle.e.VersionStampValue* value)
+	internal static unsafe void EmplaceBack(std.wb* self, rescle.e.VersionStampValue* value)
 	{
-		bdc(*(int*)((int)self + 4), value);
+		ConstructVersionStampValue(*(int*)((int)self + 4), value);
 		*(int*)((int)self + 4) += 52;
 	}
 
 	/// <summary>
-	/// Constructs at the current end, then advances by 24 bytes, the size of one std.bk.
+	/// Constructs at the current end, then advances by 24 bytes, the size of one std.wstring.
 	/// </summary>
-	internal static unsafe void dht(std.vq* self, std.bk* value)
+	internal static unsafe void EmplaceBack(std.vq* self, std.wstring* value)
 	{
 		dvf(*(int*)((int)self + 4), value);
 		*(int*)((int)self + 4) += 24;
@@ -958,7 +958,7 @@ internal partial class Module1
 	/// <summary>
 	/// Constructs a 12-byte std.ky at the current end, then advances.
 	/// </summary>
-	internal static unsafe void dia(std.vp* self, std.ky* value)
+	internal static unsafe void EmplaceBack(std.vp* self, std.ky* value)
 	{
 		blp(*(int*)((int)self + 4), value);
 		*(int*)((int)self + 4) += 12;
@@ -984,27 +984,27 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.kb* cre(std.kb* self)
+	internal static unsafe std.kb* ConstructIterator(std.kb* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe void die(std.pl* self, std.pi* _Pnode)
+	internal static unsafe void FreeNodeStorage(std.pl* self, std.pi* _Pnode)
 	{
-		cya((std.vh*)self, _Pnode);
+		DeallocateNode((std.vh*)self, _Pnode);
 	}
 
 	/// <summary>
 	/// The pair's mapped part is at offset 4 of the value at node+16, and it is destroyed before
-	/// the node memory is released. Plain die skips this step, so it only suits nodes whose value
+	/// the node memory is released. Plain FreeNodeStorage skips this step, so it only suits nodes whose value
 	/// holds nothing to destroy.
 	/// </summary>
-	internal static unsafe void dig(std.lm* self, std.pi* _Newnode)
+	internal static unsafe void FreeNode(std.lm* self, std.pi* _Newnode)
 	{
 		std.ll* value = (std.ll*)((int)_Newnode + 16);
 		btt((std.ky*)((int)value + 4));
-		cya((std.vh*)self, _Newnode);
+		DeallocateNode((std.vh*)self, _Newnode);
 	}
 
 	/// <summary>
@@ -1021,25 +1021,25 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.kc* bwq(std.kc* self)
+	internal static unsafe std.kc* ConstructIterator(std.kc* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe void dij(std.pp* self, std.pn* _Pnode)
+	internal static unsafe void FreeNodeStorage(std.pp* self, std.pn* _Pnode)
 	{
-		cyd((std.vi*)self, _Pnode);
+		DeallocateNode((std.vi*)self, _Pnode);
 	}
 
 	/// <summary>
 	/// Destroys the mapped part at value+4 before freeing the node.
 	/// </summary>
-	internal static unsafe void dil(std.lq* self, std.pn* _Newnode)
+	internal static unsafe void FreeNode(std.lq* self, std.pn* _Newnode)
 	{
 		std.lo* value = (std.lo*)((int)_Newnode + 16);
 		brw((std.lh*)((int)value + 4));
-		cyd((std.vi*)self, _Newnode);
+		DeallocateNode((std.vi*)self, _Newnode);
 	}
 
 	internal static unsafe std.jt* dim(std.jt* self)
@@ -1048,24 +1048,24 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.jt* bxj(std.jt* self)
+	internal static unsafe std.jt* ConstructIterator(std.jt* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe void din(std.pz* self, std.px* _Pnode)
+	internal static unsafe void FreeNodeStorage(std.pz* self, std.px* _Pnode)
 	{
-		clk((std.si*)self, _Pnode);
+		DeallocateNode((std.si*)self, _Pnode);
 	}
 
 	/// <summary>
 	/// The value at node+16 is passed to cmt before the node is freed.
 	/// </summary>
-	internal static unsafe void dip(std.np* self, std.px* _Newnode)
+	internal static unsafe void FreeNode(std.np* self, std.px* _Newnode)
 	{
 		cmt((std.no*)((int)_Newnode + 16), 0u);
-		clk((std.si*)self, _Newnode);
+		DeallocateNode((std.si*)self, _Newnode);
 	}
 
 	unsafe internal static uint diq(std.np* self)
@@ -1079,21 +1079,21 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.ju* bxs(std.ju* self)
+	internal static unsafe std.ju* ConstructIterator(std.ju* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe void dis(std.qd* self, std.qb* _Pnode)
+	internal static unsafe void FreeNodeStorage(std.qd* self, std.qb* _Pnode)
 	{
-		clm((std.sj*)self, _Pnode);
+		DeallocateNode((std.sj*)self, _Pnode);
 	}
 
-	internal static unsafe void diu(std.nu* self, std.qb* _Newnode)
+	internal static unsafe void FreeNode(std.nu* self, std.qb* _Newnode)
 	{
 		cmu((std.ns*)((int)_Newnode + 16), 0u);
-		clm((std.sj*)self, _Newnode);
+		DeallocateNode((std.sj*)self, _Newnode);
 	}
 
 	internal static unsafe std.jv* div(std.jv* self)
@@ -1102,21 +1102,21 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.jv* byc(std.jv* self)
+	internal static unsafe std.jv* ConstructIterator(std.jv* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe void diw(std.qg* self, std.qe* _Pnode)
+	internal static unsafe void FreeNodeStorage(std.qg* self, std.qe* _Pnode)
 	{
-		clo((std.sk*)self, _Pnode);
+		DeallocateNode((std.sk*)self, _Pnode);
 	}
 
-	internal static unsafe void diy(std.nz* self, std.qe* _Newnode)
+	internal static unsafe void FreeNode(std.nz* self, std.qe* _Newnode)
 	{
 		cmv((std.nx*)((int)_Newnode + 16), 0u);
-		clo((std.sk*)self, _Newnode);
+		DeallocateNode((std.sk*)self, _Newnode);
 	}
 
 	internal static unsafe std.jw* diz(std.jw* self)
@@ -1125,15 +1125,15 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.jw* byn(std.jw* self)
+	internal static unsafe std.jw* ConstructIterator(std.jw* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe void dja(std.qj* self, std.qh* _Pnode)
+	internal static unsafe void FreeNodeStorage(std.qj* self, std.qh* _Pnode)
 	{
-		clq((std.sl*)self, _Pnode);
+		DeallocateNode((std.sl*)self, _Pnode);
 	}
 
 	/// <summary>
@@ -1145,27 +1145,27 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.kd* byx(std.kd* self)
+	internal static unsafe std.kd* ConstructIterator(std.kd* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe void dje(std.qm* self, std.qk* _Pnode)
+	internal static unsafe void FreeNodeStorage(std.qm* self, std.qk* _Pnode)
 	{
-		cye((std.vj*)self, _Pnode);
+		DeallocateNode((std.vj*)self, _Pnode);
 	}
 
 	/// <summary>
-	/// The value at node+16 is passed to cyn before the node is freed.
+	/// The value at node+16 is passed to DestroyPair before the node is freed.
 	/// </summary>
-	internal static unsafe void djg(std.oi* self, std.qk* _Newnode)
+	internal static unsafe void FreeNode(std.oi* self, std.qk* _Newnode)
 	{
-		cyn((std.og*)((int)_Newnode + 16));
-		cye((std.vj*)self, _Newnode);
+		DestroyPair((std.og*)((int)_Newnode + 16));
+		DeallocateNode((std.vj*)self, _Newnode);
 	}
 
-	internal static unsafe std.lk* boc(std.lk* self)
+	internal static unsafe std.lk* ConstructIterator(std.lk* self)
 	{
 		*(int*)self = 0;
 		return self;
@@ -1177,7 +1177,7 @@ internal partial class Module1
 	/// to 0. Such counts therefore request uint.MaxValue bytes instead, so the result can never be
 	/// a block smaller than asked for.
 	/// </summary>
-	internal static unsafe std.pi* dji(std.vh* self, uint _Count)
+	internal static unsafe std.pi* AllocateNodes(std.vh* self, uint _Count)
 	{
 		uint size = _Count * 32;
 		if (134217727 < _Count)
@@ -1203,17 +1203,17 @@ internal partial class Module1
 		return (std.pi*)block;
 	}
 
-	internal static unsafe std.ln* bom(std.ln* self)
+	internal static unsafe std.ln* ConstructIterator(std.ln* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
 	/// <summary>
-	/// Same sizing and allocation rules as dji: 32-byte nodes, an overflow cap above 134217727, the
+	/// Same sizing and allocation rules as AllocateNodes: 32-byte nodes, an overflow cap above 134217727, the
 	/// 4096-byte split and null for zero.
 	/// </summary>
-	internal static unsafe std.pn* djl(std.vi* self, uint _Count)
+	internal static unsafe std.pn* AllocateNodes(std.vi* self, uint _Count)
 	{
 		uint size = _Count * 32;
 		if (134217727 < _Count)
@@ -1236,31 +1236,31 @@ internal partial class Module1
 		return (std.pn*)block;
 	}
 
-	internal static unsafe std.kf* bxh(std.kf* self)
+	internal static unsafe std.kf* ConstructIterator(std.kf* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe std.nq* bxq(std.nq* self)
+	internal static unsafe std.nq* ConstructIterator(std.nq* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe std.nv* bya(std.nv* self)
+	internal static unsafe std.nv* ConstructIterator(std.nv* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe std.oa* byk(std.oa* self)
+	internal static unsafe std.oa* ConstructIterator(std.oa* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static unsafe std.of* brj(std.of* self)
+	internal static unsafe std.of* ConstructIterator(std.of* self)
 	{
 		*(int*)self = 0;
 		return self;

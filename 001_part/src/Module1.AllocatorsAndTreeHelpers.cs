@@ -5,7 +5,7 @@ using System.Security;
 internal unsafe partial class Module1
 {
     [CLSCompliant(false)]
-    internal static unsafe std.oh* csx(std.oi* self, std.oh* result)
+    internal static unsafe std.oh* EndIterator(std.oi* self, std.oh* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -74,7 +74,7 @@ internal unsafe partial class Module1
 
     [CLSCompliant(false)]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ctc(std.kc* self, std.kc* _Right)
+    internal static unsafe bool IteratorsDiffer(std.kc* self, std.kc* _Right)
     {
         return *(int*)self != *(int*)_Right;
     }
@@ -87,14 +87,14 @@ internal unsafe partial class Module1
 
     [CLSCompliant(false)]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ctg(std.kd* self, std.kd* _Right)
+    internal static unsafe bool IteratorsDiffer(std.kd* self, std.kd* _Right)
     {
         return *(int*)self != *(int*)_Right;
     }
 
     [CLSCompliant(false)]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cth(std.kd* self, std.kd* _Right)
+    internal static unsafe bool IteratorsEqual(std.kd* self, std.kd* _Right)
     {
         return *(int*)self == *(int*)_Right;
     }
@@ -131,7 +131,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void ctp(std.lm* self, std.pi* _Rootnode)
+    internal static unsafe void EraseSubtree(std.lm* self, std.pi* _Rootnode)
     {
         std.pi* next = _Rootnode;
         if (*((sbyte*)_Rootnode + 13) == 0)
@@ -140,7 +140,7 @@ internal unsafe partial class Module1
             {
                 // The side at offset 8 is erased by recursion and the side at offset 0 by the
                 // loop, so recursion depth follows only that one side, not the node count.
-                ctp(self, *(std.pi**)((byte*)next + 8));
+                EraseSubtree(self, *(std.pi**)((byte*)next + 8));
                 // The child at offset 0 must be read before the node is freed below; reading it
                 // afterwards would touch freed memory.
                 next = *(std.pi**)next;
@@ -148,7 +148,7 @@ internal unsafe partial class Module1
                 // The stored value starts at offset 16, and only its member at offset 4 needs
                 // destroying before the 32-byte node is freed.
                 btt((std.ky*)((byte*)value + 4));
-                cya((std.vh*)self, _Rootnode);
+                DeallocateNode((std.vh*)self, _Rootnode);
                 _Rootnode = next;
             }
             while (*((sbyte*)next + 13) == 0);
@@ -181,18 +181,18 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void ctu(std.lq* self, std.pn* _Rootnode)
+    internal static unsafe void EraseSubtree(std.lq* self, std.pn* _Rootnode)
     {
         std.pn* next = _Rootnode;
         if (*((sbyte*)_Rootnode + 13) == 0)
         {
             do
             {
-                ctu(self, *(std.pn**)((byte*)next + 8));
+                EraseSubtree(self, *(std.pn**)((byte*)next + 8));
                 next = *(std.pn**)next;
                 std.lo* value = (std.lo*)((byte*)_Rootnode + 16);
                 brw((std.lh*)((byte*)value + 4));
-                cyd((std.vi*)self, _Rootnode);
+                DeallocateNode((std.vi*)self, _Rootnode);
                 _Rootnode = next;
             }
             while (*((sbyte*)next + 13) == 0);
@@ -225,17 +225,17 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void ctz(std.oi* self, std.qk* _Rootnode)
+    internal static unsafe void EraseSubtree(std.oi* self, std.qk* _Rootnode)
     {
         std.qk* next = _Rootnode;
         if (*((sbyte*)_Rootnode + 13) == 0)
         {
             do
             {
-                ctz(self, *(std.qk**)((byte*)next + 8));
+                EraseSubtree(self, *(std.qk**)((byte*)next + 8));
                 next = *(std.qk**)next;
-                cyn((std.og*)((byte*)_Rootnode + 16));
-                cye((std.vj*)self, _Rootnode);
+                DestroyPair((std.og*)((byte*)_Rootnode + 16));
+                DeallocateNode((std.vj*)self, _Rootnode);
                 _Rootnode = next;
             }
             while (*((sbyte*)next + 13) == 0);
@@ -250,7 +250,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe sbyte* cum(sbyte* _Ptr, sbyte* __unnamed001, _Cvtvec* __unnamed002)
+    internal static unsafe sbyte* DuplicateString(sbyte* _Ptr, sbyte* __unnamed001, _Cvtvec* __unnamed002)
     {
         uint _Count;
         sbyte* _End = _Ptr;
@@ -267,9 +267,9 @@ internal unsafe partial class Module1
         // 0. Example: "abc" gives 4.
         _Count = (uint)(_End - _Ptr + 1);
         sbyte* _Dest = (sbyte*)calloc(_Count, 1u);
-        // dun is called when calloc fails; the copy below assumes _Dest is non-null.
+        // ThrowBadAlloc is called when calloc fails; the copy below assumes _Dest is non-null.
         if (_Dest == null)
-            dun();
+            ThrowBadAlloc();
 
         sbyte* _Next = _Dest;
         for (; 0 < _Count; --_Count, ++_Next, ++_Ptr)
@@ -297,7 +297,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.bk* cuq(std.bk* _Arg)
+    internal static unsafe std.wstring* cuq(std.wstring* _Arg)
     {
         return _Arg;
     }
@@ -308,7 +308,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.ol* cut(std.ol* self, rescle.IconsValue* _Ptr)
+    internal static unsafe std.ol* ConstructPointer(std.ol* self, rescle.IconsValue* _Ptr)
     {
         *(rescle.IconsValue**)self = _Ptr;
         return self;
@@ -326,7 +326,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cux(std.bk* self, byte* _First, byte* _Last, std.forward_iterator_tag __unnamed002)
+    internal static unsafe void cux(std.wstring* self, byte* _First, byte* _Last, std.forward_iterator_tag __unnamed002)
     {
         cqs(self, (uint)(_Last - _First));
         std.input_iterator_tag _Cat = default(std.input_iterator_tag);
@@ -426,7 +426,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cvs(byte* _First, byte* _Last, std.ow* _Al, std.br _Cat)
+    internal static unsafe void DestroyRange(byte* _First, byte* _Last, std.ow* _Al, std.br _Cat)
     {
     }
 
@@ -447,19 +447,19 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cvx(rescle.e.VersionStampValue* _First, rescle.e.VersionStampValue* _Last, std.ps* _Al, std.cg __unnamed003)
+    internal static unsafe void DestroyRange(rescle.e.VersionStampValue* _First, rescle.e.VersionStampValue* _Last, std.ps* _Al, std.cg __unnamed003)
     {
         if (_First != _Last)
             do
             {
-                bdd(_First);
+                DestroyVersionStampValue(_First);
                 _First = (rescle.e.VersionStampValue*)((byte*)_First + 52);
             }
             while (_First != _Last);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cvy(std.si* __unnamed000, std.px** _Ptr)
+    internal static unsafe void DestroyElement(std.si* __unnamed000, std.px** _Ptr)
     {
     }
 
@@ -484,7 +484,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cwc(std.sj* __unnamed000, std.qb** _Ptr)
+    internal static unsafe void DestroyElement(std.sj* __unnamed000, std.qb** _Ptr)
     {
     }
 
@@ -497,7 +497,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cwe(std.sk* __unnamed000, std.qe** _Ptr)
+    internal static unsafe void DestroyElement(std.sk* __unnamed000, std.qe** _Ptr)
     {
     }
 
@@ -510,7 +510,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cwg(std.sl* __unnamed000, std.qh** _Ptr)
+    internal static unsafe void DestroyElement(std.sl* __unnamed000, std.qh** _Ptr)
     {
     }
 
@@ -523,17 +523,17 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cwi(sbyte* _First, sbyte* _Last, std.ew* _Al, std.br _Cat)
+    internal static unsafe void DestroyRange(sbyte* _First, sbyte* _Last, std.ew* _Al, std.br _Cat)
     {
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cwk(rescle.Translate* _First, rescle.Translate* _Last, std.qo* _Al, std.br _Cat)
+    internal static unsafe void DestroyRange(rescle.Translate* _First, rescle.Translate* _Last, std.qo* _Al, std.br _Cat)
     {
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cwl(rescle.VersionStringTable* _First, rescle.VersionStringTable* _Last, std.qr* _Al, std.cg __unnamed003)
+    internal static unsafe void DestroyRange(rescle.VersionStringTable* _First, rescle.VersionStringTable* _Last, std.qr* _Al, std.cg __unnamed003)
     {
         if (_First != _Last)
             do
@@ -575,7 +575,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cws(std.ky* _First, std.ky* _Last, std.sd* _Al, std.cg __unnamed003)
+    internal static unsafe void DestroyRange(std.ky* _First, std.ky* _Last, std.sd* _Al, std.cg __unnamed003)
     {
         if (_First != _Last)
             do
@@ -587,7 +587,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cwt(rescle.IconsValue._ICONENTRY* _First, rescle.IconsValue._ICONENTRY* _Last, std.sf* _Al, std.br _Cat)
+    internal static unsafe void DestroyRange(rescle.IconsValue._ICONENTRY* _First, rescle.IconsValue._ICONENTRY* _Last, std.sf* _Al, std.br _Cat)
     {
     }
 
@@ -632,7 +632,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe int cxc(std.bk** _First, std.bk** _Last)
+    internal static unsafe int cxc(std.wstring** _First, std.wstring** _Last)
     {
         return (int)((byte*)*_Last - (byte*)*_First) / 24;
     }
@@ -699,13 +699,13 @@ internal unsafe partial class Module1
 
     [CLSCompliant(false)]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cxo(char* _Left, uint _Left_size, char* _Right, uint _Right_size)
+    internal static unsafe bool StringEquals(char* _Left, uint _Left_size, char* _Right, uint _Right_size)
     {
-        return (_Left_size == _Right_size && cqy(_Left, _Right, _Left_size) == 0);
+        return (_Left_size == _Right_size && CompareChars(_Left, _Right, _Left_size) == 0);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.pi* cxq(std.lm* self, int* _Keyval)
+    internal static unsafe std.pi* FindLowerBound(std.lm* self, int* _Keyval)
     {
         // FIND FIRST ELEMENT NOT LESS THAN _KEYVAL
         std.pi* _Pnext = *(std.pi**)self;
@@ -793,7 +793,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cya(std.vh* _Al, std.pi* _Ptr)
+    internal static unsafe void DeallocateNode(std.vh* _Al, std.pi* _Ptr)
     {
         delete(_Ptr, 32u);
     }
@@ -811,37 +811,37 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cyd(std.vi* _Al, std.pn* _Ptr)
+    internal static unsafe void DeallocateNode(std.vi* _Al, std.pn* _Ptr)
     {
         delete(_Ptr, 32u);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cye(std.vj* _Al, std.qk* _Ptr)
+    internal static unsafe void DeallocateNode(std.vj* _Al, std.qk* _Ptr)
     {
         delete(_Ptr, 24u);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cyf(std.vh* __unnamed000, std.ll* _Ptr)
+    internal static unsafe void DestroyElement(std.vh* __unnamed000, std.ll* _Ptr)
     {
         btt((std.ky*)((byte*)_Ptr + 4));
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cyg(std.vi* __unnamed000, std.lo* _Ptr)
+    internal static unsafe void DestroyElement(std.vi* __unnamed000, std.lo* _Ptr)
     {
         brw((std.lh*)((byte*)_Ptr + 4));
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cyh(std.vj* __unnamed000, std.og* _Ptr)
+    internal static unsafe void DestroyElement(std.vj* __unnamed000, std.og* _Ptr)
     {
-        cyn(_Ptr);
+        DestroyPair(_Ptr);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void* cyi(std.ll* self, uint _Flags)
+    internal static unsafe void* DestroyAndDelete(std.ll* self, uint _Flags)
     {
         btt((std.ky*)((byte*)self + 4));
         if ((_Flags & 1u) != 0u)
@@ -850,7 +850,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void* cyj(std.lo* self, uint _Flags)
+    internal static unsafe void* DestroyAndDelete(std.lo* self, uint _Flags)
     {
         brw((std.lh*)((byte*)self + 4));
         if ((_Flags & 1u) != 0u)
@@ -859,36 +859,36 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void* cyk(std.og* self, uint _Flags)
+    internal static unsafe void* DestroyAndDelete(std.og* self, uint _Flags)
     {
-        cyn(self);
+        DestroyPair(self);
         if ((_Flags & 1u) != 0u)
             delete(self, 8u);
         return (self);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cyl(std.ll* self)
+    internal static unsafe void DestroyPair(std.ll* self)
     {
         btt((std.ky*)((byte*)self + 4));
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cym(std.lo* self)
+    internal static unsafe void DestroyPair(std.lo* self)
     {
         brw((std.lh*)((byte*)self + 4));
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cyn(std.og* self)
+    internal static unsafe void DestroyPair(std.og* self)
     {
         int z = *(int*)((byte*)self + 4);
         if (z != 0)
-            bvv(z, 1u);
+            DestroyAndDelete(z, 1u);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe rescle.IconsValue._ICONENTRY* cyo(std.vo* self)
+    internal static unsafe rescle.IconsValue._ICONENTRY* ReleaseGuard(std.vo* self)
     {
         rescle.IconsValue._ICONENTRY* _Last = *(rescle.IconsValue._ICONENTRY**)((byte*)self + 4);
 
@@ -897,12 +897,12 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cyp(std.vo* self)
+    internal static unsafe void DestroyGuard(std.vo* self)
     {
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.vo* cyq(std.vo* self, rescle.IconsValue._ICONENTRY* _Dest, std.sf* _Al_)
+    internal static unsafe std.vo* ConstructGuard(std.vo* self, rescle.IconsValue._ICONENTRY* _Dest, std.sf* _Al_)
     {
         *(rescle.IconsValue._ICONENTRY**)self = _Dest;
         *(rescle.IconsValue._ICONENTRY**)((byte*)self + 4) = _Dest;
@@ -911,7 +911,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.ky* cyr(std.vp* self)
+    internal static unsafe std.ky* ReleaseGuard(std.vp* self)
     {
         std.ky* _Last = *(std.ky**)((byte*)self + 4);
         *(std.ky**)self = _Last;
@@ -919,7 +919,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe void cys(std.vp* self)
+    internal static unsafe void DestroyGuard(std.vp* self)
     {
         std.ky* _Last = *(std.ky**)((byte*)self + 4);
         std.ky* _First = *(std.ky**)self;
@@ -935,7 +935,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.vp* cyt(std.vp* self, std.ky* _Dest, std.sd* _Al_)
+    internal static unsafe std.vp* ConstructGuard(std.vp* self, std.ky* _Dest, std.sd* _Al_)
     {
         *(std.ky**)self = _Dest;
         *(std.ky**)((byte*)self + 4) = _Dest;
@@ -944,18 +944,18 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.bk* cyu(std.vq* self)
+    internal static unsafe std.wstring* ReleaseGuard(std.vq* self)
     {
-        std.bk* _Last = *(std.bk**)((byte*)self + 4);
-        *(std.bk**)self = _Last;
+        std.wstring* _Last = *(std.wstring**)((byte*)self + 4);
+        *(std.wstring**)self = _Last;
         return _Last;
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.vq* cyw(std.vq* self, std.bk* _Dest, std.oo* _Al_)
+    internal static unsafe std.vq* ConstructGuard(std.vq* self, std.wstring* _Dest, std.oo* _Al_)
     {
-        *(std.bk**)self = _Dest;
-        *(std.bk**)((byte*)self + 4) = _Dest;
+        *(std.wstring**)self = _Dest;
+        *(std.wstring**)((byte*)self + 4) = _Dest;
         *(std.oo**)((byte*)self + 8) = _Al_;
         return self;
     }
@@ -968,15 +968,15 @@ internal unsafe partial class Module1
 
     [CLSCompliant(false)]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cyy(std.lm* self, int* _Left, int* _Right)
+    internal static unsafe bool KeyLess(std.lm* self, int* _Left, int* _Right)
     {
         return *_Left < *_Right;
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.pk* crj(std.lm* self, std.pk* _Pnode, int* _Keyval)
+    internal static unsafe std.pk* LowerBound(std.lm* self, std.pk* _Pnode, int* _Keyval)
     {
-        *(std.pi**)_Pnode = cxq(self, _Keyval);
+        *(std.pi**)_Pnode = FindLowerBound(self, _Keyval);
         return _Pnode;
     }
 
@@ -1010,15 +1010,15 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* czf(std.np* self, std.px* _Pnode)
+    internal static unsafe ushort* NodeKey(std.np* self, std.px* _Pnode)
     {
         return (ushort*)((byte*)_Pnode + 16);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.jh* czg(std.np* self, std.jh* _Pnode, ushort* _Keyval)
+    internal static unsafe std.jh* LowerBound(std.np* self, std.jh* _Pnode, ushort* _Keyval)
     {
-        *(void**)_Pnode = dev(self, _Keyval);
+        *(void**)_Pnode = FindLowerBound(self, _Keyval);
         return _Pnode;
     }
 
@@ -1043,15 +1043,15 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* czk(std.nu* self, std.qb* _Pnode)
+    internal static unsafe ushort* NodeKey(std.nu* self, std.qb* _Pnode)
     {
         return (ushort*)((byte*)_Pnode + 16);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.nt* czl(std.nu* self, std.nt* _Pnode, ushort* _Keyval)
+    internal static unsafe std.nt* LowerBound(std.nu* self, std.nt* _Pnode, ushort* _Keyval)
     {
-        *(void**)_Pnode = dew(self, _Keyval);
+        *(void**)_Pnode = FindLowerBound(self, _Keyval);
         return _Pnode;
     }
 
@@ -1076,15 +1076,15 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* czp(std.nz* self, std.qe* _Pnode)
+    internal static unsafe ushort* NodeKey(std.nz* self, std.qe* _Pnode)
     {
         return (ushort*)((byte*)_Pnode + 16);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.ny* czq(std.nz* self, std.ny* _Pnode, ushort* _Keyval)
+    internal static unsafe std.ny* LowerBound(std.nz* self, std.ny* _Pnode, ushort* _Keyval)
     {
-        *(void**)_Pnode = dex(self, _Keyval);
+        *(void**)_Pnode = FindLowerBound(self, _Keyval);
         return _Pnode;
     }
 
@@ -1109,15 +1109,15 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* czu(std.oe* self, std.qh* _Pnode)
+    internal static unsafe ushort* NodeKey(std.oe* self, std.qh* _Pnode)
     {
         return (ushort*)((byte*)_Pnode + 16);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.od* czv(std.oe* self, std.od* _Pnode, ushort* _Keyval)
+    internal static unsafe std.od* LowerBound(std.oe* self, std.od* _Pnode, ushort* _Keyval)
     {
-        *(void**)_Pnode = dey(self, _Keyval);
+        *(void**)_Pnode = FindLowerBound(self, _Keyval);
         return _Pnode;
     }
 
@@ -1128,23 +1128,23 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe uint* czy(std.oi* self, std.qk* _Pnode)
+    internal static unsafe uint* NodeKey(std.oi* self, std.qk* _Pnode)
     {
         return (uint*)((byte*)_Pnode + 16);
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.oh* czz(std.oi* self, std.oh* _Pnode, uint* _Keyval)
+    internal static unsafe std.oh* LowerBound(std.oi* self, std.oh* _Pnode, uint* _Keyval)
     {
-        *(void**)_Pnode = dez(self, _Keyval);
+        *(void**)_Pnode = FindLowerBound(self, _Keyval);
         return _Pnode;
     }
 
     [CLSCompliant(false)]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool daa(std.qa* self, ushort* _Left, ushort* _Right)
+    internal static unsafe bool KeyLess(std.qa* self, ushort* _Left, ushort* _Right)
     {
-        return (uint)(*_Left) < (uint)(*_Right);
+        return *_Left < *_Right;
     }
 
     [CLSCompliant(false)]
@@ -1190,7 +1190,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* dag(std.np* self, std.no* _Val)
+    internal static unsafe ushort* KeyOf(std.np* self, std.no* _Val)
     {
         return (ushort*)_Val;
     }
@@ -1202,7 +1202,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* dai(std.nu* self, std.ns* _Val)
+    internal static unsafe ushort* KeyOf(std.nu* self, std.ns* _Val)
     {
         return (ushort*)_Val;
     }
@@ -1214,7 +1214,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* dak(std.nz* self, std.nx* _Val)
+    internal static unsafe ushort* KeyOf(std.nz* self, std.nx* _Val)
     {
         return (ushort*)_Val;
     }
@@ -1226,7 +1226,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe ushort* dam(std.oe* self, std.oc* _Val)
+    internal static unsafe ushort* KeyOf(std.oe* self, std.oc* _Val)
     {
         return (ushort*)_Val;
     }
@@ -1238,7 +1238,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe uint* dao(std.oi* self, std.og* _Val)
+    internal static unsafe uint* KeyOf(std.oi* self, std.og* _Val)
     {
         return (uint*)_Val;
     }
@@ -1305,7 +1305,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.nt* daz(std.nu* self, std.nt* _Result, std.ju _Where, std.piecewise_construct_t* _Tag, std.vr* _Args1, std.di* _Args2)
+    internal static unsafe std.nt* EmplaceHint(std.nu* self, std.nt* _Result, std.ju _Where, std.piecewise_construct_t* _Tag, std.vr* _Args1, std.di* _Args2)
     {
         std.qb* _Newnode = dgi((std.qd*)self, _Tag, _Args1, _Args2);
         dgj(self, _Result, _Where, (std.ns*)((byte*)_Newnode + 16), _Newnode);
@@ -1313,7 +1313,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.jh* dbc(std.np* self, std.jh* _Result, std.jt _Where, std.piecewise_construct_t* _Tag, std.vr* _Args1, std.di* _Args2)
+    internal static unsafe std.jh* EmplaceHint(std.np* self, std.jh* _Result, std.jt _Where, std.piecewise_construct_t* _Tag, std.vr* _Args1, std.di* _Args2)
     {
         std.px* _Newnode = dgn((std.pz*)self, _Tag, _Args1, _Args2);
         dgo(self, _Result, _Where, (std.no*)((byte*)_Newnode + 16), _Newnode);
@@ -1334,7 +1334,7 @@ internal unsafe partial class Module1
     }
 
     [CLSCompliant(false)]
-    internal static unsafe std.pk* dbh(std.lm* self, std.pk* _Result, std.kb _Where, std.piecewise_construct_t* _Tag, std.vs* _Args1, std.di* _Args2)
+    internal static unsafe std.pk* EmplaceHint(std.lm* self, std.pk* _Result, std.kb _Where, std.piecewise_construct_t* _Tag, std.vs* _Args1, std.di* _Args2)
     {
         std.pi* _Newnode = dgt((std.pl*)self, _Tag, _Args1, _Args2);
         dgu(self, _Result, _Where, (std.ll*)((byte*)_Newnode + 16), _Newnode);

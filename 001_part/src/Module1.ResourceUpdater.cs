@@ -31,7 +31,7 @@ internal partial class Module1
         }
         var error = wmemcpy_s(pszDest, (uint)nDestLength, pszSrc, (uint)nSrcLength);
         // Zero and the CRT truncation code 80 both return normally. Any other errno is passed to
-        // ayr as an HRESULT.
+        // AtlThrow as an HRESULT.
         if (error == 0 || error == 80)
         {
             return;
@@ -39,14 +39,14 @@ internal partial class Module1
         // ENOMEM maps to E_OUTOFMEMORY.
         if (error == 12)
         {
-            ayr(-2147024882);
+            AtlThrow(-2147024882);
         }
         // EINVAL and ERANGE map to E_INVALIDARG. Everything else maps to E_FAIL.
         if (error == 12 || error == 22 || error == 34)
         {
-            ayr(-2147024809);
+            AtlThrow(-2147024809);
         }
-        ayr(-2147467259);
+        AtlThrow(-2147467259);
     }
 
     internal static unsafe ATL.IAtlStringMgr* AsStringManager(ATL.CAtlStringMgr* self)
@@ -64,13 +64,13 @@ internal partial class Module1
 
     internal static unsafe ATL.ATLImplementationDetails.CAtlStringMgrStaticInitializer* ConstructStringManagerInitializer(ATL.ATLImplementationDetails.CAtlStringMgrStaticInitializer* self)
     {
-        bcc();
+        GetStringManager();
         return self;
     }
 
     internal static unsafe void EnsureStringManager()
     {
-        bcc();
+        GetStringManager();
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -158,7 +158,7 @@ internal partial class Module1
         // The word at offset 24 is compared with the VS_FIXEDFILEINFO signature 0xFEEF04BD,
         // written here as a signed int. A match means the fixed file info block is present and may
         // be read through GetFixedFileInfo.
-        return (byte)((*(int*)((nint)self + 24) == -17890115) ? 1 : 0) != 0;
+        return *(int*)((nint)self + 24) == -17890115;
     }
 
     internal static unsafe tagVS_FIXEDFILEINFO* GetFixedFileInfo(rescle.VersionInfo* self)
@@ -247,7 +247,7 @@ internal partial class Module1
         dataCheck = (std.ky*)dataField;
         // The value bytes live in a vector at offset 28. An empty value adds neither data nor
         // padding.
-        if ((byte)((*(int*)dataCheck == *(int*)((nint)dataCheck + 4)) ? 1 : 0) == 0)
+        if (*(int*)dataCheck != *(int*)((nint)dataCheck + 4))
         {
             dataRemainder = length & 3;
             if (dataRemainder > 0)
@@ -292,13 +292,13 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsFirstFieldSet(rescle.ResourceUpdater* self)
     {
-        return (byte)((byte)((*(int*)((nint)self + 44) == 0) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)((nint)self + 44) != 0;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsSecondFieldSet(rescle.ResourceUpdater* self)
     {
-        return (byte)((byte)((*(int*)((nint)self + 92) == 0) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)((nint)self + 92) != 0;
     }
 
     internal static unsafe rescle.f.__l2.jg* ConstructCapture(rescle.f.__l2.jg* self, uint* value)
@@ -375,7 +375,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.lk* self, std.lk* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.ll* IteratorValue(std.lk* self)
@@ -384,7 +384,7 @@ internal partial class Module1
         return (std.ll*)(*(int*)self + 16);
     }
 
-    internal static unsafe std.lk* BeginIterator(std.lm* self, std.lk* result)
+    internal static unsafe std.lk* EndIterator(std.lm* self, std.lk* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -393,7 +393,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.ln* self, std.ln* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.lo* IteratorValue(std.ln* self)
@@ -404,7 +404,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsEqual(std.kc* self, std.kc* _Right)
     {
-        return (byte)((*(int*)self == *(int*)_Right) ? 1 : 0) != 0;
+        return *(int*)self == *(int*)_Right;
     }
 
     internal static unsafe uint ContainerSize(std.lq* self)
@@ -413,13 +413,13 @@ internal partial class Module1
         return (uint)(*(int*)((nint)self + 4));
     }
 
-    internal static unsafe std.ln* BeginIterator(std.lq* self, std.ln* result)
+    internal static unsafe std.ln* EndIterator(std.lq* self, std.ln* result)
     {
         *(int*)result = *(int*)self;
         return result;
     }
 
-    internal static unsafe std.lr* BeginIterator(std.lq* self, std.lr* result)
+    internal static unsafe std.lr* EndIterator(std.lq* self, std.lr* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -441,7 +441,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Grows by one 52-byte element. When end equals the capacity end, chh reallocates. Otherwise
+    /// Grows by one 52-byte element. When end equals the capacity end, EmplaceReallocate reallocates. Otherwise
     /// the element is built in place at the old end.
     /// </summary>
     internal static unsafe void EmplaceBack(std.ls* self, rescle.e.VersionStampValue* value)
@@ -458,12 +458,12 @@ internal partial class Module1
         }
         if ((byte)hasRoom != 0)
         {
-            bdc(last, value);
+            ConstructVersionStampValue(last, value);
             *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + 52;
         }
         else
         {
-            chh(self, last, value);
+            EmplaceReallocate(self, last, value);
         }
     }
 
@@ -473,7 +473,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void EmplaceBackUnchecked(std.ls* self, rescle.e.VersionStampValue* value)
     {
-        bdc(*(int*)((nint)self + 4), value);
+        ConstructVersionStampValue(*(int*)((nint)self + 4), value);
         *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + 52;
     }
 
@@ -518,13 +518,13 @@ internal partial class Module1
 
     internal static unsafe void DestroyString(ATL.mm* self)
     {
-        bph((ATL.mn*)self);
+        DestroyString((ATL.mn*)self);
     }
 
     internal static unsafe ATL.mm* ConstructString(ATL.mm* self)
     {
-        ATL.IAtlStringMgr* manager = bcc();
-        bpi((ATL.mn*)self, manager);
+        ATL.IAtlStringMgr* manager = GetStringManager();
+        ConstructString((ATL.mn*)self, manager);
         return self;
     }
 
@@ -535,22 +535,22 @@ internal partial class Module1
         ATL.CStringData* data = (ATL.CStringData*)(*(int*)self - 16);
         // A count above 1 means the buffer is shared. It is forked at its current length before a
         // pointer for writing is handed out, so other strings never see the edit.
-        if ((byte)((*(int*)((nint)data + 12) > 1) ? 1 : 0) != 0)
+        if (*(int*)((nint)data + 12) > 1)
         {
-            bpf(self, *(int*)((nint)data + 4));
+            Fork(self, *(int*)((nint)data + 4));
         }
         return (char*)(*(int*)self);
     }
 
     internal static unsafe ushort* ElementAt(ATL.ng* self, int nIndex)
     {
-        // The index must be in [0, count). Any other index takes the ayp path and null is returned
+        // The index must be in [0, count). Any other index takes the AtlRaiseException path and null is returned
         // after it.
         if (nIndex >= 0 && nIndex < *(int*)((nint)self + 4))
         {
             return (ushort*)(nIndex * 2 + *(int*)self);
         }
-        ayp(3221225612u, 1u);
+        AtlRaiseException(3221225612u, 1u);
         return null;
     }
 
@@ -584,7 +584,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.kf* self, std.kf* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.nn* Advance(std.nn* self)
@@ -601,7 +601,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsEqual(std.jt* self, std.jt* _Right)
     {
-        return (byte)((*(int*)self == *(int*)_Right) ? 1 : 0) != 0;
+        return *(int*)self == *(int*)_Right;
     }
 
     internal static unsafe std.no* IteratorValue(std.jh* self)
@@ -609,13 +609,13 @@ internal partial class Module1
         return (std.no*)(*(int*)self + 16);
     }
 
-    internal static unsafe std.nn* BeginIterator(std.np* self, std.nn* result)
+    internal static unsafe std.nn* EndIterator(std.np* self, std.nn* result)
     {
         *(int*)result = *(int*)self;
         return result;
     }
 
-    internal static unsafe std.jh* BeginIterator(std.np* self, std.jh* result)
+    internal static unsafe std.jh* EndIterator(std.np* self, std.jh* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -624,7 +624,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.nq* self, std.nq* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.nr* Advance(std.nr* self)
@@ -646,10 +646,10 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsEmpty(std.nu* self)
     {
-        return (byte)((*(int*)((nint)self + 4) == 0) ? 1 : 0) != 0;
+        return *(int*)((nint)self + 4) == 0;
     }
 
-    internal static unsafe std.nr* BeginIterator(std.nu* self, std.nr* result)
+    internal static unsafe std.nr* EndIterator(std.nu* self, std.nr* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -658,7 +658,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.nv* self, std.nv* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.nw* Advance(std.nw* self)
@@ -680,10 +680,10 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsEmpty(std.nz* self)
     {
-        return (byte)((*(int*)((nint)self + 4) == 0) ? 1 : 0) != 0;
+        return *(int*)((nint)self + 4) == 0;
     }
 
-    internal static unsafe std.nw* BeginIterator(std.nz* self, std.nw* result)
+    internal static unsafe std.nw* EndIterator(std.nz* self, std.nw* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -692,7 +692,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.oa* self, std.oa* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.ob* Advance(std.ob* self)
@@ -709,7 +709,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.jw* self, std.jw* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.oc* IteratorValue(std.od* self)
@@ -720,16 +720,16 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsEmpty(std.oe* self)
     {
-        return (byte)((*(int*)((nint)self + 4) == 0) ? 1 : 0) != 0;
+        return *(int*)((nint)self + 4) == 0;
     }
 
-    internal static unsafe std.ob* BeginIterator(std.oe* self, std.ob* result)
+    internal static unsafe std.ob* EndIterator(std.oe* self, std.ob* result)
     {
         *(int*)result = *(int*)self;
         return result;
     }
 
-    internal static unsafe std.od* BeginIterator(std.oe* self, std.od* result)
+    internal static unsafe std.od* EndIterator(std.oe* self, std.od* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -767,21 +767,21 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The fields are zeroed first, then the head sentinel node from cdi is stored at offset 0. The
+    /// The fields are zeroed first, then the head sentinel node from AllocateHeadNode is stored at offset 0. The
     /// size at offset 4 stays 0.
     /// </summary>
     internal static unsafe std.lf* ConstructTree(std.lf* self)
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
-        *(int*)self = (int)cdi((std.qd*)self);
+        *(int*)self = (int)AllocateHeadNode((std.qd*)self);
         return self;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.of* self, std.of* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.og* IteratorValue(std.of* self)
@@ -797,10 +797,10 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsEmpty(std.oi* self)
     {
-        return (byte)((*(int*)((nint)self + 4) == 0) ? 1 : 0) != 0;
+        return *(int*)((nint)self + 4) == 0;
     }
 
-    internal static unsafe std.of* BeginIterator(std.oi* self, std.of* result)
+    internal static unsafe std.of* EndIterator(std.oi* self, std.of* result)
     {
         *(int*)result = *(int*)self;
         return result;
@@ -810,7 +810,7 @@ internal partial class Module1
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
-        *(int*)self = (int)cdc((std.pz*)self);
+        *(int*)self = (int)AllocateHeadNode((std.pz*)self);
         return self;
     }
 
@@ -839,7 +839,7 @@ internal partial class Module1
         int pointer = *(int*)self;
         if (pointer != 0)
         {
-            bvv((rescle.IconsValue*)pointer, 1u);
+            DestroyAndDelete((rescle.IconsValue*)pointer, 1u);
         }
     }
 
@@ -858,7 +858,7 @@ internal partial class Module1
             *(int*)self = (int)taken;
             if (old != null)
             {
-                bvv(old, 1u);
+                DestroyAndDelete(old, 1u);
             }
         }
         return self;
@@ -866,12 +866,12 @@ internal partial class Module1
 
     internal static unsafe std.ol* AssignNull(std.ol* self, void* nullValue)
     {
-        // The slot is cleared before deletion, so it never holds a freed pointer while bvv runs.
+        // The slot is cleared before deletion, so it never holds a freed pointer while DestroyAndDelete runs.
         rescle.IconsValue* old = (rescle.IconsValue*)(*(int*)self);
         *(int*)self = 0;
         if (old != null)
         {
-            bvv(old, 1u);
+            DestroyAndDelete(old, 1u);
         }
         return self;
     }
@@ -880,7 +880,7 @@ internal partial class Module1
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
-        *(int*)self = (int)cdu((std.qj*)self);
+        *(int*)self = (int)AllocateHeadNode((std.qj*)self);
         return self;
     }
 
@@ -888,30 +888,30 @@ internal partial class Module1
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
-        *(int*)self = (int)cdo((std.qg*)self);
+        *(int*)self = (int)AllocateHeadNode((std.qg*)self);
         return self;
     }
 
-    internal static unsafe std.bk* At(std.lh* self, uint _Pos)
+    internal static unsafe std.wstring* At(std.lh* self, uint _Pos)
     {
         // No bounds check. Elements are 24 bytes, so _Pos 2 is 48 bytes in.
-        return (std.bk*)((int)(_Pos * 24) + *(int*)self);
+        return (std.wstring*)((int)(_Pos * 24) + *(int*)self);
     }
 
-    internal static unsafe std.bk* AtConst(std.lh* self, uint _Pos)
+    internal static unsafe std.wstring* AtConst(std.lh* self, uint _Pos)
     {
-        return (std.bk*)((int)(_Pos * 24) + *(int*)self);
+        return (std.wstring*)((int)(_Pos * 24) + *(int*)self);
     }
 
-    internal static unsafe void PushBack(std.lh* self, std.bk* _Val)
+    internal static unsafe void PushBack(std.lh* self, std.wstring* _Val)
     {
         EmplaceBack(self, _Val);
     }
 
     /// <summary>
-    /// Same growth rule as above, with 24-byte elements. cib handles the full-capacity case.
+    /// Same growth rule as above, with 24-byte elements. EmplaceReallocate handles the full-capacity case.
     /// </summary>
-    internal static unsafe void EmplaceBack(std.lh* self, std.bk* value)
+    internal static unsafe void EmplaceBack(std.lh* self, std.wstring* value)
     {
         uint last = (uint)(*(int*)((nint)self + 4));
         int hasRoom;
@@ -930,14 +930,14 @@ internal partial class Module1
         }
         else
         {
-            cib(self, last, value);
+            EmplaceReallocate(self, last, value);
         }
     }
 
     /// <summary>
     /// Assumes spare capacity, like the 52-byte version.
     /// </summary>
-    internal static unsafe void EmplaceBackUnchecked(std.lh* self, std.bk* value)
+    internal static unsafe void EmplaceBackUnchecked(std.lh* self, std.wstring* value)
     {
         dvf(*(int*)((nint)self + 4), value);
         *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + 24;
@@ -1019,7 +1019,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.op* self, std.op* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.oq* Advance(std.oq* self)
@@ -1041,7 +1041,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsEmpty(std.la* self)
     {
-        return (byte)((*(int*)self == *(int*)((nint)self + 4)) ? 1 : 0) != 0;
+        return *(int*)self == *(int*)((nint)self + 4);
     }
 
     internal static unsafe rescle.VersionStringTable* VectorEnd(std.la* self)
@@ -1108,7 +1108,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IteratorsDiffer(std.os* self, std.os* _Right)
     {
-        return (byte)((byte)((*(int*)self == *(int*)_Right) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(int*)self != *(int*)_Right;
     }
 
     internal static unsafe std.ot* Advance(std.ot* self)

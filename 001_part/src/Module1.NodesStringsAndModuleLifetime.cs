@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Permissions;
 using System.Threading;
-using b;
+using CrtImplementationDetails;
 
 internal partial class Module1
 {
@@ -14,7 +14,7 @@ internal partial class Module1
     /// Allocates raw, uninitialized storage for _Count elements of 24 bytes each. A zero count
     /// returns null without allocating anything.
     /// </summary>
-    internal static unsafe std.qk* djs(std.vj* h, uint _Count)
+    internal static unsafe std.qk* AllocateNodes(std.vj* h, uint _Count)
     {
         uint _Bytes = unchecked(_Count * 24u);
         void* _Vec;
@@ -137,7 +137,7 @@ internal partial class Module1
     /// advances that pointer by one 48-byte element. The caller must already have room for one more
     /// element.
     /// </summary>
-    internal static unsafe void dle(std.vz* h, std.kz* n)
+    internal static unsafe void EmplaceBack(std.vz* h, std.kz* n)
     {
         cms((std.kz*)(*(int*)((nint)h + 4)), n);
         *(int*)((nint)h + 4) = *(int*)((nint)h + 4) + 48;
@@ -148,7 +148,7 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe void dlg(std.sd* __unnamed000, std.ky* _Ptr, std.ky* h)
+    internal static unsafe void ConstructElement(std.sd* __unnamed000, std.ky* _Ptr, std.ky* h)
     {
         blp(_Ptr, h);
     }
@@ -157,17 +157,17 @@ internal partial class Module1
     /// Pointers throughout this file are read and written as 32-bit ints, which holds only in a
     /// 32-bit process.
     /// </summary>
-    internal static unsafe void dlh(std.vh* __unnamed000, std.pi** _Ptr, std.pi** h)
+    internal static unsafe void ConstructElement(std.vh* __unnamed000, std.pi** _Ptr, std.pi** h)
     {
         *(int*)_Ptr = *(int*)h;
     }
 
-    internal static unsafe void dli(std.vi* __unnamed000, std.pn** _Ptr, std.pn** h)
+    internal static unsafe void ConstructElement(std.vi* __unnamed000, std.pn** _Ptr, std.pn** h)
     {
         *(int*)_Ptr = *(int*)h;
     }
 
-    internal static unsafe void dlj(std.vj* __unnamed000, std.qk** _Ptr, std.qk** h)
+    internal static unsafe void ConstructElement(std.vj* __unnamed000, std.qk** _Ptr, std.qk** h)
     {
         *(int*)_Ptr = *(int*)h;
     }
@@ -178,7 +178,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe uint dlo(std.lm* h)
+    internal static unsafe uint MaxSize(std.lm* h)
     {
         return 134217727u;
     }
@@ -189,7 +189,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe uint dlq(std.lq* h)
+    internal static unsafe uint MaxSize(std.lq* h)
     {
         return 134217727u;
     }
@@ -200,7 +200,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe uint dls(std.np* h)
+    internal static unsafe uint MaxSize(std.np* h)
     {
         return 153391689u;
     }
@@ -211,7 +211,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe uint dlu(std.nu* h)
+    internal static unsafe uint MaxSize(std.nu* h)
     {
         return 134217727u;
     }
@@ -222,7 +222,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe uint dlw(std.nz* h)
+    internal static unsafe uint MaxSize(std.nz* h)
     {
         return 153391689u;
     }
@@ -233,7 +233,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe uint dly(std.oe* h)
+    internal static unsafe uint MaxSize(std.oe* h)
     {
         return 44739242u;
     }
@@ -245,14 +245,14 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same limit that djs uses to guard 24-byte elements.
+    /// Same limit that AllocateNodes uses to guard 24-byte elements.
     /// </summary>
-    internal static unsafe uint dma(std.oi* h)
+    internal static unsafe uint MaxSize(std.oi* h)
     {
         return 178956970u;
     }
 
-    internal static unsafe uint dmb(std.vh* A_0)
+    internal static unsafe uint MaxSize(std.vh* A_0)
     {
         return 134217727u;
     }
@@ -262,7 +262,7 @@ internal partial class Module1
         return (std.vh*)h;
     }
 
-    internal static unsafe uint dmc(std.vi* A_0)
+    internal static unsafe uint MaxSize(std.vi* A_0)
     {
         return 134217727u;
     }
@@ -272,7 +272,7 @@ internal partial class Module1
         return (std.vi*)h;
     }
 
-    internal static unsafe uint dmd(std.si* A_0)
+    internal static unsafe uint MaxSize(std.si* A_0)
     {
         return 153391689u;
     }
@@ -282,7 +282,7 @@ internal partial class Module1
         return (std.si*)h;
     }
 
-    internal static unsafe uint dme(std.sj* A_0)
+    internal static unsafe uint MaxSize(std.sj* A_0)
     {
         return 134217727u;
     }
@@ -292,7 +292,7 @@ internal partial class Module1
         return (std.sj*)h;
     }
 
-    internal static unsafe uint dmf(std.sk* A_0)
+    internal static unsafe uint MaxSize(std.sk* A_0)
     {
         return 153391689u;
     }
@@ -302,7 +302,7 @@ internal partial class Module1
         return (std.sk*)h;
     }
 
-    internal static unsafe uint dmg(std.sl* A_0)
+    internal static unsafe uint MaxSize(std.sl* A_0)
     {
         return 44739242u;
     }
@@ -313,9 +313,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Matches the 24-byte bound checked in djs, the allocator for this same type.
+    /// Matches the 24-byte bound checked in AllocateNodes, the allocator for this same type.
     /// </summary>
-    internal static unsafe uint dmh(std.vj* A_0)
+    internal static unsafe uint MaxSize(std.vj* A_0)
     {
         return 178956970u;
     }
@@ -390,17 +390,17 @@ internal partial class Module1
     /// Builds a key/value pair in place: the 16-bit key is copied through the pointer in _Val1, and
     /// the container at offset 4 starts empty.
     /// </summary>
-    internal static unsafe std.no* dmn(std.no* h, std.piecewise_construct_t __unnamed000, std.vr* _Val1, std.di* _Val2)
+    internal static unsafe std.no* ConstructPair(std.no* h, std.piecewise_construct_t __unnamed000, std.vr* _Val1, std.di* _Val2)
     {
         std.oj* n;
         ushort* p = (ushort*)(*(int*)_Val1);
         *(short*)h = *(short*)p;
         // Both words of the container are zeroed first, and then the first word is replaced by
-        // what dob returns; the second word stays zero.
+        // what AllocateHeadNode returns; the second word stays zero.
         n = (std.oj*)((nint)h + 4);
         *(int*)n = 0;
         *(int*)((nint)n + 4) = 0;
-        *(int*)n = (int)dob((std.pl*)n);
+        *(int*)n = (int)AllocateHeadNode((std.pl*)n);
         return h;
     }
 
@@ -419,7 +419,7 @@ internal partial class Module1
     /// The 32-bit key is copied, and the three words at offset 4 are zeroed, leaving that member
     /// with no storage.
     /// </summary>
-    internal static unsafe std.ll* dmq(std.ll* h, std.piecewise_construct_t __unnamed000, std.vs* _Val1, std.di* _Val2)
+    internal static unsafe std.ll* ConstructPair(std.ll* h, std.piecewise_construct_t __unnamed000, std.vs* _Val1, std.di* _Val2)
     {
         std.ky* n;
         int* p = (int*)(*(int*)_Val1);
@@ -445,7 +445,7 @@ internal partial class Module1
     /// <summary>
     /// Copies the 32-bit key and zeroes the single word stored after it.
     /// </summary>
-    internal static unsafe std.og* dmt(std.og* h, std.piecewise_construct_t __unnamed000, std.vt* _Val1, std.di* _Val2)
+    internal static unsafe std.og* ConstructPair(std.og* h, std.piecewise_construct_t __unnamed000, std.vt* _Val1, std.di* _Val2)
     {
         uint* n = (uint*)(*(int*)_Val1);
         *(int*)h = *(int*)n;
@@ -459,13 +459,13 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Copies the 16-bit key, then constructs a VersionInfo in place at offset 4 through bcx.
+    /// Copies the 16-bit key, then constructs a VersionInfo in place at offset 4 through ConstructVersionInfo.
     /// </summary>
-    internal static unsafe std.oc* dmv(std.oc* h, std.piecewise_construct_t __unnamed000, std.vr* _Val1, std.di* _Val2)
+    internal static unsafe std.oc* ConstructPair(std.oc* h, std.piecewise_construct_t __unnamed000, std.vr* _Val1, std.di* _Val2)
     {
         ushort* n = (ushort*)(*(int*)_Val1);
         *(short*)h = *(short*)n;
-        bcx((rescle.VersionInfo*)((nint)h + 4));
+        ConstructVersionInfo((rescle.VersionInfo*)((nint)h + 4));
         return h;
     }
 
@@ -474,7 +474,7 @@ internal partial class Module1
         return _Node;
     }
 
-    internal static unsafe std.nx* dmx(std.nx* h, std.piecewise_construct_t __unnamed000, std.vr* _Val1, std.di* _Val2)
+    internal static unsafe std.nx* ConstructPair(std.nx* h, std.piecewise_construct_t __unnamed000, std.vr* _Val1, std.di* _Val2)
     {
         std.om* n;
         ushort* p = (ushort*)(*(int*)_Val1);
@@ -482,7 +482,7 @@ internal partial class Module1
         n = (std.om*)((nint)h + 4);
         *(int*)n = 0;
         *(int*)((nint)n + 4) = 0;
-        *(int*)n = (int)doc((std.pp*)n);
+        *(int*)n = (int)AllocateHeadNode((std.pp*)n);
         return h;
     }
 
@@ -491,7 +491,7 @@ internal partial class Module1
         return _Node;
     }
 
-    internal static unsafe std.lo* dmz(std.lo* h, std.piecewise_construct_t __unnamed000, std.vt* _Val1, std.di* _Val2)
+    internal static unsafe std.lo* ConstructPair(std.lo* h, std.piecewise_construct_t __unnamed000, std.vt* _Val1, std.di* _Val2)
     {
         std.lh* n;
         uint* p = (uint*)(*(int*)_Val1);
@@ -513,7 +513,7 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe void dnc(std.qu* __unnamed000, std.kz* _Ptr, std.kz* h)
+    internal static unsafe void ConstructElement(std.qu* __unnamed000, std.kz* _Ptr, std.kz* h)
     {
         cms(_Ptr, h);
     }
@@ -533,7 +533,7 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe std.no* dnh(std.no* h, std.vr* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
+    internal static unsafe std.no* ConstructPair(std.no* h, std.vr* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
     {
         std.oj* n;
         ushort* p = (ushort*)(*(int*)_Val1);
@@ -541,11 +541,11 @@ internal partial class Module1
         n = (std.oj*)((nint)h + 4);
         *(int*)n = 0;
         *(int*)((nint)n + 4) = 0;
-        *(int*)n = (int)dob((std.pl*)n);
+        *(int*)n = (int)AllocateHeadNode((std.pl*)n);
         return h;
     }
 
-    internal static unsafe std.ll* dni(std.ll* h, std.vs* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
+    internal static unsafe std.ll* ConstructPair(std.ll* h, std.vs* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
     {
         std.ky* n;
         int* p = (int*)(*(int*)_Val1);
@@ -557,7 +557,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.og* dnj(std.og* h, std.vt* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
+    internal static unsafe std.og* ConstructPair(std.og* h, std.vt* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
     {
         uint* n = (uint*)(*(int*)_Val1);
         *(int*)h = *(int*)n;
@@ -565,15 +565,15 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.oc* dnk(std.oc* h, std.vr* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
+    internal static unsafe std.oc* ConstructPair(std.oc* h, std.vr* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
     {
         ushort* n = (ushort*)(*(int*)_Val1);
         *(short*)h = *(short*)n;
-        bcx((rescle.VersionInfo*)((nint)h + 4));
+        ConstructVersionInfo((rescle.VersionInfo*)((nint)h + 4));
         return h;
     }
 
-    internal static unsafe std.nx* dnl(std.nx* h, std.vr* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
+    internal static unsafe std.nx* ConstructPair(std.nx* h, std.vr* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
     {
         std.om* n;
         ushort* p = (ushort*)(*(int*)_Val1);
@@ -581,11 +581,11 @@ internal partial class Module1
         n = (std.om*)((nint)h + 4);
         *(int*)n = 0;
         *(int*)((nint)n + 4) = 0;
-        *(int*)n = (int)doc((std.pp*)n);
+        *(int*)n = (int)AllocateHeadNode((std.pp*)n);
         return h;
     }
 
-    internal static unsafe std.lo* dnm(std.lo* h, std.vt* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
+    internal static unsafe std.lo* ConstructPair(std.lo* h, std.vt* _Val1, std.di* _Val2, std.kh __unnamed002, std.kg __unnamed003)
     {
         std.lh* n;
         uint* p = (uint*)(*(int*)_Val1);
@@ -598,46 +598,46 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Zeroes the leading word, then sets up the container at offset 4 the same way dnp does.
+    /// Zeroes the leading word, then sets up the container at offset 4 the same way ConstructTree does.
     /// </summary>
-    internal static unsafe rescle.ResourceUpdater.IconResInfo* dnn(rescle.ResourceUpdater.IconResInfo* h)
+    internal static unsafe rescle.ResourceUpdater.IconResInfo* ConstructIconResInfo(rescle.ResourceUpdater.IconResInfo* h)
     {
         *(int*)h = 0;
         std.ok* n = (std.ok*)((nint)h + 4);
         *(int*)n = 0;
         *(int*)((nint)n + 4) = 0;
-        *(int*)n = (int)dod((std.qm*)n);
+        *(int*)n = (int)AllocateHeadNode((std.qm*)n);
         return h;
     }
 
-    internal static unsafe std.oj* dno(std.oj* h)
+    internal static unsafe std.oj* ConstructTree(std.oj* h)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)dob((std.pl*)h);
+        *(int*)h = (int)AllocateHeadNode((std.pl*)h);
         return h;
     }
 
-    internal static unsafe std.ok* dnp(std.ok* h)
+    internal static unsafe std.ok* ConstructTree(std.ok* h)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)dod((std.qm*)h);
+        *(int*)h = (int)AllocateHeadNode((std.qm*)h);
         return h;
     }
 
-    internal static unsafe std.om* dnq(std.om* h)
+    internal static unsafe std.om* ConstructTree(std.om* h)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)doc((std.pp*)h);
+        *(int*)h = (int)AllocateHeadNode((std.pp*)h);
         return h;
     }
 
     /// <summary>
     /// All three words null: an empty range that has no storage yet.
     /// </summary>
-    internal static unsafe std.lh* bjn(std.lh* h)
+    internal static unsafe std.lh* ConstructVector(std.lh* h)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
@@ -645,11 +645,11 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.lm* dnr(std.lm* h, std.ve* _Parg)
+    internal static unsafe std.lm* ConstructTree(std.lm* h, std.ve* _Parg)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)dob((std.pl*)h);
+        *(int*)h = (int)AllocateHeadNode((std.pl*)h);
         return h;
     }
 
@@ -661,62 +661,62 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.lq* dnt(std.lq* h, std.pq* _Parg)
+    internal static unsafe std.lq* ConstructTree(std.lq* h, std.pq* _Parg)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)doc((std.pp*)h);
+        *(int*)h = (int)AllocateHeadNode((std.pp*)h);
         return h;
     }
 
-    internal static unsafe std.oi* dnu(std.oi* h, std.pq* _Parg)
+    internal static unsafe std.oi* ConstructTree(std.oi* h, std.pq* _Parg)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)dod((std.qm*)h);
+        *(int*)h = (int)AllocateHeadNode((std.qm*)h);
         return h;
     }
 
-    internal static unsafe std.pl* dnv(std.pl* h, std.ve* _Parg)
+    internal static unsafe std.pl* ConstructTree(std.pl* h, std.ve* _Parg)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)dob(h);
+        *(int*)h = (int)AllocateHeadNode(h);
         return h;
     }
 
-    internal static unsafe std.pp* dnw(std.pp* h, std.pq* _Parg)
+    internal static unsafe std.pp* ConstructTree(std.pp* h, std.pq* _Parg)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)doc(h);
+        *(int*)h = (int)AllocateHeadNode(h);
         return h;
     }
 
-    internal static unsafe std.qm* dnx(std.qm* h, std.pq* _Parg)
+    internal static unsafe std.qm* ConstructTree(std.qm* h, std.pq* _Parg)
     {
         *(int*)h = 0;
         *(int*)((nint)h + 4) = 0;
-        *(int*)h = (int)dod(h);
+        *(int*)h = (int)AllocateHeadNode(h);
         return h;
     }
 
     internal static unsafe void dny(std.pl* h)
     {
-        *(int*)h = (int)dob(h);
+        *(int*)h = (int)AllocateHeadNode(h);
     }
 
     internal static unsafe void dnz(std.pp* h)
     {
-        *(int*)h = (int)doc(h);
+        *(int*)h = (int)AllocateHeadNode(h);
     }
 
     internal static unsafe void doa(std.qm* h)
     {
-        *(int*)h = (int)dod(h);
+        *(int*)h = (int)AllocateHeadNode(h);
     }
 
-    internal static unsafe std.ol* cut(std.ol* h)
+    internal static unsafe std.ol* ConstructPointer(std.ol* h)
     {
         *(int*)h = 0;
         return h;
@@ -884,7 +884,7 @@ internal partial class Module1
     /// Returns the end iterator: start plus size (offset 16) times 2 bytes. A size of 3 gives start
     /// + 6.
     /// </summary>
-    internal static unsafe std.qy* dpf(std.bk* h, std.qy* n)
+    internal static unsafe std.qy* EndIterator(std.wstring* h, std.qy* n)
     {
         char* p = (char*)h;
         // A capacity word (offset 20) above 7 means the text lives on the heap and offset 0 holds
@@ -898,7 +898,7 @@ internal partial class Module1
         return n;
     }
 
-    internal static unsafe std.qy* dpg(std.bk* h, std.qy* n)
+    internal static unsafe std.qy* BeginIterator(std.wstring* h, std.qy* n)
     {
         char* p = (char*)h;
         if (7u < (uint)(*(int*)((nint)h + 20)))
@@ -910,7 +910,7 @@ internal partial class Module1
         return n;
     }
 
-    internal static unsafe std.bk* bul(std.bk* h, [MarshalAs(UnmanagedType.U2)] char _Ch)
+    internal static unsafe std.wstring* bul(std.wstring* h, [MarshalAs(UnmanagedType.U2)] char _Ch)
     {
         bui(h, _Ch);
         return h;
@@ -929,12 +929,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Inequality: the negation of cqr, with the operands in reverse order.
+    /// Inequality: the negation of StringEquals, with the operands in reverse order.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool dpj(char* _Left, std.bk* _Right)
+    internal static unsafe bool StringDiffers(char* _Left, std.wstring* _Right)
     {
-        return !cqr(_Right, _Left);
+        return !StringEquals(_Right, _Left);
     }
 
     internal static unsafe char* dpl(std.qy* _It)
@@ -973,12 +973,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Equality with the wide text on the left; it delegates to cqr.
+    /// Equality with the wide text on the left; it delegates to StringEquals.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cgu(char* _Left, std.bk* _Right)
+    internal static unsafe bool StringEquals(char* _Left, std.wstring* _Right)
     {
-        return cqr(_Right, _Left);
+        return StringEquals(_Right, _Left);
     }
 
     internal static unsafe void dpt(std.qy* _First, std.qy* _Last)
@@ -1006,7 +1006,7 @@ internal partial class Module1
     /// matches only an empty string.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cqr(std.bk* h, char* _Ptr)
+    internal static unsafe bool StringEquals(std.wstring* h, char* _Ptr)
     {
         char* q = _Ptr;
         if (*(short*)_Ptr != 0)
@@ -1028,9 +1028,9 @@ internal partial class Module1
         }
 
         uint size = (uint)(*(int*)((nint)h + 16));
-        // cqy compares exactly size characters, and both sides hold that many only once the
+        // CompareChars compares exactly size characters, and both sides hold that many only once the
         // lengths match. The length test therefore has to come first.
-        return (int)size == length && cqy(p, _Ptr, size) == 0;
+        return (int)size == length && CompareChars(p, _Ptr, size) == 0;
     }
 
     internal static unsafe void dpx(std.qy* A_0, std.qy* A_1, std.cg A_2)
@@ -1062,12 +1062,12 @@ internal partial class Module1
         return CreateDirectoryW(lpPathName, lpSecurityAttributes);
     }
 
-    internal static unsafe uint dpy(std.bj* h)
+    internal static unsafe uint ContainerSize(std.@string* h)
     {
         return (uint)(*(int*)((nint)h + 16));
     }
 
-    internal static unsafe sbyte* dvz(std.bj* h, uint _Off)
+    internal static unsafe sbyte* CharAt(std.@string* h, uint _Off)
     {
         sbyte* p = (sbyte*)h;
         // The narrow string uses the same layout with a threshold of 15: a capacity above 15 means
@@ -1077,14 +1077,14 @@ internal partial class Module1
             p = (sbyte*)(*(int*)h);
         }
 
-        // _Off is not checked here; the caller must keep it within the length returned by dpy.
+        // _Off is not checked here; the caller must keep it within the length returned by ContainerSize.
         return p + _Off;
     }
 
     /// <summary>
     /// Always throws; the two exceptions are kept separately so that neither hides the other.
     /// </summary>
-    internal static void dpz(Exception innerException, Exception nestedException)
+    internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
     {
         throw new ModuleLoadExceptionHandlerException(
             "A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n",
@@ -1095,12 +1095,12 @@ internal partial class Module1
     /// <summary>
     /// Always throws ModuleLoadException.
     /// </summary>
-    internal static void dqa(string errorMessage)
+    internal static void ThrowModuleLoadException(string errorMessage)
     {
         throw new ModuleLoadException(errorMessage);
     }
 
-    internal static void dqa(string errorMessage, Exception innerException)
+    internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
     {
         throw new ModuleLoadException(errorMessage, innerException);
     }
@@ -1108,13 +1108,13 @@ internal partial class Module1
     /// <summary>
     /// Handlers added here are called by ModuleUninitializer when the runtime unloads.
     /// </summary>
-    internal static void dqb(EventHandler handler)
+    internal static void RegisterModuleUninitializer(EventHandler handler)
     {
         ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
     [SecuritySafeCritical]
-    internal static unsafe Guid dqc(_GUID* guid)
+    internal static unsafe Guid FromGUID(_GUID* guid)
     {
         // The native GUID layout is a 4-byte field at offset 0, two 2-byte fields at 4 and 6, then
         // 8 single bytes at offsets 8 through 15.
@@ -1142,7 +1142,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe int dqf(void* cookie)
+    internal static unsafe int DoNothing(void* cookie)
     {
         GC.KeepAlive(int.MaxValue);
         return 0;
@@ -1201,25 +1201,25 @@ internal partial class Module1
     /// step.
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe void dqt(LanguageSupport* h)
+    internal static unsafe void InitializeDefaultAppDomain(LanguageSupport* h)
     {
         dri((aat*)h, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         dqk();
     }
 
     /// <summary>
-    /// Registers drc for the unload events. The message given to dri names this registration step.
+    /// Registers DomainUnload for the unload events. The message given to dri names this registration step.
     /// </summary>
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void dqx(LanguageSupport* h)
+    internal static unsafe void InitializeUninitializer(LanguageSupport* h)
     {
         dri((aat*)h, "The C++ module failed to load during registration for the unload events.\n");
-        dqb(drc);
+        RegisterModuleUninitializer(DomainUnload);
     }
 
     [SecurityCritical]
-    internal static void dqz()
+    internal static void UninitializeAppDomain()
     {
         _app_exit_callback();
     }
@@ -1228,7 +1228,7 @@ internal partial class Module1
     /// Runs the exit callbacks and clears the flags. It always returns 0.
     /// </summary>
     [SecurityCritical]
-    internal static unsafe int dra(void* cookie)
+    internal static unsafe int UninitializeDefaultDomain(void* cookie)
     {
         _exit_callback();
         arf = false;
@@ -1246,23 +1246,23 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Handler for the unload events registered by dqx. It may be raised more than once, and its
+    /// Handler for the unload events registered by InitializeUninitializer. It may be raised more than once, and its
     /// body must run at most once.
     /// </summary>
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [SecurityCritical]
     [PrePrepareMethod]
-    internal static void drc(object A_0, EventArgs A_1)
+    internal static void DomainUnload(object A_0, EventArgs A_1)
     {
         // arh must be set, and only the first caller to swap arb from 0 to 1 gets through; every
         // later call does nothing.
         if (arh != 0 && Interlocked.Exchange(ref arb, 1) == 0)
         {
-            // The count is decremented before dqz runs, so whether this is the last unload is
-            // decided first. Only that last caller runs drb, while dqz runs for every caller that
+            // The count is decremented before UninitializeAppDomain runs, so whether this is the last unload is
+            // decided first. Only that last caller runs drb, while UninitializeAppDomain runs for every caller that
             // gets this far.
             bool lastUnload = Interlocked.Decrement(ref arg) == 0;
-            dqz();
+            UninitializeAppDomain();
             if (lastUnload)
             {
                 drb();
@@ -1271,18 +1271,18 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Failure-path counterpart of drc. It runs the same decrement and callbacks without the
+    /// Failure-path counterpart of DomainUnload. It runs the same decrement and callbacks without the
     /// arh/arb guard, and it turns any cleanup error into an exception that keeps both failures.
     /// </summary>
     [DebuggerStepThrough]
     [SecurityCritical]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static unsafe void drd(LanguageSupport* h, Exception innerException)
+    internal static unsafe void Cleanup(LanguageSupport* h, Exception innerException)
     {
         try
         {
             bool lastUnload = Interlocked.Decrement(ref arg) == 0;
-            dqz();
+            UninitializeAppDomain();
             if (lastUnload)
             {
                 drb();
@@ -1290,27 +1290,27 @@ internal partial class Module1
         }
         catch (Exception ex)
         {
-            // dpz always throws, so the original failure travels out as the inner exception with
+            // ThrowNestedModuleLoadException always throws, so the original failure travels out as the inner exception with
             // this one as the nested exception.
-            dpz(innerException, ex);
+            ThrowNestedModuleLoadException(innerException, ex);
         }
         catch
         {
             // Catches thrown objects that are not Exception; no nested exception is available for
             // them, so null is passed.
-            dpz(innerException, null);
+            ThrowNestedModuleLoadException(innerException, null);
         }
     }
 
     [SecurityCritical]
-    internal static unsafe LanguageSupport* dre(LanguageSupport* h)
+    internal static unsafe LanguageSupport* ConstructLanguageSupport(LanguageSupport* h)
     {
         drk((aat*)h);
         return h;
     }
 
     [SecurityCritical]
-    internal static unsafe void drf(LanguageSupport* h)
+    internal static unsafe void DestroyLanguageSupport(LanguageSupport* h)
     {
         drj((aat*)h);
     }
