@@ -20,14 +20,14 @@ internal class ModuleUninitializer : Stack
     [SecuritySafeCritical]
     internal void AddHandler(EventHandler handler)
     {
-        bool empty = false;
+        bool lockTaken = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
             RuntimeHelpers.PrepareConstrainedRegions();
             // The flag records whether the lock was taken, so finally releases only a lock
             // actually held.
-            Monitor.Enter(@lock, ref empty);
+            Monitor.Enter(@lock, ref lockTaken);
             // Prepares the handler ahead of time so running it during shutdown needs no fresh
             // compilation.
             RuntimeHelpers.PrepareDelegate(handler);
@@ -35,7 +35,7 @@ internal class ModuleUninitializer : Stack
         }
         finally
         {
-            if (empty)
+            if (lockTaken)
             {
                 Monitor.Exit(@lock);
             }
@@ -46,12 +46,12 @@ internal class ModuleUninitializer : Stack
     [PrePrepareMethod]
     private void SingletonDomainUnload(object source, EventArgs arguments)
     {
-        bool empty = false;
+        bool lockTaken = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
             RuntimeHelpers.PrepareConstrainedRegions();
-            Monitor.Enter(@lock, ref empty);
+            Monitor.Enter(@lock, ref lockTaken);
             IEnumerator enumerator = GetEnumerator();
             try
             {
@@ -73,7 +73,7 @@ internal class ModuleUninitializer : Stack
         }
         finally
         {
-            if (empty)
+            if (lockTaken)
             {
                 Monitor.Exit(@lock);
             }
