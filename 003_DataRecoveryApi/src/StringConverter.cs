@@ -66,15 +66,14 @@ class StringConverter
         if (uiActualLen == 0)
             return string.Empty;
 
-        uint dataLen = (uint)uiActualLen;
-        var bytes = new byte[dataLen];
+        var bytes = new byte[uiActualLen];
         sbyte * ptr = (sbyte*) src;
         // At or above 16 the bytes are read through the pointer in the first four bytes, otherwise
         // from the struct's own storage.
         if(*(uint*)((byte*)src + 20) >= 16u)
             ptr = (sbyte*)(IntPtr)(*(int*)src);
 
-        Marshal.Copy((IntPtr)ptr, bytes, 0, (int)dataLen);
+        Marshal.Copy((IntPtr)ptr, bytes, 0, (int)uiActualLen);
         switch (codeType)
         {
             case CodeType.E_ANSI://GBK 编码

@@ -16,21 +16,21 @@ namespace std
         /// <summary>
         /// Copies one exception pointer object into another.
         /// </summary>
-        /// <param name="A_0">The target exception pointer</param>
-        /// <param name="A_1">The source exception pointer</param>
-        public static void Assign(exception_ptr* A_0, exception_ptr* A_1)
+        /// <param name="destination">The target exception pointer</param>
+        /// <param name="source">The source exception pointer</param>
+        public static void Assign(exception_ptr* destination, exception_ptr* source)
         {
             // Copies through the native routine instead of a plain struct copy, so the native side
             // manages the held exception.
-            Module1.__ExceptionPtrCopy((void*)A_0, (void*)A_1);
+            Module1.__ExceptionPtrCopy(destination, source);
         }
 
         /// <summary>
         /// Default destructor for an exception pointer object
         /// </summary>
-        public static void Destruct(exception_ptr* A_0)
+        public static void Destruct(exception_ptr* target)
         {
-            Module1.__ExceptionPtrDestroy((void*)A_0);
+            Module1.__ExceptionPtrDestroy(target);
         }
     }
 }
