@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
-using List = System.Collections.Generic.List<object>;
 
 class StringConverter
 {

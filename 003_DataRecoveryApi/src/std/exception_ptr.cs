@@ -1,7 +1,5 @@
 using System.Security;
 using System.Runtime.InteropServices;
-using CallingConvention = System.Runtime.InteropServices.CallingConvention;
-using CharSet = System.Runtime.InteropServices.CharSet;
 using System.Runtime.CompilerServices;
 
 namespace std
