@@ -45,9 +45,9 @@ namespace CrtImplementationDetails
         {
             // One handler is bound to both events, so cleanup may be attempted twice: once at
             // domain unload and once at process exit.
-            EventHandler value = new EventHandler(this.SingletonDomainUnload);
-            AppDomain.CurrentDomain.DomainUnload += value;
-            AppDomain.CurrentDomain.ProcessExit += value;
+            EventHandler eventHandler = new EventHandler(this.SingletonDomainUnload);
+            AppDomain.CurrentDomain.DomainUnload += eventHandler;
+            AppDomain.CurrentDomain.ProcessExit += eventHandler;
         }
 
         [PrePrepareMethod]
