@@ -11,7 +11,7 @@ using System.ComponentModel.Composition;
 [Export(typeof(IDeviceMediaManager))]
 public unsafe partial class DeviceMediaManagerImpl : IDeviceMediaManager, IDisposable
 {
-	private TSMediaManager* m_pMediaAnalysizer;
+	private TSMediaManager* m_pMediaManager;
 	private TSAddMediaItemCallback* m_pAddMediaItemCallback;
 
 	/// <summary>

@@ -11,7 +11,7 @@ public unsafe partial class LocalMediaManagerImpl : ILocalMediaManager, IDisposa
 	/// <summary>
 	/// Nothing here is released on Dispose.
 	/// </summary>
-	private TSLocalMediaManager* m_pMediaAnalysizer;
+	private TSLocalMediaManager* m_pLocalMediaManager;
 
 	protected virtual void Dispose(bool disposing)
 	{
