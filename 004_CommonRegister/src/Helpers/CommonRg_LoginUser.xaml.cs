@@ -65,7 +65,7 @@ namespace CommonRegister.Helpers
         /// A non-null header replaces the content and restores the default style; only a null
         /// header falls back to the named template style.
         /// </summary>
-        private void SetState(object header, string temlatekey)
+        private void SetState(object header, string templateKey)
         {
             if (header != null)
             {
@@ -74,7 +74,7 @@ namespace CommonRegister.Helpers
             }
             else
             {
-                Style = (Style)FindResource(temlatekey);
+                Style = (Style)FindResource(templateKey);
             }
         }
 
@@ -182,7 +182,7 @@ namespace CommonRegister.Helpers
             
         }
 
-        private void Grid_Loaded(object sender, SizeChangedEventArgs e)
+        private void Grid_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             ViewHelper.ClipCircle(sender as FrameworkElement);
         }
