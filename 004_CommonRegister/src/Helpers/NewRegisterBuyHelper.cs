@@ -65,7 +65,7 @@ namespace CommonRegister.Helpers
 
         internal static void ShowDialog(Window view, Window owner)
         {
-            if (ResourceDictionaryHelper.IsArabel)
+            if (ResourceDictionaryHelper.IsArabic)
             {
                 view.FlowDirection = FlowDirection.RightToLeft;
             }

@@ -13,7 +13,7 @@ namespace CommonRegister.Helpers
         private static ResourceDictionary languageResource;
 
         public static CultureInfo CurrentCulture { get; private set; }
-        public static bool IsArabel
+        public static bool IsArabic
         {
             get { return CurrentCulture != null && CurrentCulture.TwoLetterISOLanguageName == "ar"; }
         }

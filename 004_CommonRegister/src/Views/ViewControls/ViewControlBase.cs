@@ -39,22 +39,22 @@ namespace CommonRegister.Views.ViewControls
             {
                 RegisterViewModelBase.VMActionProcessStartedWithArg += (o, b, d) =>
                 {
-                    NotifyEveryView(new Action<ViewControlBase>(view => { view.VMOperateStarted(o, b, d); }));
+                    NotifyEveryView(view => { view.VMOperateStarted(o, b, d); });
                 };
 
                 RegisterViewModelBase.VMActionProcessEnded += (o, d) =>
                 {
-                    NotifyEveryView(new Action<ViewControlBase>(view => { view.VMProcessEnded(o, d); }));
+                    NotifyEveryView(view => { view.VMProcessEnded(o, d); });
                 };
 
                 RegisterViewModelBase.VMActionProgressUpdated += (o, r, d) =>
                 {
-                    NotifyEveryView(new Action<ViewControlBase>(view => { view.VMProgressUpdate(o, r, d); }));
+                    NotifyEveryView(view => { view.VMProgressUpdate(o, r, d); });
                 };
 
                 RegisterViewModelBase.VMActionResult += (r, d) =>
                 {
-                    NotifyEveryView(new Action<ViewControlBase>(view => { view.VMResult(r, d); }));
+                    NotifyEveryView(view => { view.VMResult(r, d); });
                 };
             }
             catch
@@ -120,7 +120,7 @@ namespace CommonRegister.Views.ViewControls
 
                     OnViewLoad();
 
-                    if (ResourceDictionaryHelper.IsArabel)
+                    if (ResourceDictionaryHelper.IsArabic)
                         ViewHelper.SetFlowDirection(this, FlowDirection.RightToLeft);
                     else
                         ViewHelper.SetFlowDirection(this, FlowDirection.LeftToRight);
@@ -143,7 +143,7 @@ namespace CommonRegister.Views.ViewControls
             try
             {
                 LogHelper.WriteLog(string.Format("View Unloaded.type={0}", GetType()));
-                OnviewUnloaded();
+                OnViewUnloaded();
             }
             catch (Exception ex)
             {
@@ -151,7 +151,7 @@ namespace CommonRegister.Views.ViewControls
             }
             finally
             {
-                // Removal sits in finally so a throwing OnviewUnloaded cannot leave a dead view in
+                // Removal sits in finally so a throwing OnViewUnloaded cannot leave a dead view in
                 // the shared list.
                 lock (lockobj)
                 {
@@ -175,7 +175,7 @@ namespace CommonRegister.Views.ViewControls
         {
         }
 
-        protected virtual void OnviewUnloaded()
+        protected virtual void OnViewUnloaded()
         {
         }
         protected virtual void OnViewUpdateUI()
@@ -282,16 +282,16 @@ namespace CommonRegister.Views.ViewControls
             }));
         }
 
-        private void VMResult(EnumResultType resultType, ViewDataBase arg2)
+        private void VMResult(EnumResultType resultType, ViewDataBase viewData)
         {
             Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
                     {
                         try
                         {
-                            // arg2 must not be null here; otherwise the log line throws and
+                            // viewData must not be null here; otherwise the log line throws and
                             // OnViewShowResult is skipped.
-                            LogHelper.WriteLog(string.Format("View received VMResult,Current Operation={0}, Restult Type={1},type={2}", arg2.CurrentOperate, resultType, GetType()));
-                            OnViewShowResult(resultType, arg2);
+                            LogHelper.WriteLog(string.Format("View received VMResult,Current Operation={0}, Restult Type={1},type={2}", viewData.CurrentOperate, resultType, GetType()));
+                            OnViewShowResult(resultType, viewData);
                         }
                         catch (Exception ex)
                         {
