@@ -132,14 +132,14 @@ namespace CommonRegister.Helpers
             // out of the file list; copies left by a failed run are removed first.
             if (copy)
             {
-                string t = Path.Combine(filesPath, "logFile");
-                if (Directory.Exists(t))
+                string logCopyDir = Path.Combine(filesPath, "logFile");
+                if (Directory.Exists(logCopyDir))
                 {
-                    Directory.Delete(t, true);
+                    Directory.Delete(logCopyDir, true);
                 }
-                Directory.CreateDirectory(t);
-                CopyFile(filesPath, t, fileType);
-                filesPath = t;
+                Directory.CreateDirectory(logCopyDir);
+                CopyFile(filesPath, logCopyDir, fileType);
+                filesPath = logCopyDir;
             }
 
             try
@@ -218,18 +218,18 @@ namespace CommonRegister.Helpers
                 {
                     if (Path.GetExtension(file).ToLower().Contains(fileType.ToLower()))
                     {
-                        string finalDir = Path.Combine(saveFilePath, Path.GetFileName(file));
+                        string targetFile = Path.Combine(saveFilePath, Path.GetFileName(file));
                         // Files already present in the target are skipped, so the overwrite flag
                         // never takes effect.
-                        if (!File.Exists(finalDir))
-                            File.Copy(file, finalDir, true);
+                        if (!File.Exists(targetFile))
+                            File.Copy(file, targetFile, true);
                     }
                 }
                 else
                 {
-                    string finalDir = Path.Combine(saveFilePath, Path.GetFileName(file));
-                    if (!File.Exists(finalDir))
-                        File.Copy(file, finalDir, true);
+                    string targetFile = Path.Combine(saveFilePath, Path.GetFileName(file));
+                    if (!File.Exists(targetFile))
+                        File.Copy(file, targetFile, true);
                 }
             }
         }
