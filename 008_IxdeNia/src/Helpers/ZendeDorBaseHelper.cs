@@ -24,9 +24,9 @@ namespace IxdeNia.Helpers
         }
 
         /// <summary>The message dialog whose template is <paramref name="key"/>; true when the user confirms.</summary>
-        public static bool ShowMassageDialog(Window owner, string key)
+        public static bool ShowMessageDialog(Window owner, string key)
         {
-            return new MassageDialogView(key) { Owner = owner }.ShowDialog() == true;
+            return new MessageDialogView(key) { Owner = owner }.ShowDialog() == true;
         }
 
         public static void ShowPayOrderInformationDialog(OrderInformation order)

@@ -358,11 +358,10 @@ namespace IxdeNia.ViewModels
                 try
                 {
                     AidedBase.LogProt?.Info("ReturnPriceComboView");
-                    var windows = w;
                     IsWinMaskShow = true;
                     // A false result from the confirm dialog means the user chose to keep paying.
                     // The mask is lifted and the timers are left running.
-                    if (!ZendeDorBaseHelper.ShowMassageDialog(windows, "IsOutBuy"))
+                    if (!ZendeDorBaseHelper.ShowMessageDialog(w, "IsOutBuy"))
                     {
                         GAHelpers.GAReturnButtonClicks("KeepPaying");
                         IsWinMaskShow = false;

@@ -63,7 +63,7 @@ namespace IxdeNia.ViewModels
         public RelayCommand<Window> BuyCombo => new RelayCommand<Window>(w =>
         {
             // The user agreement and privacy policy are accepted before an order is made.
-            if (!IsAcceptTerms && !ZendeDorBaseHelper.ShowMassageDialog(w, "UserDealPrivacyPolicy"))
+            if (!IsAcceptTerms && !ZendeDorBaseHelper.ShowMessageDialog(w, "UserDealPrivacyPolicy"))
             {
                 return;
             }

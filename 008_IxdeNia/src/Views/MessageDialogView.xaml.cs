@@ -4,9 +4,9 @@ using IxdeNia.ViewModels.LinkText;
 namespace IxdeNia.Views
 {
     /// <summary>A confirmation dialog; its text is the template that the key names.</summary>
-    public partial class MassageDialogView : Window
+    public partial class MessageDialogView : Window
     {
-        public MassageDialogView(string key)
+        public MessageDialogView(string key)
         {
             InitializeComponent();
             DataContext = new WinMessageFormModel(key);
