@@ -2,7 +2,7 @@ using System.Windows;
 
 namespace IxdeNia.ViewModels.LinkText
 {
-    public class WinButtomLinkTextModel : LanleZo.Helpers.Context.ContextBase
+    public class WinBottomLinkTextModel : LanleZo.Helpers.Context.ContextBase
     {
         /// <summary>
         /// A new command object is built on every read of this property.
