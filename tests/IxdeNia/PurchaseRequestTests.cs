@@ -173,7 +173,7 @@ namespace Tests.IxdeNia
         {
             // The payment page's own decoding; the page is made without its window (no WPF is loaded).
             object page = RuntimeHelpers.GetUninitializedObject(typeof(BuyProductComboPayViewModel));
-            MethodInfo decode = typeof(BuyProductComboPayViewModel).GetMethod("CreateQRCodeBtye", BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo decode = typeof(BuyProductComboPayViewModel).GetMethod("CreateQRCodeBytes", BindingFlags.NonPublic | BindingFlags.Instance);
 
             Assert.Equal(image, (byte[])decode.Invoke(page, new object[] { body }));
         }

@@ -405,7 +405,7 @@ namespace IxdeNia.ViewModels
                 payment = payment ?? new List<PaymentMethod>();
                 ToBePaidPrice = data.Amount;
                 BuyProductName = data.GoodsName;
-                ImageQRCode = CreateQRCodeBtye(data.Body);
+                ImageQRCode = CreateQRCodeBytes(data.Body);
                 _orderToken = data.Token;
                 GetPaymentMethodsText(payment);
                 // Type 2 shows the Alipay mark and Type 1 the WeChat mark. Both can be shown at
@@ -443,7 +443,7 @@ namespace IxdeNia.ViewModels
             {
                 ToBePaidPrice = data.Amount;
                 BuyProductName = data.GoodsName;
-                ImageQRCode = CreateQRCodeBtye(data.Body);
+                ImageQRCode = CreateQRCodeBytes(data.Body);
                 _orderToken = data.Token;
                 PollingOrderInformation();
                 QRCodeOverdueThread();
@@ -459,7 +459,7 @@ namespace IxdeNia.ViewModels
         /// <summary>
         ///     将Base64格式的二维码内容转换为字节数组
         /// </summary>
-        private byte[] CreateQRCodeBtye(string body)
+        private byte[] CreateQRCodeBytes(string body)
         {
             try
             {
@@ -477,7 +477,7 @@ namespace IxdeNia.ViewModels
             }
             catch (Exception exception)
             {
-                AidedBase.LogProt?.Error("CreateQRCodeBtye:", exception);
+                AidedBase.LogProt?.Error("CreateQRCodeBytes:", exception);
                 return new byte[0];
             }
         }
