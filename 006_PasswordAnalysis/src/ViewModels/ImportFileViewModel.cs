@@ -117,7 +117,7 @@ namespace PasswordAnalysis.ViewModels
                         // The Custom type gets its own dialog and sends no failure report.
                         if (importFileType == ImportFileType.Custom)
                         {
-                            CustomeTip messageDislog = new CustomeTip();
+                            CustomTip messageDislog = new CustomTip();
                             messageDislog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                             messageDislog.Owner = System.Windows.Application.Current.MainWindow;
                             messageDislog.ShowDialog();
@@ -133,7 +133,7 @@ namespace PasswordAnalysis.ViewModels
                     {
                         if (importFileType == ImportFileType.Custom)
                         {
-                            CustomeTip messageDislog = new CustomeTip();
+                            CustomTip messageDislog = new CustomTip();
                             messageDislog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                             messageDislog.Owner = System.Windows.Application.Current.MainWindow;
                             messageDislog.ShowDialog();

@@ -3,7 +3,7 @@ using System.Windows.Data;
 
 namespace PasswordAnalysis.Converters
 {
-    public  class Coverto24:IValueConverter
+    public  class ConvertTo24:IValueConverter
     {
         /// <summary>
         /// Shows any parseable date in 24-hour form, so 3:05 PM becomes 15:05:00. Unparseable text

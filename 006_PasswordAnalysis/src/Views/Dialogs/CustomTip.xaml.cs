@@ -5,9 +5,9 @@ namespace PasswordAnalysis.Views.Dialogs
     /// <summary>
     /// Tells the format a custom import file must have.
     /// </summary>
-    public partial class CustomeTip : ModernWindow
+    public partial class CustomTip : ModernWindow
     {
-        public CustomeTip()
+        public CustomTip()
         {
             InitializeComponent();
         }
