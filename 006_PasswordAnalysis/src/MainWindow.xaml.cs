@@ -467,7 +467,7 @@ namespace PasswordAnalysis
         [Obsolete]
         private void ModernWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            LoadRegisterStyleAndAciton();
+            LoadRegisterStyleAndAction();
             ProductLinkHelper.Instance().UpdaterExitAppHandler += UpdaterInstallWillRelanchHandler;
 
             Task.Factory.StartNew(() =>
@@ -728,7 +728,7 @@ namespace PasswordAnalysis
         /// CompressLog always hands back the logs folder under the application base directory. The
         /// path is captured once at this point.
         /// </summary>
-        private void LoadRegisterStyleAndAciton()
+        private void LoadRegisterStyleAndAction()
         {
             CommonRegister.Helpers.ResourceDictionaryHelper.SetRegisterButtonStyle(Application.Current.FindResource("NormalButtonStyle") as Style);
             CommonRegister.Helpers.ResourceDictionaryHelper.SetIconPath("logoRegister.png");

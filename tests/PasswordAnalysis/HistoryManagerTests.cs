@@ -41,12 +41,12 @@ namespace Tests.PasswordAnalysis
 
             var next = new HistoryManager();
             next.Load();
-            next.Delete(next.Historys.Single(k => k.DeviceName == "Bob's iPad"));
+            next.Delete(next.Histories.Single(k => k.DeviceName == "Bob's iPad"));
             next.Save();
 
             var last = new HistoryManager();
             last.Load();
-            Keychain kept = Assert.Single(last.Historys);
+            Keychain kept = Assert.Single(last.Histories);
             Assert.Equal("Ann's iPhone", kept.DeviceName);
             Assert.Equal("p=1", kept.Entries.Single().Password);
             Assert.Equal(new[] { 0, 1, 2 }, counts);
@@ -67,7 +67,7 @@ namespace Tests.PasswordAnalysis
                 Assert.Same(scan, keyChainManager.CurrentKeychain);
                 var next = new HistoryManager();
                 next.Load();
-                Assert.Equal(new[] { "Wi-Fi", "Credit Card" }, next.Historys.Single(k => k.UniqueDeviceID == device.Id).Entries.Select(e => e.Kind));
+                Assert.Equal(new[] { "Wi-Fi", "Credit Card" }, next.Histories.Single(k => k.UniqueDeviceID == device.Id).Entries.Select(e => e.Kind));
                 keyChainManager.DeleteBackupFiles();
             }
         }
@@ -90,7 +90,7 @@ namespace Tests.PasswordAnalysis
                 Assert.Null(keyChainManager.Scan(active, () => -31));
 
                 Assert.Equal(new[] { "backup or decrypt", "user cancels", "set password" }, failures);
-                Assert.DoesNotContain(PasswordAnalysisFactory.AppService.GetHistoryManager().Historys, k => k.UniqueDeviceID == device.Id);
+                Assert.DoesNotContain(PasswordAnalysisFactory.AppService.GetHistoryManager().Histories, k => k.UniqueDeviceID == device.Id);
                 keyChainManager.DeleteBackupFiles();
             }
         }

@@ -101,7 +101,7 @@ namespace Tests.PasswordAnalysis
 
                 // The steps of ImportingViewModel.ImportTheData, whose page needs WPF.
                 Assert.True(backupManager.StartBackup(device.Id, true));
-                Assert.Equal(0, new KeyChainDecryptWrapper().AddPassData(backupTarget, keyChainManager.TempPath, "secret", keyChainManager.GetLimitDate()));
+                Assert.Equal(0, new KeyChainDecryptWrapper().AddPassData(backupTarget, keyChainManager.TempPath, "secret", keyChainManager.GetImportDataJson()));
                 Assert.True(new RestoreManager(PasswordAnalysisFactory.AppService.GetDeviceManager(), appservice::Messenger.Messenger.Default).Restore(device.Id, backupTarget));
 
                 JArray keychain = JArray.Parse(File.ReadAllText(device.Keychain));

@@ -12,7 +12,7 @@ namespace PasswordAnalysis.Managers
     public class HistoryManager
     {
         private readonly object sync = new object();
-        private List<Keychain> historys = new List<Keychain>();
+        private List<Keychain> histories = new List<Keychain>();
 
         public event HistoryCountChangedEventHandler HistoryCountChangedEvent;
 
@@ -21,14 +21,14 @@ namespace PasswordAnalysis.Managers
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Peldabex", "Keychain", "history.json"); }
         }
 
-        public IEnumerable<Keychain> Historys
+        public IEnumerable<Keychain> Histories
         {
-            get { lock (sync) return historys.ToArray(); }
+            get { lock (sync) return histories.ToArray(); }
         }
 
         public bool HasHistory()
         {
-            lock (sync) return historys.Count > 0;
+            lock (sync) return histories.Count > 0;
         }
 
         /// <summary>
@@ -41,8 +41,8 @@ namespace PasswordAnalysis.Managers
             int count;
             lock (sync)
             {
-                historys = loaded ?? new List<Keychain>();
-                count = historys.Count;
+                histories = loaded ?? new List<Keychain>();
+                count = histories.Count;
             }
             HistoryCountChangedEvent?.Invoke(this, count);
         }
@@ -52,18 +52,18 @@ namespace PasswordAnalysis.Managers
             string file = HistoryFile;
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             string json;
-            lock (sync) json = JsonConvert.SerializeObject(historys, Formatting.Indented);
+            lock (sync) json = JsonConvert.SerializeObject(histories, Formatting.Indented);
             File.WriteAllText(file, json);
         }
 
         public void Add(Keychain keychain)
         {
-            Change(() => historys.Add(keychain));
+            Change(() => histories.Add(keychain));
         }
 
         public void Delete(Keychain keychain)
         {
-            Change(() => historys.Remove(keychain));
+            Change(() => histories.Remove(keychain));
         }
 
         private void Change(Action change)
@@ -72,7 +72,7 @@ namespace PasswordAnalysis.Managers
             lock (sync)
             {
                 change();
-                count = historys.Count;
+                count = histories.Count;
             }
             HistoryCountChangedEvent?.Invoke(this, count);
         }

@@ -52,7 +52,7 @@ namespace PasswordAnalysis.Managers
         /// <summary>
         /// The entries chosen for the import, as the JSON the keychain writer takes.
         /// </summary>
-        public string GetLimitDate()
+        public string GetImportDataJson()
         {
             return JsonConvert.SerializeObject(ImportManager.GetInstance().FileDatas);
         }

@@ -16,7 +16,7 @@ namespace PasswordAnalysis.Managers
     {
         public ModuleLocation CurrentLocation { get; set; }
 
-        public ImportFileType CurrentPwdTutoriaType { get; set; }
+        public ImportFileType CurrentPwdTutorialType { get; set; }
 
         public OtherViewType CurrentOtherView { get; set; }
 

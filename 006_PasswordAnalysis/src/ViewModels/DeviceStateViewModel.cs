@@ -494,7 +494,7 @@ namespace PasswordAnalysis.ViewModels
                 // than PasswordImport and None stay on this page.
                 if (_viewManager.CurrentLocation == ModuleLocation.PasswordImport)
                 {
-                    if (_viewManager.CurrentPwdTutoriaType != ImportFileType.None)
+                    if (_viewManager.CurrentPwdTutorialType != ImportFileType.None)
                     {
                         if (_viewManager.CurrentOtherView == OtherViewType.ImportFile)
                         {
@@ -700,17 +700,17 @@ namespace PasswordAnalysis.ViewModels
             this._keychainManager = PasswordAnalysisFactory.AppService.GetKeychainManager();
         }
 
-        private ObservableCollection<Keychain> historys;
-        public ObservableCollection<Keychain> Historys
+        private ObservableCollection<Keychain> histories;
+        public ObservableCollection<Keychain> Histories
         {
             get
             {
-                return this.historys;
+                return this.histories;
             }
             set
             {
-                this.historys = value;
-                OnNotifyPropertyChanged("Historys");
+                this.histories = value;
+                OnNotifyPropertyChanged("Histories");
             }
         }
 
@@ -794,7 +794,7 @@ namespace PasswordAnalysis.ViewModels
                     // manager and saved. Without Save the deletion would not persist.
                     if (PasswordAnalysis.Controls.YesNoMessageDialog2.ShowMessage(TS.UI.MultiLanguage.GetInstance().GetString("msgbox_delete_record_tip"), PasswordAnalysisFactory.AppService.AppConfig.Name) == TS.UI.Controls.MessageBoxResult.Yes)
                     {
-                        this.Historys.Remove(p as Keychain);
+                        this.Histories.Remove(p as Keychain);
                         this._historyManager.Delete(p as Keychain);
                         this._historyManager.Save();
                     }
@@ -820,12 +820,12 @@ namespace PasswordAnalysis.ViewModels
         public override void OnActive()
         {
             var count = 0;
-            // Newest scans come first, ordered by DecryptTime. With no history, Historys is left
+            // Newest scans come first, ordered by DecryptTime. With no history, Histories is left
             // as it was and the reported amount is 0.
             if (this._historyManager.HasHistory())
             {
-                this.Historys = new ObservableCollection<Keychain>(this._historyManager.Historys.OrderByDescending(p => p.DecryptTime));
-                count = this.Historys.Count;
+                this.Histories = new ObservableCollection<Keychain>(this._historyManager.Histories.OrderByDescending(p => p.DecryptTime));
+                count = this.Histories.Count;
             }
             GAManager.GetInstance().SendGAReport(GACategory.PreviousFiles, GAction.ScanPreviousFilesFinish, string.Empty);
             GAManager.GetInstance().SendGAReport(GACategory.PreviousFiles, GAction.StartScanPreviousFiles, string.Empty);
@@ -863,7 +863,7 @@ namespace PasswordAnalysis.ViewModels
                     // Clearing these resets the import routing in DisconnectedViewModel. The next
                     // normal connection during import then starts again at the import source page
                     // instead of a stale sub-page.
-                    PasswordAnalysisFactory.AppService.GetViewManager().CurrentPwdTutoriaType = ImportFileType.None;
+                    PasswordAnalysisFactory.AppService.GetViewManager().CurrentPwdTutorialType = ImportFileType.None;
                     PasswordAnalysisFactory.AppService.GetViewManager().CurrentOtherView = OtherViewType.None;
                     ImportManager.GetInstance().SelectedFileType = ImportFileType.None;
                     Protocols.ChangeView(NavigationOperation.BrowseBack, this, "ImportView.xaml");

@@ -37,7 +37,7 @@ namespace PasswordAnalysis.ViewModels
         }
 
 
-        public RelayCommand ExportCommand
+        public RelayCommand SelectFileCommand
         {
             get
             {

@@ -70,7 +70,7 @@ namespace PasswordAnalysis.ViewModels
                     }
                     else
                     {
-                        _viewManager.CurrentPwdTutoriaType = fileType;
+                        _viewManager.CurrentPwdTutorialType = fileType;
                         GAManager.GetInstance().SendGAReport(GACategory.PassImportDevice, GAction.PassSource, fileType.ToString());
                         // StandingTime is stamped when leaving for the tutorial.
                         _viewManager.StandingTime = System.DateTime.Now;
@@ -119,7 +119,7 @@ namespace PasswordAnalysis.ViewModels
         /// Rebuilds six entries with Custom last. Custom's label comes from importFileTypeMore, so
         /// that field must be set first, as ChangeLanguage does.
         /// </summary>
-        private void AddImportItenmInfo()
+        private void AddImportItemInfo()
         {
             if (itemFiles!=null)
             {
@@ -137,7 +137,7 @@ namespace PasswordAnalysis.ViewModels
         {
             DeviceInfo = string.Format(MultiLanguage.GetInstance().GetString("has_connected_successful"), Device);
             importFileTypeMore = MultiLanguage.GetInstance().GetString("custom_import_passwords");
-            AddImportItenmInfo();
+            AddImportItemInfo();
         }
 
         public override void OnDisconnected()

@@ -9,18 +9,18 @@ namespace PasswordAnalysis.ViewModels
 {
     public class ImportViewModel : ViewModelBase
     {
-        private DeviceManager _device;
+        private DeviceManager _deviceManager;
         public RelayCommand StartCommand
         {
             get
             {
                 // No active device leads to the disconnected page, an untrusted device to the trust
-                // page, a locked device to the unlock page, otherwise source selection. _device is
+                // page, a locked device to the unlock page, otherwise source selection. _deviceManager is
                 // set in OnActive, so the page must be activated before this runs.
                 return new RelayCommand(p =>
                 {
                     GAManager.GetInstance().SendGAReport(GACategory.Main, GAction.Password2Device, "");
-                    var dev = _device.GetActiveDevice();
+                    var dev = _deviceManager.GetActiveDevice();
                     if (dev!=null)
                     {
                         if (!dev.IsTrust)
@@ -45,7 +45,7 @@ namespace PasswordAnalysis.ViewModels
         }
         public override void OnActive()
         {
-            _device = PasswordAnalysisFactory.AppService.GetDeviceManager();
+            _deviceManager = PasswordAnalysisFactory.AppService.GetDeviceManager();
             base.OnActive();
         }
     }

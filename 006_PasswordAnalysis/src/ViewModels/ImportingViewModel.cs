@@ -384,7 +384,7 @@ namespace PasswordAnalysis.ViewModels
                     // Set once the dialog has closed.
                     dialogAutoresut.WaitOne();
                 }
-                var json = _keyChainManager.GetLimitDate();
+                var json = _keyChainManager.GetImportDataJson();
                 GotoComplete(_backupManager.StartBackup(activeDevice.DeviceId, true)
                     && keyChainDecrypt.AddPassData(backupTarget, destPath, pwd,json) == 0
                     && new RestoreManager(_deviceManager, Messenger.Messenger.Default).Restore(activeDevice.DeviceId, backupTarget));

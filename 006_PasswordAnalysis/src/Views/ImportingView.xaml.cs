@@ -22,14 +22,14 @@ namespace PasswordAnalysis.Views
             InitializeComponent();
 
             this.Loaded += View_loaded;
-            MultiLanguage.GetInstance().LanguageChangedEvent += ChangeLangauge;
+            MultiLanguage.GetInstance().LanguageChangedEvent += ChangeLanguage;
         }
 
         /// <summary>
         /// The note is set once on load, so it is reformatted with the app name whenever the
         /// language changes.
         /// </summary>
-        private void ChangeLangauge(object sender, LanguageChangedEventArgs args)
+        private void ChangeLanguage(object sender, LanguageChangedEventArgs args)
         {
             this.noteText2.Text = string.Format(MultiLanguage.GetInstance().GetString("text_note2"), PasswordAnalysisFactory.AppService.AppConfig.Name);
         }

@@ -60,7 +60,7 @@ namespace PasswordAnalysis.Views.Dialogs
 
         }
 
-        private void Export_Dialog_Load(object sender, RoutedEventArgs e)
+        private void Dialog_Loaded(object sender, RoutedEventArgs e)
         {
             isShow = true;
             _backupManager = PasswordAnalysisFactory.AppService.GetBackupManager();
@@ -220,7 +220,7 @@ namespace PasswordAnalysis.Views.Dialogs
             }
         }
 
-        private void Export_Dialog_UnLoaded(object sender, RoutedEventArgs e)
+        private void Dialog_Unloaded(object sender, RoutedEventArgs e)
         {
             Messenger.Messenger.Default.Unregister<MessageBase>(this, typeof(DeviceDisconnectedMessage));
         }
