@@ -16,10 +16,10 @@ namespace PasswordAnalysis.Helpers
             if (!string.IsNullOrWhiteSpace(deviceVersion))
             {
                 // Version needs at least major.minor, so a value such as "16" throws here.
-                var juedgeVersion = new Version(deviceVersion);
+                var version = new Version(deviceVersion);
                 // Shown for 15.7.1 up to below 16.0 and for 16.1 onward; 16.0.x, e.g. 16.0.3, gets
                 // no dialog.
-                if (juedgeVersion >= new Version("16.1") || (juedgeVersion >= new Version("15.7.1") && juedgeVersion < new Version("16.0")))
+                if (version >= new Version("16.1") || (version >= new Version("15.7.1") && version < new Version("16.0")))
                 {
                     Task.Run(() =>
                     {

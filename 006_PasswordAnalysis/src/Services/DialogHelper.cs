@@ -36,7 +36,7 @@ namespace PasswordAnalysis.Services
             #endregion os
 
             #region Version
-            string apVersion = iTunesHelper.GetiTunesVersion().ToString();
+            string iTunesVersion = iTunesHelper.GetiTunesVersion().ToString();
             #endregion Version
 
             #region 64 or 32
@@ -60,7 +60,7 @@ namespace PasswordAnalysis.Services
 
             // There is no separator between the OS caption and the bitness. For example, "Windows
             // 10 Pro", "x64", "12.1" and "null" give "Windows 10 Prox64_12.1_null".
-            string versionOS = osInfo + bit + "_" + apVersion + "_" + deviceInfo;
+            string versionOS = osInfo + bit + "_" + iTunesVersion + "_" + deviceInfo;
             FeedBackHelper.ShowFeedBackWin(GetCultureInfoFromLanguage(), TSCommon.Common.GA.Instance().GetPID(),
                 versionOS, Application.Current.MainWindow);
         }

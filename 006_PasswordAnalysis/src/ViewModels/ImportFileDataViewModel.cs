@@ -278,9 +278,9 @@ namespace PasswordAnalysis.ViewModels
                     #region iOS10.3.3及以上才能输出
                     // A two-part version such as "10.3" parses with an undefined build part and
                     // compares below 10.3.3, so it is rejected, while "11.0" passes.
-                    var checkstr = new Version(10, 3, 3);
+                    var minVersion = new Version(10, 3, 3);
                     var deviceVersion = new Version(device.Content.ProductVersion);
-                    if (deviceVersion < checkstr)
+                    if (deviceVersion < minVersion)
                     {
                         OkMessageDialog2.ShowOneMessage(TS.UI.MultiLanguage.GetInstance().GetString("device_system_is_lower_than_iOS_please_use_import_function"), "");
                         return;

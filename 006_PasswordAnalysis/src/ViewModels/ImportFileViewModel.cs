@@ -117,10 +117,10 @@ namespace PasswordAnalysis.ViewModels
                         // The Custom type gets its own dialog and sends no failure report.
                         if (importFileType == ImportFileType.Custom)
                         {
-                            CustomTip messageDislog = new CustomTip();
-                            messageDislog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-                            messageDislog.Owner = System.Windows.Application.Current.MainWindow;
-                            messageDislog.ShowDialog();
+                            CustomTip messageDialog = new CustomTip();
+                            messageDialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                            messageDialog.Owner = System.Windows.Application.Current.MainWindow;
+                            messageDialog.ShowDialog();
                         }
                         else
                         {
@@ -133,10 +133,10 @@ namespace PasswordAnalysis.ViewModels
                     {
                         if (importFileType == ImportFileType.Custom)
                         {
-                            CustomTip messageDislog = new CustomTip();
-                            messageDislog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-                            messageDislog.Owner = System.Windows.Application.Current.MainWindow;
-                            messageDislog.ShowDialog();
+                            CustomTip messageDialog = new CustomTip();
+                            messageDialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                            messageDialog.Owner = System.Windows.Application.Current.MainWindow;
+                            messageDialog.ShowDialog();
                         }
                         else
                         {

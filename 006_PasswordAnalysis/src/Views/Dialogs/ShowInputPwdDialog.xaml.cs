@@ -202,10 +202,10 @@ namespace PasswordAnalysis.Views.Dialogs
             // button) lets the close go on, and declining cancels it and keeps the dialog open.
             if (RemoveType == 4 && RemoveStatus == -35)
             {
-                string messageLog = MultiLanguage.GetInstance().GetString("msg_Remove_Password_hazard");
+                string message = MultiLanguage.GetInstance().GetString("msg_Remove_Password_hazard");
                 string btnYes = MultiLanguage.GetInstance().GetString("msg_Remove_Password_Yes");
-                string btnCancle = MultiLanguage.GetInstance().GetString("btn_cancel");
-                var result = BuyContactMessageDialog2.ShowMessage(messageLog, string.Empty, btnYes, btnCancle, this);
+                string btnCancel = MultiLanguage.GetInstance().GetString("btn_cancel");
+                var result = BuyContactMessageDialog2.ShowMessage(message, string.Empty, btnYes, btnCancel, this);
                 if (result == TS.UI.Controls.MessageBoxResult.PurchaseProducts)
                 {
                     isShow = false;

@@ -49,25 +49,25 @@ namespace PasswordAnalysis.Views.Menu
         {
             var majorVersion = Assembly.GetExecutingAssembly().GetName().Version.Major.ToString();
             var minor = Assembly.GetExecutingAssembly().GetName().Version.Minor.ToString();
-            var revision = Assembly.GetExecutingAssembly().GetName().Version.Build.ToString();
+            var build = Assembly.GetExecutingAssembly().GetName().Version.Build.ToString();
             tb_productName.Text = PasswordAnalysisFactory.AppService.AppConfig.Name;
-            ProductVersion = string.Format("{0}.{1}.{2}", majorVersion, minor, revision);
+            ProductVersion = string.Format("{0}.{1}.{2}", majorVersion, minor, build);
 
             AppService.AppService appService = PasswordAnalysisFactory.AppService;
             // The last-write time of the assembly file stands in for the build date. Parts are not
             // zero-padded, so 5 March 2021 becomes "2021-3-5".
-            var s = File.GetLastWriteTime(this.GetType().Assembly.Location.ToString()).Year;
-            var t = File.GetLastWriteTime(this.GetType().Assembly.Location.ToString()).Month;
-            var d = File.GetLastWriteTime(this.GetType().Assembly.Location.ToString()).Day;
-            var date = string.Format("{0}-{1}-{2}", s, t, d);
+            var year = File.GetLastWriteTime(this.GetType().Assembly.Location.ToString()).Year;
+            var month = File.GetLastWriteTime(this.GetType().Assembly.Location.ToString()).Month;
+            var day = File.GetLastWriteTime(this.GetType().Assembly.Location.ToString()).Day;
+            var date = string.Format("{0}-{1}-{2}", year, month, day);
             // CreateSpecificCulture returns a new writable instance, so the separator change stays
             // local to this method.
-            CultureInfo MyCultureInfo = CultureInfo.CreateSpecificCulture("zh-CN");
-            DateTimeFormatInfo usDtfi = MyCultureInfo.DateTimeFormat;
-            usDtfi.DateSeparator = "-";
+            CultureInfo cultureInfo = CultureInfo.CreateSpecificCulture("zh-CN");
+            DateTimeFormatInfo dateFormat = cultureInfo.DateTimeFormat;
+            dateFormat.DateSeparator = "-";
             // The argument is already a string, so the pattern is not applied and TodayDate equals
             // date, e.g. "2021-3-5".
-            TodayDate = string.Format("{0:" + usDtfi.ShortDatePattern + "}", date);
+            TodayDate = string.Format("{0:" + dateFormat.ShortDatePattern + "}", date);
 
             if (appService != null)
             {
