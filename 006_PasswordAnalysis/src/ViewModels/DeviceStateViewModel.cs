@@ -81,11 +81,11 @@ namespace PasswordAnalysis.ViewModels
 
         public override void OnActive()
         {
-            Messenger.Messenger.Default.Register<MessageBase>((object)this, typeof(DeviceConnectedMessage), new Action<MessageBase>(this.OnDeviceConnected));
-            Messenger.Messenger.Default.Register<MessageBase>((object)this, typeof(DeviceDisconnectedMessage), (Action<MessageBase>)(msg =>
+            Messenger.Messenger.Default.Register<MessageBase>(this, typeof(DeviceConnectedMessage), new Action<MessageBase>(this.OnDeviceConnected));
+            Messenger.Messenger.Default.Register<MessageBase>(this, typeof(DeviceDisconnectedMessage), msg =>
             {
                 this.OnDisconnected();
-            }));
+            });
             // Fills the device details on a worker thread, so the property-changed notifications
             // are raised from that thread. Subclasses that read ProductVersion or DeviceMode right
             // after base.OnActive may still see empty values.
@@ -106,8 +106,8 @@ namespace PasswordAnalysis.ViewModels
 
         public override void OnDeactivate()
         {
-            Messenger.Messenger.Default.Unregister<MessageBase>((object)this, typeof(DeviceConnectedMessage));
-            Messenger.Messenger.Default.Unregister<MessageBase>((object)this, typeof(DeviceDisconnectedMessage));
+            Messenger.Messenger.Default.Unregister<MessageBase>(this, typeof(DeviceConnectedMessage));
+            Messenger.Messenger.Default.Unregister<MessageBase>(this, typeof(DeviceDisconnectedMessage));
             base.OnDeactivate();
         }
 

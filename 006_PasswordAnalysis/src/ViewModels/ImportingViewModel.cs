@@ -99,17 +99,16 @@ namespace PasswordAnalysis.ViewModels
         private void GotoComplete(bool succeed)
         {
             // Elapsed minutes rounded to two places for the report, e.g. 207 s gives 3.45.
-            var CostTime = (DateTime.Now- ImportingTime).TotalMinutes;
-            var costMinutes = Math.Round(CostTime, 2).ToString();
+            var costTime = (DateTime.Now- ImportingTime).TotalMinutes;
             if (succeed)
             {
                 // The bar reaches 1 only here, and only on success.
                 ProgressValue = 1;
-                GAManager.GetInstance().SendGAReport(GACategory.PassImportDevice, GAction.ExportFinsh, Math.Round(CostTime,2).ToString());
+                GAManager.GetInstance().SendGAReport(GACategory.PassImportDevice, GAction.ExportFinsh, Math.Round(costTime,2).ToString());
             }
             else
             {
-                GAManager.GetInstance().SendGAReport(GACategory.PassImportDevice, GAction.ExportFail, Math.Round(CostTime, 2).ToString());
+                GAManager.GetInstance().SendGAReport(GACategory.PassImportDevice, GAction.ExportFail, Math.Round(costTime, 2).ToString());
             }
             // Status change and navigation are posted to the UI thread, whichever thread calls
             // this.
@@ -371,7 +370,7 @@ namespace PasswordAnalysis.ViewModels
                 pwd = _keyChainManager.UserPassword;
             }
             ShowInputPwdDialog dialog = null;
-            AutoResetEvent dialogAutoresut = new AutoResetEvent(false);
+            AutoResetEvent dialogClosed = new AutoResetEvent(false);
             // LongRunning gives the work its own thread, since it can block on the wait and the
             // decryption.
             Task.Factory.StartNew(() =>
@@ -382,7 +381,7 @@ namespace PasswordAnalysis.ViewModels
                 if (!hasPassword)
                 {
                     // Set once the dialog has closed.
-                    dialogAutoresut.WaitOne();
+                    dialogClosed.WaitOne();
                 }
                 var json = _keyChainManager.GetImportDataJson();
                 GotoComplete(_backupManager.StartBackup(activeDevice.DeviceId, true)
@@ -404,7 +403,7 @@ namespace PasswordAnalysis.ViewModels
                     dialog.DeviceID = activeDevice.DeviceId;
                     dialog.RemoveType = 3;
                     dialog.ShowDialog();
-                    dialogAutoresut.Set();
+                    dialogClosed.Set();
                 }));
             }
         }

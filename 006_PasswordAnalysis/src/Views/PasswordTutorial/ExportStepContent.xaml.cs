@@ -191,7 +191,6 @@ namespace PasswordAnalysis.Views.PasswordTutorial
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             var filetype = PasswordAnalysis.Managers.Singleton<PasswordAnalysis.Managers.ImportManager>.GetInstance().SelectedFileType.ToString();
-            var DeviceType = this.Tag.ToString();
             GAManager.GetInstance().SendGAReport(GACategory.PassImportDeviceUse, GAction.ViewTutorialsPhoto, filetype + "-" + this.Tag.ToString());
             // Zoom is turned off on the copy so the enlarged step has no zoom button. ShowDialog
             // blocks until the dialog closes, and the owner is used to centre it.
