@@ -101,7 +101,7 @@ namespace PasswordAnalysis
             this._viewManager.InitNavigation();
             this._tunesService = this.appservice.GetTunesService();
             this._connectionManager = Services.PasswordAnalysisFactory.AppService.GetConnectionManager();
-            this._connectionManager.Before();
+            this._connectionManager.StartConnecting();
             // This expects an AssemblyTitle attribute on the entry assembly; without one the
             // lookup returns null and .Title throws.
             Title = Assembly.GetEntryAssembly().GetCustomAttribute<AssemblyTitleAttribute>().Title;

@@ -13,7 +13,7 @@ namespace PasswordAnalysis.Managers
         /// <summary>
         /// Starts the look-up; its result is the number of devices found.
         /// </summary>
-        public void Before()
+        public void StartConnecting()
         {
             connectingTask = Task.Run(() => PasswordAnalysisFactory.AppService.GetDeviceManager().GetActiveDevice() == null ? 0 : 1);
         }

@@ -47,7 +47,7 @@ namespace PasswordAnalysis.ViewModels
         }
 
         /// <summary>
-        /// Sets the default backup password on the device through the dialog (RemoveType 3); its
+        /// Sets the default backup password on the device through the dialog (OperationType 3); its
         /// result once it has closed.
         /// </summary>
         private static int SetDefaultPassword(DeviceContext device)
@@ -59,9 +59,9 @@ namespace PasswordAnalysis.ViewModels
                 dialog.Owner = Application.Current.MainWindow;
                 dialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                 dialog.DeviceID = device.DeviceId;
-                dialog.RemoveType = 3;
+                dialog.OperationType = 3;
                 dialog.ShowDialog();
-                status = dialog.RemoveStatus;
+                status = dialog.OperationStatus;
             });
             return status;
         }

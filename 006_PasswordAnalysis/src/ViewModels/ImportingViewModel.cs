@@ -395,13 +395,13 @@ namespace PasswordAnalysis.ViewModels
             if (!hasPassword)
             {
                 // Invoke is synchronous and ShowDialog blocks, so this method returns only after
-                // the dialog, which sets the default backup password (RemoveType 3), closes.
+                // the dialog, which sets the default backup password (OperationType 3), closes.
                 DispatcherHelper.UIDispatcher.Invoke(new Action(() => {
                     dialog = new ShowInputPwdDialog();
                     dialog.Owner = Application.Current.MainWindow;
                     dialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                     dialog.DeviceID = activeDevice.DeviceId;
-                    dialog.RemoveType = 3;
+                    dialog.OperationType = 3;
                     dialog.ShowDialog();
                     dialogClosed.Set();
                 }));

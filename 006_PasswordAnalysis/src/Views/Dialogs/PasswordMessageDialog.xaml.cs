@@ -95,7 +95,7 @@ namespace PasswordAnalysis.Views.Dialogs
                     _keychainManager.UserPassword = pwd;
 
                     // Below major version 13 the backup manager checks directly. From 13 on,
-                    // ShowInputPwdDialog runs the check with RemoveType 2, and its RemoveStatus
+                    // ShowInputPwdDialog runs the check with OperationType 2, and its OperationStatus
                     // becomes the result.
                     if (iVerMajor < 13)
                     {
@@ -111,11 +111,11 @@ namespace PasswordAnalysis.Views.Dialogs
 
                             win.Owner = Application.Current.MainWindow;
                             win.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-                            win.RemoveType = 2;//验证密码
+                            win.OperationType = 2;//验证密码
                             win.DeviceID = device.DeviceId;
                             win.UserInputPwd = pwd;
                             win.ShowDialog();
-                            checkRes = win.RemoveStatus;
+                            checkRes = win.OperationStatus;
                         }));
                     }
                 }

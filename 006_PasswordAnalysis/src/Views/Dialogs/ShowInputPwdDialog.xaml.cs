@@ -20,16 +20,16 @@ namespace PasswordAnalysis.Views.Dialogs
     public partial class ShowInputPwdDialog : TS.UI.Controls.ModernWindow
     {
         /// <summary>
-        /// Runs one backup password call on load, chosen by RemoveType: 1 or 4 removes, 2 checks
-        /// and 3 sets. RemoveStatus holds the result for whoever showed the dialog.
+        /// Runs one backup password call on load, chosen by OperationType: 1 or 4 removes, 2 checks
+        /// and 3 sets. OperationStatus holds the result for whoever showed the dialog.
         /// </summary>
         private Window dialog;
         BackupManager _backupManager;
 
         public string DeviceID { get; set; }
-        public int RemoveStatus { get; set; }
+        public int OperationStatus { get; set; }
 
-        public int RemoveType { get; set; }
+        public int OperationType { get; set; }
 
         public string UserInputPwd { get; set; }
 
@@ -44,12 +44,12 @@ namespace PasswordAnalysis.Views.Dialogs
 
         private void Btn_ShowAgain_Click(object sender, RoutedEventArgs e)
         {
-            // Retry reruns the operation that RemoveType opened the dialog for.
-            if (RemoveType == 1 || RemoveType == 4)
+            // Retry reruns the operation that OperationType opened the dialog for.
+            if (OperationType == 1 || OperationType == 4)
             {
                 RemoveiOS13Password();
             }
-            else if (RemoveType == 3)
+            else if (OperationType == 3)
             {
                 SetiOS13Password();
             }
@@ -66,18 +66,18 @@ namespace PasswordAnalysis.Views.Dialogs
             _backupManager = PasswordAnalysisFactory.AppService.GetBackupManager();
 
             // Starts at -35, so closing before any result arrives reports -35. OnClosing relies on
-            // this for RemoveType 4.
-            RemoveStatus = -35;
+            // this for OperationType 4.
+            OperationStatus = -35;
 
-            if (RemoveType == 1 || RemoveType == 4)
+            if (OperationType == 1 || OperationType == 4)
             {
                 RemoveiOS13Password();
             }
-            else if (RemoveType == 2)
+            else if (OperationType == 2)
             {
                 CheckiOS13Password();
             }
-            else if (RemoveType == 3)
+            else if (OperationType == 3)
             {
                 SetiOS13Password();
             }
@@ -112,7 +112,7 @@ namespace PasswordAnalysis.Views.Dialogs
                 {
                     // Written on the UI thread before Close, so the caller of ShowDialog sees it
                     // once ShowDialog returns.
-                    RemoveStatus = res;
+                    OperationStatus = res;
                     if (res == -35)
                     {
                         btn_ShowAgain.IsEnabled = true;
@@ -145,7 +145,7 @@ namespace PasswordAnalysis.Views.Dialogs
                 res = _backupManager.RemoveBackupPassword(DeviceID, KeyChainManager.defaultPassword);
                 DispatcherHelper.CheckBeginInvokeOnUI(new Action(() =>
                 {
-                    RemoveStatus = res;
+                    OperationStatus = res;
                     if (res == -35)
                     {
                         btn_ShowAgain.IsEnabled = true;
@@ -177,7 +177,7 @@ namespace PasswordAnalysis.Views.Dialogs
                 res = _backupManager.CheckBackupPassword(DeviceID, UserInputPwd);
                 DispatcherHelper.CheckBeginInvokeOnUI(new Action(() =>
                 {
-                    RemoveStatus = res;
+                    OperationStatus = res;
                     if (res == -35)
                     {
                         btn_ShowAgain.IsEnabled = true;
@@ -200,7 +200,7 @@ namespace PasswordAnalysis.Views.Dialogs
             isShow = false;
             // Only a removal of type 4 still at -35 asks for confirmation. Accepting (the first
             // button) lets the close go on, and declining cancels it and keeps the dialog open.
-            if (RemoveType == 4 && RemoveStatus == -35)
+            if (OperationType == 4 && OperationStatus == -35)
             {
                 string message = MultiLanguage.GetInstance().GetString("msg_Remove_Password_hazard");
                 string btnYes = MultiLanguage.GetInstance().GetString("msg_Remove_Password_Yes");
