@@ -98,115 +98,115 @@ namespace MigrationBaseLibrary
     /// </summary>
     public class VolumeInformation
     {
-        private LabelType sw;
-        private string sx;
-        private PartitionType sy;
-        private string sz;
-        private ulong ta;
-        private ulong tb;
-        private ulong tc;
-        private uint td;
-        private VolumeSystemType te;
-        private bool tf;
-        private bool tg;
+        private LabelType _label;
+        private string _volumeName;
+        private PartitionType _volumeType;
+        private string _driveLetter;
+        private ulong _totalSize;
+        private ulong _diskOffset;
+        private ulong _freeSize;
+        private uint _blockSize;
+        private VolumeSystemType _filesystemType;
+        private bool _isOpened;
+        private bool _isSystemVolume;
 
         public LabelType label
         {
             get
             {
-                return this.sw;
+                return this._label;
             }
             set
             {
-                this.sw = value;
+                this._label = value;
             }
         }
         public string volume_name
         {
             get
             {
-                return this.sx;
+                return this._volumeName;
             }
             set
             {
-                this.sx = value;
+                this._volumeName = value;
             }
         }
         public PartitionType volume_type
         {
             get
             {
-                return this.sy;
+                return this._volumeType;
             }
             set
             {
-                this.sy = value;
+                this._volumeType = value;
             }
         }
         public string drive_letter
         {
             get
             {
-                return this.sz;
+                return this._driveLetter;
             }
             set
             {
-                this.sz = value;
+                this._driveLetter = value;
             }
         }
         public ulong total_size
         {
             get
             {
-                return this.ta;
+                return this._totalSize;
             }
             set
             {
-                this.ta = value;
+                this._totalSize = value;
             }
         }
         public ulong disk_offset
         {
             get
             {
-                return this.tb;
+                return this._diskOffset;
             }
             set
             {
-                this.tb = value;
+                this._diskOffset = value;
             }
         }
         public ulong free_size
         {
             get
             {
-                return this.tc;
+                return this._freeSize;
             }
             set
             {
-                this.tc = value;
+                this._freeSize = value;
             }
         }
         public uint block_size
         {
             get
             {
-                return this.td;
+                return this._blockSize;
             }
             set
             {
-                this.td = value;
+                this._blockSize = value;
             }
         }
         public VolumeSystemType filesystem_type
         {
             get
             {
-                return this.te;
+                return this._filesystemType;
             }
             set
             {
-                this.te = value;
+                this._filesystemType = value;
             }
         }
         public bool is_opened
@@ -215,12 +215,12 @@ namespace MigrationBaseLibrary
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return this.tf;
+                return this._isOpened;
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                this.tf = value;
+                this._isOpened = value;
             }
         }
         public bool is_system_volume
@@ -228,12 +228,12 @@ namespace MigrationBaseLibrary
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return this.tg;
+                return this._isSystemVolume;
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                this.tg = value;
+                this._isSystemVolume = value;
             }
         }
     }
@@ -244,53 +244,53 @@ namespace MigrationBaseLibrary
     /// </summary>
     public class DiskInformation
     {
-        private string th;
-        private DisksType ti;
-        private InterfaceType tj;
-        private bool tk;
-        private bool tl;
-        private bool tm;
-        private bool tn;
-        private int to;
-        private ulong tp;
-        private string tq;
+        private string _diskId;
+        private DisksType _diskType;
+        private InterfaceType _busType;
+        private bool _isBasicDisk;
+        private bool _isSystemDisk;
+        private bool _isExternal;
+        private bool _isMigrate;
+        private int _diskIndex;
+        private ulong _totalSize;
+        private string _diskName;
         /// <summary>
         /// This list is not created here, so it stays null until a caller assigns it.
         /// </summary>
-        private List<VolumeInformation> tr;
-        private int ts;
+        private List<VolumeInformation> _volumeVector;
+        private int _number;
 
         public string disk_Id
         {
             get
             {
-                return this.th;
+                return this._diskId;
             }
             set
             {
-                this.th = value;
+                this._diskId = value;
             }
         }
         public DisksType disk_type
         {
             get
             {
-                return this.ti;
+                return this._diskType;
             }
             set
             {
-                this.ti = value;
+                this._diskType = value;
             }
         }
         public InterfaceType bus_type
         {
             get
             {
-                return this.tj;
+                return this._busType;
             }
             set
             {
-                this.tj = value;
+                this._busType = value;
             }
         }
         public bool is_basic_disk
@@ -299,12 +299,12 @@ namespace MigrationBaseLibrary
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return this.tk;
+                return this._isBasicDisk;
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                this.tk = value;
+                this._isBasicDisk = value;
             }
         }
         public bool is_system_disk
@@ -312,12 +312,12 @@ namespace MigrationBaseLibrary
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return this.tl;
+                return this._isSystemDisk;
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                this.tl = value;
+                this._isSystemDisk = value;
             }
         }
         public bool is_external
@@ -325,12 +325,12 @@ namespace MigrationBaseLibrary
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return this.tm;
+                return this._isExternal;
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                this.tm = value;
+                this._isExternal = value;
             }
         }
         public bool is_migrate
@@ -338,67 +338,67 @@ namespace MigrationBaseLibrary
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return this.tn;
+                return this._isMigrate;
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                this.tn = value;
+                this._isMigrate = value;
             }
         }
         public int disk_index
         {
             get
             {
-                return this.to;
+                return this._diskIndex;
             }
             set
             {
-                this.to = value;
+                this._diskIndex = value;
             }
         }
         public ulong total_size
         {
             get
             {
-                return this.tp;
+                return this._totalSize;
             }
             set
             {
-                this.tp = value;
+                this._totalSize = value;
             }
         }
         public string disk_name
         {
             get
             {
-                return this.tq;
+                return this._diskName;
             }
             set
             {
-                this.tq = value;
+                this._diskName = value;
             }
         }
         public List<VolumeInformation> volume_vector
         {
             get
             {
-                return this.tr;
+                return this._volumeVector;
             }
             set
             {
-                this.tr = value;
+                this._volumeVector = value;
             }
         }
         public int number
         {
             get
             {
-                return this.ts;
+                return this._number;
             }
             set
             {
-                this.ts = value;
+                this._number = value;
             }
         }
     }
