@@ -1,6 +1,6 @@
 using System;
 
-namespace SystemMigrationPlugin.Enum
+namespace SystemMigrationPlugin.Models
 {
    /// <summary>
    /// Plain holder for one progress sample. Nothing here keeps the three counts consistent.
