@@ -78,9 +78,9 @@ namespace Tests.SystemMigrationPlugin
             Assert.Equal((PluginEnums.InterfaceType.NVME, PluginEnums.InterfaceType.T1394), (source.DiskInterfaceType, target.DiskInterfaceType));
             Assert.False(target.IsCanMigrated);
 
-            var esp = source.PartitionInfoColection[0];
-            var system = source.PartitionInfoColection[1];
-            var free = source.PartitionInfoColection[2];
+            var esp = source.PartitionInfoCollection[0];
+            var system = source.PartitionInfoCollection[1];
+            var free = source.PartitionInfoCollection[2];
             Assert.Equal(("*:", PluginEnums.PartitionType.ESP), (esp.DriveLetter, esp.PartitionType));
             Assert.Equal(("C:", "[NTFS]", true), (system.DriveLetter, system.FileSystemType, system.IsSystemPartition));
             Assert.Equal(40 * GiB, system.UsedCapacity);
@@ -155,7 +155,7 @@ namespace Tests.SystemMigrationPlugin
             var read = Convert(Layout());
             read.Move(1, 0);
             read[0].IsChecked = true;
-            read[1].PartitionInfoColection[1].UsedCapacity = 1; // usage is not compared
+            read[1].PartitionInfoCollection[1].UsedCapacity = 1; // usage is not compared
 
             Assert.True(helper.CompareDiskInfos(read, current));
         }
@@ -165,7 +165,7 @@ namespace Tests.SystemMigrationPlugin
         {
             var current = Convert(Layout());
             var resized = Convert(Layout());
-            resized[1].PartitionInfoColection[0].TotalCapacity -= GiB;
+            resized[1].PartitionInfoCollection[0].TotalCapacity -= GiB;
             var fewer = Convert(Layout());
             fewer.RemoveAt(1);
 

@@ -117,7 +117,7 @@ namespace SystemMigrationPlugin.Dialogs
         /// <param name="Text">显示text</param>
         /// <param name="cancelText">cancelText</param>
         /// <param name="owner">父窗口，可空</param>
-        public MessageBoxResult ShowCanclMessage(string Text, string cancelText, Window owner = null)
+        public MessageBoxResult ShowCancelMessage(string Text, string cancelText, Window owner = null)
         {
             contentText.Text = Text;
             Cancel.Content = cancelText;

@@ -51,14 +51,14 @@ namespace SystemMigrationPlugin.Helper
                 return;
 
             //属性值
-            UIElement newAdormentContent = e.NewValue as UIElement;
+            UIElement newAdornerContent = e.NewValue as UIElement;
 
             //如果所属控件未被初始化完成，Adorner层可能为空，因此要先将Adorner加载放置到所属控件的Loaded事件中。
             if (!frameworkElement.IsLoaded)
             {
                 // Before load, clearing the value does nothing, because no adorner has been added
                 // yet.
-                if (newAdormentContent != null)
+                if (newAdornerContent != null)
                 {
                     // The handler is declared as null first so the lambda can refer to itself and
                     // detach after its first run. Loaded can fire again when the element re-enters
@@ -86,10 +86,10 @@ namespace SystemMigrationPlugin.Helper
             }
 
             //完成所属控件加载的情况下，直接获取Adorner层，没有则抛出异常提示。
-            AdornerLayer addornerLayer = AdornerLayer.GetAdornerLayer(d as Visual);
+            AdornerLayer adornerLayer = AdornerLayer.GetAdornerLayer(d as Visual);
             // GetAdornerLayer returns null when no AdornerDecorator, such as a window's, sits
             // above the element.
-            if (addornerLayer == null)
+            if (adornerLayer == null)
                 throw new System.Exception("获取控件装饰层失败，控件可能没有装饰层！");
 
             //先移除诸如过的有旧属性值，再添加新增的属性值
@@ -99,13 +99,13 @@ namespace SystemMigrationPlugin.Helper
                 // disturb the iteration. Only the first NormalAdorner holding the old content is
                 // removed.
                 // null when the layer holds no adorners for the element.
-                var themesObjs = addornerLayer.GetAdorners(frameworkElement) ?? new System.Windows.Documents.Adorner[0];
+                var themesObjs = adornerLayer.GetAdorners(frameworkElement) ?? new System.Windows.Documents.Adorner[0];
                 foreach (System.Windows.Documents.Adorner item in themesObjs)
                 {
                     if (item is Adorner.NormalAdorner && (item as Adorner.NormalAdorner).Child == e.OldValue)
                     {
                         //Adorner装饰层中判断取属性与旧属性相一致，则移除旧属性
-                        addornerLayer.Remove(item);
+                        adornerLayer.Remove(item);
                         break;
                     }
                 }
@@ -113,9 +113,9 @@ namespace SystemMigrationPlugin.Helper
             }
 
             //如果新属性值不为空，则加载新属性
-            if (newAdormentContent != null)
+            if (newAdornerContent != null)
             {
-                addornerLayer.Add(new Adorner.NormalAdorner(frameworkElement, e.NewValue as UIElement));
+                adornerLayer.Add(new Adorner.NormalAdorner(frameworkElement, e.NewValue as UIElement));
             }
 
         }

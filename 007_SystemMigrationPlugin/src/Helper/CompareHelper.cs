@@ -33,7 +33,7 @@ namespace SystemMigrationPlugin.Helper
                 // disk comparison.
                 if (property.Name == "IsSourceDisk" || property.Name == "IsTargetDisk" || property.Name == "IsChecked" ||
                     property.Name == "IsChecked" || property.Name == "TotalCapacityWidth" || property.Name == "UsedCapacityWidth" ||
-                    property.Name == "PartitionInfoColection" || property.Name == "UsedCapacity" || property.Name == "DiskCapacity")
+                    property.Name == "PartitionInfoCollection" || property.Name == "UsedCapacity" || property.Name == "DiskCapacity")
                 {
                     continue;
                 }

@@ -485,7 +485,7 @@ namespace SystemMigrationPlugin.Helper
                                 default:
                                     break;
                             }
-                            singleDiskInfo.PartitionInfoColection.Add(singlePartitionInfo);
+                            singleDiskInfo.PartitionInfoCollection.Add(singlePartitionInfo);
                         }
                         diskInfos.Add(singleDiskInfo);
                     }
@@ -517,15 +517,15 @@ namespace SystemMigrationPlugin.Helper
                 {
                     return false;
                 }
-                if (rdiskInfo.PartitionInfoColection.Count != diskInfo.PartitionInfoColection.Count)
+                if (rdiskInfo.PartitionInfoCollection.Count != diskInfo.PartitionInfoCollection.Count)
                 {
                     return false;
                 }
                 // Partitions are compared by position, so the same partitions in another order
                 // count as a change.
-                for (int i = 0; i < rdiskInfo.PartitionInfoColection.Count; i++)
+                for (int i = 0; i < rdiskInfo.PartitionInfoCollection.Count; i++)
                 {
-                    if (!CompareHelper.CompareProperties<SinglePartitionInfo>(diskInfo.PartitionInfoColection[i], rdiskInfo.PartitionInfoColection[i], typeof(SinglePartitionInfo)))
+                    if (!CompareHelper.CompareProperties<SinglePartitionInfo>(diskInfo.PartitionInfoCollection[i], rdiskInfo.PartitionInfoCollection[i], typeof(SinglePartitionInfo)))
                     {
                         return false;
                     }

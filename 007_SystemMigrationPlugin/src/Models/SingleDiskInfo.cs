@@ -4,9 +4,9 @@ using SystemMigrationPlugin.Enums;
 namespace SystemMigrationPlugin.Models
 {
     /// <summary>
-    /// Observable disk record for display. Each setter below, except PartitionInfoColection, raises
+    /// Observable disk record for display. Each setter below, except PartitionInfoCollection, raises
     /// a change notice only when the value actually differs, so setting the same value again stays
-    /// silent. CompareHelper ignores IsSourceDisk, IsTargetDisk, IsChecked, PartitionInfoColection
+    /// silent. CompareHelper ignores IsSourceDisk, IsTargetDisk, IsChecked, PartitionInfoCollection
     /// and DiskCapacity when it compares two records.
     /// </summary>
     public class SingleDiskInfo : ModelBase
@@ -125,7 +125,7 @@ namespace SystemMigrationPlugin.Models
         /// This is set apart from DiskIndex and starts as "0" whatever DiskIndex holds. Callers
         /// must keep the two in step themselves.
         /// </summary>
-        private string _diskIndexstr = "0";
+        private string _diskIndexStr = "0";
         /// <summary>
         /// 磁盘索引文本
         /// </summary>
@@ -133,14 +133,14 @@ namespace SystemMigrationPlugin.Models
         {
             get
             {
-                return _diskIndexstr;
+                return _diskIndexStr;
             }
 
             set
             {
-                if (_diskIndexstr != value)
+                if (_diskIndexStr != value)
                 {
-                    _diskIndexstr = value;
+                    _diskIndexStr = value;
                     NotifyPropertyChange("DiskIndexStr");
                 }
             }
@@ -212,23 +212,23 @@ namespace SystemMigrationPlugin.Models
         /// <summary>
         /// 分区列表
         /// </summary>
-        private ObservableCollection<SinglePartitionInfo> _partitionInfoColection = new ObservableCollection<SinglePartitionInfo>();
+        private ObservableCollection<SinglePartitionInfo> _partitionInfoCollection = new ObservableCollection<SinglePartitionInfo>();
         /// <summary>
         /// 分区列表
         /// </summary>
-        public ObservableCollection<SinglePartitionInfo> PartitionInfoColection
+        public ObservableCollection<SinglePartitionInfo> PartitionInfoCollection
         {
             get
             {
-                return _partitionInfoColection;
+                return _partitionInfoCollection;
             }
             // Unlike the other setters, this has no equality check and always notifies. Handlers
             // hooked to the old collection's CollectionChanged stay on the old instance after a
             // replacement.
             set
             {
-                _partitionInfoColection = value;
-                NotifyPropertyChange("PartitionInfoColection");
+                _partitionInfoCollection = value;
+                NotifyPropertyChange("PartitionInfoCollection");
             }
         }
 

@@ -155,8 +155,8 @@ namespace SystemMigrationPlugin.ViewModels
 
                     // The ESP and MSR entries keep their source sizes and order. The system
                     // partition is appended after them, so it always shows last in the preview.
-                    var esp = SourceDiskInfo.PartitionInfoColection.ToList().FindAll(s => s.PartitionType == PartitionType.ESP || s.PartitionType == PartitionType.MSR);
-                    var c = SourceDiskInfo.PartitionInfoColection.ToList().Find(s => s.IsSystemPartition);
+                    var esp = SourceDiskInfo.PartitionInfoCollection.ToList().FindAll(s => s.PartitionType == PartitionType.ESP || s.PartitionType == PartitionType.MSR);
+                    var c = SourceDiskInfo.PartitionInfoCollection.ToList().Find(s => s.IsSystemPartition);
 
                     // The target's system partition gets all space left after the copied ESP and
                     // MSR partitions. For a 500 GiB target with a 100 MiB ESP and a 16 MiB MSR, it
@@ -183,7 +183,7 @@ namespace SystemMigrationPlugin.ViewModels
                     };
 
                     esp.Add(tempSystem);
-                    tempDiskInfo.PartitionInfoColection = new System.Collections.ObjectModel.ObservableCollection<SinglePartitionInfo>(esp);
+                    tempDiskInfo.PartitionInfoCollection = new System.Collections.ObjectModel.ObservableCollection<SinglePartitionInfo>(esp);
                     TargetDiskInfo = tempDiskInfo;
 
                 }
@@ -281,7 +281,7 @@ namespace SystemMigrationPlugin.ViewModels
                 return;
             }
             //源盘的ESP、MSR及系统分区
-            var disk = SourceDiskInfo.PartitionInfoColection.ToList().
+            var disk = SourceDiskInfo.PartitionInfoCollection.ToList().
                 FindAll(s => s.PartitionType == PartitionType.MSR || s.PartitionType == PartitionType.ESP || s.IsSystemPartition);
             //检测盘的总大小
             ulong allSourceCapacity = 0;

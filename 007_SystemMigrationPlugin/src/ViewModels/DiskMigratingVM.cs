@@ -46,7 +46,7 @@ namespace SystemMigrationPlugin.ViewModels
         private string _totalCopyCapacity = "0";
         private string _migratingSpeed = string.Format("{0} MB / min", "0");
         private string _usedTime = "00:00:00";
-        private string _remianTime = "00:00:00";
+        private string _remainTime = "00:00:00";
 
         private Timer _timerGetTime;
         private DateTime _startTime;
@@ -242,14 +242,14 @@ namespace SystemMigrationPlugin.ViewModels
         {
             get
             {
-                return _remianTime;
+                return _remainTime;
             }
 
             set
             {
-                if (_remianTime != value)
+                if (_remainTime != value)
                 {
-                    _remianTime = value;
+                    _remainTime = value;
                     RaisePropertyChanged("RemainTime");
                 }
             }
@@ -285,7 +285,7 @@ namespace SystemMigrationPlugin.ViewModels
 
         #endregion
 
-        #region Contructor 
+        #region Constructor 
 
         /// <summary>
         /// Initializes a new instance of the <see cref="DiskMigratingVM"/> class.
@@ -453,7 +453,7 @@ namespace SystemMigrationPlugin.ViewModels
                 result += $"-{sourceDisk.DiskName}";
                 result += string.Format("-{0}", sourceDisk.DiskInterfaceType);
                 result += $"-{sourceDisk.DiskCapacity}";
-                SinglePartitionInfo sorPartition = sourceDisk?.PartitionInfoColection?.FirstOrDefault(s => s.IsSystemPartition);
+                SinglePartitionInfo sorPartition = sourceDisk?.PartitionInfoCollection?.FirstOrDefault(s => s.IsSystemPartition);
                 if (sorPartition != null)
                 {
                     result += $"-{sorPartition.TotalCapacityText}";
@@ -466,7 +466,7 @@ namespace SystemMigrationPlugin.ViewModels
                 result += $"->{targetDisk.DiskName}";
                 result += string.Format("_{0}", targetDisk.DiskInterfaceType);
                 result += $"_{targetDisk.DiskCapacity}";
-                SinglePartitionInfo TarPartition = targetDisk?.PartitionInfoColection?.FirstOrDefault(s => s.IsSystemPartition);
+                SinglePartitionInfo TarPartition = targetDisk?.PartitionInfoCollection?.FirstOrDefault(s => s.IsSystemPartition);
                 if (TarPartition != null)
                 {
                     result += $"_{TarPartition.TotalCapacityText}";

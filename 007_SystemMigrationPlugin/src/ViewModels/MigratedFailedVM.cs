@@ -78,9 +78,9 @@ namespace SystemMigrationPlugin.ViewModels
         }
 
         /// <summary>
-        /// Gets or sets the fail reslut.
+        /// Gets or sets the fail result.
         /// </summary>
-        public string FailReslut
+        public string FailResult
         {
             get
             {
@@ -94,7 +94,7 @@ namespace SystemMigrationPlugin.ViewModels
                     _failResult = value;
                     // The name raised must match the property name exactly, spelling included, or
                     // bindings won't refresh.
-                    RaisePropertyChanged("FailReslut");
+                    RaisePropertyChanged("FailResult");
                 }
             }
         }
@@ -112,7 +112,7 @@ namespace SystemMigrationPlugin.ViewModels
 
         #endregion
 
-        #region Contructor 
+        #region Constructor 
 
         /// <summary>
         /// Initializes a new instance of the <see cref="MigratedFailedVM"/> class.
@@ -160,40 +160,40 @@ namespace SystemMigrationPlugin.ViewModels
             switch (this._migrateBaseHelper.Result)
             {
                 case MigrationStartInfo.SourceDiskIsSame:
-                    this.FailReslut = Components.LanSer.GetString("FailResult_1");
+                    this.FailResult = Components.LanSer.GetString("FailResult_1");
                     break;
                 case MigrationStartInfo.TargetDiskInCorrect:
-                    this.FailReslut = Components.LanSer.GetString("FailResult_2");
+                    this.FailResult = Components.LanSer.GetString("FailResult_2");
                     break;
                 case MigrationStartInfo.CopySizeExceed:
-                    this.FailReslut = Components.LanSer.GetString("FailResult_3");
+                    this.FailResult = Components.LanSer.GetString("FailResult_3");
                     break;
                 case MigrationStartInfo.TargetDiskSizeLack:
-                    this.FailReslut = Components.LanSer.GetString("FailResult_4");
+                    this.FailResult = Components.LanSer.GetString("FailResult_4");
                     break;
                 case MigrationStartInfo.TargetDiskNotInit:
-                    this.FailReslut = Components.LanSer.GetString("FailResult_5");
+                    this.FailResult = Components.LanSer.GetString("FailResult_5");
                     break;
                 case MigrationStartInfo.CLEAR_DESTDISK_ERR:
-                    this.FailReslut = Components.LanSer.GetString("FailResult_6");
+                    this.FailResult = Components.LanSer.GetString("FailResult_6");
                     break;
                 case MigrationStartInfo.DiskPartitionError:
-                    this.FailReslut = Components.LanSer.GetString("FailResult_7");
+                    this.FailResult = Components.LanSer.GetString("FailResult_7");
                     break;
                 case MigrationStartInfo.InstallRowStartCodeFailed:
-                    this.FailReslut = Components.LanSer.GetString("FailResult_8");
+                    this.FailResult = Components.LanSer.GetString("FailResult_8");
                     break;
                 case MigrationStartInfo.InstallBootLoaderFailed:
-                    this.FailReslut = Components.LanSer.GetString("FailResult_9");
+                    this.FailResult = Components.LanSer.GetString("FailResult_9");
                     break;
                 case MigrationStartInfo.DISKCOPY_ERR:
-                    this.FailReslut = Components.LanSer.GetString("FailResult_10");
+                    this.FailResult = Components.LanSer.GetString("FailResult_10");
                     break;
                 case MigrationStartInfo.USER_STOP:
-                    this.FailReslut = Components.LanSer.GetString("FailResult_11");
+                    this.FailResult = Components.LanSer.GetString("FailResult_11");
                     break;
                 default:
-                    this.FailReslut = Components.LanSer.GetString("FailResult_12");
+                    this.FailResult = Components.LanSer.GetString("FailResult_12");
                     break;
             }
         }

@@ -354,9 +354,9 @@ namespace SystemMigrationPlugin.ViewModels
                 CommInterfaceHelper.gABase.SendGAReport(GACategory.SystemMigrate.ToString(), GAction.RisWarning.ToString(), "", true);
                 CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.BrandTarget.ToString(), $"{source.DiskName}", true);
                 // Counts the target's partitions whose type is not LOST.
-                CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.PartitionNumberTarget.ToString(), $"{source.PartitionInfoColection?.ToList()?.FindAll(s => s.PartitionType != PartitionType.LOST)?.Count()}", true);
+                CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.PartitionNumberTarget.ToString(), $"{source.PartitionInfoCollection?.ToList()?.FindAll(s => s.PartitionType != PartitionType.LOST)?.Count()}", true);
                 string weight = "";
-                foreach (var item in source.PartitionInfoColection)
+                foreach (var item in source.PartitionInfoCollection)
                 {
                     // System partitions are left out of the size report. Each other partition adds
                     // used/total in GiB with two decimals, with no separator between entries. For
@@ -365,19 +365,19 @@ namespace SystemMigrationPlugin.ViewModels
                     // current culture, so the decimal mark can be a comma.
                     if (!item.IsSystemPartition)
                     {
-                        string useTemp = "", toalTemp = "";
+                        string useTemp = "", totalTemp = "";
                         switch (item.PartitionType)
                         {
                             case PartitionType.UNKNOWN:
                             case PartitionType.EXIST:
                                 useTemp = (item.UsedCapacity / Math.Pow(1024, 3)).ToString("f2");
-                                toalTemp = (item.TotalCapacity / Math.Pow(1024, 3)).ToString("f2");
-                                weight += "Null:" + useTemp + "/" + toalTemp;
+                                totalTemp = (item.TotalCapacity / Math.Pow(1024, 3)).ToString("f2");
+                                weight += "Null:" + useTemp + "/" + totalTemp;
                                 break;
                             case PartitionType.LOST:
                                 useTemp = (item.UsedCapacity / Math.Pow(1024, 3)).ToString("f2");
-                                toalTemp = (item.TotalCapacity / Math.Pow(1024, 3)).ToString("f2");
-                                weight += item.DriveLetter + ":" + useTemp + "/" + toalTemp;
+                                totalTemp = (item.TotalCapacity / Math.Pow(1024, 3)).ToString("f2");
+                                weight += item.DriveLetter + ":" + useTemp + "/" + totalTemp;
                                 break;
 
                             default:
@@ -439,7 +439,7 @@ namespace SystemMigrationPlugin.ViewModels
                 diskinfo += source.DiskName;
                 diskinfo += $"-{source.DiskInterfaceType}";
                 diskinfo += "-" + source.DiskCapacity;
-                SinglePartitionInfo part = source?.PartitionInfoColection?.FirstOrDefault(s => s.IsSystemPartition);
+                SinglePartitionInfo part = source?.PartitionInfoCollection?.FirstOrDefault(s => s.IsSystemPartition);
                 if (part != null)
                 {
                     diskinfo += "-" + part.TotalCapacityText;
@@ -455,7 +455,7 @@ namespace SystemMigrationPlugin.ViewModels
                 diskinfo += "->" + target.DiskName;
                 diskinfo += $"_{target.DiskInterfaceType}";
                 diskinfo += "_" + target.DiskCapacity;
-                SinglePartitionInfo part = target?.PartitionInfoColection?.FirstOrDefault(s => s.IsSystemPartition);
+                SinglePartitionInfo part = target?.PartitionInfoCollection?.FirstOrDefault(s => s.IsSystemPartition);
                 if (part != null)
                 {
                     diskinfo += "_" + part.TotalCapacityText;
