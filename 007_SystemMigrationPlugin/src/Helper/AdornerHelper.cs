@@ -99,8 +99,8 @@ namespace SystemMigrationPlugin.Helper
                 // disturb the iteration. Only the first NormalAdorner holding the old content is
                 // removed.
                 // null when the layer holds no adorners for the element.
-                var themesObjs = adornerLayer.GetAdorners(frameworkElement) ?? new System.Windows.Documents.Adorner[0];
-                foreach (System.Windows.Documents.Adorner item in themesObjs)
+                var adorners = adornerLayer.GetAdorners(frameworkElement) ?? new System.Windows.Documents.Adorner[0];
+                foreach (System.Windows.Documents.Adorner item in adorners)
                 {
                     if (item is Adorner.NormalAdorner && (item as Adorner.NormalAdorner).Child == e.OldValue)
                     {

@@ -155,35 +155,35 @@ namespace SystemMigrationPlugin.ViewModels
 
                     // The ESP and MSR entries keep their source sizes and order. The system
                     // partition is appended after them, so it always shows last in the preview.
-                    var esp = SourceDiskInfo.PartitionInfoCollection.ToList().FindAll(s => s.PartitionType == PartitionType.ESP || s.PartitionType == PartitionType.MSR);
-                    var c = SourceDiskInfo.PartitionInfoCollection.ToList().Find(s => s.IsSystemPartition);
+                    var espAndMsr = SourceDiskInfo.PartitionInfoCollection.ToList().FindAll(s => s.PartitionType == PartitionType.ESP || s.PartitionType == PartitionType.MSR);
+                    var systemPartition = SourceDiskInfo.PartitionInfoCollection.ToList().Find(s => s.IsSystemPartition);
 
                     // The target's system partition gets all space left after the copied ESP and
                     // MSR partitions. For a 500 GiB target with a 100 MiB ESP and a 16 MiB MSR, it
                     // gets 500 GiB minus 116 MiB.
                     var toSystem = diskInfo.DiskTotalSize; //剩D下来的硬盘大小
-                    foreach (var s in esp)
+                    foreach (var s in espAndMsr)
                     {
                         toSystem = toSystem - s.TotalCapacity;
                     }
 
                     SinglePartitionInfo tempSystem = new SinglePartitionInfo
                     {
-                        UsedCapacity = c.UsedCapacity,
+                        UsedCapacity = systemPartition.UsedCapacity,
                         TotalCapacity = toSystem,
                         TotalCapacityText = migrateBaseHelper.GetFileSize(toSystem),
                         DriveLetter = "C:",
                         PartitionName = "系统",
                         PartitionType = PartitionType.EXIST,
-                        FileSystemType = c.FileSystemType,
-                        IsNormalRead = c.IsNormalRead,
-                        IsSystemPartition = c.IsSystemPartition,
+                        FileSystemType = systemPartition.FileSystemType,
+                        IsNormalRead = systemPartition.IsNormalRead,
+                        IsSystemPartition = systemPartition.IsSystemPartition,
                         TotalCapacityWidth = migrateBaseHelper.GetCapacityWidth(toSystem),
-                        UsedCapacityWidth = Math.Round((Convert.ToDouble(c.UsedCapacity / Math.Pow(1024, 2)) / (toSystem / Math.Pow(1024, 2)) * migrateBaseHelper.GetCapacityWidth(toSystem)))
+                        UsedCapacityWidth = Math.Round((Convert.ToDouble(systemPartition.UsedCapacity / Math.Pow(1024, 2)) / (toSystem / Math.Pow(1024, 2)) * migrateBaseHelper.GetCapacityWidth(toSystem)))
                     };
 
-                    esp.Add(tempSystem);
-                    tempDiskInfo.PartitionInfoCollection = new System.Collections.ObjectModel.ObservableCollection<SinglePartitionInfo>(esp);
+                    espAndMsr.Add(tempSystem);
+                    tempDiskInfo.PartitionInfoCollection = new System.Collections.ObjectModel.ObservableCollection<SinglePartitionInfo>(espAndMsr);
                     TargetDiskInfo = tempDiskInfo;
 
                 }
@@ -203,9 +203,9 @@ namespace SystemMigrationPlugin.ViewModels
         {
             CommInterfaceHelper.logBase.Info("AutoExceptInfo Click CloseButton-----------");
 
-            PluginMessageDialog mes = new PluginMessageDialog();
-            string s2 = LanSer.GetString("Action_Tips12");
-            var result = mes.ShowMessage(s2, LanSer.GetString("Btn_Sure2"), LanSer.GetString("Btn_Cancel2"), CommInterfaceHelper.native.GetCurrentWindow());
+            PluginMessageDialog dialog = new PluginMessageDialog();
+            string msg = LanSer.GetString("Action_Tips12");
+            var result = dialog.ShowMessage(msg, LanSer.GetString("Btn_Sure2"), LanSer.GetString("Btn_Cancel2"), CommInterfaceHelper.native.GetCurrentWindow());
             // Only OK or Yes lets the window close. None, from a dismissed dialog, cancels the
             // close just like Cancel or No.
             switch (result)
@@ -255,8 +255,8 @@ namespace SystemMigrationPlugin.ViewModels
                 CommInterfaceHelper.logBase.Info("AutoExceptInfo Click Start--TargetDIsk IsCanMigrated is False");
                 CommInterfaceHelper.gABase.SendGAReport(GACategory.SystemMigrate.ToString(), GAction.Launch.ToString(), "NoIOPower", true);
                 PluginMessageDialog sureMessage = new PluginMessageDialog();
-                var msg15 = LanSer.GetString("Dialogs_NoPer");
-                sureMessage.ShowSureMessage(msg15, LanSer.GetString("Btn_OK"), CommInterfaceHelper.native.GetCurrentWindow());
+                var msg = LanSer.GetString("Dialogs_NoPer");
+                sureMessage.ShowSureMessage(msg, LanSer.GetString("Btn_OK"), CommInterfaceHelper.native.GetCurrentWindow());
                 return;
             }
             //刷新硬盘信息，提示目标硬盘变化
@@ -266,10 +266,10 @@ namespace SystemMigrationPlugin.ViewModels
             {
                 CommInterfaceHelper.logBase.Info("AutoExceptInfo Click Start--DiskInFo has Change");
                 PluginMessageDialog sureMessage = new PluginMessageDialog();
-                var msg15 = LanSer.GetString("Dialogs_RefreshTips");
+                var msg = LanSer.GetString("Dialogs_RefreshTips");
                 // Only OK or Yes goes back to target selection. Any other answer stays on this
                 // page.
-                switch (sureMessage.ShowSureMessage(msg15, LanSer.GetString("MainMenu_Update"), CommInterfaceHelper.native.GetCurrentWindow()))
+                switch (sureMessage.ShowSureMessage(msg, LanSer.GetString("MainMenu_Update"), CommInterfaceHelper.native.GetCurrentWindow()))
                 {
                     case MessageBoxResult.OK:
                     case MessageBoxResult.Yes:
@@ -281,11 +281,11 @@ namespace SystemMigrationPlugin.ViewModels
                 return;
             }
             //源盘的ESP、MSR及系统分区
-            var disk = SourceDiskInfo.PartitionInfoCollection.ToList().
+            var copiedPartitions = SourceDiskInfo.PartitionInfoCollection.ToList().
                 FindAll(s => s.PartitionType == PartitionType.MSR || s.PartitionType == PartitionType.ESP || s.IsSystemPartition);
             //检测盘的总大小
             ulong allSourceCapacity = 0;
-            disk.ForEach(s => allSourceCapacity += s.TotalCapacity);
+            copiedPartitions.ForEach(s => allSourceCapacity += s.TotalCapacity);
             if (targetDiskInfo == null)
             {
                 return;
@@ -300,8 +300,8 @@ namespace SystemMigrationPlugin.ViewModels
                 CommInterfaceHelper.gABase.SendGAReport(GACategory.SystemMigrate.ToString(), GAction.Launch.ToString(), "NoSpace", true);
                 CommInterfaceHelper.logBase.Info(string.Format("AutoExceptInfo Click Start--TargetDIsk Space UnEnough SourceDisk Capicity{0}, Target Capicity {1}", allSourceCapacity, targetDiskInfo.DiskTotalSize));
                 PluginMessageDialog sureMessage = new PluginMessageDialog();
-                var msg15 = LanSer.GetString("Dialogs_NoSpace");
-                sureMessage.ShowSureMessage(msg15, LanSer.GetString("Btn_OK"), CommInterfaceHelper.native.GetCurrentWindow());
+                var msg = LanSer.GetString("Dialogs_NoSpace");
+                sureMessage.ShowSureMessage(msg, LanSer.GetString("Btn_OK"), CommInterfaceHelper.native.GetCurrentWindow());
                 return;
             }
 

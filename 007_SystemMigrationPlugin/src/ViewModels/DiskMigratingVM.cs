@@ -453,10 +453,10 @@ namespace SystemMigrationPlugin.ViewModels
                 result += $"-{sourceDisk.DiskName}";
                 result += string.Format("-{0}", sourceDisk.DiskInterfaceType);
                 result += $"-{sourceDisk.DiskCapacity}";
-                SinglePartitionInfo sorPartition = sourceDisk?.PartitionInfoCollection?.FirstOrDefault(s => s.IsSystemPartition);
-                if (sorPartition != null)
+                SinglePartitionInfo sourcePartition = sourceDisk?.PartitionInfoCollection?.FirstOrDefault(s => s.IsSystemPartition);
+                if (sourcePartition != null)
                 {
-                    result += $"-{sorPartition.TotalCapacityText}";
+                    result += $"-{sourcePartition.TotalCapacityText}";
                 }
                 CommInterfaceHelper.logBase.Info("GA GetDiskInfomation -- SourceDisk is" + result, null);
             }
@@ -466,10 +466,10 @@ namespace SystemMigrationPlugin.ViewModels
                 result += $"->{targetDisk.DiskName}";
                 result += string.Format("_{0}", targetDisk.DiskInterfaceType);
                 result += $"_{targetDisk.DiskCapacity}";
-                SinglePartitionInfo TarPartition = targetDisk?.PartitionInfoCollection?.FirstOrDefault(s => s.IsSystemPartition);
-                if (TarPartition != null)
+                SinglePartitionInfo targetPartition = targetDisk?.PartitionInfoCollection?.FirstOrDefault(s => s.IsSystemPartition);
+                if (targetPartition != null)
                 {
-                    result += $"_{TarPartition.TotalCapacityText}";
+                    result += $"_{targetPartition.TotalCapacityText}";
                 }
                 // This logs the whole label so far, the source part included.
                 CommInterfaceHelper.logBase.Info("GA GetDiskInfomation -- TargetDisk is" + result, null);
@@ -484,21 +484,21 @@ namespace SystemMigrationPlugin.ViewModels
         public void GetMigratingInfo()
         {
             ulong currCopySize = 0;
-            ulong totleCopySize = 0;
-            ulong useSSDSize = 0;
+            ulong remainingCopySize = 0;
+            ulong totalCopySize = 0;
             MigratingStep currStep = MigratingStep.UNKNOWN;
-            if (this._migrateBaseHelper.GetMigratingProgressInfo(ref currCopySize, ref totleCopySize, ref useSSDSize, ref currStep) && currCopySize > 0
-               && useSSDSize > 0)
+            if (this._migrateBaseHelper.GetMigratingProgressInfo(ref currCopySize, ref remainingCopySize, ref totalCopySize, ref currStep) && currCopySize > 0
+               && totalCopySize > 0)
             {
                 // Bytes to MB: 3,221,225,472 bytes is 3072 MB.
                 double curCopySizeMb = currCopySize / Math.Pow(1024, 2);
                 // Convert.ToInt32 rounds to nearest, with halves going to even: 2.5 gives 2 and
                 // 3.5 gives 4.
                 this.CurrCopyCapacity = string.Format("{0}", Convert.ToInt32(curCopySizeMb));
-                // The shown total and the progress ratio use useSSDSize. The remaining time below
-                // uses totleCopySize.
-                double totleCopySizeMb = useSSDSize / Math.Pow(1024, 2);
-                this.TotalCopyCapacity = string.Format("{0}", Convert.ToInt32(totleCopySizeMb));
+                // The shown total and the progress ratio use totalCopySize. The remaining time below
+                // uses remainingCopySize.
+                double totalCopySizeMb = totalCopySize / Math.Pow(1024, 2);
+                this.TotalCopyCapacity = string.Format("{0}", Convert.ToInt32(totalCopySizeMb));
                 this.Migrate_Progress = string.Format("{0} MB / {1} MB", this.CurrCopyCapacity, this.TotalCopyCapacity);
                 TimeSpan span = DateTime.Now - this._startTime;
                 // MB copied per minute since start. 3072 MB after 2 minutes gives "1536.00 MB /
@@ -507,15 +507,15 @@ namespace SystemMigrationPlugin.ViewModels
                 this.MigratingSpeed = string.Format("{0} MB / min", downSpeed.ToString("F2"));
                 // "hh" is the hour part only (0–23), so 25 hours elapsed shows as "01:00:00".
                 this.UsedTime = span.ToString(@"hh\:mm\:ss");
-                // totleCopySize is the engine's remaining bytes (re_bytes), divided by current
+                // remainingCopySize is the engine's remaining bytes (re_bytes), divided by current
                 // speed. 6144 MB left at 1536 MB/min gives 4 minutes, shown as "00:04:00".
                 TimeSpan remainSpan = TimeSpan.FromMinutes(                    
-                    (totleCopySize / Math.Pow(1024, 2)) / downSpeed);
+                    (remainingCopySize / Math.Pow(1024, 2)) / downSpeed);
                 this.RemainTime = remainSpan.ToString(@"hh\:mm\:ss");
 
                 // The ratio is rounded to two places before scaling, so progress moves in whole
                 // percents. 1536 / 6144 = 0.25 gives 25.
-                this.Progress = Math.Round(curCopySizeMb / totleCopySizeMb, 2) * 100;
+                this.Progress = Math.Round(curCopySizeMb / totalCopySizeMb, 2) * 100;
             }
 
             // None and any step not listed leave the current action text as it is.

@@ -192,27 +192,27 @@ namespace SystemMigrationPlugin.ViewModels
             // Device-change prompts are detached while the refresh dialog is open, so plugging
             // events during it do not queue another compare. They are re-attached at the end.
             CommInterfaceHelper.DeviceChangedEvent -= CheckDiskRefresh;
-            Window Dialog = new RefreshLoadDialog
+            Window dialog = new RefreshLoadDialog
             {
                 Owner = CommInterfaceHelper.native.GetCurrentWindow()
             };
             // A translucent grey layer covers the content frame while the modal dialog is up. It
             // is removed once ShowDialog returns.
-            AdornerLayer al = AdornerLayer.GetAdornerLayer(Dialog.Owner.GetChildObject<ContentPresenter>("ContentFrame"));
-            GrayWindowAdorner ad = new GrayWindowAdorner(al)
+            AdornerLayer adornerLayer = AdornerLayer.GetAdornerLayer(dialog.Owner.GetChildObject<ContentPresenter>("ContentFrame"));
+            GrayWindowAdorner grayAdorner = new GrayWindowAdorner(adornerLayer)
             {
                 Child = new Border
                 {
                     Background = new SolidColorBrush(Color.FromArgb(90, 0, 0, 0))
                 }
             };
-            al.Add(ad);
-            Dialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-            Dialog.ShowInTaskbar = false;
-            Dialog.ShowDialog();
-            if (al != null)
+            adornerLayer.Add(grayAdorner);
+            dialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            dialog.ShowInTaskbar = false;
+            dialog.ShowDialog();
+            if (adornerLayer != null)
             {
-                al.Remove(ad);
+                adornerLayer.Remove(grayAdorner);
             }
             MigrateBaseHelper migrateBase = SimpleIoc.Default.GetInstance<MigrateBaseHelper>();
             // If DiskInfos is null or empty, the current source and target lists are kept
@@ -345,18 +345,17 @@ namespace SystemMigrationPlugin.ViewModels
                 }
             }
 
-            // Despite its name, source holds the checked target disk.
-            SingleDiskInfo source = TargetDiskInfos?.FirstOrDefault(s => s.IsChecked);
-            if (source != null)
+            SingleDiskInfo target = TargetDiskInfos?.FirstOrDefault(s => s.IsChecked);
+            if (target != null)
             {
 
 
                 CommInterfaceHelper.gABase.SendGAReport(GACategory.SystemMigrate.ToString(), GAction.RisWarning.ToString(), "", true);
-                CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.BrandTarget.ToString(), $"{source.DiskName}", true);
+                CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.BrandTarget.ToString(), $"{target.DiskName}", true);
                 // Counts the target's partitions whose type is not LOST.
-                CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.PartitionNumberTarget.ToString(), $"{source.PartitionInfoCollection?.ToList()?.FindAll(s => s.PartitionType != PartitionType.LOST)?.Count()}", true);
-                string weight = "";
-                foreach (var item in source.PartitionInfoCollection)
+                CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.PartitionNumberTarget.ToString(), $"{target.PartitionInfoCollection?.ToList()?.FindAll(s => s.PartitionType != PartitionType.LOST)?.Count()}", true);
+                string partitionSizes = "";
+                foreach (var item in target.PartitionInfoCollection)
                 {
                     // System partitions are left out of the size report. Each other partition adds
                     // used/total in GiB with two decimals, with no separator between entries. For
@@ -372,12 +371,12 @@ namespace SystemMigrationPlugin.ViewModels
                             case PartitionType.EXIST:
                                 useTemp = (item.UsedCapacity / Math.Pow(1024, 3)).ToString("f2");
                                 totalTemp = (item.TotalCapacity / Math.Pow(1024, 3)).ToString("f2");
-                                weight += "Null:" + useTemp + "/" + totalTemp;
+                                partitionSizes += "Null:" + useTemp + "/" + totalTemp;
                                 break;
                             case PartitionType.LOST:
                                 useTemp = (item.UsedCapacity / Math.Pow(1024, 3)).ToString("f2");
                                 totalTemp = (item.TotalCapacity / Math.Pow(1024, 3)).ToString("f2");
-                                weight += item.DriveLetter + ":" + useTemp + "/" + totalTemp;
+                                partitionSizes += item.DriveLetter + ":" + useTemp + "/" + totalTemp;
                                 break;
 
                             default:
@@ -385,8 +384,8 @@ namespace SystemMigrationPlugin.ViewModels
                         }
                     }
                 }
-                CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.PartitionSizeTarget.ToString(), weight, true);
-                CommInterfaceHelper.logBase.Info($"TargetDiskCheck,Click Start--{weight}");
+                CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.PartitionSizeTarget.ToString(), partitionSizes, true);
+                CommInterfaceHelper.logBase.Info($"TargetDiskCheck,Click Start--{partitionSizes}");
 
 
                 // Measures how long the user takes to answer the confirmation. It is reported in
@@ -395,7 +394,7 @@ namespace SystemMigrationPlugin.ViewModels
                 sw.Start();
 
                 PluginMessageDialog dialogs = new PluginMessageDialog();
-                var msgs = string.Format(Components.LanSer.GetString("Dialogs_MigrationTips"), source.DiskName);
+                var msgs = string.Format(Components.LanSer.GetString("Dialogs_MigrationTips"), target.DiskName);
                 switch (dialogs.ShowMessage(msgs,
                      Components.LanSer.GetString("Btn_Sure"),
                      Components.LanSer.GetString("Btn_Cancel"), CommInterfaceHelper.native.GetCurrentWindow()))
