@@ -74,7 +74,7 @@ namespace SystemMigrationPlugin.Helper
                             if (layer == null)
                                 throw new System.Exception("获取控件装饰层失败，控件可能没有装饰层！");
 
-                            layer.Add(new Adorner.NormalAdorner(frameworkElement, e.NewValue as UIElement));
+                            layer.Add(new Adorner.NormalAdorner(frameworkElement, newAdornerContent));
                         }
                         frameworkElement.Loaded -= loadedEventHandler;
                     };
@@ -115,7 +115,7 @@ namespace SystemMigrationPlugin.Helper
             //如果新属性值不为空，则加载新属性
             if (newAdornerContent != null)
             {
-                adornerLayer.Add(new Adorner.NormalAdorner(frameworkElement, e.NewValue as UIElement));
+                adornerLayer.Add(new Adorner.NormalAdorner(frameworkElement, newAdornerContent));
             }
 
         }

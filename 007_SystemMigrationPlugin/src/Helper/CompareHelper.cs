@@ -24,8 +24,7 @@ namespace SystemMigrationPlugin.Helper
                 return false;
             }
 
-            var type1 = type;
-            var properties = type1.GetProperties();
+            var properties = type.GetProperties();
             foreach (var property in properties)
             {
                 // These names are skipped at every level of recursion. They cover selection,

@@ -429,8 +429,8 @@ namespace SystemMigrationPlugin.Helper
                                 // The used bar is the used share of the total width: 40 GiB used
                                 // of 100 GiB at width 190 gives 76. TotalCapacity is never 0 here,
                                 // since a zero-sized volume discards the snapshot above.
-                                singlePartitionInfo.UsedCapacityWidth = Math.Round(Convert.ToDouble(singlePartitionInfo.UsedCapacity / Math.Pow(1024, 2) /
-                              (singlePartitionInfo.TotalCapacity / Math.Pow(1024, 2))) * singlePartitionInfo.TotalCapacityWidth);
+                                singlePartitionInfo.UsedCapacityWidth = Math.Round(singlePartitionInfo.UsedCapacity / Math.Pow(1024, 2) /
+                              (singlePartitionInfo.TotalCapacity / Math.Pow(1024, 2)) * singlePartitionInfo.TotalCapacityWidth);
                             }
                             singlePartitionInfo.IsNormalRead = partition.is_opened;
                             // Codes are compared as int. Unlisted codes leave FileSystemType at

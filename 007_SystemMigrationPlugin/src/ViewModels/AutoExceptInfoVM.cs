@@ -179,7 +179,7 @@ namespace SystemMigrationPlugin.ViewModels
                         IsNormalRead = systemPartition.IsNormalRead,
                         IsSystemPartition = systemPartition.IsSystemPartition,
                         TotalCapacityWidth = migrateBaseHelper.GetCapacityWidth(toSystem),
-                        UsedCapacityWidth = Math.Round((Convert.ToDouble(systemPartition.UsedCapacity / Math.Pow(1024, 2)) / (toSystem / Math.Pow(1024, 2)) * migrateBaseHelper.GetCapacityWidth(toSystem)))
+                        UsedCapacityWidth = Math.Round((systemPartition.UsedCapacity / Math.Pow(1024, 2) / (toSystem / Math.Pow(1024, 2)) * migrateBaseHelper.GetCapacityWidth(toSystem)))
                     };
 
                     espAndMsr.Add(tempSystem);

@@ -400,7 +400,7 @@ namespace SystemMigrationPlugin.ViewModels
                 var is4KTo512 = (sourceDiskInfo.DiskInterfaceType == Enums.InterfaceType.SATA || sourceDiskInfo.DiskInterfaceType == Enums.InterfaceType.NVME)
                               && (targetDiskInfo.DiskInterfaceType == Enums.InterfaceType.SATA || targetDiskInfo.DiskInterfaceType == Enums.InterfaceType.NVME);
                 int ret = this._migrateBaseHelper.StartMigration(sourceDiskInfo.DiskId, targetDiskInfo.DiskId, Environment.Is64BitOperatingSystem, is4KTo512, ref startInfo);
-                Execute.OnUIThread((Action)(() =>
+                Execute.OnUIThread(() =>
                 {
                     this._timerGetTime.Stop();
                     this.CurrAction = Components.LanSer.GetString("Action_Tips11");
@@ -432,7 +432,7 @@ namespace SystemMigrationPlugin.ViewModels
                     // confirmation.
                     CommInterfaceHelper.native.GetCurrentWindow().Closing -= DiskMigratingVM_Closing;
                     Components.LanSer.LanguageChangedEvent -= LanSer_LanguageChangedEvent;
-                }));
+                });
             });
         }
 

@@ -237,8 +237,7 @@ namespace SystemMigrationPlugin.ViewModels
             {
                 CommInterfaceHelper.logBase.Info("TargetDiskCheckView InitSource----");
                 MigrateBaseHelper migrateBase = SimpleIoc.Default.GetInstance<MigrateBaseHelper>();
-                ObservableCollection<SingleDiskInfo> diskInfos = new ObservableCollection<SingleDiskInfo>();
-                diskInfos = migrateBase.GetDiskInformation();
+                ObservableCollection<SingleDiskInfo> diskInfos = migrateBase.GetDiskInformation();
                 // On a null or empty result nothing is assigned, so SourceDiskInfo keeps its
                 // default instance and TargetDiskInfos stays empty.
                 if (diskInfos != null && diskInfos.Any())
