@@ -433,53 +433,53 @@ namespace SystemMigrationPlugin.Helper
                               (singlePartitionInfo.TotalCapacity / Math.Pow(1024, 2)) * singlePartitionInfo.TotalCapacityWidth);
                             }
                             singlePartitionInfo.IsNormalRead = partition.is_opened;
-                            // Codes are compared as int. Unlisted codes leave FileSystemType at
-                            // its default, and 0 gives an empty label.
-                            switch ((int)partition.filesystem_type)
+                            // Unlisted codes leave FileSystemType at its default, and SYSTEM_UNKNOWN
+                            // (0) gives an empty label.
+                            switch (partition.filesystem_type)
                             {
-                                case -3:
+                                case VolumeSystemType.SYSTEM_MICROSOFT:
                                     singlePartitionInfo.FileSystemType = "[MICROSOFT]";
                                     break;
-                                case -2:
+                                case VolumeSystemType.SYSTEM_SYSTEM_HIDE:
                                     singlePartitionInfo.FileSystemType = "[SYSTEM_HIDE]";
                                     break;
-                                case -1:
+                                case VolumeSystemType.SYSTEM_CORE_STORAGE:
                                     singlePartitionInfo.FileSystemType = "[CORE_STORAGE]";
                                     break;
-                                case 0:
+                                case VolumeSystemType.SYSTEM_UNKNOWN:
                                     singlePartitionInfo.FileSystemType = "";
                                     break;
-                                case 1:
+                                case VolumeSystemType.SYSTEM_HFS:
                                     singlePartitionInfo.FileSystemType = "[HFS]";
                                     break;
-                                case 2:
+                                case VolumeSystemType.SYSTEM_APFS:
                                     singlePartitionInfo.FileSystemType = "[APFS]";
                                     break;
-                                case 3:
+                                case VolumeSystemType.SYSTEM_NTFS:
                                     singlePartitionInfo.FileSystemType = "[NTFS]";
                                     break;
-                                case 4:
+                                case VolumeSystemType.SYSTEM_FAT12:
                                     singlePartitionInfo.FileSystemType = "[FAT12]";
                                     break;
-                                case 5:
+                                case VolumeSystemType.SYSTEM_FAT16:
                                     singlePartitionInfo.FileSystemType = "[FAT16]";
                                     break;
-                                case 6:
+                                case VolumeSystemType.SYSTEM_FAT32:
                                     singlePartitionInfo.FileSystemType = "[FAT32]";
                                     break;
-                                case 7:
+                                case VolumeSystemType.SYSTEM_EXFAT:
                                     singlePartitionInfo.FileSystemType = "[EXFAT]";
                                     break;
-                                case 8:
+                                case VolumeSystemType.SYSTEM_EXT2:
                                     singlePartitionInfo.FileSystemType = "[EXT2]";
                                     break;
-                                case 9:
+                                case VolumeSystemType.SYSTEM_EXT3:
                                     singlePartitionInfo.FileSystemType = "[EXT3]";
                                     break;
-                                case 10:
+                                case VolumeSystemType.SYSTEM_EXT4:
                                     singlePartitionInfo.FileSystemType = "[EXT4]";
                                     break;
-                                case 11:
+                                case VolumeSystemType.SYSTEM_REFS:
                                     singlePartitionInfo.FileSystemType = "[REFS]";
                                     break;
                                 default:
