@@ -48,7 +48,7 @@ namespace SystemMigrationPlugin.ViewModels
         private string _usedTime = "00:00:00";
         private string _remainTime = "00:00:00";
 
-        private Timer _timerGetTime;
+        private Timer _progressTimer;
         private DateTime _startTime;
         private string _targetDiskID;
         private string _sourceDiskID;
@@ -340,7 +340,7 @@ namespace SystemMigrationPlugin.ViewModels
                 case MessageBoxResult.Yes:
                     // The timer exists here because the constructor starts it through
                     // StartMigrating.
-                    this._timerGetTime.Stop();
+                    this._progressTimer.Stop();
                     StopIsEnable = false;
                     this._migrateBaseHelper.StopMigration();
                     break;
@@ -365,14 +365,14 @@ namespace SystemMigrationPlugin.ViewModels
         /// </summary>
         public void StartTimer()
         {
-            this._timerGetTime = new Timer();
-            this._timerGetTime.Elapsed += (o, e) =>
+            this._progressTimer = new Timer();
+            this._progressTimer.Elapsed += (o, e) =>
             {
                 this.GetMigratingInfo();
             };
-            this._timerGetTime.Interval = 1000;
-            this._timerGetTime.Enabled = true;
-            this._timerGetTime.Start();
+            this._progressTimer.Interval = 1000;
+            this._progressTimer.Enabled = true;
+            this._progressTimer.Start();
         }
 
         /// <summary>
@@ -402,7 +402,7 @@ namespace SystemMigrationPlugin.ViewModels
                 int ret = this._migrateBaseHelper.StartMigration(sourceDiskInfo.DiskId, targetDiskInfo.DiskId, Environment.Is64BitOperatingSystem, is4KTo512, ref startInfo);
                 Execute.OnUIThread(() =>
                 {
-                    this._timerGetTime.Stop();
+                    this._progressTimer.Stop();
                     this.CurrAction = Components.LanSer.GetString("Action_Tips11");
                     // Stored before navigating because MigratedFailedVM reads it in its
                     // constructor to pick the failure text.
@@ -503,14 +503,14 @@ namespace SystemMigrationPlugin.ViewModels
                 TimeSpan span = DateTime.Now - this._startTime;
                 // MB copied per minute since start. 3072 MB after 2 minutes gives "1536.00 MB /
                 // min".
-                double downSpeed = curCopySizeMb / span.TotalMinutes; // 速度
-                this.MigratingSpeed = string.Format("{0} MB / min", downSpeed.ToString("F2"));
+                double copySpeed = curCopySizeMb / span.TotalMinutes; // 速度
+                this.MigratingSpeed = string.Format("{0} MB / min", copySpeed.ToString("F2"));
                 // "hh" is the hour part only (0–23), so 25 hours elapsed shows as "01:00:00".
                 this.UsedTime = span.ToString(@"hh\:mm\:ss");
                 // remainingCopySize is the engine's remaining bytes (re_bytes), divided by current
                 // speed. 6144 MB left at 1536 MB/min gives 4 minutes, shown as "00:04:00".
                 TimeSpan remainSpan = TimeSpan.FromMinutes(                    
-                    (remainingCopySize / Math.Pow(1024, 2)) / downSpeed);
+                    (remainingCopySize / Math.Pow(1024, 2)) / copySpeed);
                 this.RemainTime = remainSpan.ToString(@"hh\:mm\:ss");
 
                 // The ratio is rounded to two places before scaling, so progress moves in whole
@@ -571,7 +571,7 @@ namespace SystemMigrationPlugin.ViewModels
                     CommInterfaceHelper.gABase.SendGAReport(GAEnum.GACategory.SystemMigrate.ToString(), GAEnum.GAction.Stop.ToString(), $"{Progress}_{(DateTime.Now - _startTime).TotalSeconds}", true);
                     // Stopped before the text changes, so later polls don't replace the auto-close
                     // message with a step name.
-                    this._timerGetTime.Stop();
+                    this._progressTimer.Stop();
                     this.CurrAction = Components.LanSer.GetString("AutoClose_Tips");
                     StopIsEnable = false;
                     this._migrateBaseHelper.StopMigration();
