@@ -24,8 +24,7 @@ namespace SystemMigrationPlugin.Helper
                 return false;
             }
 
-            var type1 = type;
-            var properties = type1.GetProperties();
+            var properties = type.GetProperties();
             foreach (var property in properties)
             {
                 // These names are skipped at every level of recursion. They cover selection,
@@ -33,7 +32,7 @@ namespace SystemMigrationPlugin.Helper
                 // disk comparison.
                 if (property.Name == "IsSourceDisk" || property.Name == "IsTargetDisk" || property.Name == "IsChecked" ||
                     property.Name == "IsChecked" || property.Name == "TotalCapacityWidth" || property.Name == "UsedCapacityWidth" ||
-                    property.Name == "PartitionInfoColection" || property.Name == "UsedCapacity" || property.Name == "DiskCapacity")
+                    property.Name == "PartitionInfoCollection" || property.Name == "UsedCapacity" || property.Name == "DiskCapacity")
                 {
                     continue;
                 }

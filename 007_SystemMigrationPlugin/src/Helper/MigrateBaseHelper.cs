@@ -429,63 +429,63 @@ namespace SystemMigrationPlugin.Helper
                                 // The used bar is the used share of the total width: 40 GiB used
                                 // of 100 GiB at width 190 gives 76. TotalCapacity is never 0 here,
                                 // since a zero-sized volume discards the snapshot above.
-                                singlePartitionInfo.UsedCapacityWidth = Math.Round(Convert.ToDouble(singlePartitionInfo.UsedCapacity / Math.Pow(1024, 2) /
-                              (singlePartitionInfo.TotalCapacity / Math.Pow(1024, 2))) * singlePartitionInfo.TotalCapacityWidth);
+                                singlePartitionInfo.UsedCapacityWidth = Math.Round(singlePartitionInfo.UsedCapacity / Math.Pow(1024, 2) /
+                              (singlePartitionInfo.TotalCapacity / Math.Pow(1024, 2)) * singlePartitionInfo.TotalCapacityWidth);
                             }
                             singlePartitionInfo.IsNormalRead = partition.is_opened;
-                            // Codes are compared as int. Unlisted codes leave FileSystemType at
-                            // its default, and 0 gives an empty label.
-                            switch ((int)partition.filesystem_type)
+                            // Unlisted codes leave FileSystemType at its default, and SYSTEM_UNKNOWN
+                            // (0) gives an empty label.
+                            switch (partition.filesystem_type)
                             {
-                                case -3:
+                                case VolumeSystemType.SYSTEM_MICROSOFT:
                                     singlePartitionInfo.FileSystemType = "[MICROSOFT]";
                                     break;
-                                case -2:
+                                case VolumeSystemType.SYSTEM_SYSTEM_HIDE:
                                     singlePartitionInfo.FileSystemType = "[SYSTEM_HIDE]";
                                     break;
-                                case -1:
+                                case VolumeSystemType.SYSTEM_CORE_STORAGE:
                                     singlePartitionInfo.FileSystemType = "[CORE_STORAGE]";
                                     break;
-                                case 0:
+                                case VolumeSystemType.SYSTEM_UNKNOWN:
                                     singlePartitionInfo.FileSystemType = "";
                                     break;
-                                case 1:
+                                case VolumeSystemType.SYSTEM_HFS:
                                     singlePartitionInfo.FileSystemType = "[HFS]";
                                     break;
-                                case 2:
+                                case VolumeSystemType.SYSTEM_APFS:
                                     singlePartitionInfo.FileSystemType = "[APFS]";
                                     break;
-                                case 3:
+                                case VolumeSystemType.SYSTEM_NTFS:
                                     singlePartitionInfo.FileSystemType = "[NTFS]";
                                     break;
-                                case 4:
+                                case VolumeSystemType.SYSTEM_FAT12:
                                     singlePartitionInfo.FileSystemType = "[FAT12]";
                                     break;
-                                case 5:
+                                case VolumeSystemType.SYSTEM_FAT16:
                                     singlePartitionInfo.FileSystemType = "[FAT16]";
                                     break;
-                                case 6:
+                                case VolumeSystemType.SYSTEM_FAT32:
                                     singlePartitionInfo.FileSystemType = "[FAT32]";
                                     break;
-                                case 7:
+                                case VolumeSystemType.SYSTEM_EXFAT:
                                     singlePartitionInfo.FileSystemType = "[EXFAT]";
                                     break;
-                                case 8:
+                                case VolumeSystemType.SYSTEM_EXT2:
                                     singlePartitionInfo.FileSystemType = "[EXT2]";
                                     break;
-                                case 9:
+                                case VolumeSystemType.SYSTEM_EXT3:
                                     singlePartitionInfo.FileSystemType = "[EXT3]";
                                     break;
-                                case 10:
+                                case VolumeSystemType.SYSTEM_EXT4:
                                     singlePartitionInfo.FileSystemType = "[EXT4]";
                                     break;
-                                case 11:
+                                case VolumeSystemType.SYSTEM_REFS:
                                     singlePartitionInfo.FileSystemType = "[REFS]";
                                     break;
                                 default:
                                     break;
                             }
-                            singleDiskInfo.PartitionInfoColection.Add(singlePartitionInfo);
+                            singleDiskInfo.PartitionInfoCollection.Add(singlePartitionInfo);
                         }
                         diskInfos.Add(singleDiskInfo);
                     }
@@ -517,15 +517,15 @@ namespace SystemMigrationPlugin.Helper
                 {
                     return false;
                 }
-                if (rdiskInfo.PartitionInfoColection.Count != diskInfo.PartitionInfoColection.Count)
+                if (rdiskInfo.PartitionInfoCollection.Count != diskInfo.PartitionInfoCollection.Count)
                 {
                     return false;
                 }
                 // Partitions are compared by position, so the same partitions in another order
                 // count as a change.
-                for (int i = 0; i < rdiskInfo.PartitionInfoColection.Count; i++)
+                for (int i = 0; i < rdiskInfo.PartitionInfoCollection.Count; i++)
                 {
-                    if (!CompareHelper.CompareProperties<SinglePartitionInfo>(diskInfo.PartitionInfoColection[i], rdiskInfo.PartitionInfoColection[i], typeof(SinglePartitionInfo)))
+                    if (!CompareHelper.CompareProperties<SinglePartitionInfo>(diskInfo.PartitionInfoCollection[i], rdiskInfo.PartitionInfoCollection[i], typeof(SinglePartitionInfo)))
                     {
                         return false;
                     }

@@ -192,27 +192,27 @@ namespace SystemMigrationPlugin.ViewModels
             // Device-change prompts are detached while the refresh dialog is open, so plugging
             // events during it do not queue another compare. They are re-attached at the end.
             CommInterfaceHelper.DeviceChangedEvent -= CheckDiskRefresh;
-            Window Dialog = new RefreshLoadDialog
+            Window dialog = new RefreshLoadDialog
             {
                 Owner = CommInterfaceHelper.native.GetCurrentWindow()
             };
             // A translucent grey layer covers the content frame while the modal dialog is up. It
             // is removed once ShowDialog returns.
-            AdornerLayer al = AdornerLayer.GetAdornerLayer(Dialog.Owner.GetChildObject<ContentPresenter>("ContentFrame"));
-            GrayWindowAdorner ad = new GrayWindowAdorner(al)
+            AdornerLayer adornerLayer = AdornerLayer.GetAdornerLayer(dialog.Owner.GetChildObject<ContentPresenter>("ContentFrame"));
+            GrayWindowAdorner grayAdorner = new GrayWindowAdorner(adornerLayer)
             {
                 Child = new Border
                 {
                     Background = new SolidColorBrush(Color.FromArgb(90, 0, 0, 0))
                 }
             };
-            al.Add(ad);
-            Dialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-            Dialog.ShowInTaskbar = false;
-            Dialog.ShowDialog();
-            if (al != null)
+            adornerLayer.Add(grayAdorner);
+            dialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            dialog.ShowInTaskbar = false;
+            dialog.ShowDialog();
+            if (adornerLayer != null)
             {
-                al.Remove(ad);
+                adornerLayer.Remove(grayAdorner);
             }
             MigrateBaseHelper migrateBase = SimpleIoc.Default.GetInstance<MigrateBaseHelper>();
             // If DiskInfos is null or empty, the current source and target lists are kept
@@ -237,8 +237,7 @@ namespace SystemMigrationPlugin.ViewModels
             {
                 CommInterfaceHelper.logBase.Info("TargetDiskCheckView InitSource----");
                 MigrateBaseHelper migrateBase = SimpleIoc.Default.GetInstance<MigrateBaseHelper>();
-                ObservableCollection<SingleDiskInfo> diskInfos = new ObservableCollection<SingleDiskInfo>();
-                diskInfos = migrateBase.GetDiskInformation();
+                ObservableCollection<SingleDiskInfo> diskInfos = migrateBase.GetDiskInformation();
                 // On a null or empty result nothing is assigned, so SourceDiskInfo keeps its
                 // default instance and TargetDiskInfos stays empty.
                 if (diskInfos != null && diskInfos.Any())
@@ -345,18 +344,17 @@ namespace SystemMigrationPlugin.ViewModels
                 }
             }
 
-            // Despite its name, source holds the checked target disk.
-            SingleDiskInfo source = TargetDiskInfos?.FirstOrDefault(s => s.IsChecked);
-            if (source != null)
+            SingleDiskInfo target = TargetDiskInfos?.FirstOrDefault(s => s.IsChecked);
+            if (target != null)
             {
 
 
                 CommInterfaceHelper.gABase.SendGAReport(GACategory.SystemMigrate.ToString(), GAction.RisWarning.ToString(), "", true);
-                CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.BrandTarget.ToString(), $"{source.DiskName}", true);
+                CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.BrandTarget.ToString(), $"{target.DiskName}", true);
                 // Counts the target's partitions whose type is not LOST.
-                CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.PartitionNumberTarget.ToString(), $"{source.PartitionInfoColection?.ToList()?.FindAll(s => s.PartitionType != PartitionType.LOST)?.Count()}", true);
-                string weight = "";
-                foreach (var item in source.PartitionInfoColection)
+                CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.PartitionNumberTarget.ToString(), $"{target.PartitionInfoCollection?.ToList()?.FindAll(s => s.PartitionType != PartitionType.LOST)?.Count()}", true);
+                string partitionSizes = "";
+                foreach (var item in target.PartitionInfoCollection)
                 {
                     // System partitions are left out of the size report. Each other partition adds
                     // used/total in GiB with two decimals, with no separator between entries. For
@@ -365,19 +363,19 @@ namespace SystemMigrationPlugin.ViewModels
                     // current culture, so the decimal mark can be a comma.
                     if (!item.IsSystemPartition)
                     {
-                        string useTemp = "", toalTemp = "";
+                        string useTemp = "", totalTemp = "";
                         switch (item.PartitionType)
                         {
                             case PartitionType.UNKNOWN:
                             case PartitionType.EXIST:
                                 useTemp = (item.UsedCapacity / Math.Pow(1024, 3)).ToString("f2");
-                                toalTemp = (item.TotalCapacity / Math.Pow(1024, 3)).ToString("f2");
-                                weight += "Null:" + useTemp + "/" + toalTemp;
+                                totalTemp = (item.TotalCapacity / Math.Pow(1024, 3)).ToString("f2");
+                                partitionSizes += "Null:" + useTemp + "/" + totalTemp;
                                 break;
                             case PartitionType.LOST:
                                 useTemp = (item.UsedCapacity / Math.Pow(1024, 3)).ToString("f2");
-                                toalTemp = (item.TotalCapacity / Math.Pow(1024, 3)).ToString("f2");
-                                weight += item.DriveLetter + ":" + useTemp + "/" + toalTemp;
+                                totalTemp = (item.TotalCapacity / Math.Pow(1024, 3)).ToString("f2");
+                                partitionSizes += item.DriveLetter + ":" + useTemp + "/" + totalTemp;
                                 break;
 
                             default:
@@ -385,8 +383,8 @@ namespace SystemMigrationPlugin.ViewModels
                         }
                     }
                 }
-                CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.PartitionSizeTarget.ToString(), weight, true);
-                CommInterfaceHelper.logBase.Info($"TargetDiskCheck,Click Start--{weight}");
+                CommInterfaceHelper.gABase.SendGAReport(GACategory.DiskInfo.ToString(), GAction.PartitionSizeTarget.ToString(), partitionSizes, true);
+                CommInterfaceHelper.logBase.Info($"TargetDiskCheck,Click Start--{partitionSizes}");
 
 
                 // Measures how long the user takes to answer the confirmation. It is reported in
@@ -395,7 +393,7 @@ namespace SystemMigrationPlugin.ViewModels
                 sw.Start();
 
                 PluginMessageDialog dialogs = new PluginMessageDialog();
-                var msgs = string.Format(Components.LanSer.GetString("Dialogs_MigrationTips"), source.DiskName);
+                var msgs = string.Format(Components.LanSer.GetString("Dialogs_MigrationTips"), target.DiskName);
                 switch (dialogs.ShowMessage(msgs,
                      Components.LanSer.GetString("Btn_Sure"),
                      Components.LanSer.GetString("Btn_Cancel"), CommInterfaceHelper.native.GetCurrentWindow()))
@@ -439,7 +437,7 @@ namespace SystemMigrationPlugin.ViewModels
                 diskinfo += source.DiskName;
                 diskinfo += $"-{source.DiskInterfaceType}";
                 diskinfo += "-" + source.DiskCapacity;
-                SinglePartitionInfo part = source?.PartitionInfoColection?.FirstOrDefault(s => s.IsSystemPartition);
+                SinglePartitionInfo part = source?.PartitionInfoCollection?.FirstOrDefault(s => s.IsSystemPartition);
                 if (part != null)
                 {
                     diskinfo += "-" + part.TotalCapacityText;
@@ -455,7 +453,7 @@ namespace SystemMigrationPlugin.ViewModels
                 diskinfo += "->" + target.DiskName;
                 diskinfo += $"_{target.DiskInterfaceType}";
                 diskinfo += "_" + target.DiskCapacity;
-                SinglePartitionInfo part = target?.PartitionInfoColection?.FirstOrDefault(s => s.IsSystemPartition);
+                SinglePartitionInfo part = target?.PartitionInfoCollection?.FirstOrDefault(s => s.IsSystemPartition);
                 if (part != null)
                 {
                     diskinfo += "_" + part.TotalCapacityText;
