@@ -36,7 +36,7 @@ namespace LanleZo.Helpers
                 {
                     // Topic 4 is removed from every configured list. If nothing remains, the
                     // default topics are used instead.
-                    int[] topic = QuestionnaireCustomizeHelper.ZQuestionnaires.FirstOrDefault(e => e.QuestionnaireID == 1)?.QuestTopiclist?.Where(e => e != 4).ToArray();
+                    int[] topic = QuestionnaireCustomizeHelper.Questionnaires.FirstOrDefault(e => e.QuestionnaireID == 1)?.QuestTopiclist?.Where(e => e != 4).ToArray();
                     if (topic != null && topic.Count() > 0)
                     {
                         SelectedTopicList(topic);
@@ -64,7 +64,7 @@ namespace LanleZo.Helpers
             {
                 // There is no stored-state check here, so the uninstall questionnaire is attempted
                 // on every call.
-                int[] topic = QuestionnaireCustomizeHelper.ZQuestionnaires.FirstOrDefault(e => e.QuestionnaireID == 2)?.QuestTopiclist?.Where(e => e != 4).ToArray();
+                int[] topic = QuestionnaireCustomizeHelper.Questionnaires.FirstOrDefault(e => e.QuestionnaireID == 2)?.QuestTopiclist?.Where(e => e != 4).ToArray();
                 if (topic != null && topic.Count() > 0)
                 {
                     SelectedTopicList(topic);
@@ -98,7 +98,7 @@ namespace LanleZo.Helpers
                 string showcontext = ReadConfig(DialogSubmitAndStateType.OtherDialogStateOne.ToString());
                 if (ReadConfig(DialogSubmitAndStateType.OtherDialogIsSubmitSuccessOne.ToString()).ToLower().Equals("false") && showcontext.ToLower().Equals("true"))
                 {
-                    int[] topic = QuestionnaireCustomizeHelper.ZQuestionnaires.FirstOrDefault(e => e.QuestionnaireID == 3)?.QuestTopiclist?.Where(e => e != 4).ToArray();
+                    int[] topic = QuestionnaireCustomizeHelper.Questionnaires.FirstOrDefault(e => e.QuestionnaireID == 3)?.QuestTopiclist?.Where(e => e != 4).ToArray();
                     if (topic != null && topic.Count() > 0)
                     {
                         SelectedTopicList(topic);
@@ -128,7 +128,7 @@ namespace LanleZo.Helpers
                 string showcontext = ReadConfig(DialogSubmitAndStateType.OtherDialogStateTwo.ToString());
                 if (ReadConfig(DialogSubmitAndStateType.OtherDialogIsSubmitSuccessTwo.ToString()).ToLower().Equals("false") && showcontext.ToLower().Equals("true"))
                 {
-                    int[] topic = QuestionnaireCustomizeHelper.ZQuestionnaires.FirstOrDefault(e => e.QuestionnaireID == 4)?.QuestTopiclist?.Where(e => e != 4).ToArray();
+                    int[] topic = QuestionnaireCustomizeHelper.Questionnaires.FirstOrDefault(e => e.QuestionnaireID == 4)?.QuestTopiclist?.Where(e => e != 4).ToArray();
                     if (topic != null && topic.Count() > 0)
                     {
                         SelectedTopicList(topic);
@@ -156,7 +156,7 @@ namespace LanleZo.Helpers
                 string showcontext = ReadConfig(DialogSubmitAndStateType.OtherDialogStateThree.ToString());
                 if (ReadConfig(DialogSubmitAndStateType.OtherDialogIsSubmitSuccessThree.ToString()).ToLower().Equals("false") && showcontext.ToLower().Equals("true"))
                 {
-                    int[] topic = QuestionnaireCustomizeHelper.ZQuestionnaires.FirstOrDefault(e => e.QuestionnaireID == 5)?.QuestTopiclist?.Where(e => e != 4).ToArray();
+                    int[] topic = QuestionnaireCustomizeHelper.Questionnaires.FirstOrDefault(e => e.QuestionnaireID == 5)?.QuestTopiclist?.Where(e => e != 4).ToArray();
                     if (topic != null && topic.Count() > 0)
                     {
                         SelectedTopicList(topic);

@@ -337,7 +337,7 @@ namespace LanleZo.Helpers
         /// </summary>
         internal static List<Model.Topic> DefaultTopic { get; set; } = new List<Model.Topic>();
         internal static List<Model.Topic> Topics { get; set; } = new List<Model.Topic>();
-        internal static List<Model.ZQuestionnaire> ZQuestionnaires { get; set; } = new List<Model.ZQuestionnaire>();
+        internal static List<Model.Questionnaire> Questionnaires { get; set; } = new List<Model.Questionnaire>();
         /// <summary>
         /// Becomes null when DefaultTopics.json has no entry for the current language flag, so
         /// readers must check for null.

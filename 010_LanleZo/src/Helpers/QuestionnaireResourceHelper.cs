@@ -8,7 +8,7 @@ using System.Windows;
 using System.Xml;
 using Microsoft.Win32;
 using LanleZo.Helpers.Context;
-using static LanleZo.Model.ZQuestionnaire;
+using static LanleZo.Model.Questionnaire;
 using Newtonsoft.Json;
 using LanleZo.Model;
 using static System.Net.Mime.MediaTypeNames;
@@ -307,10 +307,10 @@ namespace LanleZo.Helpers
             try
             {
                 // Picks the entry whose Language equals currentCultureStr, e.g. "zhcn". A missing
-                // file or a null TopicLists throws here, before ZQuestionnaires is assigned, so
+                // file or a null TopicLists throws here, before Questionnaires is assigned, so
                 // the previous lists stay.
                 QuestionnaireCustomizeHelper.NameOrTitle = ReadJson<TopicLanguageList>("DefaultTopics.json").TopicLists.FirstOrDefault(e => e.Language == QuestionnaireResourceHelper.currentCultureStr)?.TitleOrName;
-                QuestionnaireCustomizeHelper.ZQuestionnaires = ReadJson<TopicLanguageList>("DefaultTopics.json").Questionnaires;
+                QuestionnaireCustomizeHelper.Questionnaires = ReadJson<TopicLanguageList>("DefaultTopics.json").Questionnaires;
                 if (QuestionnaireCustomizeHelper.NameOrTitle != null)
                 {
                     var file = QuestionnaireCustomizeHelper.NameOrTitle;
@@ -384,7 +384,7 @@ namespace LanleZo.Helpers
                 QuestionnaireCustomizeHelper.GetPid = new AgentSupportImpl().GetPID();
                 // If TSConfig.json is missing or unparsable, the exception skips the rest of this
                 // method and all styles keep their XAML defaults.
-                var config = ReadJson<TSconfigs>("TSConfig.json");
+                var config = ReadJson<TSConfig>("TSConfig.json");
                
                 // Set before GetVersions re-reads TSConfig.json, so that second read already sees
                 // "{0}" replaced.
@@ -590,7 +590,7 @@ namespace LanleZo.Helpers
             {
                 // The path is taken under HKLM. A null TSQuestionnaires or RegistryUri throws
                 // here, and the exception is logged below.
-                string RegistryUri = ReadJson<TSconfigs>("TSConfig.json")?.TSQuestionnaires.RegistryUri;
+                string RegistryUri = ReadJson<TSConfig>("TSConfig.json")?.TSQuestionnaires.RegistryUri;
                 using RegistryKey key = Registry.LocalMachine.OpenSubKey(RegistryUri);
                 if (key != null)
                 {

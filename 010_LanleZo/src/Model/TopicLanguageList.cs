@@ -10,7 +10,7 @@ namespace LanleZo.Model
     {
         public List<TopicList> TopicLists { get; set; }
 
-        public List<ZQuestionnaire> Questionnaires { get; set; }
+        public List<Questionnaire> Questionnaires { get; set; }
     }
 
     public class TopicList

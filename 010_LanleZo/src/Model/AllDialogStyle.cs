@@ -4,7 +4,7 @@ namespace LanleZo.Model
     /// TSConfig.json TSQuestionnaires.AllDailogSytles: colours as "#RRGGBB" strings, radii in pixels
     /// (below 1 keeps the default).
     /// </summary>
-    public class AllDailogSytle
+    public class AllDialogStyle
     {
         public string WinColor { get; set; }
         public string ErrorPrompt { get; set; }

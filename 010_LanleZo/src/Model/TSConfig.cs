@@ -3,7 +3,7 @@ namespace LanleZo.Model
   /// <summary>
   /// Each nested settings part starts null until assigned, so check before reading.
   /// </summary>
-  public  class TSconfigs
+  public  class TSConfig
     {
         public TSQuestionnaire TSQuestionnaires { get; set; }
 
@@ -16,7 +16,7 @@ namespace LanleZo.Model
         public string RegistryUri { get; set; }
         public string Channel { get; set; }
 
-        public AllDailogSytle AllDailogSytles { get; set; }
+        public AllDialogStyle AllDailogSytles { get; set; }
     }
 
     public class Commons
