@@ -83,7 +83,7 @@ namespace LanleZo.Helpers
                 xamlAssets.Add("Buttons.xaml");
                 xamlAssets.Add("ImageRadioButton.xaml");
                 xamlAssets.Add("ComboBox.xaml");
-                xamlAssets.Add("ImageIocn.xaml");
+                xamlAssets.Add("ImageIcon.xaml");
                 foreach (var item in xamlAssets)
                 {
                     // The pack URI is tied to the assembly name LanleZo. Every asset
