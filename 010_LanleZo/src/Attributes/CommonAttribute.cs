@@ -24,12 +24,12 @@ namespace LanleZo.Attributes
             window.SetValue(BtnCornerRadiusProperty, value);
         }
 
-        public static readonly DependencyProperty TextboBoxCornerRadiusProperty =
-            DependencyProperty.RegisterAttached("TextboBoxCornerRadius", typeof(CornerRadius), typeof(CommonAttribute), new PropertyMetadata(new CornerRadius(0)));
+        public static readonly DependencyProperty TextBoxCornerRadiusProperty =
+            DependencyProperty.RegisterAttached("TextBoxCornerRadius", typeof(CornerRadius), typeof(CommonAttribute), new PropertyMetadata(new CornerRadius(0)));
 
-        public static void SetTextboBoxCornerRadius(Window window, CornerRadius value)
+        public static void SetTextBoxCornerRadius(Window window, CornerRadius value)
         {
-            window.SetValue(TextboBoxCornerRadiusProperty, value);
+            window.SetValue(TextBoxCornerRadiusProperty, value);
         }
     }
 }

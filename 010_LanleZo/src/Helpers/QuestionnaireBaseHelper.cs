@@ -277,7 +277,7 @@ namespace LanleZo.Helpers
             window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             CommonAttribute.SetCornerRadius(window, QuestionnaireCustomizeHelper.WinCornerRadius);
             CommonAttribute.SetBtnCornerRadius(window, QuestionnaireCustomizeHelper.BtnCornerRadius);
-            CommonAttribute.SetTextboBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
+            CommonAttribute.SetTextBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
             window.ShowDialog();
         }
 
@@ -290,7 +290,7 @@ namespace LanleZo.Helpers
             window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             CommonAttribute.SetCornerRadius(window, QuestionnaireCustomizeHelper.WinCornerRadius);
             CommonAttribute.SetBtnCornerRadius(window, QuestionnaireCustomizeHelper.BtnCornerRadius);
-            CommonAttribute.SetTextboBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
+            CommonAttribute.SetTextBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
             window.ShowDialog();
         }
 
@@ -332,7 +332,7 @@ namespace LanleZo.Helpers
             window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             CommonAttribute.SetCornerRadius(window, QuestionnaireCustomizeHelper.WinCornerRadius);
             CommonAttribute.SetBtnCornerRadius(window, QuestionnaireCustomizeHelper.BtnCornerRadius);
-            CommonAttribute.SetTextboBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
+            CommonAttribute.SetTextBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
             window.Show();
         }
         /// <summary>
@@ -343,7 +343,7 @@ namespace LanleZo.Helpers
             window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             CommonAttribute.SetCornerRadius(window, QuestionnaireCustomizeHelper.WinCornerRadius);
             CommonAttribute.SetBtnCornerRadius(window, QuestionnaireCustomizeHelper.BtnCornerRadius);
-            CommonAttribute.SetTextboBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
+            CommonAttribute.SetTextBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
             window.Show();
         }
 

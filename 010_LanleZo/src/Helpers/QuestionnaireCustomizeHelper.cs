@@ -47,7 +47,7 @@ namespace LanleZo.Helpers
         /// <param name="color"></param>
         internal static void SetWinColor(string color)
         {
-            // Colour setters up to SetUnImgButFouscColor take the raw config string and convert it
+            // Colour setters up to SetUnImgButFocusColor take the raw config string and convert it
             // with GetStrColor. The accepted colour format is decided there.
             QuestionnaireResourceHelper.ResetResource("LanleZo_Accentcolor", QuestionnaireBaseHelper.GetStrColor(color));
         }
@@ -79,7 +79,7 @@ namespace LanleZo.Helpers
         /// 调整窗口的提示和图标样式
         /// </summary>
         /// <param name="color"></param>
-        internal static void SetPromptAndIocn(string color)
+        internal static void SetPromptAndIcon(string color)
         {
             QuestionnaireResourceHelper.ResetResource("LanleZo_PromptAndIocn", QuestionnaireBaseHelper.GetStrColor(color));
         }
@@ -113,7 +113,7 @@ namespace LanleZo.Helpers
         /// 调整窗口的超链按钮的样式2
         /// </summary>
         /// <param name="color"></param>
-        internal static void SetUnImgButFouscColor(string color)
+        internal static void SetUnImgButFocusColor(string color)
         {
 
             QuestionnaireResourceHelper.ResetResource("LanleZo_UnloadLinkToButFouscColor", QuestionnaireBaseHelper.GetStrColor(color));
@@ -189,7 +189,7 @@ namespace LanleZo.Helpers
         /// 调整问卷调查窗口底部的第四个按钮颜色
         /// </summary>
         /// <param name="brush"></param>
-        internal static void SetCannelColor(Brush brush)
+        internal static void SetCancelColor(Brush brush)
         {
             QuestionnaireResourceHelper.ResetResource("LanleZo_CannelColor", brush);
         }
@@ -197,7 +197,7 @@ namespace LanleZo.Helpers
         /// 调整问卷调查窗口的右上角关闭的颜色(聚焦)
         /// </summary>
         /// <param name="brush"></param>
-        internal static void SetCloseFouscColor(Brush brush)
+        internal static void SetCloseFocusColor(Brush brush)
         {
             QuestionnaireResourceHelper.ResetResource("LanleZo_CloseFouscColor", brush);
         }
@@ -205,7 +205,7 @@ namespace LanleZo.Helpers
         /// 调整问卷调查窗口底部的第一个按钮颜色(聚焦)
         /// </summary>
         /// <param name="brush"></param>
-        internal static void SetNeverAskAgainFouscColor(Brush brush)
+        internal static void SetNeverAskAgainFocusColor(Brush brush)
         {
             QuestionnaireResourceHelper.ResetResource("LanleZo_NeverAskAgainFouscColor", brush);
         }
@@ -213,7 +213,7 @@ namespace LanleZo.Helpers
         /// 调整问卷调查窗口底部的第二个按钮颜色(聚焦)
         /// </summary>
         /// <param name="brush"></param>
-        internal static void SetRateNowFouscColor(Brush brush)
+        internal static void SetRateNowFocusColor(Brush brush)
         {
             QuestionnaireResourceHelper.ResetResource("LanleZo_RateNowFouscColor", brush);
         }
@@ -221,7 +221,7 @@ namespace LanleZo.Helpers
         /// 调整问卷调查窗口底部的第三个按钮颜色(聚焦)
         /// </summary>
         /// <param name="brush"></param>
-        internal static void SetContinueFouscColor(Brush brush)
+        internal static void SetContinueFocusColor(Brush brush)
         {
             QuestionnaireResourceHelper.ResetResource("LanleZo_ContinueFouscColor", brush);
         }
@@ -229,7 +229,7 @@ namespace LanleZo.Helpers
         /// 调整问卷调查窗口底部的第四个按钮颜色(聚焦)
         /// </summary>
         /// <param name="brush"></param>
-        internal static void SetCannelFouscColor(Brush brush)
+        internal static void SetCancelFocusColor(Brush brush)
         {
             QuestionnaireResourceHelper.ResetResource("LanleZo_CannelFouscColor", brush);
         }
@@ -253,7 +253,7 @@ namespace LanleZo.Helpers
         /// 问卷调查填二级页面的输入框样式(聚焦)
         /// </summary>
         /// <param name="brush"></param>
-        internal static void SetTextBoxFouscColor(Brush brush)
+        internal static void SetTextBoxFocusColor(Brush brush)
         {
             QuestionnaireResourceHelper.ResetResource("LanleZo_TextBoxFouscColor", brush);
         }
@@ -292,7 +292,7 @@ namespace LanleZo.Helpers
         ///设置提交成功的图标颜色
         /// </summary>
         /// <param name="brush"></param>
-        internal static void SetSubmitSuccessiocn(Brush brush)
+        internal static void SetSubmitSuccessIcon(Brush brush)
         {
             QuestionnaireResourceHelper.ResetResource("LanleZo_SubmitSuccessIocn", brush);
         }
@@ -300,7 +300,7 @@ namespace LanleZo.Helpers
         ///设置提交失败的图标颜色
         /// </summary>
         /// <param name="brush"></param>
-        internal static void SetSubmitFailiocn(Brush brush)
+        internal static void SetSubmitFailIcon(Brush brush)
         {
             QuestionnaireResourceHelper.ResetResource("LanleZo_SubmitFailIocn", brush);
         }
@@ -308,7 +308,7 @@ namespace LanleZo.Helpers
         /// 设置提交成功的背景颜色
         /// </summary>
         /// <param name="brush"></param>
-        internal static void SetSubmitSuccessiocnBackground(Brush brush)
+        internal static void SetSubmitSuccessIconBackground(Brush brush)
         {
             QuestionnaireResourceHelper.ResetResource("LanleZo_SubmitSuccessIocnBack", brush);
         }
@@ -316,7 +316,7 @@ namespace LanleZo.Helpers
         /// 设置提交失败的背景颜色
         /// </summary>
         /// <param name="brush"></param>
-        internal static void SetSubmitFailiocnBackground(Brush brush)
+        internal static void SetSubmitFailIconBackground(Brush brush)
         {
             QuestionnaireResourceHelper.ResetResource("LanleZo_SubmitFailIocnBack", brush);
         }

@@ -415,7 +415,7 @@ namespace LanleZo.Helpers
                     }
                     if (!string.IsNullOrEmpty(file.PromptAndIocn))
                     {
-                        QuestionnaireCustomizeHelper.SetPromptAndIocn(file.PromptAndIocn);
+                        QuestionnaireCustomizeHelper.SetPromptAndIcon(file.PromptAndIocn);
                     }
                     if (!string.IsNullOrEmpty(file.BackgroundGreyVital))
                     {
@@ -460,27 +460,27 @@ namespace LanleZo.Helpers
                     }
                     if (!string.IsNullOrEmpty(file.CannelColor))
                     {
-                        QuestionnaireCustomizeHelper.SetCannelColor(QuestionnaireBaseHelper.GetColorBrush(file.CannelColor));
+                        QuestionnaireCustomizeHelper.SetCancelColor(QuestionnaireBaseHelper.GetColorBrush(file.CannelColor));
                     }
                     if (!string.IsNullOrEmpty(file.CloseFouscColor))
                     {
-                        QuestionnaireCustomizeHelper.SetCloseFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.CloseFouscColor));
+                        QuestionnaireCustomizeHelper.SetCloseFocusColor(QuestionnaireBaseHelper.GetColorBrush(file.CloseFouscColor));
                     }
                     if (!string.IsNullOrEmpty(file.NeverAskAgainFouscColor))
                     {
-                        QuestionnaireCustomizeHelper.SetNeverAskAgainFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.NeverAskAgainFouscColor));
+                        QuestionnaireCustomizeHelper.SetNeverAskAgainFocusColor(QuestionnaireBaseHelper.GetColorBrush(file.NeverAskAgainFouscColor));
                     }
                     if (!string.IsNullOrEmpty(file.RateNowFouscColor))
                     {
-                        QuestionnaireCustomizeHelper.SetRateNowFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.RateNowFouscColor));
+                        QuestionnaireCustomizeHelper.SetRateNowFocusColor(QuestionnaireBaseHelper.GetColorBrush(file.RateNowFouscColor));
                     }
                     if (!string.IsNullOrEmpty(file.ContinueFouscColor))
                     {
-                        QuestionnaireCustomizeHelper.SetContinueFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.ContinueFouscColor));
+                        QuestionnaireCustomizeHelper.SetContinueFocusColor(QuestionnaireBaseHelper.GetColorBrush(file.ContinueFouscColor));
                     }
                     if (!string.IsNullOrEmpty(file.CannelFouscColor))
                     {
-                        QuestionnaireCustomizeHelper.SetCannelFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.CannelFouscColor));
+                        QuestionnaireCustomizeHelper.SetCancelFocusColor(QuestionnaireBaseHelper.GetColorBrush(file.CannelFouscColor));
                     }
                     if (!string.IsNullOrEmpty(file.BtnDisableColor))
                     {
@@ -492,7 +492,7 @@ namespace LanleZo.Helpers
                     }
                     if (!string.IsNullOrEmpty(file.TextBoxFouscColor))
                     {
-                        QuestionnaireCustomizeHelper.SetTextBoxFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.TextBoxFouscColor));
+                        QuestionnaireCustomizeHelper.SetTextBoxFocusColor(QuestionnaireBaseHelper.GetColorBrush(file.TextBoxFouscColor));
                     }
                     if (file.BtnCornerRadius >= 1)
                     {
@@ -504,19 +504,19 @@ namespace LanleZo.Helpers
                     }
                     if (!string.IsNullOrEmpty(file.SubmitSuccessiocn))
                     {
-                        QuestionnaireCustomizeHelper.SetSubmitSuccessiocn(QuestionnaireBaseHelper.GetColorBrush(file.SubmitSuccessiocn));
+                        QuestionnaireCustomizeHelper.SetSubmitSuccessIcon(QuestionnaireBaseHelper.GetColorBrush(file.SubmitSuccessiocn));
                     }
                     if (!string.IsNullOrEmpty(file.SubmitFailiocn))
                     {
-                        QuestionnaireCustomizeHelper.SetSubmitFailiocn(QuestionnaireBaseHelper.GetColorBrush(file.SubmitFailiocn));
+                        QuestionnaireCustomizeHelper.SetSubmitFailIcon(QuestionnaireBaseHelper.GetColorBrush(file.SubmitFailiocn));
                     }
                     if (!string.IsNullOrEmpty(file.SubmitSuccessiocnBackground))
                     {
-                        QuestionnaireCustomizeHelper.SetSubmitSuccessiocnBackground(QuestionnaireBaseHelper.GetColorBrush(file.SubmitSuccessiocnBackground));
+                        QuestionnaireCustomizeHelper.SetSubmitSuccessIconBackground(QuestionnaireBaseHelper.GetColorBrush(file.SubmitSuccessiocnBackground));
                     }
                     if (!string.IsNullOrEmpty(file.SubmitFailiocnBackground))
                     {
-                        QuestionnaireCustomizeHelper.SetSubmitFailiocnBackground(QuestionnaireBaseHelper.GetColorBrush(file.SubmitFailiocnBackground));
+                        QuestionnaireCustomizeHelper.SetSubmitFailIconBackground(QuestionnaireBaseHelper.GetColorBrush(file.SubmitFailiocnBackground));
                     }
 
                     if (!string.IsNullOrEmpty(file.UnImgButColor))
@@ -525,7 +525,7 @@ namespace LanleZo.Helpers
                     }
                     if (!string.IsNullOrEmpty(file.UnImgButFouscColor))
                     {
-                        QuestionnaireCustomizeHelper.SetUnImgButFouscColor(file.UnImgButFouscColor);
+                        QuestionnaireCustomizeHelper.SetUnImgButFocusColor(file.UnImgButFouscColor);
                     }
                     
                 }
