@@ -45,7 +45,7 @@ namespace LanleZo.Helpers
                     {
                         SelectedTopicList(new int[] { 1, 2 });
                     }
-                    QuestionnaireBaseHelper.CloseViewLoedDialog();
+                    QuestionnaireBaseHelper.CloseViewLoadDialog();
                 }
             }
             catch (Exception exception)
@@ -109,7 +109,7 @@ namespace LanleZo.Helpers
                     }
                     // The state and submit keys are passed to the view model so it can update this
                     // dialog's entries in the config file.
-                    QuestionnaireBaseHelper.OtherViewLoedDialog(DialogSubmitAndStateType.OtherDialogStateOne.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessOne.ToString(), DialogTypes.Other3);
+                    QuestionnaireBaseHelper.OtherViewLoadDialog(DialogSubmitAndStateType.OtherDialogStateOne.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessOne.ToString(), DialogTypes.Other3);
                 }
 
             }
@@ -137,7 +137,7 @@ namespace LanleZo.Helpers
                     {
                         SelectedTopicList(new int[] { 3 });
                     }
-                    QuestionnaireBaseHelper.OtherViewLoedDialog(DialogSubmitAndStateType.OtherDialogStateTwo.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessTwo.ToString(), DialogTypes.Other4);
+                    QuestionnaireBaseHelper.OtherViewLoadDialog(DialogSubmitAndStateType.OtherDialogStateTwo.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessTwo.ToString(), DialogTypes.Other4);
 
                 }
             }
@@ -165,7 +165,7 @@ namespace LanleZo.Helpers
                     {
                         SelectedTopicList(new int[] { 3 });
                     }
-                    QuestionnaireBaseHelper.OtherViewLoedDialog(DialogSubmitAndStateType.OtherDialogStateThree.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessThree.ToString(), DialogTypes.Other5);
+                    QuestionnaireBaseHelper.OtherViewLoadDialog(DialogSubmitAndStateType.OtherDialogStateThree.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessThree.ToString(), DialogTypes.Other5);
 
                 }
             }
@@ -222,13 +222,13 @@ namespace LanleZo.Helpers
 
         }
 
-        internal static void OtherViewLoedDialog(string state, string submit, DialogTypes dialogTypes)
+        internal static void OtherViewLoadDialog(string state, string submit, DialogTypes dialogTypes)
         {
             GAQuestionnaire.GAStartAnswer(dialogTypes.ToString());
             ViewStyleLoadDialog(new OtherQuestionnaireView() { DataContext = new OtherQuestionnaireViewModel(state, submit, dialogTypes) });
         }
 
-        internal static void CloseViewLoedDialog()
+        internal static void CloseViewLoadDialog()
         {
             GAQuestionnaire.GAStartAnswer(DialogTypes.Close.ToString());
             ViewStyleLoadDialog(new CloseQuestionnaireView() { DataContext = new CloseQuestionnaireViewModel() });
@@ -566,7 +566,7 @@ namespace LanleZo.Helpers
                 Window window = sender as Window;
 
                 // Arabic uses right-to-left layout. Every other language uses left-to-right.
-                if (QuestionnaireResourceHelper.IsArabel)
+                if (QuestionnaireResourceHelper.IsArabic)
                 {
                     window.FlowDirection = FlowDirection.RightToLeft;
                 }

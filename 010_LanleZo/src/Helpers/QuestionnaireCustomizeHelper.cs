@@ -391,7 +391,7 @@ namespace LanleZo.Helpers
         /// <summary>
         /// 问卷调查需要返回的渠道
         /// </summary>
-        internal static string GetChannl { get; set; }
+        internal static string GetChannel { get; set; }
         /// <summary>
         /// 问卷调查需要返回的版本号
         /// </summary>
@@ -414,7 +414,7 @@ namespace LanleZo.Helpers
         /// <summary>
         /// 界面重试次数
         /// </summary>
-        public static int RteryNun { get; set; } = 0;
+        public static int RetryNumber { get; set; } = 0;
         /// <summary>
         /// 卸载程序的名称
         /// </summary>

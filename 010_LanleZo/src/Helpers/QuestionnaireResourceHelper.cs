@@ -31,7 +31,7 @@ namespace LanleZo.Helpers
         /// <summary>
         /// 语言包资源
         /// </summary>
-        internal static ResourceDictionary LanguageName { get; set; }
+        internal static ResourceDictionary LanguageDictionary { get; set; }
         /// <summary>
         /// 反馈问题
         /// </summary>
@@ -117,7 +117,7 @@ namespace LanleZo.Helpers
             try
             {
                 // The steps must stay in this order. LoadXamlLanguageResource sets
-                // currentCultureStr through GetCurrentLangugeFlag, and InitializeGetTopicsOrTitle
+                // currentCultureStr through GetCurrentLanguageFlag, and InitializeGetTopicsOrTitle
                 // matches topics against it. Reordering would leave it stale.
                 CurrentCulture = culture;
                 WriteLog($"InitLanguageResource CultureInfo={culture}");
@@ -139,7 +139,7 @@ namespace LanleZo.Helpers
             // The resource name comes from the flag, e.g. zhcn gives
             // LanleZo.Language.zhcn.xml. A missing file falls back to en.xml, and if
             // both are missing no XML strings load.
-            var stream = assembly.GetManifestResourceStream($"LanleZo.Language.{GetCurrentLangugeFlag()}.xml");
+            var stream = assembly.GetManifestResourceStream($"LanleZo.Language.{GetCurrentLanguageFlag()}.xml");
             if (stream == null)
             {              
                 stream = assembly.GetManifestResourceStream($"LanleZo.Language.en.xml");
@@ -205,22 +205,22 @@ namespace LanleZo.Helpers
             {
                 // The previous language dictionary is removed so that calling InitLanguageResource
                 // again with another culture replaces the language instead of stacking it.
-                if (null != LanguageName)
+                if (null != LanguageDictionary)
                 {
-                    System.Windows.Application.Current.Resources.MergedDictionaries.Remove(LanguageName);
+                    System.Windows.Application.Current.Resources.MergedDictionaries.Remove(LanguageDictionary);
                 }
                 ResourceDictionary resourceDictionary = new ResourceDictionary();
                 // If no .xaml exists for the flag, English is used, as the XML loader does.
                 try
                 {
-                    resourceDictionary.Source = new Uri("pack://application:,,,/LanleZo;component/Language/" + GetCurrentLangugeFlag() + ".xaml", UriKind.RelativeOrAbsolute);
+                    resourceDictionary.Source = new Uri("pack://application:,,,/LanleZo;component/Language/" + GetCurrentLanguageFlag() + ".xaml", UriKind.RelativeOrAbsolute);
                 }
                 catch (IOException)
                 {
                     resourceDictionary = new ResourceDictionary() { Source = new Uri("pack://application:,,,/LanleZo;component/Language/en.xaml", UriKind.RelativeOrAbsolute) };
                 }
                 System.Windows.Application.Current.Resources.MergedDictionaries.Add(resourceDictionary);
-                LanguageName = resourceDictionary;
+                LanguageDictionary = resourceDictionary;
             }
             catch (Exception ex)
             {
@@ -232,7 +232,7 @@ namespace LanleZo.Helpers
         /// 根据加载多语言需要的字符串返回当前语言。
         /// </summary>
         /// <returns></returns>
-        internal static string GetCurrentLangugeFlag()
+        internal static string GetCurrentLanguageFlag()
         {
             // A null culture yields "en" without updating currentCultureStr.
             if (CurrentCulture == null)
@@ -244,12 +244,12 @@ namespace LanleZo.Helpers
             // Windows name of zh-Hans maps to zhcn and any sharing that of zh-TW maps to zhtw. All
             // others use the two-letter ISO name, e.g. fr-FR gives "fr".
             CultureInfo cultureInfo = new CultureInfo("zh-Hans");
-            CultureInfo en = new CultureInfo("zh-TW");
+            CultureInfo zhTw = new CultureInfo("zh-TW");
             if (cultureInfo.ThreeLetterWindowsLanguageName == CurrentCulture.ThreeLetterWindowsLanguageName)
             {
                 str = "zhcn";
             }
-            else if (en.ThreeLetterWindowsLanguageName == CurrentCulture.ThreeLetterWindowsLanguageName)
+            else if (zhTw.ThreeLetterWindowsLanguageName == CurrentCulture.ThreeLetterWindowsLanguageName)
             {
                 str = "zhtw";
             }
@@ -258,14 +258,14 @@ namespace LanleZo.Helpers
                 str = CurrentCulture.TwoLetterISOLanguageName;
             }
             // This side effect is what InitializeGetTopicsOrTitle relies on. Every call, including
-            // IsArabel, rewrites it.
+            // IsArabic, rewrites it.
             currentCultureStr = str;
             return str;
         }
         /// <summary>
         /// 获取当前是否是阿语危险
         /// </summary>
-        internal static bool IsArabel
+        internal static bool IsArabic
         {
             get
             {
@@ -273,7 +273,7 @@ namespace LanleZo.Helpers
                 {
                     return false;
                 }
-                return GetCurrentLangugeFlag() == "ar";
+                return GetCurrentLanguageFlag() == "ar";
             }
         }
         /// <summary>
@@ -391,7 +391,7 @@ namespace LanleZo.Helpers
                 QuestionnaireCustomizeHelper.ProProductName = config?.Common?.product_name;
                 QuestionnaireCustomizeHelper.SetProProductName();
                 GetVersions();
-                QuestionnaireCustomizeHelper.GetChannl = config?.TSQuestionnaires?.Channel;
+                QuestionnaireCustomizeHelper.GetChannel = config?.TSQuestionnaires?.Channel;
                 var file = config?.TSQuestionnaires?.AllDailogSytles;
                 if (file != null)
                 {

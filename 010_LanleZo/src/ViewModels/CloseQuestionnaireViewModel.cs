@@ -194,7 +194,7 @@ namespace LanleZo.ViewModels
             Lans = QuestionnaireResourceHelper.currentCultureStr;
             DailogRunTime = DateTime.Now;
             //点击“x”按钮重置计数，弹出时还是问题在第一步
-            QuestionnaireCustomizeHelper.RteryNun = 0;
+            QuestionnaireCustomizeHelper.RetryNumber = 0;
             #region 加载问题
             // The topics are copied into a new collection for this dialog.
             GetTopics = new ObservableCollection<Topic>(QuestionnaireCustomizeHelper.Topics);

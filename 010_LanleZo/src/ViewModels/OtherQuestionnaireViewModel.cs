@@ -106,7 +106,7 @@ namespace LanleZo.ViewModels
 			DailogRunTime = DateTime.Now;
 			DialogState = state;
 			DialogSubmitState = submitstate;
-			QuestionnaireCustomizeHelper.RteryNun = 0;
+			QuestionnaireCustomizeHelper.RetryNumber = 0;
 			GetTopics = new ObservableCollection<Topic>(QuestionnaireCustomizeHelper.Topics);
 			GAQuestionnaire.GAStartQuest(dialogType.ToString());
 			GAQuestionnaire.GAStartOut(dialogType.ToString());

@@ -97,13 +97,13 @@ namespace LanleZo.ViewModels
 			try
 			{
 				// Each dialog allows one retry, and every failure opens a new fail dialog.
-				// RteryNun is shared, so the second retry overall reports "2".
+				// RetryNumber is shared, so the second retry overall reports "2".
 				if (IsSbumit < 1)
 				{
 					IsOperate = false;
 					IsSbumit++;
-					QuestionnaireCustomizeHelper.RteryNun = QuestionnaireCustomizeHelper.RteryNun + 1;
-					GAQuestionnaire.GAClickRetry(DialogType.ToString(), QuestionnaireCustomizeHelper.RteryNun.ToString());
+					QuestionnaireCustomizeHelper.RetryNumber = QuestionnaireCustomizeHelper.RetryNumber + 1;
+					GAQuestionnaire.GAClickRetry(DialogType.ToString(), QuestionnaireCustomizeHelper.RetryNumber.ToString());
 					await Task.Run(() =>
 					{
 						// Resends the answer stored by the first submit, not the current topics.
@@ -112,7 +112,7 @@ namespace LanleZo.ViewModels
 						{
 							Thread t = new Thread(new ThreadStart(() =>
 							{
-								GAQuestionnaire.GARetrySuccess(DialogType.ToString(), QuestionnaireCustomizeHelper.RteryNun.ToString());
+								GAQuestionnaire.GARetrySuccess(DialogType.ToString(), QuestionnaireCustomizeHelper.RetryNumber.ToString());
 							}));
 							t.Start();
 							Thread.Sleep(500);
