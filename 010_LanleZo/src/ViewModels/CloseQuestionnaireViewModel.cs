@@ -44,14 +44,14 @@ namespace LanleZo.ViewModels
         }
 
         //提交按钮状态
-        private int _isSbumit;
-        private int IsSbumit
+        private int _isSubmit;
+        private int IsSubmit
         {
-            get { return _isSbumit; }
+            get { return _isSubmit; }
             set
             {
-                _isSbumit = value;
-                OnPropertyChanged("IsSbumit");
+                _isSubmit = value;
+                OnPropertyChanged("IsSubmit");
             }
         }
 
@@ -68,7 +68,7 @@ namespace LanleZo.ViewModels
         #endregion
 
         #region  指令
-        public DateTime DailogRunTime { get; set; }
+        public DateTime DialogRunTime { get; set; }
 
         public string TitleText { get; set; }
         public Visibility _scrollISVisibility = Visibility.Collapsed;
@@ -122,7 +122,7 @@ namespace LanleZo.ViewModels
             {
                 // CanExecute re-runs the validation each time it is queried, so the button tracks
                 // the current answers.
-                return new RelayCommand<Window>(async p => { await ExcuteSubmitTopicAnswers(p); }, () => { CanSubmitTopicAnswers(); return this.IsTopicAnswer; });
+                return new RelayCommand<Window>(async p => { await ExecuteSubmitTopicAnswers(p); }, () => { CanSubmitTopicAnswers(); return this.IsTopicAnswer; });
             }
         }
         /// <summary>
@@ -192,7 +192,7 @@ namespace LanleZo.ViewModels
         public CloseQuestionnaireViewModel()
         {
             Lans = QuestionnaireResourceHelper.currentCultureStr;
-            DailogRunTime = DateTime.Now;
+            DialogRunTime = DateTime.Now;
             //点击“x”按钮重置计数，弹出时还是问题在第一步
             QuestionnaireCustomizeHelper.RetryNumber = 0;
             #region 加载问题
@@ -276,31 +276,31 @@ namespace LanleZo.ViewModels
         /// <summary>
         /// 获取问卷输出结果
         /// </summary>
-        public async Task ExcuteSubmitTopicAnswers(Window window)
+        public async Task ExecuteSubmitTopicAnswers(Window window)
         {
             try
             {
-                // Only the first submit per view model goes through; IsSbumit is never reset here.
-                if (IsTopicAnswer && IsSbumit < 1)
+                // Only the first submit per view model goes through; IsSubmit is never reset here.
+                if (IsTopicAnswer && IsSubmit < 1)
                 {
                     IsOperate = false;
-                    IsSbumit += 1;//加加要放到异步方法的前面，否则异步方法会在等待时运行，将上述间隔代码块掉过去运行
+                    IsSubmit += 1;//加加要放到异步方法的前面，否则异步方法会在等待时运行，将上述间隔代码块掉过去运行
 
                     await Task.Run(() =>
                      {
                          #region GA埋点
                          //停留时间
-                         GAQuestionnaire.GAUserAnswerTime(this.DailogRunTime, DialogTypes.Close.ToString());
+                         GAQuestionnaire.GAUserAnswerTime(this.DialogRunTime, DialogTypes.Close.ToString());
                          //用户点击答案个数
                          GAQuestionnaire.GAAnswer(DialogTypes.Close.ToString(), QuestionnaireBaseHelper.ParseAnswerFillOut(GetTopics));
                          //用户点击rate now次数
                          GAQuestionnaire.GAClickRateNow(DialogTypes.Close.ToString());
                          #endregion
-                         string jsonstr = QuestionnaireBaseHelper.ParseAnswer(GetTopics);
-                         QuestionnaireCustomizeHelper.QuestionnaireAnswer = jsonstr;
+                         string answer = QuestionnaireBaseHelper.ParseAnswer(GetTopics);
+                         QuestionnaireCustomizeHelper.QuestionnaireAnswer = answer;
                          // A return value of 0 counts as success; any other value shows the fail
                          // dialog.
-                         if (QuestionnaireBaseHelper.GAThreadSleep(jsonstr, DialogTypes.Close.ToString()) == 0)
+                         if (QuestionnaireBaseHelper.GAThreadSleep(answer, DialogTypes.Close.ToString()) == 0)
                          {
                              // This runs inside Task.Run, so window and config work is marshalled
                              // to the UI thread.
@@ -330,7 +330,7 @@ namespace LanleZo.ViewModels
             }
             catch (Exception ex)
             {
-                LogHelper.WriteErrorLog("ExcuteSubmitTopicAnswers Close Exception:" + ex.Message);
+                LogHelper.WriteErrorLog("ExecuteSubmitTopicAnswers Close Exception:" + ex.Message);
             }
         }
         #endregion

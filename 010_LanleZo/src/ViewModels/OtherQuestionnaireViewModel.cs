@@ -61,7 +61,7 @@ namespace LanleZo.ViewModels
 				OnPropertyChanged("IsOperate");
 			}
 		}
-		public DateTime DailogRunTime { get; set; }
+		public DateTime DialogRunTime { get; set; }
 		public DialogTypes dialogTypes { get; set; }
 
 		public Visibility ScrollISVisibility
@@ -103,7 +103,7 @@ namespace LanleZo.ViewModels
 		public OtherQuestionnaireViewModel(string state, string submitstate, DialogTypes dialogType)
 		{
 			dialogTypes = dialogType;
-			DailogRunTime = DateTime.Now;
+			DialogRunTime = DateTime.Now;
 			DialogState = state;
 			DialogSubmitState = submitstate;
 			QuestionnaireCustomizeHelper.RetryNumber = 0;
@@ -134,7 +134,7 @@ namespace LanleZo.ViewModels
 			{
 				return new RelayCommand<Window>(async (p) =>
 				{
-					await ExcuteSubmitTopicAnswersAsync(p);
+					await ExecuteSubmitTopicAnswersAsync(p);
 				},
 				() =>
 				{
@@ -236,17 +236,17 @@ namespace LanleZo.ViewModels
 			}
 		}
 
-		private int _isSbumit;
-		private int IsSbumit
+		private int _isSubmit;
+		private int IsSubmit
 		{
 			get
 			{
-				return _isSbumit;
+				return _isSubmit;
 			}
 			set
 			{
-				_isSbumit = value;
-				OnPropertyChanged("IsSbumit");
+				_isSubmit = value;
+				OnPropertyChanged("IsSubmit");
 			}
 
 		}
@@ -254,28 +254,28 @@ namespace LanleZo.ViewModels
 		/// <summary>
 		///submit topic answers 
 		/// </summary>
-		public async Task ExcuteSubmitTopicAnswersAsync(Window window)
+		public async Task ExecuteSubmitTopicAnswersAsync(Window window)
 		{
 			try
 			{
 				// The counter goes up before the await, so a second click during the submit is
 				// ignored. It is never lowered, so each dialog submits at most once, even after an
 				// exception.
-				if (IsTopicAnswer && IsSbumit < 1)
+				if (IsTopicAnswer && IsSubmit < 1)
 				{
 					IsOperate = false;
-					IsSbumit++;
+					IsSubmit++;
 					await Task.Run(() =>
 					{
-						GAQuestionnaire.GAUserAnswerTime(DailogRunTime, dialogTypes.ToString());
+						GAQuestionnaire.GAUserAnswerTime(DialogRunTime, dialogTypes.ToString());
 						GAQuestionnaire.GAAnswer(dialogTypes.ToString(), QuestionnaireBaseHelper.ParseAnswerFillOut(GetTopics));
 						GAQuestionnaire.GAClickRateNow(dialogTypes.ToString());
-						string AnswerID = QuestionnaireBaseHelper.ParseAnswer(GetTopics);
+						string answer = QuestionnaireBaseHelper.ParseAnswer(GetTopics);
 						// Kept so the fail dialog can resend the same answer.
-						QuestionnaireCustomizeHelper.QuestionnaireAnswer = AnswerID;
+						QuestionnaireCustomizeHelper.QuestionnaireAnswer = answer;
 						// Zero means sent, and only then is DialogSubmitState written. Otherwise
 						// the fail dialog receives the state so a successful retry can write it.
-						if (QuestionnaireBaseHelper.GAThreadSleep(AnswerID, dialogTypes.ToString()) == 0)
+						if (QuestionnaireBaseHelper.GAThreadSleep(answer, dialogTypes.ToString()) == 0)
 						{
 							Application.Current.Dispatcher.Invoke(() =>
 							{
@@ -298,7 +298,7 @@ namespace LanleZo.ViewModels
 			}
 			catch (Exception ex)
 			{
-				LogHelper.WriteErrorLog("ExcuteSubmitTopicAnswersAsync other Exception:" + ex.Message);
+				LogHelper.WriteErrorLog("ExecuteSubmitTopicAnswersAsync other Exception:" + ex.Message);
 			}
 
 		}

@@ -74,17 +74,17 @@ namespace LanleZo.ViewModels
 			}
 		}
 
-		private int _isSbumit;
-		private int IsSbumit
+		private int _isSubmit;
+		private int IsSubmit
 		{
 			get
 			{
-				return _isSbumit;
+				return _isSubmit;
 			}
 			set
 			{
-				_isSbumit = value;
-				OnPropertyChanged("IsSbumit");
+				_isSubmit = value;
+				OnPropertyChanged("IsSubmit");
 			}
 
 		}
@@ -98,17 +98,17 @@ namespace LanleZo.ViewModels
 			{
 				// Each dialog allows one retry, and every failure opens a new fail dialog.
 				// RetryNumber is shared, so the second retry overall reports "2".
-				if (IsSbumit < 1)
+				if (IsSubmit < 1)
 				{
 					IsOperate = false;
-					IsSbumit++;
+					IsSubmit++;
 					QuestionnaireCustomizeHelper.RetryNumber = QuestionnaireCustomizeHelper.RetryNumber + 1;
 					GAQuestionnaire.GAClickRetry(DialogType.ToString(), QuestionnaireCustomizeHelper.RetryNumber.ToString());
 					await Task.Run(() =>
 					{
 						// Resends the answer stored by the first submit, not the current topics.
-						string AnswerID = QuestionnaireCustomizeHelper.QuestionnaireAnswer;
-						if (QuestionnaireBaseHelper.GAThreadSleep(AnswerID, DialogType.ToString()) == 0)
+						string answer = QuestionnaireCustomizeHelper.QuestionnaireAnswer;
+						if (QuestionnaireBaseHelper.GAThreadSleep(answer, DialogType.ToString()) == 0)
 						{
 							Thread t = new Thread(new ThreadStart(() =>
 							{

@@ -56,7 +56,7 @@ namespace LanleZo.ViewModels
 				OnPropertyChanged("IsOperate");
 			}
 		}
-		public DateTime DailogRunTime { get; set; }
+		public DateTime DialogRunTime { get; set; }
 
 		public Visibility ScrollISVisibility
 		{
@@ -94,7 +94,7 @@ namespace LanleZo.ViewModels
 		/// </summary>
 		public UnloadQuestionnaireCustomizationViewModel()
 		{
-			DailogRunTime = DateTime.Now;
+			DialogRunTime = DateTime.Now;
 			GetTopics = new ObservableCollection<Topic>(QuestionnaireCustomizeHelper.Topics);
 			GAQuestionnaire.GAStartQuest(DialogTypes.Uninstall.ToString());
 			GAQuestionnaire.GAStartOut(DialogTypes.Uninstall.ToString());
@@ -110,7 +110,7 @@ namespace LanleZo.ViewModels
 			{
 				return new RelayCommand<Window>(async (p) =>
 				{
-					await ExcuteSubmitTopicAnswers(p);
+					await ExecuteSubmitTopicAnswers(p);
 				},
 				() =>
 				{
@@ -149,24 +149,24 @@ namespace LanleZo.ViewModels
 		}
 
 
-		private int _isCannel;
-		private int IsCannel
+		private int _isCancel;
+		private int IsCancel
 		{
 			get
 			{
-				return _isCannel;
+				return _isCancel;
 			}
 			set
 			{
-				_isCannel = value;
-				OnPropertyChanged("IsCannel");
+				_isCancel = value;
+				OnPropertyChanged("IsCancel");
 			}
 
 		}
 		/// <summary>
 		///cancel the uninstall
 		/// </summary>
-		public RelayCommand<Window> CannelBtnOperate
+		public RelayCommand<Window> CancelBtnOperate
 		{
 
 			get
@@ -175,9 +175,9 @@ namespace LanleZo.ViewModels
 				{
 					// Cancel runs once per dialog. UnloadExit is set before all dialogs are
 					// closed.
-					if (IsCannel < 1)
+					if (IsCancel < 1)
 					{
-						IsCannel++;
+						IsCancel++;
 						QuestionnaireCustomizeHelper.UnloadExit = 1;
 						QuestionnaireBaseHelper.CancelGAThreadSleep(DialogTypes.Uninstall.ToString(), IsTopicAnswer);
 						QuestionnaireBaseHelper.CloseAllShow();
@@ -244,17 +244,17 @@ namespace LanleZo.ViewModels
 
 		}
 
-		private int _isSbumit;
-		private int IsSbumit
+		private int _isSubmit;
+		private int IsSubmit
 		{
 			get
 			{
-				return _isSbumit;
+				return _isSubmit;
 			}
 			set
 			{
-				_isSbumit = value;
-				OnPropertyChanged("IsSbumit");
+				_isSubmit = value;
+				OnPropertyChanged("IsSubmit");
 			}
 
 		}
@@ -262,26 +262,26 @@ namespace LanleZo.ViewModels
 		/// <summary>
 		///submit topic answers 
 		/// </summary>
-		public async Task ExcuteSubmitTopicAnswers(Window window)
+		public async Task ExecuteSubmitTopicAnswers(Window window)
 		{
 			try
 			{
 				// The counter goes up before the await, so extra clicks are ignored. It is never
 				// lowered, even after an exception.
-				if (IsTopicAnswer && IsSbumit < 1)
+				if (IsTopicAnswer && IsSubmit < 1)
 				{
 					IsOperate = false;
-					IsSbumit++;
+					IsSubmit++;
 					await Task.Run(() =>
 					{
-						GAQuestionnaire.GAUserAnswerTime(DailogRunTime, DialogTypes.Uninstall.ToString());
+						GAQuestionnaire.GAUserAnswerTime(DialogRunTime, DialogTypes.Uninstall.ToString());
 						GAQuestionnaire.GAAnswer(DialogTypes.Uninstall.ToString(), QuestionnaireBaseHelper.ParseAnswerFillOut(GetTopics));
 						GAQuestionnaire.GAClickContinue(DialogTypes.Uninstall.ToString());
-						string AnswerID = QuestionnaireBaseHelper.ParseAnswer(GetTopics);
-						QuestionnaireCustomizeHelper.QuestionnaireAnswer = AnswerID;
+						string answer = QuestionnaireBaseHelper.ParseAnswer(GetTopics);
+						QuestionnaireCustomizeHelper.QuestionnaireAnswer = answer;
 						// The result is ignored. Unless an exception is thrown, the uninstall
 						// survey always shows the success dialog and offers no retry.
-						QuestionnaireBaseHelper.GAThreadSleep(AnswerID, DialogTypes.Uninstall.ToString());//GA Task Sleep
+						QuestionnaireBaseHelper.GAThreadSleep(answer, DialogTypes.Uninstall.ToString());//GA Task Sleep
 						Application.Current.Dispatcher.Invoke(() =>
 						{
 							QuestionnaireBaseHelper.ShowSubmitSuccess(DialogTypes.Uninstall);
@@ -292,7 +292,7 @@ namespace LanleZo.ViewModels
 			}
 			catch (Exception ex)
 			{
-				LogHelper.WriteErrorLog("ExcuteSubmitTopicAnswers Uninstall Exception:" + ex.Message);
+				LogHelper.WriteErrorLog("ExecuteSubmitTopicAnswers Uninstall Exception:" + ex.Message);
 			}
 		}
 	}
