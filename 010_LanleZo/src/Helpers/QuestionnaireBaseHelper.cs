@@ -212,7 +212,7 @@ namespace LanleZo.Helpers
 
                 //根据问题id选择问题组中问题
                 QuestionnaireCustomizeHelper.Topics = QuestionnaireCustomizeHelper.DefaultTopic?
-                      .Where(u => topic.Contains(Convert.ToInt32(u.TopicID))).ToList();
+                      .Where(u => topic.Contains(u.TopicID)).ToList();
             }
 
             catch (Exception exception)
