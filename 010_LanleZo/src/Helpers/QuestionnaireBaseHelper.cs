@@ -36,7 +36,7 @@ namespace LanleZo.Helpers
                 {
                     // Topic 4 is removed from every configured list. If nothing remains, the
                     // default topics are used instead.
-                    int[] topic = QuestionnaireCustomizeHelper.ZQuestionnaires.FirstOrDefault(e => e.QuestionnaireID == 1)?.QuestTopiclist?.Where(e => e != 4).ToArray();
+                    int[] topic = QuestionnaireCustomizeHelper.Questionnaires.FirstOrDefault(e => e.QuestionnaireID == 1)?.QuestTopiclist?.Where(e => e != 4).ToArray();
                     if (topic != null && topic.Count() > 0)
                     {
                         SelectedTopicList(topic);
@@ -45,7 +45,7 @@ namespace LanleZo.Helpers
                     {
                         SelectedTopicList(new int[] { 1, 2 });
                     }
-                    QuestionnaireBaseHelper.CloseViewLoedDialog();
+                    QuestionnaireBaseHelper.CloseViewLoadDialog();
                 }
             }
             catch (Exception exception)
@@ -64,7 +64,7 @@ namespace LanleZo.Helpers
             {
                 // There is no stored-state check here, so the uninstall questionnaire is attempted
                 // on every call.
-                int[] topic = QuestionnaireCustomizeHelper.ZQuestionnaires.FirstOrDefault(e => e.QuestionnaireID == 2)?.QuestTopiclist?.Where(e => e != 4).ToArray();
+                int[] topic = QuestionnaireCustomizeHelper.Questionnaires.FirstOrDefault(e => e.QuestionnaireID == 2)?.QuestTopiclist?.Where(e => e != 4).ToArray();
                 if (topic != null && topic.Count() > 0)
                 {
                     SelectedTopicList(topic);
@@ -98,7 +98,7 @@ namespace LanleZo.Helpers
                 string showcontext = ReadConfig(DialogSubmitAndStateType.OtherDialogStateOne.ToString());
                 if (ReadConfig(DialogSubmitAndStateType.OtherDialogIsSubmitSuccessOne.ToString()).ToLower().Equals("false") && showcontext.ToLower().Equals("true"))
                 {
-                    int[] topic = QuestionnaireCustomizeHelper.ZQuestionnaires.FirstOrDefault(e => e.QuestionnaireID == 3)?.QuestTopiclist?.Where(e => e != 4).ToArray();
+                    int[] topic = QuestionnaireCustomizeHelper.Questionnaires.FirstOrDefault(e => e.QuestionnaireID == 3)?.QuestTopiclist?.Where(e => e != 4).ToArray();
                     if (topic != null && topic.Count() > 0)
                     {
                         SelectedTopicList(topic);
@@ -109,7 +109,7 @@ namespace LanleZo.Helpers
                     }
                     // The state and submit keys are passed to the view model so it can update this
                     // dialog's entries in the config file.
-                    QuestionnaireBaseHelper.OtherViewLoedDialog(DialogSubmitAndStateType.OtherDialogStateOne.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessOne.ToString(), DialogTypes.Other3);
+                    QuestionnaireBaseHelper.OtherViewLoadDialog(DialogSubmitAndStateType.OtherDialogStateOne.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessOne.ToString(), DialogTypes.Other3);
                 }
 
             }
@@ -128,7 +128,7 @@ namespace LanleZo.Helpers
                 string showcontext = ReadConfig(DialogSubmitAndStateType.OtherDialogStateTwo.ToString());
                 if (ReadConfig(DialogSubmitAndStateType.OtherDialogIsSubmitSuccessTwo.ToString()).ToLower().Equals("false") && showcontext.ToLower().Equals("true"))
                 {
-                    int[] topic = QuestionnaireCustomizeHelper.ZQuestionnaires.FirstOrDefault(e => e.QuestionnaireID == 4)?.QuestTopiclist?.Where(e => e != 4).ToArray();
+                    int[] topic = QuestionnaireCustomizeHelper.Questionnaires.FirstOrDefault(e => e.QuestionnaireID == 4)?.QuestTopiclist?.Where(e => e != 4).ToArray();
                     if (topic != null && topic.Count() > 0)
                     {
                         SelectedTopicList(topic);
@@ -137,7 +137,7 @@ namespace LanleZo.Helpers
                     {
                         SelectedTopicList(new int[] { 3 });
                     }
-                    QuestionnaireBaseHelper.OtherViewLoedDialog(DialogSubmitAndStateType.OtherDialogStateTwo.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessTwo.ToString(), DialogTypes.Other4);
+                    QuestionnaireBaseHelper.OtherViewLoadDialog(DialogSubmitAndStateType.OtherDialogStateTwo.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessTwo.ToString(), DialogTypes.Other4);
 
                 }
             }
@@ -156,7 +156,7 @@ namespace LanleZo.Helpers
                 string showcontext = ReadConfig(DialogSubmitAndStateType.OtherDialogStateThree.ToString());
                 if (ReadConfig(DialogSubmitAndStateType.OtherDialogIsSubmitSuccessThree.ToString()).ToLower().Equals("false") && showcontext.ToLower().Equals("true"))
                 {
-                    int[] topic = QuestionnaireCustomizeHelper.ZQuestionnaires.FirstOrDefault(e => e.QuestionnaireID == 5)?.QuestTopiclist?.Where(e => e != 4).ToArray();
+                    int[] topic = QuestionnaireCustomizeHelper.Questionnaires.FirstOrDefault(e => e.QuestionnaireID == 5)?.QuestTopiclist?.Where(e => e != 4).ToArray();
                     if (topic != null && topic.Count() > 0)
                     {
                         SelectedTopicList(topic);
@@ -165,7 +165,7 @@ namespace LanleZo.Helpers
                     {
                         SelectedTopicList(new int[] { 3 });
                     }
-                    QuestionnaireBaseHelper.OtherViewLoedDialog(DialogSubmitAndStateType.OtherDialogStateThree.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessThree.ToString(), DialogTypes.Other5);
+                    QuestionnaireBaseHelper.OtherViewLoadDialog(DialogSubmitAndStateType.OtherDialogStateThree.ToString(), DialogSubmitAndStateType.OtherDialogIsSubmitSuccessThree.ToString(), DialogTypes.Other5);
 
                 }
             }
@@ -212,7 +212,7 @@ namespace LanleZo.Helpers
 
                 //根据问题id选择问题组中问题
                 QuestionnaireCustomizeHelper.Topics = QuestionnaireCustomizeHelper.DefaultTopic?
-                      .Where(u => topic.Contains(Convert.ToInt32(u.TopicID))).ToList();
+                      .Where(u => topic.Contains(u.TopicID)).ToList();
             }
 
             catch (Exception exception)
@@ -222,13 +222,13 @@ namespace LanleZo.Helpers
 
         }
 
-        internal static void OtherViewLoedDialog(string state, string submit, DialogTypes dialogTypes)
+        internal static void OtherViewLoadDialog(string state, string submit, DialogTypes dialogTypes)
         {
             GAQuestionnaire.GAStartAnswer(dialogTypes.ToString());
             ViewStyleLoadDialog(new OtherQuestionnaireView() { DataContext = new OtherQuestionnaireViewModel(state, submit, dialogTypes) });
         }
 
-        internal static void CloseViewLoedDialog()
+        internal static void CloseViewLoadDialog()
         {
             GAQuestionnaire.GAStartAnswer(DialogTypes.Close.ToString());
             ViewStyleLoadDialog(new CloseQuestionnaireView() { DataContext = new CloseQuestionnaireViewModel() });
@@ -277,7 +277,7 @@ namespace LanleZo.Helpers
             window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             CommonAttribute.SetCornerRadius(window, QuestionnaireCustomizeHelper.WinCornerRadius);
             CommonAttribute.SetBtnCornerRadius(window, QuestionnaireCustomizeHelper.BtnCornerRadius);
-            CommonAttribute.SetTextboBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
+            CommonAttribute.SetTextBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
             window.ShowDialog();
         }
 
@@ -290,7 +290,7 @@ namespace LanleZo.Helpers
             window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             CommonAttribute.SetCornerRadius(window, QuestionnaireCustomizeHelper.WinCornerRadius);
             CommonAttribute.SetBtnCornerRadius(window, QuestionnaireCustomizeHelper.BtnCornerRadius);
-            CommonAttribute.SetTextboBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
+            CommonAttribute.SetTextBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
             window.ShowDialog();
         }
 
@@ -332,7 +332,7 @@ namespace LanleZo.Helpers
             window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             CommonAttribute.SetCornerRadius(window, QuestionnaireCustomizeHelper.WinCornerRadius);
             CommonAttribute.SetBtnCornerRadius(window, QuestionnaireCustomizeHelper.BtnCornerRadius);
-            CommonAttribute.SetTextboBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
+            CommonAttribute.SetTextBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
             window.Show();
         }
         /// <summary>
@@ -343,7 +343,7 @@ namespace LanleZo.Helpers
             window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             CommonAttribute.SetCornerRadius(window, QuestionnaireCustomizeHelper.WinCornerRadius);
             CommonAttribute.SetBtnCornerRadius(window, QuestionnaireCustomizeHelper.BtnCornerRadius);
-            CommonAttribute.SetTextboBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
+            CommonAttribute.SetTextBoxCornerRadius(window, QuestionnaireCustomizeHelper.TextBoxCornerRadius);
             window.Show();
         }
 
@@ -566,7 +566,7 @@ namespace LanleZo.Helpers
                 Window window = sender as Window;
 
                 // Arabic uses right-to-left layout. Every other language uses left-to-right.
-                if (QuestionnaireResourceHelper.IsArabel)
+                if (QuestionnaireResourceHelper.IsArabic)
                 {
                     window.FlowDirection = FlowDirection.RightToLeft;
                 }

@@ -8,7 +8,7 @@ using System.Windows;
 using System.Xml;
 using Microsoft.Win32;
 using LanleZo.Helpers.Context;
-using static LanleZo.Model.ZQuestionnaire;
+using static LanleZo.Model.Questionnaire;
 using Newtonsoft.Json;
 using LanleZo.Model;
 using static System.Net.Mime.MediaTypeNames;
@@ -31,7 +31,7 @@ namespace LanleZo.Helpers
         /// <summary>
         /// 语言包资源
         /// </summary>
-        internal static ResourceDictionary LanguageName { get; set; }
+        internal static ResourceDictionary LanguageDictionary { get; set; }
         /// <summary>
         /// 反馈问题
         /// </summary>
@@ -83,7 +83,7 @@ namespace LanleZo.Helpers
                 xamlAssets.Add("Buttons.xaml");
                 xamlAssets.Add("ImageRadioButton.xaml");
                 xamlAssets.Add("ComboBox.xaml");
-                xamlAssets.Add("ImageIocn.xaml");
+                xamlAssets.Add("ImageIcon.xaml");
                 foreach (var item in xamlAssets)
                 {
                     // The pack URI is tied to the assembly name LanleZo. Every asset
@@ -117,7 +117,7 @@ namespace LanleZo.Helpers
             try
             {
                 // The steps must stay in this order. LoadXamlLanguageResource sets
-                // currentCultureStr through GetCurrentLangugeFlag, and InitializeGetTopicsOrTitle
+                // currentCultureStr through GetCurrentLanguageFlag, and InitializeGetTopicsOrTitle
                 // matches topics against it. Reordering would leave it stale.
                 CurrentCulture = culture;
                 WriteLog($"InitLanguageResource CultureInfo={culture}");
@@ -139,7 +139,7 @@ namespace LanleZo.Helpers
             // The resource name comes from the flag, e.g. zhcn gives
             // LanleZo.Language.zhcn.xml. A missing file falls back to en.xml, and if
             // both are missing no XML strings load.
-            var stream = assembly.GetManifestResourceStream($"LanleZo.Language.{GetCurrentLangugeFlag()}.xml");
+            var stream = assembly.GetManifestResourceStream($"LanleZo.Language.{GetCurrentLanguageFlag()}.xml");
             if (stream == null)
             {              
                 stream = assembly.GetManifestResourceStream($"LanleZo.Language.en.xml");
@@ -205,22 +205,22 @@ namespace LanleZo.Helpers
             {
                 // The previous language dictionary is removed so that calling InitLanguageResource
                 // again with another culture replaces the language instead of stacking it.
-                if (null != LanguageName)
+                if (null != LanguageDictionary)
                 {
-                    System.Windows.Application.Current.Resources.MergedDictionaries.Remove(LanguageName);
+                    System.Windows.Application.Current.Resources.MergedDictionaries.Remove(LanguageDictionary);
                 }
                 ResourceDictionary resourceDictionary = new ResourceDictionary();
                 // If no .xaml exists for the flag, English is used, as the XML loader does.
                 try
                 {
-                    resourceDictionary.Source = new Uri("pack://application:,,,/LanleZo;component/Language/" + GetCurrentLangugeFlag() + ".xaml", UriKind.RelativeOrAbsolute);
+                    resourceDictionary.Source = new Uri("pack://application:,,,/LanleZo;component/Language/" + GetCurrentLanguageFlag() + ".xaml", UriKind.RelativeOrAbsolute);
                 }
                 catch (IOException)
                 {
                     resourceDictionary = new ResourceDictionary() { Source = new Uri("pack://application:,,,/LanleZo;component/Language/en.xaml", UriKind.RelativeOrAbsolute) };
                 }
                 System.Windows.Application.Current.Resources.MergedDictionaries.Add(resourceDictionary);
-                LanguageName = resourceDictionary;
+                LanguageDictionary = resourceDictionary;
             }
             catch (Exception ex)
             {
@@ -232,7 +232,7 @@ namespace LanleZo.Helpers
         /// 根据加载多语言需要的字符串返回当前语言。
         /// </summary>
         /// <returns></returns>
-        internal static string GetCurrentLangugeFlag()
+        internal static string GetCurrentLanguageFlag()
         {
             // A null culture yields "en" without updating currentCultureStr.
             if (CurrentCulture == null)
@@ -244,12 +244,12 @@ namespace LanleZo.Helpers
             // Windows name of zh-Hans maps to zhcn and any sharing that of zh-TW maps to zhtw. All
             // others use the two-letter ISO name, e.g. fr-FR gives "fr".
             CultureInfo cultureInfo = new CultureInfo("zh-Hans");
-            CultureInfo en = new CultureInfo("zh-TW");
+            CultureInfo zhTw = new CultureInfo("zh-TW");
             if (cultureInfo.ThreeLetterWindowsLanguageName == CurrentCulture.ThreeLetterWindowsLanguageName)
             {
                 str = "zhcn";
             }
-            else if (en.ThreeLetterWindowsLanguageName == CurrentCulture.ThreeLetterWindowsLanguageName)
+            else if (zhTw.ThreeLetterWindowsLanguageName == CurrentCulture.ThreeLetterWindowsLanguageName)
             {
                 str = "zhtw";
             }
@@ -258,14 +258,14 @@ namespace LanleZo.Helpers
                 str = CurrentCulture.TwoLetterISOLanguageName;
             }
             // This side effect is what InitializeGetTopicsOrTitle relies on. Every call, including
-            // IsArabel, rewrites it.
+            // IsArabic, rewrites it.
             currentCultureStr = str;
             return str;
         }
         /// <summary>
         /// 获取当前是否是阿语危险
         /// </summary>
-        internal static bool IsArabel
+        internal static bool IsArabic
         {
             get
             {
@@ -273,7 +273,7 @@ namespace LanleZo.Helpers
                 {
                     return false;
                 }
-                return GetCurrentLangugeFlag() == "ar";
+                return GetCurrentLanguageFlag() == "ar";
             }
         }
         /// <summary>
@@ -307,10 +307,10 @@ namespace LanleZo.Helpers
             try
             {
                 // Picks the entry whose Language equals currentCultureStr, e.g. "zhcn". A missing
-                // file or a null TopicLists throws here, before ZQuestionnaires is assigned, so
+                // file or a null TopicLists throws here, before Questionnaires is assigned, so
                 // the previous lists stay.
                 QuestionnaireCustomizeHelper.NameOrTitle = ReadJson<TopicLanguageList>("DefaultTopics.json").TopicLists.FirstOrDefault(e => e.Language == QuestionnaireResourceHelper.currentCultureStr)?.TitleOrName;
-                QuestionnaireCustomizeHelper.ZQuestionnaires = ReadJson<TopicLanguageList>("DefaultTopics.json").Questionnaires;
+                QuestionnaireCustomizeHelper.Questionnaires = ReadJson<TopicLanguageList>("DefaultTopics.json").Questionnaires;
                 if (QuestionnaireCustomizeHelper.NameOrTitle != null)
                 {
                     var file = QuestionnaireCustomizeHelper.NameOrTitle;
@@ -384,14 +384,14 @@ namespace LanleZo.Helpers
                 QuestionnaireCustomizeHelper.GetPid = new AgentSupportImpl().GetPID();
                 // If TSConfig.json is missing or unparsable, the exception skips the rest of this
                 // method and all styles keep their XAML defaults.
-                var config = ReadJson<TSconfigs>("TSConfig.json");
+                var config = ReadJson<TSConfig>("TSConfig.json");
                
                 // Set before GetVersions re-reads TSConfig.json, so that second read already sees
                 // "{0}" replaced.
                 QuestionnaireCustomizeHelper.ProProductName = config?.Common?.product_name;
                 QuestionnaireCustomizeHelper.SetProProductName();
                 GetVersions();
-                QuestionnaireCustomizeHelper.GetChannl = config?.TSQuestionnaires?.Channel;
+                QuestionnaireCustomizeHelper.GetChannel = config?.TSQuestionnaires?.Channel;
                 var file = config?.TSQuestionnaires?.AllDailogSytles;
                 if (file != null)
                 {
@@ -415,7 +415,7 @@ namespace LanleZo.Helpers
                     }
                     if (!string.IsNullOrEmpty(file.PromptAndIocn))
                     {
-                        QuestionnaireCustomizeHelper.SetPromptAndIocn(file.PromptAndIocn);
+                        QuestionnaireCustomizeHelper.SetPromptAndIcon(file.PromptAndIocn);
                     }
                     if (!string.IsNullOrEmpty(file.BackgroundGreyVital))
                     {
@@ -460,27 +460,27 @@ namespace LanleZo.Helpers
                     }
                     if (!string.IsNullOrEmpty(file.CannelColor))
                     {
-                        QuestionnaireCustomizeHelper.SetCannelColor(QuestionnaireBaseHelper.GetColorBrush(file.CannelColor));
+                        QuestionnaireCustomizeHelper.SetCancelColor(QuestionnaireBaseHelper.GetColorBrush(file.CannelColor));
                     }
                     if (!string.IsNullOrEmpty(file.CloseFouscColor))
                     {
-                        QuestionnaireCustomizeHelper.SetCloseFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.CloseFouscColor));
+                        QuestionnaireCustomizeHelper.SetCloseFocusColor(QuestionnaireBaseHelper.GetColorBrush(file.CloseFouscColor));
                     }
                     if (!string.IsNullOrEmpty(file.NeverAskAgainFouscColor))
                     {
-                        QuestionnaireCustomizeHelper.SetNeverAskAgainFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.NeverAskAgainFouscColor));
+                        QuestionnaireCustomizeHelper.SetNeverAskAgainFocusColor(QuestionnaireBaseHelper.GetColorBrush(file.NeverAskAgainFouscColor));
                     }
                     if (!string.IsNullOrEmpty(file.RateNowFouscColor))
                     {
-                        QuestionnaireCustomizeHelper.SetRateNowFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.RateNowFouscColor));
+                        QuestionnaireCustomizeHelper.SetRateNowFocusColor(QuestionnaireBaseHelper.GetColorBrush(file.RateNowFouscColor));
                     }
                     if (!string.IsNullOrEmpty(file.ContinueFouscColor))
                     {
-                        QuestionnaireCustomizeHelper.SetContinueFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.ContinueFouscColor));
+                        QuestionnaireCustomizeHelper.SetContinueFocusColor(QuestionnaireBaseHelper.GetColorBrush(file.ContinueFouscColor));
                     }
                     if (!string.IsNullOrEmpty(file.CannelFouscColor))
                     {
-                        QuestionnaireCustomizeHelper.SetCannelFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.CannelFouscColor));
+                        QuestionnaireCustomizeHelper.SetCancelFocusColor(QuestionnaireBaseHelper.GetColorBrush(file.CannelFouscColor));
                     }
                     if (!string.IsNullOrEmpty(file.BtnDisableColor))
                     {
@@ -492,7 +492,7 @@ namespace LanleZo.Helpers
                     }
                     if (!string.IsNullOrEmpty(file.TextBoxFouscColor))
                     {
-                        QuestionnaireCustomizeHelper.SetTextBoxFouscColor(QuestionnaireBaseHelper.GetColorBrush(file.TextBoxFouscColor));
+                        QuestionnaireCustomizeHelper.SetTextBoxFocusColor(QuestionnaireBaseHelper.GetColorBrush(file.TextBoxFouscColor));
                     }
                     if (file.BtnCornerRadius >= 1)
                     {
@@ -504,19 +504,19 @@ namespace LanleZo.Helpers
                     }
                     if (!string.IsNullOrEmpty(file.SubmitSuccessiocn))
                     {
-                        QuestionnaireCustomizeHelper.SetSubmitSuccessiocn(QuestionnaireBaseHelper.GetColorBrush(file.SubmitSuccessiocn));
+                        QuestionnaireCustomizeHelper.SetSubmitSuccessIcon(QuestionnaireBaseHelper.GetColorBrush(file.SubmitSuccessiocn));
                     }
                     if (!string.IsNullOrEmpty(file.SubmitFailiocn))
                     {
-                        QuestionnaireCustomizeHelper.SetSubmitFailiocn(QuestionnaireBaseHelper.GetColorBrush(file.SubmitFailiocn));
+                        QuestionnaireCustomizeHelper.SetSubmitFailIcon(QuestionnaireBaseHelper.GetColorBrush(file.SubmitFailiocn));
                     }
                     if (!string.IsNullOrEmpty(file.SubmitSuccessiocnBackground))
                     {
-                        QuestionnaireCustomizeHelper.SetSubmitSuccessiocnBackground(QuestionnaireBaseHelper.GetColorBrush(file.SubmitSuccessiocnBackground));
+                        QuestionnaireCustomizeHelper.SetSubmitSuccessIconBackground(QuestionnaireBaseHelper.GetColorBrush(file.SubmitSuccessiocnBackground));
                     }
                     if (!string.IsNullOrEmpty(file.SubmitFailiocnBackground))
                     {
-                        QuestionnaireCustomizeHelper.SetSubmitFailiocnBackground(QuestionnaireBaseHelper.GetColorBrush(file.SubmitFailiocnBackground));
+                        QuestionnaireCustomizeHelper.SetSubmitFailIconBackground(QuestionnaireBaseHelper.GetColorBrush(file.SubmitFailiocnBackground));
                     }
 
                     if (!string.IsNullOrEmpty(file.UnImgButColor))
@@ -525,7 +525,7 @@ namespace LanleZo.Helpers
                     }
                     if (!string.IsNullOrEmpty(file.UnImgButFouscColor))
                     {
-                        QuestionnaireCustomizeHelper.SetUnImgButFouscColor(file.UnImgButFouscColor);
+                        QuestionnaireCustomizeHelper.SetUnImgButFocusColor(file.UnImgButFouscColor);
                     }
                     
                 }
@@ -590,7 +590,7 @@ namespace LanleZo.Helpers
             {
                 // The path is taken under HKLM. A null TSQuestionnaires or RegistryUri throws
                 // here, and the exception is logged below.
-                string RegistryUri = ReadJson<TSconfigs>("TSConfig.json")?.TSQuestionnaires.RegistryUri;
+                string RegistryUri = ReadJson<TSConfig>("TSConfig.json")?.TSQuestionnaires.RegistryUri;
                 using RegistryKey key = Registry.LocalMachine.OpenSubKey(RegistryUri);
                 if (key != null)
                 {
