@@ -72,7 +72,7 @@ namespace WindowsBootGenius.ViewModels
         /// The resize adorner on the window content. It is null until WindowLoaded adds it to a
         /// window that is not maximized.
         /// </summary>
-        private WindowsResizeAdoner _adoner = null;
+        private WindowsResizeAdorner _adorner = null;
 
         #endregion internal member
 
@@ -581,13 +581,13 @@ namespace WindowsBootGenius.ViewModels
                 win.StateChanged += Win_StateChanged;
             }
             // The resize adorner is created only when the window is not maximized at load;
-            // otherwise _adoner stays null.
+            // otherwise _adorner stays null.
             if (win.WindowState != WindowState.Maximized)
             {
-                UIElement _element = win.Content as UIElement;
-                AdornerLayer layer = AdornerLayer.GetAdornerLayer(_element);
-                _adoner = new WindowsResizeAdoner(_element);
-                layer.Add(_adoner);
+                UIElement element = win.Content as UIElement;
+                AdornerLayer layer = AdornerLayer.GetAdornerLayer(element);
+                _adorner = new WindowsResizeAdorner(element);
+                layer.Add(_adorner);
             }
         }
         private void Win_StateChanged(object sender, EventArgs e)
@@ -599,22 +599,22 @@ namespace WindowsBootGenius.ViewModels
                 // window. When normal, Remove before Add keeps the adorner from being added twice.
                 // A minimized window matches neither branch and leaves the adorner as it is.
                 AdornerLayer layer = AdornerLayer.GetAdornerLayer(win.Content as UIElement);
-                // Both branches require _adoner. When the window was loaded maximized no adorner
+                // Both branches require _adorner. When the window was loaded maximized no adorner
                 // exists, and the max and restore buttons are then set only by MaxWin and
                 // RestoreWin.
-                if (win.WindowState == WindowState.Maximized && layer != null && _adoner != null)
+                if (win.WindowState == WindowState.Maximized && layer != null && _adorner != null)
                 {
                     IsShowBtnMax = Visibility.Collapsed;
                     IsShowBtnRestore = Visibility.Visible;
-                    layer.Remove(_adoner);
+                    layer.Remove(_adorner);
 
                 }
-                else if (win.WindowState == WindowState.Normal && layer != null && _adoner != null)
+                else if (win.WindowState == WindowState.Normal && layer != null && _adorner != null)
                 {
                     IsShowBtnMax = Visibility.Visible;
                     IsShowBtnRestore = Visibility.Collapsed;
-                    layer.Remove(_adoner);
-                    layer.Add(_adoner);
+                    layer.Remove(_adorner);
+                    layer.Add(_adorner);
                 }
             }
             catch (Exception ex)

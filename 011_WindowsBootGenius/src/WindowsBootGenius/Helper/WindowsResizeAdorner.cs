@@ -11,13 +11,13 @@ namespace WindowsBootGenius.Helper
     /// Thumbs on the right and bottom edges and the bottom-right corner of the window content; dragging one
     /// resizes the window, down to its minimum size.
     /// </summary>
-    public class WindowsResizeAdoner : Adorner
+    public class WindowsResizeAdorner : Adorner
     {
         private const double Grip = 6;
         private readonly VisualCollection _visuals;
         private readonly Thumb _right, _bottom, _corner;
 
-        public WindowsResizeAdoner(UIElement element) : base(element)
+        public WindowsResizeAdorner(UIElement element) : base(element)
         {
             _visuals = new VisualCollection(this);
             _right = NewThumb(Cursors.SizeWE, 1, 0);
