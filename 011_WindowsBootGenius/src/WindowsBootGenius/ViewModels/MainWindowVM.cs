@@ -53,7 +53,7 @@ namespace WindowsBootGenius.ViewModels
 
         private string         _title;
         private bool           _isShowMaxRestore;
-        private Visibility     _IsUpdateToProVisiable;
+        private Visibility     _isUpdateToProVisible;
         private Visibility     _isShowBtnRestore;
         private Visibility     _isShowBtnMax;        //是否显示最大化按钮
         private bool           _isEnableBtnMax;
@@ -106,25 +106,25 @@ namespace WindowsBootGenius.ViewModels
             get { return new DelegateCommand<CancelEventArgs>(OnWindowClosing); }
         }
 
-        public DelegateCommand<object> ExcuteGuideMouseDown
+        public DelegateCommand<object> ExecuteGuideMouseDown
         {
             get
             {
-                return new DelegateCommand<object>(OnGuidePageMoudeClick);
+                return new DelegateCommand<object>(OnGuidePageMouseClick);
             }
         }
 
-        public DelegateCommand<object> ExcuteShowRegisterLimitDialog
+        public DelegateCommand<object> ExecuteShowRegisterLimitDialog
         {
             get { return new DelegateCommand<object>(ShowBuyNowWindow); }
         }
 
-        public DelegateCommand<object> ExcuteSwitchWindowsRepair
+        public DelegateCommand<object> ExecuteSwitchWindowsRepair
         {
             get { return new DelegateCommand<object>(ClickWindowsRepair); }
         }
 
-        public DelegateCommand<object> ExcuteSwitchInstruction
+        public DelegateCommand<object> ExecuteSwitchInstruction
         {
             get { return new DelegateCommand<object>(ClickInstruction); }
         }
@@ -138,9 +138,9 @@ namespace WindowsBootGenius.ViewModels
             get { return new DelegateCommand<object>(OnUpdate); }
         }
 
-        public DelegateCommand<object> FacebackCommand
+        public DelegateCommand<object> FeedbackCommand
         {
-            get { return new DelegateCommand<object>(OnFacebackCommand); }
+            get { return new DelegateCommand<object>(OnFeedbackCommand); }
         }
 
 
@@ -217,69 +217,69 @@ namespace WindowsBootGenius.ViewModels
             }
         }
 
-        public Visibility IsUpdateToProVisiable
+        public Visibility IsUpdateToProVisible
         {
             get
             {
-                return _IsUpdateToProVisiable;
+                return _isUpdateToProVisible;
             }
             set
             {
-                if(_IsUpdateToProVisiable == value)
+                if(_isUpdateToProVisible == value)
                 {
                     return;
                 }
-                _IsUpdateToProVisiable = value;
-                RaisePropertyChanged("IsUpdateToProVisiable");
+                _isUpdateToProVisible = value;
+                RaisePropertyChanged("IsUpdateToProVisible");
             }
         }
 
         #region Dependency Properties
 
-        public static Visibility GetIsLanguageVisiable(DependencyObject obj)
+        public static Visibility GetIsLanguageVisible(DependencyObject obj)
         {
-            return (Visibility)obj.GetValue(IsLanguageVisiableProperty);
+            return (Visibility)obj.GetValue(IsLanguageVisibleProperty);
         }
 
-        public static void SetIsLanguageVisiable(DependencyObject obj, Visibility value)
+        public static void SetIsLanguageVisible(DependencyObject obj, Visibility value)
         {
-            obj.SetValue(IsLanguageVisiableProperty, value);
+            obj.SetValue(IsLanguageVisibleProperty, value);
         }
 
         /// <summary>
         /// The language, account and register entries start visible; the registration code hides or
         /// shows them later.
         /// </summary>
-        public static readonly DependencyProperty IsLanguageVisiableProperty =
-       DependencyProperty.RegisterAttached("IsLanguageVisiable", typeof(Visibility), typeof(MainWindowVM), new PropertyMetadata(Visibility.Visible));
+        public static readonly DependencyProperty IsLanguageVisibleProperty =
+       DependencyProperty.RegisterAttached("IsLanguageVisible", typeof(Visibility), typeof(MainWindowVM), new PropertyMetadata(Visibility.Visible));
 
-        public static Visibility GetIsAccountVisiable(DependencyObject obj)
+        public static Visibility GetIsAccountVisible(DependencyObject obj)
         {
-            return (Visibility)obj.GetValue(IsAccountVisiableProperty);
+            return (Visibility)obj.GetValue(IsAccountVisibleProperty);
         }
 
-        public static void SetIsAccountVisiable(DependencyObject obj, Visibility value)
+        public static void SetIsAccountVisible(DependencyObject obj, Visibility value)
         {
-            obj.SetValue(IsAccountVisiableProperty, value);
+            obj.SetValue(IsAccountVisibleProperty, value);
         }
 
-        public static readonly DependencyProperty IsAccountVisiableProperty =
-            DependencyProperty.RegisterAttached("IsAccountVisiable", typeof(Visibility), typeof(MainWindowVM), new PropertyMetadata(Visibility.Visible));
+        public static readonly DependencyProperty IsAccountVisibleProperty =
+            DependencyProperty.RegisterAttached("IsAccountVisible", typeof(Visibility), typeof(MainWindowVM), new PropertyMetadata(Visibility.Visible));
 
-        public static Visibility GetIsRegisterVisiable(DependencyObject obj)
+        public static Visibility GetIsRegisterVisible(DependencyObject obj)
         {
-            return (Visibility)obj.GetValue(IsRegisterVisiableProperty);
+            return (Visibility)obj.GetValue(IsRegisterVisibleProperty);
         }
 
-        public static void SetIsRegisterVisiable(DependencyObject obj, Visibility value)
+        public static void SetIsRegisterVisible(DependencyObject obj, Visibility value)
         {
-            obj.SetValue(IsRegisterVisiableProperty, value);
+            obj.SetValue(IsRegisterVisibleProperty, value);
         }
 
-        public static readonly DependencyProperty IsRegisterVisiableProperty =
-            DependencyProperty.RegisterAttached("IsRegisterVisiable", typeof(Visibility), typeof(MainWindowVM), new PropertyMetadata(Visibility.Visible));
+        public static readonly DependencyProperty IsRegisterVisibleProperty =
+            DependencyProperty.RegisterAttached("IsRegisterVisible", typeof(Visibility), typeof(MainWindowVM), new PropertyMetadata(Visibility.Visible));
 
-        public static bool GetIsIsAdditionalLoadInitialization(DependencyObject obj)
+        public static bool GetIsAdditionalLoadInitialization(DependencyObject obj)
         {
             return (bool)obj.GetValue(IsAdditionalLoadInitializationProperty);
         }
@@ -522,7 +522,7 @@ namespace WindowsBootGenius.ViewModels
         /// </summary>
         public MainWindowVM()
         {
-            // _isShowBtnMax and _IsUpdateToProVisiable are not set here, so they start as
+            // _isShowBtnMax and _isUpdateToProVisible are not set here, so they start as
             // Visibility.Visible, the enum's default value.
             _title = string.Empty;
             _isShowMaxRestore = true;
@@ -661,7 +661,7 @@ namespace WindowsBootGenius.ViewModels
         /// The extra info has the form board/os/type/size/access, ending for example in
         /// "/USB/14.90/RW".
         /// </summary>
-        private void OnFacebackCommand(object obj)
+        private void OnFeedbackCommand(object obj)
         {
             var pid = TSCommon.UpdaterHelper.Instance().GetPID();
             string strExtraInfo = "";
@@ -839,7 +839,7 @@ namespace WindowsBootGenius.ViewModels
             IsShowGuideOne = true;
         }
 
-        private void OnGuidePageMoudeClick(object obj)
+        private void OnGuidePageMouseClick(object obj)
         {
 
         }
@@ -967,21 +967,21 @@ namespace WindowsBootGenius.ViewModels
             {
                 DispatcherHelper.SyncRunOnUI(() =>
                 {
-                    SetIsAccountVisiable(Application.Current.MainWindow, Visibility.Visible);
+                    SetIsAccountVisible(Application.Current.MainWindow, Visibility.Visible);
                 });
                 DispatcherHelper.SyncRunOnUI(() =>
                 {
-                    SetIsRegisterVisiable(Application.Current.MainWindow, Visibility.Collapsed);
+                    SetIsRegisterVisible(Application.Current.MainWindow, Visibility.Collapsed);
                 });
-                IsUpdateToProVisiable = Visibility.Collapsed;
+                IsUpdateToProVisible = Visibility.Collapsed;
             }
             else
             {
                 DispatcherHelper.SyncRunOnUI(() =>
                 {
-                    SetIsAccountVisiable(Application.Current.MainWindow, Visibility.Collapsed);
+                    SetIsAccountVisible(Application.Current.MainWindow, Visibility.Collapsed);
                 });
-                IsUpdateToProVisiable = Visibility.Visible;
+                IsUpdateToProVisible = Visibility.Visible;
             }
 
             // The uninstaller registry status is 3 when registered and 2 otherwise.
@@ -994,7 +994,7 @@ namespace WindowsBootGenius.ViewModels
             {
                 // The language entry is always hidden once registration is set up; OnLanguage does
                 // nothing.
-                SetIsLanguageVisiable(Application.Current.MainWindow, Visibility.Collapsed);
+                SetIsLanguageVisible(Application.Current.MainWindow, Visibility.Collapsed);
             });
 
             // These handlers are anonymous lambdas and cannot be detached with -=. Each run of
@@ -1047,7 +1047,7 @@ namespace WindowsBootGenius.ViewModels
                 _logger.Info("Register action: [UnRegisterSuccess].");
                 DispatcherHelper.SyncRunOnUI(() =>
                 {
-                    SetIsRegisterVisiable(Application.Current.MainWindow, Visibility.Visible);
+                    SetIsRegisterVisible(Application.Current.MainWindow, Visibility.Visible);
                 });
 
                 UninstallerHelper.UpdateUserRegistryStatus(RegisterHelper.IsRegsitered() ? 3 : 2, "");
@@ -1093,7 +1093,7 @@ namespace WindowsBootGenius.ViewModels
                 QuestionnaireCustomizeHelper.SetFontFamily(Application.Current.MainWindow.FontFamily);
                 QuestionnaireResourceHelper.FeedBackFunc += (() =>
                 {
-                    OnFacebackCommand(null);
+                    OnFeedbackCommand(null);
                 });
             }
             catch (Exception)
@@ -1116,19 +1116,19 @@ namespace WindowsBootGenius.ViewModels
             _logger.Info("Register action: [RegisterStateChanged].");
             NLog.LogManager.GetCurrentClassLogger().Info(string.Format("RegisterResult:{0}", result));
             // As in CheckRegisterCodeState: registered shows the account entry and hides register and upgrade.
-            IsUpdateToProVisiable = result == RegisterResult.Unregistered ? Visibility.Visible : Visibility.Collapsed;
+            IsUpdateToProVisible = result == RegisterResult.Unregistered ? Visibility.Visible : Visibility.Collapsed;
             Visibility RegisterVisibility = result == RegisterResult.Unregistered ? Visibility.Visible : Visibility.Collapsed;
             Visibility AccountVisibility = result == RegisterResult.Unregistered ? Visibility.Collapsed : Visibility.Visible;
             // Uses the static mainWindow set by the IsAdditionalLoadInitialization callback, not
             // Application.Current.MainWindow.
             DispatcherHelper.SyncRunOnUI(() =>
             {
-                SetIsRegisterVisiable(mainWindow, RegisterVisibility);
+                SetIsRegisterVisible(mainWindow, RegisterVisibility);
             }
             );
             DispatcherHelper.SyncRunOnUI(() =>
             {
-                SetIsAccountVisiable(mainWindow, AccountVisibility);
+                SetIsAccountVisible(mainWindow, AccountVisibility);
             }
             );
             //Renew-Buy: Set PID and email.

@@ -160,7 +160,7 @@ namespace WindowsBootGenius.ViewModels
             }
         }
 
-        public DelegateCommand ExcuteShowProblemCommand
+        public DelegateCommand ExecuteShowProblemCommand
         {
             get
             {

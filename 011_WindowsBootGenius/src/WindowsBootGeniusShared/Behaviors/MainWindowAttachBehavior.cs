@@ -27,14 +27,14 @@ namespace WindowsBootGeniusShared.Behaviors
         public static readonly DependencyProperty IsBindingToSystemCommandsProperty =
             DependencyProperty.RegisterAttached("IsBindingToSystemCommands", typeof(bool), typeof(MainWindowAttachBehavior), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.AffectsRender, OnIsBindingToSystemCommandsCallback));
 
-        public static readonly DependencyProperty IsRegisterVisiableProperty =
-            DependencyProperty.RegisterAttached("IsRegisterVisiable", typeof(Visibility), typeof(MainWindowAttachBehavior), new PropertyMetadata(Visibility.Visible));
+        public static readonly DependencyProperty IsRegisterVisibleProperty =
+            DependencyProperty.RegisterAttached("IsRegisterVisible", typeof(Visibility), typeof(MainWindowAttachBehavior), new PropertyMetadata(Visibility.Visible));
 
         public static readonly DependencyProperty LanguagesProperty =
             DependencyProperty.RegisterAttached("Languages", typeof(IEnumerable), typeof(MainWindowAttachBehavior), new PropertyMetadata(null));
 
-        public static readonly DependencyProperty IsMaximizeVisbaleProperty =
-            DependencyProperty.RegisterAttached("IsMaximizeVisbale", typeof(Visibility), typeof(MainWindowAttachBehavior), new PropertyMetadata(Visibility.Collapsed));
+        public static readonly DependencyProperty IsMaximizeVisibleProperty =
+            DependencyProperty.RegisterAttached("IsMaximizeVisible", typeof(Visibility), typeof(MainWindowAttachBehavior), new PropertyMetadata(Visibility.Collapsed));
 
         /// <summary>
         /// Read only from _mainWindow by OnSupport, where it picks the NxzTech support link instead
@@ -44,7 +44,7 @@ namespace WindowsBootGeniusShared.Behaviors
             DependencyProperty.RegisterAttached("IsNXZ", typeof(bool), typeof(MainWindowAttachBehavior), new PropertyMetadata(false));
 
         /// <summary>
-        /// Holds the last Window whose IsBindingToSystemCommands changed. SetMaximizeVisbale and
+        /// Holds the last Window whose IsBindingToSystemCommands changed. SetMaximizeVisible and
         /// OnSupport return early while it is null.
         /// </summary>
         private static Window _mainWindow = null;
@@ -70,7 +70,7 @@ namespace WindowsBootGeniusShared.Behaviors
 
         public static RoutedUICommand HelpCenterCommand { get; private set; } = new RoutedUICommand();
 
-        public static RoutedUICommand FacebackCommand { get; private set; } = new RoutedUICommand();
+        public static RoutedUICommand FeedbackCommand { get; private set; } = new RoutedUICommand();
 
         public static RoutedUICommand LookLogCommand { get; private set; } = new RoutedUICommand();
 
@@ -90,14 +90,14 @@ namespace WindowsBootGeniusShared.Behaviors
             obj.SetValue(IsBindingToSystemCommandsProperty, value);
         }
 
-        public static Visibility GetIsRegisterVisiable(DependencyObject obj)
+        public static Visibility GetIsRegisterVisible(DependencyObject obj)
         {
-            return (Visibility)obj.GetValue(IsRegisterVisiableProperty);
+            return (Visibility)obj.GetValue(IsRegisterVisibleProperty);
         }
 
-        public static void SetIsRegisterVisiable(DependencyObject obj, Visibility value)
+        public static void SetIsRegisterVisible(DependencyObject obj, Visibility value)
         {
-            obj.SetValue(IsRegisterVisiableProperty, value);
+            obj.SetValue(IsRegisterVisibleProperty, value);
         }
         
         public static IEnumerable GetLanguages(DependencyObject obj)
@@ -110,14 +110,14 @@ namespace WindowsBootGeniusShared.Behaviors
             obj.SetValue(LanguagesProperty, value);
         }
 
-        public static Visibility GetIsMaximizeVisbale(DependencyObject obj)
+        public static Visibility GetIsMaximizeVisible(DependencyObject obj)
         {
-            return (Visibility)obj.GetValue(IsMaximizeVisbaleProperty);
+            return (Visibility)obj.GetValue(IsMaximizeVisibleProperty);
         }
 
-        public static void SetIsMaximizeVisbale(DependencyObject obj, Visibility value)
+        public static void SetIsMaximizeVisible(DependencyObject obj, Visibility value)
         {
-            obj.SetValue(IsMaximizeVisbaleProperty, value);
+            obj.SetValue(IsMaximizeVisibleProperty, value);
         }
 
         public static bool GetIsNXZ(DependencyObject obj)
@@ -169,7 +169,7 @@ namespace WindowsBootGeniusShared.Behaviors
                 element.CommandBindings.Add(new CommandBinding(HelpCommand, OnHelp));
                 element.CommandBindings.Add(new CommandBinding(SupportCommand, OnSupport));
                 element.CommandBindings.Add(new CommandBinding(HelpCenterCommand, OnHelpCenter));
-                element.CommandBindings.Add(new CommandBinding(FacebackCommand, OnFaceback));
+                element.CommandBindings.Add(new CommandBinding(FeedbackCommand, OnFeedback));
                 element.CommandBindings.Add(new CommandBinding(LookLogCommand, OnLookLog));
                 element.CommandBindings.Add(new CommandBinding(CheckUpdateCommand, OnCheckUpdate));
                 element.CommandBindings.Add(new CommandBinding(AboutCommand, OnAbout));
@@ -198,14 +198,14 @@ namespace WindowsBootGeniusShared.Behaviors
         /// Passing true lets the window resize and shows the maximize button. Passing false allows
         /// only minimizing and shrinks the window to its minimum size.
         /// </summary>
-        public static void SetMaximizeVisbale(bool isVisiable)
+        public static void SetMaximizeVisible(bool isVisible)
         {
             if (_mainWindow == null)
                 return;
-            if (isVisiable)
+            if (isVisible)
             {
                 _mainWindow.ResizeMode = ResizeMode.CanResize;
-                SetIsMaximizeVisbale(_mainWindow, Visibility.Visible);
+                SetIsMaximizeVisible(_mainWindow, Visibility.Visible);
             }
             else
             {
@@ -213,7 +213,7 @@ namespace WindowsBootGeniusShared.Behaviors
                 // The state returns to Normal before the size is reset, so the minimum size
                 // applies to the restored window, not a maximized one.
                 _mainWindow.WindowState = WindowState.Normal;
-                SetIsMaximizeVisbale(_mainWindow, Visibility.Collapsed);
+                SetIsMaximizeVisible(_mainWindow, Visibility.Collapsed);
                 _mainWindow.Width = _mainWindow.MinWidth;
                 _mainWindow.Height = _mainWindow.MinHeight;
             }
@@ -326,7 +326,7 @@ namespace WindowsBootGeniusShared.Behaviors
             CommonHelper.MyJumpLink(ProductLinkType.TechWeb, string.Empty);
         }
 
-        private static void OnFaceback(object sender, ExecutedRoutedEventArgs e)
+        private static void OnFeedback(object sender, ExecutedRoutedEventArgs e)
         {
             _logger.Info("Click menu [FeedBack].");
         }
