@@ -84,12 +84,12 @@ namespace WindowsBootGenius.Manager
                                 deviceType = BootableDevice.Device_USB
                             };
 
-                            if (CommonHelper.IsSupportRufuBurn())
+                            if (CommonHelper.IsSupportRufusBurn())
                             {
                                 // 查到的信息为空时给默认值，避免后面制作时出错
-                                var burnDiskInfo = RufusBurnManager.GetInstance().IsRootDirectoryGetDiskIndex(partitions);
+                                var burnDiskInfo = RufusBurnManager.GetInstance().GetDiskInfoByRootDirectory(partitions);
                                 // With no match this falls back to DiskIndex 0 and the literal
-                                // "null". RufuBurnPEToUsBDiak refuses a device whose DeviceStrID
+                                // "null". RufusBurnPEToUsbDisk refuses a device whose DeviceStrID
                                 // is "null".
                                 deviceInfo.DiskIndex = burnDiskInfo == null ? 0 : burnDiskInfo.DiskIndex;
                                 deviceInfo.DeviceStrID = burnDiskInfo == null ? "null" : burnDiskInfo.DiskIDValue;

@@ -17,7 +17,7 @@ namespace WindowsBootGenius.Manager
     public class RufusBurnManager
     {
         private static readonly NLog.ILogger _logger = NLog.LogManager.GetCurrentClassLogger();
-        public readonly string _aPPLogPath;
+        public readonly string _appLogPath;
         private static readonly object obj = new object();
         public static RufusBurnManager _instance;
         public static RufusBurnManager GetInstance()
@@ -41,13 +41,13 @@ namespace WindowsBootGenius.Manager
         /// </summary>
         public RufusBurnManager()
         {
-            _aPPLogPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs");
-            DiskBurnManger.GetInstance().InitUSBFormatLogManger(_aPPLogPath);
+            _appLogPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs");
+            DiskBurnManger.GetInstance().InitUSBFormatLogManger(_appLogPath);
         }
 
-        public bool IsSupportRufuBurn()
+        public bool IsSupportRufusBurn()
         {
-            return CommonHelper.IsSupportRufuBurn();
+            return CommonHelper.IsSupportRufusBurn();
         }
 
         public List<BurnDiskInfo> GetBurnUSBDiskInfos()
@@ -55,9 +55,9 @@ namespace WindowsBootGenius.Manager
             return DiskBurnManger.GetInstance().GetDeviceInfosManger();
         }
 
-        /// <summary>Ruful burn 制作PE到USB</summary>
+        /// <summary>Rufus burn 制作PE到USB</summary>
         /// <returns>返回结果： >0 失败</returns>
-        public int RufuBurnPEToUsBDiak(DeviceInfo device, string pePath)
+        public int RufusBurnPEToUsbDisk(DeviceInfo device, string pePath)
         {
             var result = 1;
             try
@@ -120,7 +120,7 @@ namespace WindowsBootGenius.Manager
         /// letter; "(E:) " matches a name containing "(E:)". Returns null when there is no letter
         /// or no match, or when listing throws.
         /// </summary>
-        public BurnDiskInfo IsRootDirectoryGetDiskIndex(string strPartitions)
+        public BurnDiskInfo GetDiskInfoByRootDirectory(string strPartitions)
         {
             BurnDiskInfo diskInfo = null;
             try
@@ -142,7 +142,7 @@ namespace WindowsBootGenius.Manager
             }
             catch (Exception ex)
             {
-                _logger.Info($"IsRootDirectoryGetDiskIndex is error:{ex.Message},code:{ex.HResult}");
+                _logger.Info($"GetDiskInfoByRootDirectory is error:{ex.Message},code:{ex.HResult}");
             }
 
             return diskInfo;

@@ -75,8 +75,8 @@ namespace WindowsBootGenius.ViewModels
                 return FailReasons.DeviceRemoved;
             if (device.deviceType == BootableDevice.Device_CD)
                 return CDFailReason(BurnCDHelper.GetInstance().StartBurn(device, iso, false));
-            if (CommonHelper.IsSupportRufuBurn() && device.DeviceStrID != "null")
-                return RufusFailReason(RufusBurnManager.GetInstance().RufuBurnPEToUsBDiak(device, iso));
+            if (CommonHelper.IsSupportRufusBurn() && device.DeviceStrID != "null")
+                return RufusFailReason(RufusBurnManager.GetInstance().RufusBurnPEToUsbDisk(device, iso));
             return UsbFailReason(BurnUsbHelper.GetInstance().StartBurn(device, iso, false));
         }
 

@@ -51,7 +51,7 @@ namespace WindowsBootGeniusShared.Helper
         }
 
         /// <summary>The raw-write USB engine is used where it finds a disk to burn.</summary>
-        public static bool IsSupportRufuBurn()
+        public static bool IsSupportRufusBurn()
         {
             return DiskBurnManger.GetInstance().GetDeviceInfosManger().Count > 0;
         }
