@@ -87,15 +87,15 @@ namespace WindowsBootGeniusShared.Helper
                 List<DiskInfo> diskBaseInfos = GetDiskInfosWithOutPartition();
 
                 //获取磁盘分区信息
-                var diskIndexPartitions = GetDiskPartitionIndexs();
+                var diskIndexPartitions = GetDiskPartitionIndexes();
 
                 foreach (var diskBaseInfo in diskBaseInfos)
                 {
-                    // Disks that have no entry in the partition map keep their PartitionIndexs as
+                    // Disks that have no entry in the partition map keep their PartitionIndexes as
                     // they were.
                     if (diskIndexPartitions.ContainsKey(diskBaseInfo.DiskIndex))
                     {
-                        diskBaseInfo.PartitionIndexs = diskIndexPartitions[diskBaseInfo.DiskIndex] ?? new List<int>();
+                        diskBaseInfo.PartitionIndexes = diskIndexPartitions[diskBaseInfo.DiskIndex] ?? new List<int>();
                     }
                 }
                 diskInfos = diskBaseInfos;
@@ -119,17 +119,17 @@ namespace WindowsBootGeniusShared.Helper
                 //获取基本分区信息
                 var partitionBaseInfos = GetPartitionInfosWithOutDisk();
 
-                var partitionIndexs = GetPartitionIndexs();
+                var partitionIndexes = GetPartitionIndexes();
 
                 foreach (var partitionInfo in partitionBaseInfos)
                 {
                     // Keys in the map are upper case in "X:\" form, built by GetWholeDriveLetter.
                     var diskLetter = partitionInfo.Name.ToUpper();
-                    if (partitionIndexs.ContainsKey(diskLetter))
+                    if (partitionIndexes.ContainsKey(diskLetter))
                     {
-                        var currPoint = partitionIndexs[diskLetter];
+                        var currPoint = partitionIndexes[diskLetter];
                         partitionInfo.DiskIndex = currPoint.X;
-                        partitionInfo.PartitionIdex = currPoint.Y;
+                        partitionInfo.PartitionIndex = currPoint.Y;
 
                         // This checks the file system once for each matched drive.
                         partitionInfo.IsWindowsSystem = IsContainWindowsSystem(diskLetter);
@@ -274,7 +274,7 @@ namespace WindowsBootGeniusShared.Helper
         }
 
         //获取磁盘对应的分区索引
-        private static Dictionary<int, List<int>> GetDiskPartitionIndexs()
+        private static Dictionary<int, List<int>> GetDiskPartitionIndexes()
         {
             Dictionary<int, List<int>> retInfo = new Dictionary<int, List<int>>();
 
@@ -285,24 +285,24 @@ namespace WindowsBootGeniusShared.Helper
 
                 // The result is keyed by the WMI DiskIndex value, and each list holds that disk's
                 // partition Index values in the order WMI returns them.
-                var diskPartitionIndexs = GetWmiClassInfos(className, propertyNames);
+                var diskPartitionIndexes = GetWmiClassInfos(className, propertyNames);
 
-                foreach (var diskPartitionIndex in diskPartitionIndexs)
+                foreach (var diskPartitionIndex in diskPartitionIndexes)
                 {
                     var currDiskIndex = (diskPartitionIndex["DiskIndex"] ?? "").ToString();
                     var currPartitionIndex = (diskPartitionIndex["Index"] ?? "").ToString();
 
                     // An empty value counts as 0.
-                    int partitionIndex = string.IsNullOrEmpty(currDiskIndex)? 0 : int.Parse(currDiskIndex);
-                    int diskIndex = string.IsNullOrEmpty(currPartitionIndex)? 0 : int.Parse(currPartitionIndex);
+                    int diskIndex = string.IsNullOrEmpty(currDiskIndex)? 0 : int.Parse(currDiskIndex);
+                    int partitionIndex = string.IsNullOrEmpty(currPartitionIndex)? 0 : int.Parse(currPartitionIndex);
 
-                    if (!retInfo.ContainsKey(partitionIndex))
+                    if (!retInfo.ContainsKey(diskIndex))
                     {
-                        retInfo.Add(partitionIndex, new List<int>() { diskIndex });
+                        retInfo.Add(diskIndex, new List<int>() { partitionIndex });
                     }
                     else
                     {
-                        retInfo[partitionIndex].Add(diskIndex);
+                        retInfo[diskIndex].Add(partitionIndex);
                     }
                 }
             }
@@ -313,7 +313,7 @@ namespace WindowsBootGeniusShared.Helper
         }
 
         //获取分区的对应的索引
-        private static Dictionary<string, Point> GetPartitionIndexs()
+        private static Dictionary<string, Point> GetPartitionIndexes()
         {
             Dictionary<string, Point> dic = new Dictionary<string, Point>();
 
@@ -338,7 +338,7 @@ namespace WindowsBootGeniusShared.Helper
                     currAntecedent = currAntecedent.Substring(a, currAntecedent.Length - (a)).Trim('"');
                     currDependent = currDependent.Substring(b, currDependent.Length - (b)).Trim('"');
 
-                    var drivers = GetWholeDriveLetter(currDependent.ToUpper());
+                    var driveLetter = GetWholeDriveLetter(currDependent.ToUpper());
                     // Example: "Disk #1, Partition #0" splits into two parts, giving disk 1 and
                     // partition 0, stored as Point(1, 0).
                     var arr = currAntecedent.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList<string>();
@@ -360,9 +360,9 @@ namespace WindowsBootGeniusShared.Helper
                     var partitionIndex = int.Parse(arr[1].Substring(idx + 1, arr[1].Length - idx - 1));
 
                     // When a letter appears more than once, the first mapping is kept.
-                    if (!dic.ContainsKey(drivers))
+                    if (!dic.ContainsKey(driveLetter))
                     {
-                        dic.Add(drivers, new Point(diskIndex, partitionIndex));
+                        dic.Add(driveLetter, new Point(diskIndex, partitionIndex));
                     }
                 }
             }

@@ -18,7 +18,7 @@ namespace WindowsBootGeniusShared.Helper.DiskPartition
         public InterfaceType InterfaceType { get; set; }
         public MediaType MediaType { get; set; }
         public DiskType DiskType { get; set; }
-        public List<int> PartitionIndexs { get; set; } = new List<int>();
+        public List<int> PartitionIndexes { get; set; } = new List<int>();
     }
 
     /// <summary>One lettered volume and the disk and partition it sits on.</summary>
@@ -32,7 +32,7 @@ namespace WindowsBootGeniusShared.Helper.DiskPartition
         /// <summary>The root in "X:\" form.</summary>
         public string Name { get; set; }
         public int DiskIndex { get; set; }
-        public int PartitionIdex { get; set; }
+        public int PartitionIndex { get; set; }
         public bool IsWindowsSystem { get; set; }
     }
 }
