@@ -35,11 +35,11 @@ namespace WindowsBootGenius.ViewModels
             }
         }
 
-        public TS.MvvmLight.Command.DelegateCommand ExecuteLinkForgetBiosGiude
+        public TS.MvvmLight.Command.DelegateCommand ExecuteLinkForgetBiosGuide
         {
             get
             {
-                return new TS.MvvmLight.Command.DelegateCommand(OnLinkForgetBiosGiude);
+                return new TS.MvvmLight.Command.DelegateCommand(OnLinkForgetBiosGuide);
             }
         }
        
@@ -56,7 +56,7 @@ namespace WindowsBootGenius.ViewModels
             GA.SendGAReport(GACategory.GA_CATEGORY_USER_BREAK_BURN_GUIDE, GAction.GA_ACTION_BOOT_NOW_BURN_GUIDE_PAGE_3_STAY_TIME, timeSpan.ToString(), true);
         }
 
-        private void OnLinkForgetBiosGiude()
+        private void OnLinkForgetBiosGuide()
         {
             // Opens the link registered under FORGET_BIOS_GUIDE through the product link manager.
             ProductLinkMgr.Instance().JumpLink(ProductLinkType.FORGET_BIOS_GUIDE, "ForgetBiosGiude");

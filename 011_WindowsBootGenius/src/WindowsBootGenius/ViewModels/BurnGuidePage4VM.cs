@@ -61,29 +61,29 @@ namespace WindowsBootGenius.ViewModels
         private void OnLinkContactUs()
         {
             GA.SendGAReport(GACategory.Burn, GAction._numDot_21LinkSupport, "", true);
-            int pID = TSCommon.ProductConfig.Instance().GetPID();
-            string commentSubfix = "";
+            int pid = TSCommon.ProductConfig.Instance().GetPID();
+            string commentSuffix = "";
             // If collecting any detail fails, the feedback window still opens, but with an empty
             // suffix.
             try
             {
-                string BIOSInfo = CommonHelper.Instance.GetBaseBoardInfo();
-                string OSInfo = Environment.OSVersion.VersionString + (Environment.Is64BitOperatingSystem ? "_64-bit" : "_32-bit");
-                string DevTypeInfo = CommonVM.Instance.CurSelDevice == null ? "Null" : CommonVM.Instance.CurSelDevice.deviceType == BootableDevice.Device_USB ? "USB" : "CD-DVD";
+                string baseBoardInfo = CommonHelper.Instance.GetBaseBoardInfo();
+                string osInfo = Environment.OSVersion.VersionString + (Environment.Is64BitOperatingSystem ? "_64-bit" : "_32-bit");
+                string devTypeInfo = CommonVM.Instance.CurSelDevice == null ? "Null" : CommonVM.Instance.CurSelDevice.deviceType == BootableDevice.Device_USB ? "USB" : "CD-DVD";
                 // USB capacity is shown in binary units and CD-DVD capacity in decimal units. A
                 // USB totalSpace of 16,000,000,000 gives 16e9 / 1024³ = 14.90.
                 double divisorInGB = CommonVM.Instance.CurSelDevice == null ? 1024.0f : CommonVM.Instance.CurSelDevice.deviceType == BootableDevice.Device_USB ? 1024.0f : 1000.0f;
-                string CapacityInfo = CommonVM.Instance.CurSelDevice == null ? "Null" : (CommonVM.Instance.CurSelDevice.totalSpace / divisorInGB / divisorInGB / divisorInGB).ToString("#0.00");
-                string PermissionInfo = CommonVM.Instance.CurSelDevice == null ? "Null" : CommonVM.Instance.CurSelDevice.writable ? "RW" : "R";
+                string capacityInfo = CommonVM.Instance.CurSelDevice == null ? "Null" : (CommonVM.Instance.CurSelDevice.totalSpace / divisorInGB / divisorInGB / divisorInGB).ToString("#0.00");
+                string permissionInfo = CommonVM.Instance.CurSelDevice == null ? "Null" : CommonVM.Instance.CurSelDevice.writable ? "RW" : "R";
                 // The fields are joined with slashes in a fixed order. With no selected device,
                 // the last three fields are "Null".
-                commentSubfix = string.Format("{0}/{1}/{2}/{3}/{4}", BIOSInfo, OSInfo, DevTypeInfo, CapacityInfo, PermissionInfo);
+                commentSuffix = string.Format("{0}/{1}/{2}/{3}/{4}", baseBoardInfo, osInfo, devTypeInfo, capacityInfo, permissionInfo);
             }
             catch
             {
-                commentSubfix = "";
+                commentSuffix = "";
             }
-            FeedBackHelper.ShowFeedBackWin(LanguageHelper.Instance.CurrentCulture, pID, commentSubfix, Application.Current.MainWindow);
+            FeedBackHelper.ShowFeedBackWin(LanguageHelper.Instance.CurrentCulture, pid, commentSuffix, Application.Current.MainWindow);
         }
     }
 }

@@ -56,20 +56,20 @@ namespace WindowsBootGenius.ViewModels
         void OnPageLoaded()
         {
             // Every load starts the guide again at page 1, whatever page was shown before.
-            UserControl us;
-            // A missing key leaves us null, so Content is cleared rather than left on the old
+            UserControl page;
+            // A missing key leaves page null, so Content is cleared rather than left on the old
             // page.
-            BurnSuccess.SwitchContents.TryGetValue(GuidePageType.BurnGuidePage1, out us);
-            BurnSuccess.Content = us;
+            BurnSuccess.SwitchContents.TryGetValue(GuidePageType.BurnGuidePage1, out page);
+            BurnSuccess.Content = page;
             BurnSuccess.RadioButtonType = GuidePageType.BurnGuidePage1;
 
             this.BurnSuccess.EnterBurnSuccessType = BaseHelper.EnterBurnSuccess_Flag;
             // The main window's DataContext may be another type, and then the control-disable step
             // is skipped.
-            MainWindowVM ma = App.Current.MainWindow.DataContext as MainWindowVM;
-            if (ma != null)
+            MainWindowVM mainWindowVM = App.Current.MainWindow.DataContext as MainWindowVM;
+            if (mainWindowVM != null)
             {
-                ma.IsdisabledControl(false, 2);
+                mainWindowVM.IsdisabledControl(false, 2);
             }
             Win32Helper.SetForegroundWindow(Process.GetCurrentProcess());
             CommonVM.Instance.CurPageToRemember = PageToken.RepairBurnMainPage;
@@ -89,12 +89,12 @@ namespace WindowsBootGenius.ViewModels
 
         }
 
-        void ChangeCurrentUseControl(GuidePageType GuidePageType)
+        void ChangeCurrentUseControl(GuidePageType pageType)
         {
-            UserControl us;
-            BurnSuccess.SwitchContents.TryGetValue(GuidePageType, out us);
-            BurnSuccess.Content = us;
-            BurnSuccess.RadioButtonType = GuidePageType;
+            UserControl page;
+            BurnSuccess.SwitchContents.TryGetValue(pageType, out page);
+            BurnSuccess.Content = page;
+            BurnSuccess.RadioButtonType = pageType;
         }
     }
 }

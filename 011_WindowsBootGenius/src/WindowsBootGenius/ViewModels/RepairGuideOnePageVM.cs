@@ -22,11 +22,11 @@ namespace WindowsBootGenius.ViewModels
             }
         }
 
-        public DelegateCommand ExecuteLinkForgetBiosGiude
+        public DelegateCommand ExecuteLinkForgetBiosGuide
         {
             get
             {
-                return new DelegateCommand((this.OnLinkForgetBiosGiude));
+                return new DelegateCommand((this.OnLinkForgetBiosGuide));
             }
         }
 
@@ -56,7 +56,7 @@ namespace WindowsBootGenius.ViewModels
         {
             GA.SendGAReport(GACategory.RepairFirst, GAction.ContactUs, "", true);
             int pid = TSCommonApplication.Instance().GetPID();
-            string ExtData = "";
+            string extData = "";
             try
             {
                 string baseBoardModel = CommonHelper.Instance.GetBaseBoardInfo();
@@ -68,22 +68,22 @@ namespace WindowsBootGenius.ViewModels
                 // The total is divided three times. For example, 8589934592 gives "8.00" for USB
                 // but "8.59" for a disc.
                 string totalSpace = CommonVM.Instance.CurSelDevice == null ? "Null" : (CommonVM.Instance.CurSelDevice.totalSpace / sizeUnit / sizeUnit / sizeUnit).ToString("#0.00");
-                string mrwTyp = CommonVM.Instance.CurSelDevice == null ? "Null" : CommonVM.Instance.CurSelDevice.writable ? "RW" : "R";
+                string rwType = CommonVM.Instance.CurSelDevice == null ? "Null" : CommonVM.Instance.CurSelDevice.writable ? "RW" : "R";
                 // The fields are joined by "/" as board/OS_bitness/media/size/RW-or-R. With no
                 // device selected, the last three read "Null".
-                ExtData = string.Format("{0}/{1}/{2}/{3}/{4}", baseBoardModel, osVersion, deviceType, totalSpace, mrwTyp); ;
+                extData = string.Format("{0}/{1}/{2}/{3}/{4}", baseBoardModel, osVersion, deviceType, totalSpace, rwType); ;
             }
             catch
             {
                 // If gathering any detail fails, the feedback form still opens, just without the
                 // extra data.
-                ExtData = "";
+                extData = "";
             }
 
-            FeedBackHelper.ShowFeedBackWin(LanguageHelper.Instance.CurrentCulture, pid, ExtData, Application.Current.MainWindow);
+            FeedBackHelper.ShowFeedBackWin(LanguageHelper.Instance.CurrentCulture, pid, extData, Application.Current.MainWindow);
         }
 
-        private void OnLinkForgetBiosGiude()
+        private void OnLinkForgetBiosGuide()
         {
             GA.SendGAReport(GACategory.RepairFirst, GAction.ForgetPasswordGuide, "", true);
             TSCommonApplication.Instance().JumpLink(ProductLinkType.TisKBArticleDetail, "ForgetBiosGiude");
