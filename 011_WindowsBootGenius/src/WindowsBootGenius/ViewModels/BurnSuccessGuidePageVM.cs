@@ -69,7 +69,7 @@ namespace WindowsBootGenius.ViewModels
             MainWindowVM mainWindowVM = App.Current.MainWindow.DataContext as MainWindowVM;
             if (mainWindowVM != null)
             {
-                mainWindowVM.IsdisabledControl(false, 2);
+                mainWindowVM.SetLeftButtonsDisabled(false, 2);
             }
             Win32Helper.SetForegroundWindow(Process.GetCurrentProcess());
             CommonVM.Instance.CurPageToRemember = PageToken.RepairBurnMainPage;

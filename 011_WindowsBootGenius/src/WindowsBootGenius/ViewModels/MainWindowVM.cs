@@ -493,7 +493,7 @@ namespace WindowsBootGenius.ViewModels
         /// Disabling makes the left buttons ignore hits and dims them to 0.4 opacity; enabling
         /// restores hit-testing and full opacity.
         /// </summary>
-        public void IsdisabledControl(bool isdisabled, uint radioButtonId = 1)
+        public void SetLeftButtonsDisabled(bool isDisabled, uint radioButtonId = 1)
         {
             switch (radioButtonId)
             {
@@ -505,7 +505,7 @@ namespace WindowsBootGenius.ViewModels
                     break;
             }
 
-            if (isdisabled)
+            if (isDisabled)
             {
                 LeftButtonsIsHitTestVisible = false;
                 LeftButtonsOpacity = 0.4;

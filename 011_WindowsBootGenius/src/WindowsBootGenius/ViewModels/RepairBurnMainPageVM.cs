@@ -196,7 +196,7 @@ namespace WindowsBootGenius.ViewModels
             MainWindowVM mainWindow = Application.Current.MainWindow.DataContext as MainWindowVM;
             if (mainWindow != null)
             {
-                mainWindow.IsdisabledControl(false, 1u);
+                mainWindow.SetLeftButtonsDisabled(false, 1u);
             }
 
             Win32Helper.SetForegroundWindow(Process.GetCurrentProcess());

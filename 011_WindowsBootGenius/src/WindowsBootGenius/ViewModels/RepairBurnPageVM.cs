@@ -45,7 +45,7 @@ namespace WindowsBootGenius.ViewModels
                 return;
             CommonVM.Instance.IsBurnPageNeedLoad = false;
             MainWindowVM mainWindow = Application.Current.MainWindow.DataContext as MainWindowVM;
-            mainWindow?.IsdisabledControl(true, 1);
+            mainWindow?.SetLeftButtonsDisabled(true, 1);
             IsBurning = true;
             DeviceInfo device = CommonVM.Instance.CurSelDevice;
             string iso = PEDownloader.IsoFile;
@@ -62,7 +62,7 @@ namespace WindowsBootGenius.ViewModels
             }
             IsBurning = false;
             CommonVM.Instance.IsBurnPageNeedLoad = true;
-            mainWindow?.IsdisabledControl(false, 1);
+            mainWindow?.SetLeftButtonsDisabled(false, 1);
             CommonVM.Instance.CurFailReason = reason;
             ld.Info("Burn of {0} ended: {1}", device?.deviceName, reason);
             Navigate.NavigateTo(reason == FailReasons.None ? PageToken.RepairBurnSuccessPage : PageToken.RepairBurnFailPage);

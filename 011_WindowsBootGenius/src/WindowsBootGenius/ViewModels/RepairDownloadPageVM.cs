@@ -38,7 +38,7 @@ namespace WindowsBootGenius.ViewModels
         {
             CommonVM.Instance.CurIsoStatus = IsoStatus.Downloading;
             MainWindowVM mainWindow = Application.Current.MainWindow.DataContext as MainWindowVM;
-            mainWindow?.IsdisabledControl(true, 1);
+            mainWindow?.SetLeftButtonsDisabled(true, 1);
             PageToken next = PageToken.RepairBurnPage;
             try
             {
@@ -56,7 +56,7 @@ namespace WindowsBootGenius.ViewModels
                 CommonVM.Instance.CurFailReason = FailReasons.DownloadFailed;
                 next = PageToken.RepairDownloadFailPage;
             }
-            mainWindow?.IsdisabledControl(false, 1);
+            mainWindow?.SetLeftButtonsDisabled(false, 1);
             Navigate.NavigateTo(next);
         }
     }

@@ -99,7 +99,7 @@ namespace WindowsBootGenius.ViewModels
             // Skipped when the main window's DataContext is not a MainWindowVM.
             if (vm != null)
             {
-                vm.IsdisabledControl(false, 2);
+                vm.SetLeftButtonsDisabled(false, 2);
             }
             Win32Helper.SetForegroundWindow(Process.GetCurrentProcess());
         }

@@ -54,7 +54,7 @@ namespace WindowsBootGenius.ViewModels
             {
                 // This page passes 1 where the first guide page passes 2. Skipped when the
                 // DataContext is not a MainWindowVM.
-                vm.IsdisabledControl(false, 1);
+                vm.SetLeftButtonsDisabled(false, 1);
             }
             Win32Helper.SetForegroundWindow(Process.GetCurrentProcess());
 
