@@ -135,15 +135,15 @@ namespace WindowsBootGenius.Manager
 
             // '写bootsect到U盘
             cmd_bootsect = "bootsect.exe";
-            var stwin = new VersionHelper().GetOsSimpleName();
-            logger.Info($"this Windows is :{stwin}");
+            var osName = new VersionHelper().GetOsSimpleName();
+            logger.Info($"this Windows is :{osName}");
             var bootsectpathwin7 = string.Empty;
-            var flg = false;
+            var isWin7 = false;
             // On Win7, bootsect runs from the x64 or x86 folder under the base directory, matching
             // the process bitness. Elsewhere the bare name "bootsect.exe" is passed to CallCmdTwo.
-            if (stwin == "Win7")
+            if (osName == "Win7")
             {
-                flg = true;
+                isWin7 = true;
                 bootsectpathwin7 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
                     Environment.Is64BitProcess ? "x64" : "x86");
             }
@@ -154,9 +154,9 @@ namespace WindowsBootGenius.Manager
             logger.Info("bootsect dat Start");
             var strbootsectdir =  Path.Combine(Environment.CurrentDirectory, "Logs", "bootsect.txt");
             var strbootsect = cmd_bootsect + "\"" + strbootsectdir + "\"";
-            logger.Info($"StartBurn start CallCmd  thisiswin7:{flg}");
+            logger.Info($"StartBurn start CallCmd  thisiswin7:{isWin7}");
             
-            if (flg)
+            if (isWin7)
             {
                 if (string.IsNullOrEmpty(bootsectpathwin7))
                 {
@@ -232,18 +232,18 @@ namespace WindowsBootGenius.Manager
             logger.Info("burn usb: write license");
             try
             {
-                var writelicensere = CommonHelper.WriteLicenseFile(strTargetDisk);
+                var licenseFilePath = CommonHelper.WriteLicenseFile(strTargetDisk);
                 // The report is sent before the existence check, so it also goes out when the
                 // method then returns 40.
                 GA.SendGAReport(GACategory.BootMaker, WindowsBootGeniusShared.Helper.GA.GAction.WriteLicense, __nabaa111dbbab812e2ffa3ab7.Instance().IsRegsitered() ? "1":"0", true);
-                if (!File.Exists(writelicensere))
+                if (!File.Exists(licenseFilePath))
                 {
                     return 40;
                 }
 
                 // Any exception in this block is only logged and the burn still returns 1. A
                 // missing file is the only license outcome that fails the burn.
-                File.SetAttributes(writelicensere, FileAttributes.Hidden);
+                File.SetAttributes(licenseFilePath, FileAttributes.Hidden);
             }
             catch (Exception)
             {

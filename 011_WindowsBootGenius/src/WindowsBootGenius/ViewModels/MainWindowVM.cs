@@ -644,11 +644,11 @@ namespace WindowsBootGenius.ViewModels
 
         private void OnAbout(object obj)
         {
-            Window AboutDialog = new AboutDialog();
+            Window aboutDialog = new AboutDialog();
 
-            AboutDialog.Owner = Application.Current.MainWindow;
-            AboutDialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-            AboutDialog.ShowDialog();
+            aboutDialog.Owner = Application.Current.MainWindow;
+            aboutDialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            aboutDialog.ShowDialog();
         }
 
         private void OnUpdate(object obj)
@@ -1117,18 +1117,18 @@ namespace WindowsBootGenius.ViewModels
             NLog.LogManager.GetCurrentClassLogger().Info(string.Format("RegisterResult:{0}", result));
             // As in CheckRegisterCodeState: registered shows the account entry and hides register and upgrade.
             IsUpdateToProVisible = result == RegisterResult.Unregistered ? Visibility.Visible : Visibility.Collapsed;
-            Visibility RegisterVisibility = result == RegisterResult.Unregistered ? Visibility.Visible : Visibility.Collapsed;
-            Visibility AccountVisibility = result == RegisterResult.Unregistered ? Visibility.Collapsed : Visibility.Visible;
+            Visibility registerVisibility = result == RegisterResult.Unregistered ? Visibility.Visible : Visibility.Collapsed;
+            Visibility accountVisibility = result == RegisterResult.Unregistered ? Visibility.Collapsed : Visibility.Visible;
             // Uses the static mainWindow set by the IsAdditionalLoadInitialization callback, not
             // Application.Current.MainWindow.
             DispatcherHelper.SyncRunOnUI(() =>
             {
-                SetIsRegisterVisible(mainWindow, RegisterVisibility);
+                SetIsRegisterVisible(mainWindow, registerVisibility);
             }
             );
             DispatcherHelper.SyncRunOnUI(() =>
             {
-                SetIsAccountVisible(mainWindow, AccountVisibility);
+                SetIsAccountVisible(mainWindow, accountVisibility);
             }
             );
             //Renew-Buy: Set PID and email.

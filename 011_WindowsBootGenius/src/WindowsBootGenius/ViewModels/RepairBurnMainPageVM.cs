@@ -221,7 +221,7 @@ namespace WindowsBootGenius.ViewModels
             // continuation already sends the multi report below, so a page load sends that report
             // twice.
             GA.SendGAReport(GACategory.Instruction, GAction.RepairPageView, string.Format("{0}", this.ComboBoxListDevice?.Count ?? 0));
-            GA.SendGAMultiReport(GACategory.Instruction, GAction.RepairPageViewWithOpticaldrives, CommonHelper.GACheckInLabeel(ComboBoxListDevice));
+            GA.SendGAMultiReport(GACategory.Instruction, GAction.RepairPageViewWithOpticaldrives, CommonHelper.GACheckInLabel(ComboBoxListDevice));
         }
 
         private void OnPageUnLoaded()
@@ -325,8 +325,8 @@ namespace WindowsBootGenius.ViewModels
             // This label treats everything that is not a CD as USB, while the label above treats
             // everything that is not USB as DVD. The report string is built as type_format_size_R
             // or RW.
-            string type_destinct = selectDevice.deviceType == BootableDevice.Device_CD ? "CD-DVD" : "USB";
-            disk_info = string.Format("{0}_{1}_{2}_{3}", type_destinct, format, SizeStringHelper.GetByteSizeString(selectDevice.totalSpace, true, 2, SizeUnit.Auto, true), (!selectDevice.writable ? "R" : "RW"));
+            string type_distinct = selectDevice.deviceType == BootableDevice.Device_CD ? "CD-DVD" : "USB";
+            disk_info = string.Format("{0}_{1}_{2}_{3}", type_distinct, format, SizeStringHelper.GetByteSizeString(selectDevice.totalSpace, true, 2, SizeUnit.Auto, true), (!selectDevice.writable ? "R" : "RW"));
             GA.SendGAReport(GACategory.Update, GAction.UpdateRepairMediaInformation, "BurnStart");
             GA.SendGAReport(GACategory.Update, GAction.UpdateRepairMediaDestinationChoice, disk_info);
             try
@@ -524,7 +524,7 @@ namespace WindowsBootGenius.ViewModels
                 {
                     loading.Close();
                 });
-                GA.SendGAMultiReport(GACategory.Instruction, GAction.RepairPageViewWithOpticaldrives, CommonHelper.GACheckInLabeel(ComboBoxListDevice));
+                GA.SendGAMultiReport(GACategory.Instruction, GAction.RepairPageViewWithOpticaldrives, CommonHelper.GACheckInLabel(ComboBoxListDevice));
             });
             taskDevices.Start();
 

@@ -302,7 +302,7 @@ namespace WindowsBootGeniusShared.Behaviors
         private static void OnHelp(object sender, ExecutedRoutedEventArgs e)
         {
             _logger.Info("Click menu [Help].");
-            CommonHelper.MyJumpLink(ProductLinkType.OnlineHelp, string.Empty);
+            CommonHelper.JumpLink(ProductLinkType.OnlineHelp, string.Empty);
         }
 
         private static void OnSupport(object sender, ExecutedRoutedEventArgs e)
@@ -315,15 +315,15 @@ namespace WindowsBootGeniusShared.Behaviors
                 return;
 
             if (GetIsNXZ(_mainWindow))
-                CommonHelper.MyJumpLink(ProductLinkType.NxzTech, string.Empty);
+                CommonHelper.JumpLink(ProductLinkType.NxzTech, string.Empty);
             else
-                CommonHelper.MyJumpLink(ProductLinkType.Tech, string.Empty);
+                CommonHelper.JumpLink(ProductLinkType.Tech, string.Empty);
         }
 
         private static void OnHelpCenter(object sender, ExecutedRoutedEventArgs e)
         {
             _logger.Info("Click menu [HelpCenter].");
-            CommonHelper.MyJumpLink(ProductLinkType.TechWeb, string.Empty);
+            CommonHelper.JumpLink(ProductLinkType.TechWeb, string.Empty);
         }
 
         private static void OnFeedback(object sender, ExecutedRoutedEventArgs e)

@@ -104,45 +104,45 @@ public class RichTextBlock : TextBlock
             }
 
             // 保存未被修改的字符串
-            string UnchangedText = Text ?? string.Empty;
+            string maskedText = Text ?? string.Empty;
             // 将字符串用RichText以外的标记分割
-            string[] textArray = UnchangedText.Split(RichTexts.Select(p => { return p.DecorationText; }).ToArray(),
+            string[] textArray = maskedText.Split(RichTexts.Select(p => { return p.DecorationText; }).ToArray(),
                 StringSplitOptions.RemoveEmptyEntries);
             // Maps each segment's start index in Text to the inline that shows it.
             Dictionary<int, RichText> textDic = new Dictionary<int, RichText>();
 
-            foreach (RichText RT in RichTexts)
+            foreach (RichText decoration in RichTexts)
             {
                 // An empty decoration would always match in Contains and never end the loop.
-                if (string.IsNullOrEmpty(RT.DecorationText))
+                if (string.IsNullOrEmpty(decoration.DecorationText))
                 {
                     continue;
                 }
                 // 设置长度
-                RT.Length = RT.DecorationText.Length;
+                decoration.Length = decoration.DecorationText.Length;
 
                 // Each match is overwritten with the same number of '^', so indexes stay valid and
                 // the next search finds the next occurrence. For example, "a#b#" with "#" gives 1,
                 // then "a^b#" gives 3.
-                while (UnchangedText.Contains(RT.DecorationText))
+                while (maskedText.Contains(decoration.DecorationText))
                 {
-                    int index = UnchangedText.IndexOf(RT.DecorationText);
+                    int index = maskedText.IndexOf(decoration.DecorationText);
                     // 字典中已经包含该元素
-                    if (textDic.ContainsValue(RT))
+                    if (textDic.ContainsValue(decoration))
                     {
                         // One instance already covers an earlier match, so each later match uses
                         // the object from TransExpV2.Trans with its own StartIndex.
-                        RichText obj = TransExpV2<RichText, RichText>.Trans(RT);
+                        RichText obj = TransExpV2<RichText, RichText>.Trans(decoration);
                         obj.StartIndex = index;
                         textDic.Add(index, obj);
                     }
                     else
                     {
-                        RT.StartIndex = index;
-                        textDic.Add(index, RT);
+                        decoration.StartIndex = index;
+                        textDic.Add(index, decoration);
                     }
                     // 修改原字符串,这样可以避免重复
-                    UnchangedText = UnchangedText.Remove(index, RT.Length).Insert(index, new string('^', RT.DecorationText.Length));
+                    maskedText = maskedText.Remove(index, decoration.Length).Insert(index, new string('^', decoration.DecorationText.Length));
                 }
             }
 
@@ -157,9 +157,9 @@ public class RichTextBlock : TextBlock
             // spans. For example, "Click here now" with "here" gives entries at 0, 6 and 10.
             foreach (string item in textArray)
             {
-                if (UnchangedText.Contains(item))
+                if (maskedText.Contains(item))
                 {
-                    int index = UnchangedText.IndexOf(item);
+                    int index = maskedText.IndexOf(item);
                     RichText obj = new RichText();
                     obj.BeginInit();
                     obj.StartIndex = index;
@@ -168,7 +168,7 @@ public class RichTextBlock : TextBlock
                     obj.EndInit();
                     textDic.Add(obj.StartIndex, obj);
                     // 修改原字符串,这样可以避免重复
-                    UnchangedText = UnchangedText.Remove(index, item.Length).Insert(index, new string('^', item.Length));
+                    maskedText = maskedText.Remove(index, item.Length).Insert(index, new string('^', item.Length));
                 }
             }
             // 排序

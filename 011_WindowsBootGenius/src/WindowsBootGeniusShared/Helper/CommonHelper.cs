@@ -27,7 +27,7 @@ namespace WindowsBootGeniusShared.Helper
         }
 
         /// <summary>The analytics labels of a device list: Label1 the USB count, Label2 the optical count.</summary>
-        public static Dictionary<string, string> GACheckInLabeel(List<DeviceInfo> devices)
+        public static Dictionary<string, string> GACheckInLabel(List<DeviceInfo> devices)
         {
             devices = devices ?? new List<DeviceInfo>();
             return new Dictionary<string, string>
@@ -68,7 +68,7 @@ namespace WindowsBootGeniusShared.Helper
             return path;
         }
 
-        public static void MyJumpLink(ProductLinkType type, string source)
+        public static void JumpLink(ProductLinkType type, string source)
         {
             UpdaterHelper.Instance().JumpLink(type, source);
         }

@@ -14,7 +14,7 @@ namespace WindowsBootGeniusShared.Helper
 {
     public partial class LanguageHelper : BindBase
     {
-        private const string _defLangeName = "en";
+        private const string _defaultLanguageName = "en";
 
         private static readonly Dictionary<string, LanguageType> _lanDic = new Dictionary<string, LanguageType>()
         {
@@ -90,7 +90,7 @@ namespace WindowsBootGeniusShared.Helper
             }
             // A language missing from the map still switches MultiLanguage to this default name,
             // but CurrentType keeps its previous value, or English when both were the default.
-            var key = _defLangeName;
+            var key = _defaultLanguageName;
             if (_lanDic.ContainsValue(language))
             {
                 // Reverse lookup takes the first code mapped to this language, and CurrentType is
@@ -123,7 +123,7 @@ namespace WindowsBootGeniusShared.Helper
 
         public void ChangeLanguage(string languageName)
         {
-            var key = string.IsNullOrEmpty(languageName) ? _defLangeName : languageName;
+            var key = string.IsNullOrEmpty(languageName) ? _defaultLanguageName : languageName;
             // Only codes present in the map are applied. Any other name is ignored without
             // logging.
             if (_lanDic.ContainsKey(key))
@@ -134,7 +134,7 @@ namespace WindowsBootGeniusShared.Helper
 
         public void ChangeLanguage(LanguageItemInfo info)
         {
-            var key = (info == null || string.IsNullOrWhiteSpace(info.Name)) ? _defLangeName : info.Name;
+            var key = (info == null || string.IsNullOrWhiteSpace(info.Name)) ? _defaultLanguageName : info.Name;
             this.ChangeLanguage(key);
         }
 

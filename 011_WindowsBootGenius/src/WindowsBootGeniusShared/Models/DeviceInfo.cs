@@ -13,9 +13,9 @@ namespace WindowsBootGeniusShared.Models
         /// Bindable description of one disk or drive. Every setter returns early on an unchanged
         /// value, so PropertyChanged fires only on real changes.
         /// </summary>
-        private int diskIndex;
+        private int _diskIndex;
 
-        private String privateDeviceName;
+        private String _deviceName;
         private String _rootDirectory;
         private String _deviceStrID;
 
@@ -31,25 +31,25 @@ namespace WindowsBootGeniusShared.Models
         /// </summary>
         public int DiskIndex
         {
-            get { return diskIndex; }
+            get { return _diskIndex; }
             set
             {
                 // Equals(object, object) boxes the int and also copes with null, so the same check
                 // works for the string fields below.
-                if (Equals(diskIndex, value))
+                if (Equals(_diskIndex, value))
                     return;
-                diskIndex = value;
+                _diskIndex = value;
                 NotifyChanged("DiskIndex");
             }
         }
         public String deviceName
         {
-            get { return privateDeviceName; }
+            get { return _deviceName; }
             set
             {
-                if (Equals(privateDeviceName, value))
+                if (Equals(_deviceName, value))
                     return;
-                privateDeviceName = value;
+                _deviceName = value;
                 // The names passed to NotifyChanged are written out by hand and must match the
                 // property names exactly, lower case included, or bound views will not refresh.
                 NotifyChanged("deviceName");
