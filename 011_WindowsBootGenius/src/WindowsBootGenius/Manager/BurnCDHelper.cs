@@ -137,16 +137,11 @@ namespace WindowsBootGenius.Manager
                     catch (COMException exc)
                     {
                         logger.Error("Choose COMException: " + exc);
-                        int p2 = exc.ErrorCode;
-                        int p1 = exc.HResult;
-                        string p3 = string.Format("0x{0:X}", exc.HResult);
                         return (int)BurnCDErrorCode.BURNCD_ERR_MEDIATYPE_UNKNOW;
                     }
                     catch (Exception exc)
                     {
                         logger.Error("Choose Exception: " + exc);
-                        int p1 = exc.HResult;
-                        string p2 = string.Format("0x{0:X}", exc.HResult);
                         return (int)BurnCDErrorCode.BURNCD_ERR_MEDIATYPE_UNKNOW;
                     }
 

@@ -147,7 +147,7 @@ namespace WindowsBootGeniusShared.Controls
         /// </summary>
         public object CommandParameter
         {
-            get { return (object)this.GetValue(RichText.CommandParameterProperty); }
+            get { return this.GetValue(RichText.CommandParameterProperty); }
             set { this.SetValue(RichText.CommandParameterProperty, value); }
         }
 

@@ -38,7 +38,6 @@ namespace WindowsBootGeniusShared.Helper
                     var curDiskInfo = diskInfos.Find(o => o.DiskIndex == curPartition.DiskIndex);
                     if (curDiskInfo != null)
                     {
-                        string info = string.Format("{0}_{1}", curDiskInfo.DiskType.ToString(), SizeStringHelper.GetByteSizeString(curDiskInfo.Size));
                         return curDiskInfo.DiskType.ToString();
                     }
                 }
