@@ -99,7 +99,7 @@ namespace WindowsBootGenius.ViewModels
 
         PageToken curPageToRemember;
         /// <summary>
-        /// BurnSuccessGuidePageVM sets this to Page_RepairBurnMain each time its page loads.
+        /// BurnSuccessGuidePageVM sets this to RepairBurnMainPage each time its page loads.
         /// </summary>
         public PageToken CurPageToRemember
         {

@@ -27,7 +27,7 @@ namespace WindowsBootGenius.ViewModels
 {
     /// <summary>
     /// View model for the rescue media page. It lists the bootable drives, keeps one checked
-    /// selection, and runs the registration, access and space checks before going to BurnStart.
+    /// selection, and runs the registration, access and space checks before going to the download page.
     /// </summary>
     public class RepairBurnMainPageVM : VMBase
     {
@@ -466,7 +466,7 @@ namespace WindowsBootGenius.ViewModels
             }
             catch (Exception ex)
             {
-                // Any exception thrown by the checks ends here without navigating to BurnStart.
+                // Any exception thrown by the checks ends here without navigating to the download page.
                 logger.Error(string.Format("RepairBurn error{0}", ex));
                 MessageManager.ShowMessage(LanguageHelper.GetString("text_burning_failed_try_again"), LanguageHelper.GetString("text_button_ok9"), null, IconModel.Warning);
                 return;
