@@ -18,13 +18,13 @@ namespace WindowsBootGenius.Manager
     {
         private static readonly NLog.ILogger _logger = NLog.LogManager.GetCurrentClassLogger();
         public readonly string _appLogPath;
-        private static readonly object obj = new object();
+        private static readonly object _lock = new object();
         public static RufusBurnManager _instance;
         public static RufusBurnManager GetInstance()
         {
             if (_instance == null)
             {
-                lock (obj)
+                lock (_lock)
                 {
                     if (_instance == null)
                     {
